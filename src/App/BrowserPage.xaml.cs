@@ -1,0 +1,48 @@
+/*
+ * Hosts a WebView2 above mode and filter controls, routing events to the RightPanelModel that
+ * markup creates as data context. The constructor hands that model the page; selection handlers
+ * run a search command only when it can execute, and unloading reloads the view before detaching
+ * filters.
+ */
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace App;
+
+public sealed partial class BrowserPage : Page
+{
+  public BrowserPage()
+  {
+    InitializeComponent();
+    ((RightPanelModel) DataContext).libraryView = this;
+  }
+  private void OnSelectionChanged(object sender, ValueArgs<string> e) { if (((RightPanelModel) DataContext).StartSearchCommand.CanExecute(null)) ((RightPanelModel) DataContext).StartSearchCommand.Execute(null); }
+  private void OnDataGridQueueSelectionChanged(object sender, ValueArgs<string> e) { if (((RightPanelModel) DataContext).StartTrainerQueueSearchCommand.CanExecute(null)) ((RightPanelModel) DataContext).StartTrainerQueueSearchCommand.Execute(null); }
+  private async void OnFilterByTrainerTypeChanged(object sender, RoutedEventArgs arguments)
+  {
+    await ConverterLoaders.TryGetGuidValueAsync(ClassIdentifiers.GuidSecond, "TrainerModeNotice", DialogChoice.Ok, null);
+  }
+
+  private async void Reload()
+  {
+    // Any exception, such as CoreWebView2 still being null before initialization, is discarded so
+    // OnUnloaded still reaches DetachFilters.
+    try
+    {
+      Chat.CoreWebView2.Reload();
+    }
+    catch (Exception) { }
+  }
+
+  private void OnUnloaded(object sender, RoutedEventArgs e)
+  {
+    Reload();
+    ((RightPanelModel) DataContext).DetachFilters();
+  }
+  private void OnWebViewInitialized(object sender, Microsoft.Web.WebView2.Core.CoreWebView2InitializationCompletedEventArgs e)
+  {
+    Chat.CoreWebView2.Settings.AreBrowserAcceleratorKeysEnabled = false;
+    Chat.CoreWebView2.Settings.AreDefaultContextMenusEnabled = false;
+  }
+}

@@ -1,0 +1,36 @@
+/*
+ * Turns an enumeration value into a boolean by comparing its text with the parameter's text.
+ * Converting back parses the parameter into the target enumeration type.
+ */
+using System;
+using System.Globalization;
+using System.Windows.Data;
+
+namespace App;
+
+[ValueConversion(typeof(Enum), typeof(bool))]
+internal sealed class EnumToBooleanConverter : IValueConverter
+{
+	public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+	{
+		string text = value.ToString();
+		return text == parameter.ToString();
+	}
+
+	public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+	{
+		object result = null;
+		string text = parameter.ToString();
+		try
+		{
+			result = Enum.Parse(targetType, text);
+		}
+		catch
+		{
+			// A parameter that fails to parse yields Binding.DoNothing, so the source keeps its
+			// current value.
+			result = Binding.DoNothing;
+		}
+		return result;
+	}
+}

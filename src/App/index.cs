@@ -1,0 +1,438 @@
+/*
+ * Captures a key combination typed into a text box and stores it as a KeyGesture on the
+ * HotkeyPromptArgs data context. Enter confirms and Escape cancels through that object's commands.
+ * OverlayPanel stacks every child over the same full area. CornerClipConverter builds a rounded
+ * clip rectangle from a bound width, height and corner radius. CheckableValueItem mirrors a value
+ * at a process memory address as a checked or unchecked state: Commit reads memory and updates the
+ * item on the UI dispatcher, while setting Value writes back to memory unless the item is
+ * read-only or has no address.
+ */
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
+using System.Windows;
+using System.Windows.Media;
+using System;
+using System.Globalization;
+using System.Text.Json.Serialization;
+
+namespace App
+{
+	public sealed partial class KeyCaptureBorder : Border
+	{
+		public KeyCaptureBorder()
+		{
+			InitializeComponent();
+		}
+
+		private void OnPreviewKeyDown(object sender, KeyEventArgs e)
+		{
+			// When Alt is held, WPF reports Key.System and puts the real key in SystemKey, so
+			// Alt+F4 is captured as F4 rather than System.
+			Key key = ((e.Key != Key.System) ? e.Key : e.SystemKey);
+			switch (key)
+			{
+			// Tab and lone modifier presses return without setting Handled, so Tab still moves
+			// focus and pressing Ctrl alone does not replace the shown combination.
+			case Key.Tab:
+			case Key.LWin:
+			case Key.RWin:
+			case Key.LeftShift:
+			case Key.RightShift:
+			case Key.LeftCtrl:
+			case Key.RightCtrl:
+			case Key.LeftAlt:
+			case Key.RightAlt:
+				return;
+			}
+			if (key == Key.Return)
+			{
+				e.Handled = true;
+				((HotkeyPromptArgs)DataContext).CloseCmd.Execute(null);
+			}
+			else if (key == Key.Escape)
+			{
+				e.Handled = true;
+				((HotkeyPromptArgs)DataContext).CancelCmd.Execute(null);
+			}
+			else
+			{
+				e.Handled = true;
+				ModifierKeys modifierKeys = GetModifierKeys();
+				// Backspace with no modifiers stores a gesture of Key.None with no modifiers
+				// instead of recording Backspace itself.
+				if (modifierKeys == ModifierKeys.None && key == Key.Back)
+				{
+					((HotkeyPromptArgs)DataContext).Result = new KeyGesture(Key.None, ModifierKeys.None);
+				}
+				else
+				{
+					((HotkeyPromptArgs)DataContext).Result = new KeyGesture(key, modifierKeys);
+				}
+				TextBox textBox = KeyTextBox;
+				// If the stored gesture gives no text, the box falls back to the original gesture,
+				// or to an empty string when that is also null.
+				string text = ((HotkeyPromptArgs)DataContext).Result?.ToString();
+				if (text == null)
+				{
+					text = ((HotkeyPromptArgs)DataContext).Original?.ToString() ?? string.Empty;
+				}
+				textBox.Text = text;
+			}
+		}
+
+		/// <summary>
+		/// Reads the live state of each left and right modifier key instead of the event's own
+		/// data, and includes the Windows key. Holding Ctrl and Shift gives Control|Shift.
+		/// </summary>
+		private static ModifierKeys GetModifierKeys()
+		{
+			ModifierKeys modifierKeys = ModifierKeys.None;
+			if (Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl))
+			{
+				modifierKeys |= ModifierKeys.Control;
+			}
+			if (Keyboard.IsKeyDown(Key.LeftAlt) || Keyboard.IsKeyDown(Key.RightAlt))
+			{
+				modifierKeys |= ModifierKeys.Alt;
+			}
+			if (Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift))
+			{
+				modifierKeys |= ModifierKeys.Shift;
+			}
+			if (Keyboard.IsKeyDown(Key.LWin) || Keyboard.IsKeyDown(Key.RWin))
+			{
+				modifierKeys |= ModifierKeys.Windows;
+			}
+			return modifierKeys;
+		}
+
+		/// <summary>
+		/// DataContext must already be a HotkeyPromptArgs here, or the cast throws. Focusing the
+		/// box sends the first key presses to OnPreviewKeyDown.
+		/// </summary>
+		private void OnLoaded(object sender, RoutedEventArgs e)
+		{
+			KeyTextBox.Text = ((HotkeyPromptArgs)DataContext).Original?.ToString() ?? string.Empty;
+			KeyTextBox.Focus();
+		}
+	}
+
+	public sealed class OverlayPanel : Panel
+	{
+		/// <summary>
+		/// The desired size is the largest width and largest height over all children. Children of
+		/// 100x20 and 40x60 give 100x60.
+		/// </summary>
+		protected override Size MeasureOverride(Size availableSize)
+		{
+			Size result = default(Size);
+			foreach (UIElement item in InternalChildren)
+			{
+				UIElement uIElement = item;
+				if (uIElement == null)
+				{
+					continue;
+				}
+				uIElement.Measure(availableSize);
+				result.Width = Math.Max(result.Width, uIElement.DesiredSize.Width);
+				result.Height = Math.Max(result.Height, uIElement.DesiredSize.Height);
+			}
+			return result;
+		}
+
+		protected override Size ArrangeOverride(Size finalSize)
+		{
+			foreach (UIElement item in InternalChildren)
+			{
+				UIElement uIElement = item;
+				if (uIElement == null)
+				{
+					continue;
+				}
+				// Every child gets the whole final rectangle, so children overlap, and later
+				// children in the collection draw over earlier ones.
+				Rect finalRect = new Rect(finalSize);
+				uIElement.Arrange(finalRect);
+			}
+			return finalSize;
+		}
+	}
+
+	public sealed class CheckableValueItem : ValueEditor
+	{
+		public int Ordinal;
+
+		private string guid;
+
+		private bool isFocused;
+
+		private string address;
+
+		private bool isChecked;
+
+		private bool readOnly;
+
+		private string description = StringTable.GetString(104992636);
+
+		private string checkedValue = StringTable.GetString(105030255);
+
+		private string uncheckedValue = StringTable.GetString(105050601);
+
+		private ValueKind type = ValueKind.Byte;
+
+		private string value = StringTable.GetString(105022124);
+
+		[JsonPropertyName(",;.,;..,,.;..,,;,.,;,;..;;;;,;")]
+		public string Guid
+		{
+			get
+			{
+				// A missing id is created on first read and kept, without a change notification.
+				if (string.IsNullOrEmpty(guid))
+				{
+					guid = global::System.Guid.NewGuid().ToString();
+				}
+				return guid;
+			}
+			set
+			{
+				if (!(value == guid))
+				{
+					guid = value;
+					OnPropertyChanged(StringTable.GetString(104918611));
+				}
+			}
+		}
+
+		[JsonIgnore]
+		public bool IsFocused
+		{
+			get
+			{
+				return isFocused;
+			}
+			set
+			{
+				isFocused = value;
+			}
+		}
+
+		[JsonPropertyName("...,,..;..;.,.,,;.,.;.,;.,;..;")]
+		public string Description
+		{
+			get
+			{
+				return description;
+			}
+			set
+			{
+				if (!(value == description))
+				{
+					description = value;
+					OnPropertyChanged(StringTable.GetString(105021336));
+				}
+			}
+		}
+
+		[JsonPropertyName(",,,,.;.,..,,,..,.;.,;;;;;;;...")]
+		public string Address
+		{
+			get
+			{
+				return address;
+			}
+			set
+			{
+				if (!(value == address))
+				{
+					address = value;
+					OnPropertyChanged(StringTable.GetString(105045138));
+				}
+			}
+		}
+
+		[JsonPropertyName(".;;...;.;;,.;.,.;,.;,..,;.;;;.")]
+		public string CheckedValue
+		{
+			get
+			{
+				return checkedValue;
+			}
+			set
+			{
+				if (!(value == checkedValue))
+				{
+					checkedValue = value;
+					OnPropertyChanged(StringTable.GetString(104918622));
+				}
+			}
+		}
+
+		[JsonPropertyName(",,.;.,,,...,..;,,,.;,.,,,.;,;.")]
+		public string UnCheckedValue
+		{
+			get
+			{
+				return uncheckedValue;
+			}
+			set
+			{
+				if (!(value == uncheckedValue))
+				{
+					uncheckedValue = value;
+					OnPropertyChanged(StringTable.GetString(104918637));
+				}
+			}
+		}
+
+		[JsonPropertyName(",,,,,.;;,;;,.;;;,;;;,.,;,.,;;.")]
+		public ValueKind Type
+		{
+			get
+			{
+				return type;
+			}
+			set
+			{
+				if (value != type)
+				{
+					type = value;
+					OnPropertyChanged(StringTable.GetString(105037180));
+				}
+			}
+		}
+
+		[JsonIgnore]
+		public bool IsChecked
+		{
+			get
+			{
+				return isChecked;
+			}
+			set
+			{
+				if (value != isChecked)
+				{
+					isChecked = value;
+					// Setting the checked state assigns CheckedValue or UnCheckedValue through the
+					// Value setter, which also writes that value to memory.
+					Value = (isChecked ? CheckedValue : UnCheckedValue);
+					OnPropertyChanged(StringTable.GetString(105036989));
+				}
+			}
+		}
+
+		[JsonPropertyName(".;;.;;,;,,;,,.,.;,;;,,.;.,.;.,")]
+		public bool ReadOnly
+		{
+			get
+			{
+				return readOnly;
+			}
+			set
+			{
+				if (value != readOnly)
+				{
+					readOnly = value;
+					OnPropertyChanged(StringTable.GetString(104917382));
+				}
+			}
+		}
+
+		[JsonIgnore]
+		public override object ObjectValue => Value;
+
+		public override void Commit()
+		{
+			// Memory is not polled while the item is focused, so a read does not overwrite a value
+			// being edited.
+			if (!IsFocused && !ReadOnly && !string.IsNullOrEmpty(Address))
+			{
+				string current = ProcessMemory.ReadValue(Type, ProcessAnalyzer.ParseHexAddress(Address), 16);
+				if (!current.Equals(value))
+				{
+					// Assigning the field skips the Value setter, so the value just read is not
+					// written back to memory.
+					value = current;
+					Application.Current.Dispatcher?.BeginInvoke(new Action(delegate
+					{
+						// If the read value matches neither configured value, IsChecked becomes
+						// false. If it was true, that assigns UnCheckedValue through Value, which
+						// writes it to memory.
+						IsChecked = value.Equals(CheckedValue);
+						OnPropertyChanged(StringTable.GetString(105036954));
+					}), Array.Empty<object>());
+				}
+			}
+		}
+
+		[JsonPropertyName("Value")]
+		public string Value
+		{
+			get
+			{
+				return value;
+			}
+			set
+			{
+				if (!(value == this.value))
+				{
+					// Memory is written before the field is stored and before the notification,
+					// and only when an address is set and the item is not read-only.
+					if (!string.IsNullOrEmpty(Address) && !ReadOnly)
+					{
+						ProcessMemory.WriteValue(Type, ProcessAnalyzer.ParseHexAddress(Address), string.Empty, value, ProcessMemory.OperationMode.Default);
+					}
+					this.value = value;
+					OnPropertyChanged(StringTable.GetString(105036954));
+				}
+			}
+		}
+
+		public CheckableValueItem()
+		{
+		}
+	}
+
+	/// <summary>
+	/// Expects exactly three bound values, in this order: width, height and a CornerRadius.
+	/// </summary>
+	public sealed class CornerClipConverter : IMultiValueConverter
+	{
+		public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
+		{
+			if (values.Length == 3 && values[0] is double)
+			{
+				double num = (double)values[0];
+				if (values[1] is double)
+				{
+					double num2 = (double)values[1];
+					if (values[2] is CornerRadius)
+					{
+						CornerRadius cornerRadius = (CornerRadius)values[2];
+						// A width or height of zero or less yields an empty geometry instead of a
+						// rectangle.
+						if (num < double.Epsilon || num2 < double.Epsilon)
+						{
+							return Geometry.Empty;
+						}
+						// Only the TopLeft radius is used, for both the horizontal and vertical
+						// radius, so all four corners are rounded equally. Freezing makes the
+						// geometry unmodifiable, so it can be shared.
+						RectangleGeometry rectangleGeometry = new RectangleGeometry(new Rect(0.0, 0.0, num, num2), cornerRadius.TopLeft, cornerRadius.TopLeft);
+						rectangleGeometry.Freeze();
+						return rectangleGeometry;
+					}
+				}
+			}
+			// Any other input shape returns UnsetValue, so the binding uses its fallback value.
+			return DependencyProperty.UnsetValue;
+		}
+
+		public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
+		{
+			throw new NotSupportedException();
+		}
+	}
+}

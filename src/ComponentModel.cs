@@ -1,0 +1,712 @@
+/*
+ * Turns native records, quoted key/value text, operand codes and running processes into managed
+ * data, and supplies the values for an account page. PairParser reads text one key at a time and
+ * recurses into brace blocks to build a NameTree. ItemExtensions reads packed bits from
+ * ItemData.jel or tests fixed numeric ranges of Operand codes. ProcessScanner fills a list of
+ * ProcessInfo entries, either on the calling thread or on a worker thread that hands over the
+ * finished list in one call. AccountViewModel starts loading the PIN in its constructor and shows
+ * a resource placeholder until that finishes.
+ */
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Threading.Tasks;
+
+/// <summary>
+/// Copies a NativeRecord into immutable managed fields once, so the getters never read native
+/// memory again.
+/// </summary>
+public sealed class NativeRecord2
+{
+	private readonly string id;
+
+	private readonly string script;
+
+	private readonly int offset;
+
+	private readonly int length;
+
+	private readonly bool async;
+
+	/// <summary>
+	/// Each non-zero string pointer is read as ANSI into a new managed string, and a zero pointer
+	/// becomes null; any non-zero tir counts as active.
+	/// </summary>
+	internal NativeRecord2(NativeRecord js)
+	{
+		string text;
+		if (js.tin != IntPtr.Zero)
+		{
+			text = Marshal.PtrToStringAnsi(js.tin);
+		}
+		else
+		{
+			text = null;
+		}
+		this.id = text;
+		string text2;
+		if (js.tio != IntPtr.Zero)
+		{
+			text2 = Marshal.PtrToStringAnsi(js.tio);
+		}
+		else
+		{
+			text2 = null;
+		}
+		this.script = text2;
+		this.offset = js.tip;
+		this.length = js.tiq;
+		this.async = (js.tir != 0);
+	}
+
+	public string GetPrimaryText()
+	{
+		return this.id;
+	}
+
+	public string GetSecondaryText()
+	{
+		return this.script;
+	}
+
+	public int GetPriority()
+	{
+		return this.offset;
+	}
+
+	public int GetLevel()
+	{
+		return this.length;
+	}
+
+	public bool IsActive()
+	{
+		return this.async;
+	}
+}
+
+internal static class PairParser
+{
+    /// <summary>
+    /// Takes the next quoted key, then chooses a string or a block by whichever of the next quote
+    /// or brace comes first. For `"a" "1" "b" { "c" "2" }` the result holds value a=1 and child b,
+    /// and b holds c=2. An unterminated key, value or block stops the loop, and whatever was parsed
+    /// so far is returned.
+    /// </summary>
+    public static NameTree ParseObject(ReadOnlySpan<char> text)
+    {
+        NameTree tree = new NameTree();
+        while (true)
+        {
+            int keyStart = text.IndexOf('"');
+            if (keyStart == -1)
+            {
+                break;
+            }
+            text = text.Slice(keyStart + 1);
+            int keyEnd = text.IndexOf('"');
+            if (keyEnd == -1)
+            {
+                break;
+            }
+            string key = text.Slice(0, keyEnd).ToString();
+            text = text.Slice(keyEnd + 1);
+            int quote = text.IndexOf('"');
+            int brace = text.IndexOf('{');
+            // A plain string value is taken when there is no brace at all, or when the next quote
+            // comes before the next brace.
+            if (brace == -1 || quote < brace)
+            {
+                text = text.Slice(quote + 1);
+                int valueEnd = text.IndexOf('"');
+                if (valueEnd == -1)
+                {
+                    break;
+                }
+                string value = text.Slice(0, valueEnd).ToString();
+                // Repeated keys go through TryAdd rather than an indexer.
+                tree.GetValues().TryAdd(key, value);
+                text = text.Slice(valueEnd + 1);
+            }
+            else
+            {
+                // The search starts just after the opening brace, so nested blocks are matched by
+                // counting.
+                int close = FindClosing(text, '{', '}', brace + 1);
+                if (close == -1)
+                {
+                    break;
+                }
+                // The child is parsed only from the text strictly between the braces, and the
+                // outer scan resumes after the closing brace.
+                NameTree child = ParseObject(text.Slice(brace + 1, close - brace - 1));
+                tree.GetChildren().TryAdd(key, child);
+                text = text.Slice(close + 1);
+            }
+        }
+        return tree;
+    }
+
+    /// <summary>
+    /// Returns the first close character that outnumbers the opens seen since start. For `{ "c" {
+    /// "d" "1" } }` with start 1, the inner brace makes opened 1, the first `}` makes closed 1, and
+    /// the second `}` makes closed 2, so its index is returned. Brace characters inside quoted
+    /// strings are counted as well.
+    /// </summary>
+    private static int FindClosing(this ReadOnlySpan<char> text, char open, char close, int start)
+    {
+        // With identical delimiters every character would count as both open and close, so
+        // matching is refused.
+        if (open == close)
+        {
+            return -1;
+        }
+        int opened = 0;
+        int closed = 0;
+        for (int i = start; i < text.Length; i++)
+        {
+            if (text[i] == open)
+            {
+                opened++;
+            }
+            if (text[i] == close)
+            {
+                closed++;
+                if (closed > opened)
+                {
+                    return i;
+                }
+            }
+        }
+        return -1;
+    }
+}
+
+/// <summary>
+/// Keeps three operands and, on Visit, passes one of them to aeez: ajr when the instruction's mtp
+/// is Area, ajq for Line, and ajp for any other kind.
+/// </summary>
+internal sealed class TierSelector : TableEntry
+{
+    private readonly Operand ajp;
+
+    private readonly Operand ajq;
+
+    private readonly Operand ajr;
+
+    public TierSelector(Operand logic, Operand line, Operand area)
+    {
+        this.ajp = logic;
+        this.ajq = line;
+        this.ajr = area;
+    }
+
+    public override void Visit(Instruction code, ref CodeWriter2 state)
+    {
+        ref Instruction.InstructionState ptr = ref code.mqz;
+        if (ptr.mtp == OperandKind.Area)
+        {
+            state.aeez(this.ajr);
+            return;
+        }
+        if (ptr.mtp == OperandKind.Line)
+        {
+            state.aeez(this.ajq);
+            return;
+        }
+        state.aeez(this.ajp);
+    }
+}
+
+public static partial class ProcessScanner
+{
+    public static void RefreshProcesses(ItemCollection4<ProcessInfo> list)
+    {
+        ProcessScanner.FillProcesses(list);
+    }
+
+    /// <summary>
+    /// The list is built on a worker thread and passed to __na5df200a800cdd1d0008a925 after the
+    /// await, so the bound collection is not changed during the scan. Being async void, it cannot
+    /// be awaited by the caller.
+    /// </summary>
+    public static async void RefreshProcessesAsync(ItemCollection4<ProcessInfo> processes)
+    {
+        List<ProcessInfo> items = new List<ProcessInfo>();
+        await Task.Run(() => ProcessScanner.FillProcesses(items));
+        processes.__na5df200a800cdd1d0008a925(items);
+    }
+
+    /// <summary>
+    /// Clears the list, then adds one entry per process except this one, largest private memory
+    /// first, and logs the elapsed milliseconds.
+    /// </summary>
+    private static unsafe void FillProcesses(IList<ProcessInfo> list)
+    {
+        App.dje_zJTG83MNACBA56NDX3HGYN5UZWEEQ_ejd.LogNone(ResourceStringTable.GetString(105111225));
+        list.Clear();
+        List<Process> processes = Process.GetProcesses().OrderByDescending(p => p.PrivateMemorySize64).ToList();
+        Process current = Process.GetCurrentProcess();
+        Stopwatch stopwatch = new Stopwatch();
+        stopwatch.Start();
+        // One 1024-char stack buffer is reused for every process.
+        char* buffer = stackalloc char[1024];
+        foreach (Process process in processes)
+        {
+            if (process.Id != current.Id)
+            {
+                Bitmap bitmap = new Bitmap(1, 1);
+                string text = string.Empty;
+                try
+                {
+                    nint handle = NativeMethods2.dje_zXWZASCXZ_ejd(NativeMethods2.ProcessAccessRights.SpecificRightsAll, false, process.Id);
+                    // When HandleUtilities.wyw returns true for the handle, the process gets no
+                    // entry at all.
+                    if (HandleUtilities.wyw(handle))
+                    {
+                        continue;
+                    }
+                    // The size is reset on every pass because the call takes it by ref.
+                    int size = 1024;
+                    // The leading terminator makes the path an empty string if the call writes
+                    // nothing, because new string(char*) stops at the first null.
+                    buffer[0] = '\0';
+                    NativeMethods2.dje_zQ62GD33VJLEH8WQ_ejd(handle, default, buffer, ref size);
+                    NativeMethods2.dje_zY3BQUC6JJK9HZ4A_ejd(handle);
+                    text = new string(buffer);
+                    Icon icon = Icon.ExtractAssociatedIcon(text);
+                    // With no icon, the bitmap becomes null rather than the 1x1 placeholder.
+                    bitmap = icon?.ToBitmap();
+                    if (icon != null) icon.Dispose();
+                }
+                catch
+                {
+                }
+
+                // The entry is still added after a swallowed exception, with whatever path and
+                // bitmap were set before the exception.
+                list.Add(new ProcessInfo(process, process.Id, process.MainWindowTitle, process.ProcessName, text, bitmap));
+            }
+        }
+        stopwatch.Stop();
+        App.dje_zJTG83MNACBA56NDX3HGYN5UZWEEQ_ejd.LogNone($"{ResourceStringTable.GetString(105111273)}{stopwatch.ElapsedMilliseconds}{ResourceStringTable.GetString(105111069)}");
+    }
+
+    /// <summary>
+    /// Any exception from jew, including a missing entry point or DLL, gives null, so callers must
+    /// handle null.
+    /// </summary>
+    internal static string TryGetExecutablePath(nint handle)
+    {
+        try
+        {
+            return jew(handle);
+        }
+        catch (EntryPointNotFoundException)
+        {
+        }
+        catch (DllNotFoundException)
+        {
+        }
+        catch
+        {
+        }
+        return null;
+    }
+}
+
+/// <summary>
+/// ItemData.jel holds two uints per Operand, and these methods read the second, at index 2t+1. Bits
+/// 0-2 hold the category, bits 17, 18 and 19 are single flags, bits 20-23 hold the group, and bits
+/// 24-31 hold an ItemSlot used as an index into LookupTables2.aagh. The range tests use (uint)(t -
+/// a) &lt;= n, which is true exactly when a &lt;= t &lt;= a+n, because codes below a wrap to large
+/// values.
+/// </summary>
+public static class ItemExtensions
+{
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static ItemCategory GetCategory(this Operand t)
+    {
+        uint[] list = ItemData.jel;
+        int num = (int)t * 2 + 1;
+        // The unsigned compare also rejects a negative index, for example one produced by a
+        // negative Operand value.
+        if ((uint)num >= (uint)list.Length)
+        {
+            ThrowHelpers.ThrowOutOfRange12();
+        }
+        return (ItemCategory)(int)(list[num] & 7U);
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static ItemVariant[] GetVariants(this Operand t)
+    {
+        uint[] list = ItemData.jel;
+        int num = (int)t * 2 + 1;
+        if ((uint)num >= (uint)list.Length)
+        {
+            ThrowHelpers.ThrowOutOfRange12();
+        }
+        ItemSlot slot = (ItemSlot)(int)(list[num] >> 24 & 255U);
+        return LookupTables2.aagh[(int)slot];
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static ElementKind2 GetGroup(this Operand t)
+    {
+        uint[] list = ItemData.jel;
+        int num = (int)t * 2 + 1;
+        if ((uint)num >= (uint)list.Length)
+        {
+            ThrowHelpers.ThrowOutOfRange12();
+        }
+        return (ElementKind2)(int)(list[num] >> 20 & 15U);
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static bool HasFlag20(this Operand t)
+    {
+        uint[] list = ItemData.jel;
+        int num = (int)t * 2 + 1;
+        if ((uint)num >= (uint)list.Length)
+        {
+            ThrowHelpers.ThrowOutOfRange12();
+        }
+        return (list[num] & 524288U) != 0U;
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static bool HasFlag18(this Operand t)
+    {
+        uint[] list = ItemData.jel;
+        int num = (int)t * 2 + 1;
+        if ((uint)num >= (uint)list.Length)
+        {
+            ThrowHelpers.ThrowOutOfRange12();
+        }
+        return (list[num] & 262144U) != 0U;
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static bool HasFlag17(this Operand t)
+    {
+        uint[] list = ItemData.jel;
+        int num = (int)t * 2 + 1;
+        if ((uint)num >= (uint)list.Length)
+        {
+            ThrowHelpers.ThrowOutOfRange12();
+        }
+        return (list[num] & 131072U) != 0U;
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static bool IsGroupOne(this Operand t)
+    {
+        // Covers codes 1854 to 1901, which are 48 codes forming 16 triples.
+        bool flag = (uint)((int)t - 1854) <= 47U;
+        return flag;
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static bool IsGroupTwo(this Operand t)
+    {
+        // Covers codes 159 to 206, the block matched one-to-one with 1854 to 1901 by ToAlternate
+        // and ToPrimary.
+        bool flag = (uint)((int)t - 159) <= 47U;
+        return flag;
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static bool IsGroupThree(this Operand t)
+    {
+        bool flag = (uint)((int)t - 699) <= 2U;
+        return flag;
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static bool IsGroupFour(this Operand t)
+    {
+        bool flag = (uint)((int)t - 694) <= 2U;
+        return flag;
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static bool IsGroupThreeOrFour(this Operand t)
+    {
+        if ((uint)((int)t - 699) <= 2U)
+        {
+            return true;
+        }
+        bool flag = (uint)((int)t - 694) <= 2U;
+        return flag;
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static bool IsGroupSix(this Operand t)
+    {
+        // Covers 697 and 698, the two codes between the 694 and 699 triples.
+        bool flag = (uint)((int)t - 697) <= 1U;
+        return flag;
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static bool IsGroupSeven(this Operand t)
+    {
+        bool flag = (uint)((int)t - 691) <= 2U;
+        return flag;
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static bool IsGroupEight(this Operand t)
+    {
+        bool flag = (uint)((int)t - 312) <= 1U;
+        return flag;
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static bool IsGroupNine(this Operand t)
+    {
+        bool flag = (uint)((int)t - 763) <= 2U;
+        return flag;
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static bool IsGroupTen(this Operand t)
+    {
+        bool flag = (uint)((int)t - 766) <= 2U;
+        return flag;
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static bool IsGroupEleven(this Operand t)
+    {
+        bool flag = (uint)((int)t - 757) <= 2U;
+        return flag;
+    }
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static bool IsGroupTwelve(this Operand t)
+    {
+        bool flag = (uint)((int)t - 760) <= 2U;
+        return flag;
+    }
+
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    public static ItemKind2 GetKind(this Operand t)
+    {
+        return ToKind(t);
+    }
+
+    /// <summary>
+    /// Each of the three 48-code blocks (1854, 159 and 1169) maps a triple to one kind from 1 to 16
+    /// via offset/3+1; for example 1860 has offset 6 and gives 3. Codes 1902 to 1917 map to
+    /// offset+1. Codes 657 to 663 give 6 and codes 664 to 670 give 5. Anything else gives default,
+    /// which is 0.
+    /// </summary>
+    public static ItemKind2 ToKind(this Operand t)
+    {
+        uint num = (uint)((int)t - 1854);
+        if (num <= 47u)
+        {
+            return (ItemKind2)(int)(num / 3u + 1u);
+        }
+        num = (uint)((int)t - 159);
+        if (num <= 47u)
+        {
+            return (ItemKind2)(int)(num / 3u + 1u);
+        }
+        num = (uint)((int)t - 1169);
+        if (num <= 47u)
+        {
+            return (ItemKind2)(int)(num / 3u + 1u);
+        }
+        num = (uint)((int)t - 1902);
+        if (num <= 15u)
+        {
+            return (ItemKind2)(int)(num + 1u);
+        }
+        num = (uint)((int)t - 657);
+        if (num <= 6u)
+        {
+            return (ItemKind2)6;
+        }
+        num = (uint)((int)t - 664);
+        if (num <= 6u)
+        {
+            return (ItemKind2)5;
+        }
+        return default;
+    }
+
+    /// <summary>
+    /// When a 48-code block matches, num keeps that code's offset for the final step. Adjacent
+    /// triples swap: 1854 (triple 0) gives 1857, and 1857 (triple 1) gives 1854. Codes 1902 to 1917
+    /// swap with their neighbour through XOR 1, so 1902 pairs with 1903. In 657 to 670, adding 7
+    /// modulo 14 swaps the two seven-code halves, so 657 pairs with 664. Other codes come back
+    /// unchanged.
+    /// </summary>
+    public static Operand GetOpposite(this Operand t)
+    {
+        uint num = (uint)((int)t - 1854);
+        if (num > 47u)
+        {
+            num = (uint)((int)t - 159);
+            if (num > 47u)
+            {
+                num = (uint)((int)t - 1169);
+                if (num > 47u)
+                {
+                    num = (uint)((int)t - 1902);
+                    if (num <= 15u)
+                    {
+                        return (Operand)(int)((num ^ 1u) + 1902u);
+                    }
+                    num = (uint)((int)t - 657);
+                    if (num <= 13u)
+                    {
+                        return (Operand)(int)(657u + (num + 7u) % 14u);
+                    }
+                    return t;
+                }
+            }
+        }
+        if ((num / 3u & 1u) != 0u)
+        {
+            return (Operand)((int)t - 3);
+        }
+        return (Operand)((int)t + 3);
+    }
+
+    /// <summary>
+    /// Moves a code from the 1854 block to the same offset in the 159 block (1860 gives 165), and
+    /// from 694-696 to 699-701. ToPrimary below is the exact inverse, and other codes pass through
+    /// unchanged.
+    /// </summary>
+    public static Operand ToAlternate(this Operand t)
+    {
+        uint num = (uint)((int)t - 1854);
+        if (num <= 47u)
+        {
+            return (Operand)(int)(num + 159u);
+        }
+        num = (uint)((int)t - 694);
+        if (num <= 2u)
+        {
+            return (Operand)(int)(num + 699u);
+        }
+        return t;
+    }
+
+    public static Operand ToPrimary(this Operand t)
+    {
+        uint num = (uint)((int)t - 159);
+        if (num <= 47u)
+        {
+            return (Operand)(int)(num + 1854u);
+        }
+        num = (uint)((int)t - 699);
+        if (num <= 2u)
+        {
+            return (Operand)(int)(num + 694u);
+        }
+        return t;
+    }
+
+    /// <summary>
+    /// True for either 48-code block that ToAlternate and ToPrimary pair; the 1169 block is not
+    /// included.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public static bool IsPairedGroup(this Operand t)
+    {
+        bool flag = (uint)((int)t - 159) <= 47U;
+        if (flag)
+        {
+            return true;
+        }
+        bool flag2 = (uint)((int)t - 1854) <= 47U;
+        return flag2;
+    }
+}
+
+internal sealed partial class AccountViewModel : ViewModelBase
+{
+    /// <summary>
+    /// The resource text is what the page shows until LoadPincode assigns a value.
+    /// </summary>
+    private string value = ResourceStringTable.GetString(105016769);
+
+    /// <summary>
+    /// The load is started but not awaited, so the constructor returns before Pincode is set.
+    /// </summary>
+    public AccountViewModel()
+    {
+        this.LoadPincode();
+    }
+
+    public string UserID
+    {
+        get
+        {
+            // Read from the session on every get; nothing shown raises a change notification for
+            // this property.
+            return UserSession.urt().Id.ToString();
+        }
+    }
+
+    public string Pincode
+    {
+        get
+        {
+            return this.value;
+        }
+        set
+        {
+            // Assigning an equal string returns early and raises no notification.
+            if (value == this.value)
+            {
+                return;
+            }
+            this.value = value;
+            this.yjn(ResourceStringTable.GetString(105016788));
+        }
+    }
+
+    /// <summary>
+    /// When not connected, awaits pfw and takes MobilePassword only if that returns true, otherwise
+    /// a resource fallback text. When already connected, it reads MobilePassword straight away.
+    /// Each result goes through the setter, so the view is notified.
+    /// </summary>
+    private async void LoadPincode()
+    {
+        if (!ActiveViewLocator.GetViewDataContext().MobileVM2.ServerConnected)
+        {
+            if (await ActiveViewLocator.GetViewDataContext().MobileVM2.pfw())
+            {
+                this.Pincode = ActiveViewLocator.GetViewDataContext().MobileVM2.MobilePassword;
+            }
+            else
+            {
+                this.Pincode = ResourceStringTable.GetString(105016748);
+            }
+        }
+        else
+        {
+            this.Pincode = ActiveViewLocator.GetViewDataContext().MobileVM2.MobilePassword;
+        }
+    }
+
+    public RelayCommand ChangeMobilePasswordCommand
+    {
+        get
+        {
+            // Each get builds a new RelayCommand bound to ChangeMobilePassword.
+            return new RelayCommand(new Action<object>(this.ChangeMobilePassword), null);
+        }
+    }
+}

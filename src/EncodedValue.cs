@@ -1,0 +1,22 @@
+/// <summary>
+/// Turns the byte-pattern text in EncodedData into bytes: the parsed nullable bytes are trimmed
+/// into AlignmentBytes when encoding.
+/// </summary>
+internal sealed class EncodedValue : MemoryRegion2
+{
+    public string EncodedData;
+
+    private ValueKind valueType;
+
+    public override ValueKind ValueType
+    {
+        get { return valueType; }
+        set { valueType = value; }
+    }
+
+    public override void EncodeOperand()
+    {
+        byte?[] pattern = BytePatternUtilities.ParseBytePattern(EncodedData);
+        AlignmentBytes = ArrayTrimExtensions.TrimNullableBytes(pattern);
+    }
+}

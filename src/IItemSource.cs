@@ -1,0 +1,11 @@
+/*
+ * A source that reports an item count plus read-only lists of entries and attributes.
+ */
+using System.Collections.Generic;
+
+public interface IItemSource
+{
+    int GetCount();
+    IReadOnlyList<ItemEntry> GetEntries();
+    IReadOnlyList<ItemAttribute> GetAttributes();
+}

@@ -1,0 +1,12 @@
+/*
+ * Publicly returns the names supplied by the base class's GetNames.
+ */
+using App;
+
+public sealed class OptionNameProvider : ValueHolder<SmbiosTables.Entry>
+{
+    public string[] GetOptionNames()
+    {
+        return GetNames();
+    }
+}

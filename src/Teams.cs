@@ -1,0 +1,69 @@
+/*
+ * Maps a game's boost record from JSON and adds computed display and eligibility properties. The
+ * cover image is fetched in the background the first time it is needed and cached. A generic
+ * response wraps success plus data, and a small encoder sets fixed register operands.
+ */
+using System.Text.Json.Serialization;
+using System.Windows.Media.Imaging;
+using App;
+
+public sealed class GameBoost : ViewModelBase
+{
+    private BitmapSource? cacheGameCover;
+    [JsonPropertyName("titleidref")]
+    public int Titleidref { get; set; }
+    [JsonPropertyName("name")]
+    public string Name { get; set; } = null!;
+    [JsonPropertyName("boostRC")]
+    public int BoostRC { get; set; }
+    [JsonPropertyName("status")]
+    public string Status { get; set; } = null!;
+    [JsonPropertyName("user_id")]
+    public int? UserId { get; set; } = null!;
+    [JsonPropertyName("boostDate")]
+    public string BoostDate { get; set; } = null!;
+    [JsonPropertyName("boostable")]
+    public bool Boostable { get; set; }
+    [JsonIgnore]
+    public string BindableBoostDate => string.IsNullOrEmpty(BoostDate) ? ResourceStringTable.GetString(105039795) : BoostDate;
+    [JsonIgnore]
+    public bool IsBoosted { get; set; }
+    [JsonIgnore]
+    public bool EligibleForBoost => !IsBoosted && Boostable;
+    [JsonIgnore]
+    public bool BoostedByCurrentUser { get { if (IsBoosted && UserId.HasValue) return UserId.Value == UserSession.GetCurrentUser().Id; else return false; } }
+    private async void GetCoverAsync()
+    {
+        var cover = await UserSession.GetGameCover(Titleidref);
+        // A null result leaves the cache empty, so the next getter read starts another fetch.
+        if (cover is not null)
+        {
+            GameCover = cover;
+            CallPropertyChanged(ResourceStringTable.GetString(105038874));
+        }
+    }
+    [JsonIgnore]
+    public BitmapSource GameCover { get { if (cacheGameCover is not null) return cacheGameCover; GetCoverAsync(); return SessionState.EnabledIcon; } private set => cacheGameCover = value; }
+}
+
+public sealed class ApiResponse
+{
+    [JsonPropertyName("success")]
+    public bool Success { get; set; }
+    [JsonPropertyName("data")]
+    public AppDetails Data { get; set; }
+}
+
+internal sealed class AccumulatorEncoder5 : TableEntry
+{
+    private readonly Operand operand;
+    public AccumulatorEncoder5(Operand operand) { this.operand = operand; }
+    public override void Encode(Instruction instruction, ref CodeWriter2 writer)
+    {
+        // The operands are fixed whatever the instruction holds: DX goes in slot 0 and AL in slot
+        // 1.
+        writer.SetOperand(operand);
+        writer.SetRegister0(Register2.DX);
+        writer.SetRegister1(Register2.AL);
+    }
+}

@@ -1,0 +1,995 @@
+/*
+ * Reads fixed-layout records from a binary stream into objects whose setters are all private. It
+ * decodes the operands of register-or-memory instructions that end in an 8-bit immediate. It
+ * parses user-entered text into a value of a chosen kind and picks a radial colour for a point
+ * inside a shape. Each Create factory reads fields in a fixed order from an IBinaryStream, so the
+ * read order is the record layout. The operand encoders fill a CodeWriter2 from the instruction's
+ * decoded state and take the immediate byte last. InstructionTrace holds per-address hit counts
+ * and stack snapshots and queues hit-count notifications on the WPF dispatcher.
+ */
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics.CodeAnalysis;
+using System.Drawing;
+using System.Windows;
+
+/// <summary>
+/// Record built only by Create; all setters are private, so once Create returns its fields can only
+/// be read.
+/// </summary>
+public sealed class ExportDescriptor : SequenceNode
+{
+	public static readonly OpCode[] SupportedOpCodes = new OpCode[] { (OpCode)4374 };
+
+	private ObjectHandle headerBlock;
+	private BlockHandle bodyBlock;
+	private ushort firstSize;
+	private ushort secondSize;
+	private ushort thirdSize;
+	private ushort fourthSize;
+	private ushort fifthSize;
+	private ushort sixthSize;
+	private NativeTextValue version;
+	private IReadOnlyList<string> names;
+
+	public ObjectHandle GetHeaderBlock()
+	{
+		return headerBlock;
+	}
+
+	private void SetHeaderBlock(ObjectHandle value)
+	{
+		headerBlock = value;
+	}
+
+	public BlockHandle GetBodyBlock()
+	{
+		return bodyBlock;
+	}
+
+	private void SetBodyBlock(BlockHandle value)
+	{
+		bodyBlock = value;
+	}
+
+	public ushort GetFirstSize()
+	{
+		return firstSize;
+	}
+
+	private void SetFirstSize(ushort value)
+	{
+		firstSize = value;
+	}
+
+	public ushort GetSecondSize()
+	{
+		return secondSize;
+	}
+
+	private void SetSecondSize(ushort value)
+	{
+		secondSize = value;
+	}
+
+	public ushort GetThirdSize()
+	{
+		return thirdSize;
+	}
+
+	private void SetThirdSize(ushort value)
+	{
+		thirdSize = value;
+	}
+
+	public ushort GetFourthSize()
+	{
+		return fourthSize;
+	}
+
+	private void SetFourthSize(ushort value)
+	{
+		fourthSize = value;
+	}
+
+	public ushort GetFifthSize()
+	{
+		return fifthSize;
+	}
+
+	private void SetFifthSize(ushort value)
+	{
+		fifthSize = value;
+	}
+
+	public ushort GetSixthSize()
+	{
+		return sixthSize;
+	}
+
+	private void SetSixthSize(ushort value)
+	{
+		sixthSize = value;
+	}
+
+	public NativeTextValue Version
+	{
+		get { return version; }
+		private set { version = value; }
+	}
+
+	public IReadOnlyList<string> GetNames()
+	{
+		return names;
+	}
+
+	private void SetNames(IReadOnlyList<string> value)
+	{
+		names = value;
+	}
+
+	/// <summary>
+	/// Reads, in order, a 32-bit header handle, a 16-bit body handle, six 16-bit sizes, a version
+	/// text and a list of names, so 4 + 2 + 6×2 = 18 bytes come before the first text. Moving any
+	/// read shifts every later field.
+	/// </summary>
+	public static ExportDescriptor Create(IBinaryStream stream, ResourceIndex resourceIndex, int index, OpCode owner)
+	{
+		ExportDescriptor descriptor = new ExportDescriptor();
+		// Layout info, index and owner come from the caller and are set before any stream read, so
+		// they never depend on the record bytes.
+		descriptor.SetLayoutInfo(resourceIndex);
+		descriptor.SetIndex(index);
+		descriptor.SetOwner(owner);
+		descriptor.SetHeaderBlock((ObjectHandle)stream.ReadUInt32());
+		descriptor.SetBodyBlock((BlockHandle)stream.ReadUInt16());
+		descriptor.SetFirstSize(stream.ReadUInt16());
+		descriptor.SetSecondSize(stream.ReadUInt16());
+		descriptor.SetThirdSize(stream.ReadUInt16());
+		descriptor.SetFourthSize(stream.ReadUInt16());
+		descriptor.SetFifthSize(stream.ReadUInt16());
+		descriptor.SetSixthSize(stream.ReadUInt16());
+		descriptor.Version = stream.ReadNativeText();
+
+		// The names list ends at the first null or empty text, which is consumed but not stored.
+		// If the first name is empty the result is an empty list, never null.
+		List<string> nameList = new List<string>();
+		string name = stream.ReadNativeText().GetText();
+		while (!string.IsNullOrEmpty(name))
+		{
+			nameList.Add(name);
+			name = stream.ReadNativeText().GetText();
+		}
+		descriptor.SetNames(nameList);
+		return descriptor;
+	}
+}
+
+/// <summary>
+/// Pairs a content kind given by the caller with one operand type token and a 16-bit flag word read
+/// from the stream.
+/// </summary>
+public sealed class OperandInstruction : ContentOwner
+{
+	public static readonly RecordKind2[] SupportedMnemonics = new RecordKind2[] { (RecordKind2)4097 };
+
+	private PrimitiveType primaryOperand;
+	private ElementFlags memoryRef;
+
+	public PrimitiveType GetPrimaryOperand()
+	{
+		return primaryOperand;
+	}
+
+	private void SetPrimaryOperand(PrimitiveType value)
+	{
+		primaryOperand = value;
+	}
+
+	public ElementFlags GetMemoryRef()
+	{
+		return memoryRef;
+	}
+
+	private void SetMemoryRef(ElementFlags value)
+	{
+		memoryRef = value;
+	}
+
+	public static OperandInstruction Create(IBinaryStream stream, RecordKind2 kind)
+	{
+		OperandInstruction instruction = new OperandInstruction();
+		instruction.SetContent(kind);
+		// PrimitiveType.FromToken reads from the same stream, so it must run before the flag word
+		// is read.
+		instruction.SetPrimaryOperand(PrimitiveType.FromToken(stream));
+		instruction.SetMemoryRef((ElementFlags)stream.ReadUInt16());
+		return instruction;
+	}
+}
+
+/// <summary>
+/// Fills three operands: a register taken from state.Vvvv, a register or memory operand from the
+/// ModRM fields, and an 8-bit immediate read last.
+/// </summary>
+internal sealed class ModRmMemoryEncoder : Encoder
+{
+	private readonly Register2 vvvvBase;
+	private readonly Register2 rmBase;
+	private readonly Operand code;
+	private readonly AddressingMode tupleType;
+
+	/// <summary>
+	/// Both register bases come from the one constructor argument, so operand 0 and a register-form
+	/// operand 1 are in the same register family.
+	/// </summary>
+	public ModRmMemoryEncoder(Register2 registerBase, Operand code, AddressingMode tupleType)
+	{
+		vvvvBase = registerBase;
+		rmBase = registerBase;
+		this.code = code;
+		this.tupleType = tupleType;
+	}
+
+	public override void Encode(Instruction instruction, ref CodeWriter2 writer)
+	{
+		ref Instruction.InstructionState state = ref instruction.State;
+		// The code is set before the validity checks, so an instruction marked invalid still
+		// carries this code and its operands.
+		writer.SetCode(code);
+		// The flag bits under mask 48, ORed with state.Aaa, are tested against InvalidCheckMask.
+		// Any overlap marks the instruction invalid, but decoding goes on.
+		if ((((uint)state.Flags & 48 | state.Aaa) & instruction.InvalidCheckMask) != 0)
+		{
+			instruction.SetInvalidInstruction();
+		}
+		// Register index is a plain offset from the base; for example, Vvvv 3 gives the register
+		// three places after vvvvBase.
+		writer.SetOp0Register((Register2)(state.Vvvv + (uint)vvvvBase));
+		// Mod 3 means the r/m field names a register; any other Mod value means a memory operand
+		// whose addressing bytes follow.
+		if (state.Mod == 3)
+		{
+			// Adding ExtraBaseRegisterBaseEvex to Rm lets the index reach past what Rm alone
+			// encodes.
+			writer.SetOp1Register((Register2)(state.Rm + state.ExtraBaseRegisterBaseEvex + (uint)rmBase));
+			// Only the register form tests the mask-16 flag bit a second time on its own; memory
+			// forms skip this check.
+			if (((uint)state.Flags & 16 & instruction.InvalidCheckMask) != 0)
+			{
+				instruction.SetInvalidInstruction();
+			}
+		}
+		else
+		{
+			writer.SetOp1Kind(OperandKind2.Memory);
+			// ReadOpMem consumes the addressing bytes using this encoder's tupleType, which is why
+			// the immediate is read only after it.
+			instruction.ReadOpMem(ref writer, tupleType);
+		}
+		writer.SetOp2Kind(OperandKind2.Immediate8);
+		// The immediate is the byte after all operand bytes; reading it earlier would take an
+		// addressing byte instead.
+		writer.SetImmediate8(instruction.ReadByte());
+	}
+}
+
+/// <summary>
+/// Chooses a 32- or 64-bit form from the flag under instruction.W64Mask, then writes an r/m operand
+/// of that width, a register from Reg, and an 8-bit immediate.
+/// </summary>
+internal sealed class SizedMemoryEncoder : Encoder
+{
+	private readonly Register2 regBase;
+	private readonly Operand code32;
+	private readonly Operand code64;
+	private readonly AddressingMode tupleType32;
+	private readonly AddressingMode tupleType64;
+
+	public SizedMemoryEncoder(Register2 regBase, Operand code32, Operand code64, AddressingMode tupleType32, AddressingMode tupleType64)
+	{
+		this.regBase = regBase;
+		this.code32 = code32;
+		this.code64 = code64;
+		this.tupleType32 = tupleType32;
+		this.tupleType64 = tupleType64;
+	}
+
+	public override void Encode(Instruction instruction, ref CodeWriter2 writer)
+	{
+		ref Instruction.InstructionState state = ref instruction.State;
+		// Unlike ModRmMemoryEncoder, this test also folds in state.VvvvInvalidCheck; this form
+		// takes no operand from Vvvv.
+		if ((((uint)state.Flags & 48 | state.VvvvInvalidCheck | state.Aaa) & instruction.InvalidCheckMask) != 0)
+		{
+			instruction.SetInvalidInstruction();
+		}
+		Register2 rmRegisterBase;
+		// One flag test picks both the code and the r/m register base. For example, Rm 2 with no
+		// extra base yields RAX+2 in the 64-bit form and EAX+2 in the 32-bit form.
+		if (((uint)state.Flags & instruction.W64Mask) != 0)
+		{
+			writer.SetCode(code64);
+			rmRegisterBase = Register2.RAX;
+		}
+		else
+		{
+			writer.SetCode(code32);
+			rmRegisterBase = Register2.EAX;
+		}
+		if (state.Mod == 3)
+		{
+			// The register form adds ExtraBaseRegisterBase, not the EVEX base used by
+			// ModRmMemoryEncoder.
+			writer.SetOp0Register((Register2)(state.Rm + state.ExtraBaseRegisterBase + (uint)rmRegisterBase));
+		}
+		else
+		{
+			writer.SetOp0Kind(OperandKind2.Memory);
+			// The same mask is tested again so the memory tuple type matches the width chosen for
+			// the code; both branches must stay in step.
+			if (((uint)state.Flags & instruction.W64Mask) != 0)
+			{
+				instruction.ReadOpMem(ref writer, tupleType64);
+			}
+			else
+			{
+				instruction.ReadOpMem(ref writer, tupleType32);
+			}
+		}
+		// Operand 1 adds both extra register bases to Reg and regBase, so its register family
+		// comes from the constructor, not from the operand width.
+		writer.SetOp1Register((Register2)(state.Reg + state.ExtraRegisterBase + state.ExtraRegisterBaseEvex + (uint)regBase));
+		writer.SetOp2Kind(OperandKind2.Immediate8);
+		writer.SetImmediate8(instruction.ReadByte());
+	}
+}
+
+/// <summary>
+/// Node with no payload: Create reads nothing from the stream and only records layout info, index
+/// and owner.
+/// </summary>
+public sealed class BasicInstruction : SequenceNode
+{
+	public static readonly OpCode[] ShortCodes = new OpCode[] { (OpCode)6, (OpCode)4430 };
+
+	public static BasicInstruction Create(IBinaryStream stream, ResourceIndex resourceIndex, int index, OpCode owner)
+	{
+		BasicInstruction instruction = new BasicInstruction();
+		instruction.SetLayoutInfo(resourceIndex);
+		instruction.SetIndex(index);
+		instruction.SetOwner(owner);
+		return instruction;
+	}
+}
+
+/// <summary>
+/// Colours by distance: the colour at a layout origin depends on how far it is from a centre point
+/// placed inside the bounds by offset.
+/// </summary>
+public sealed class AnchoredLabel : RenderableItem, IPaintable, ILayoutElement, IItemSource2<ILayoutElement>
+{
+	private Anchor anchor;
+	/// <summary>
+	/// Offset is a fraction of width and height; the default of 0.5, 0.5 puts the centre in the
+	/// middle of the bounds.
+	/// </summary>
+	private PointF offset = new PointF(0.5f, 0.5f);
+
+	public AnchoredLabel() : base(1f, 1f)
+	{
+	}
+
+	public AnchoredLabel(Anchor anchor) : base(1f, 1f)
+	{
+		SetAnchor(anchor);
+	}
+
+	public AnchoredLabel(PointF offset, Anchor anchor) : base(1f, 1f)
+	{
+		SetOffset(offset);
+		SetAnchor(anchor);
+	}
+
+	public PointF GetOffset()
+	{
+		return offset;
+	}
+
+	public void SetOffset(PointF value)
+	{
+		offset = value;
+	}
+
+	public Anchor GetAnchor()
+	{
+		return anchor;
+	}
+
+	public void SetAnchor(Anchor value)
+	{
+		anchor = value;
+	}
+
+	/// <summary>
+	/// Returns the anchor's colour at distance/maxDistance, where maxDistance is the farthest
+	/// corner from the centre, so points inside the bounds map to 0..1. Example: bounds 0,0,100,50
+	/// with the default offset give centre 50,25 and maxDistance √3125 ≈ 55.9; an origin at the
+	/// centre gives 0 and one at a corner gives 1.
+	/// </summary>
+	protected override ArgbColor BuildGeometry(RectangleF bounds, ElementLayout layout)
+	{
+		// A null anchor returns transparent before any distance is computed.
+		if (GetAnchor() == null)
+		{
+			return ArgbColor.Transparent();
+		}
+		PointF center = new PointF(bounds.X + bounds.Width * GetOffset().X, bounds.Y + bounds.Height * GetOffset().Y);
+		// All four corners are measured because an off-centre offset changes which corner is
+		// farthest. With zero-size bounds maxDistance is 0, and the float division yields NaN or
+		// infinity, which is passed to ColorAt unchanged.
+		float maxDistance = Math.Max(
+			Math.Max(
+				Math.Max(
+					GeometryHelper.Distance(bounds.Location, center),
+					GeometryHelper.Distance(new PointF(bounds.X + bounds.Width, bounds.Y), center)),
+				GeometryHelper.Distance(new PointF(bounds.X, bounds.Y + bounds.Height), center)),
+			GeometryHelper.Distance(new PointF(bounds.X + bounds.Width, bounds.Y + bounds.Height), center));
+		float ratio = GeometryHelper.Distance(layout.Origin(), center) / maxDistance;
+		return GetAnchor().ColorAt(ratio);
+	}
+}
+
+internal static class OperandSelector
+{
+	/// <summary>
+	/// Maps a position 0–15 to a setting converted to byte and uses it to index options. Positions
+	/// 0, 1, 8 and 9 always pick options[0], and any other position throws
+	/// InvalidOperationException. Example: index 4 with GetShape() converting to 2 returns
+	/// options[2]; options must be long enough for every value a setting can take.
+	/// </summary>
+	public static KeyDescriptor SelectOperand(ProfileSettings settings, int index, KeyDescriptor[] options)
+	{
+		int selected;
+		switch (index)
+		{
+			case 0:
+				selected = 0;
+				break;
+			case 1:
+				selected = 0;
+				break;
+			case 2:
+				selected = (byte)settings.GetAlign();
+				break;
+			case 3:
+				selected = (byte)settings.GetLayout();
+				break;
+			case 4:
+				selected = (byte)settings.GetShape();
+				break;
+			case 5:
+				selected = (byte)settings.GetStyle();
+				break;
+			case 6:
+				selected = (byte)settings.GetScale();
+				break;
+			case 7:
+				selected = (byte)settings.GetTone();
+				break;
+			case 8:
+				selected = 0;
+				break;
+			case 9:
+				selected = 0;
+				break;
+			case 10:
+				selected = (byte)settings.GetSide();
+				break;
+			case 11:
+				selected = (byte)settings.GetEdge();
+				break;
+			case 12:
+				selected = (byte)settings.GetRole();
+				break;
+			case 13:
+				selected = (byte)settings.GetFormat();
+				break;
+			case 14:
+				selected = (byte)settings.GetPhase();
+				break;
+			case 15:
+				selected = (byte)settings.GetCorner();
+				break;
+			default:
+				throw new InvalidOperationException();
+		}
+		return options[selected];
+	}
+}
+
+/// <summary>
+/// Keeps text and converts it to a value of the kind in Type on every read; nothing parsed is
+/// cached.
+/// </summary>
+public sealed class TypedValue : ValidatedValue
+{
+	private ValueKind type;
+
+	public override object ObjectValue
+	{
+		get { return Value; }
+		set { Value = value; }
+	}
+
+	/// <summary>
+	/// Reading throws FormatException with the parser's message when parsing fails. Writing stores
+	/// the value's ToString() text, or null for a null value.
+	/// </summary>
+	public object Value
+	{
+		get
+		{
+			string error = TryParse(out object value);
+			if (string.IsNullOrEmpty(error))
+			{
+				return value;
+			}
+			throw new FormatException(error);
+		}
+		set
+		{
+			SetValue(value);
+		}
+	}
+
+	public ValueKind Type
+	{
+		get { return type; }
+		set { type = value; }
+	}
+
+	/// <summary>
+	/// Produces the same text as the Value setter but passes it to SetTextSilently instead of
+	/// assigning StringValue.
+	/// </summary>
+	public void Assign(object value)
+	{
+		SetTextSilently(FormatValue(value));
+	}
+
+	private void SetValue(object value)
+	{
+		StringValue = FormatValue(value);
+	}
+
+	private static string FormatValue(object value)
+	{
+		if (value == null)
+		{
+			return null;
+		}
+		return value.ToString();
+	}
+
+	/// <summary>
+	/// Returns null or empty on success and a message otherwise. Each integer kind is given its
+	/// type's full range, and hex and decimal kinds share one parser call. A Type matching no case
+	/// leaves both value and error null, which Value returns as a successful null.
+	/// </summary>
+	private string TryParse(out object value)
+	{
+		value = null;
+		string error = null;
+		switch (Type)
+		{
+			case ValueKind.ByteHex:
+			case ValueKind.Byte:
+				value = NumberParser.ParseByte(StringValue, 0, 255, out error);
+				break;
+			case ValueKind.SByte:
+				value = NumberParser.ParseSByte(StringValue, -128, 127, out error);
+				break;
+			case ValueKind.Int16Hex:
+			case ValueKind.Int16:
+				value = NumberParser.ParseInt16(StringValue, -32768, 32767, out error);
+				break;
+			case ValueKind.UInt16:
+				value = NumberParser.ParseUInt16(StringValue, 0, 65535, out error);
+				break;
+			case ValueKind.Int32Hex:
+			case ValueKind.Int32:
+				value = NumberParser.ParseInt32(StringValue, int.MinValue, int.MaxValue, out error);
+				break;
+			case ValueKind.UInt32:
+				value = NumberParser.ParseUInt32(StringValue, 0u, uint.MaxValue, out error);
+				break;
+			case ValueKind.Int64Hex:
+			case ValueKind.Int64:
+				value = NumberParser.ParseInt64(StringValue, long.MinValue, long.MaxValue, out error);
+				break;
+			case ValueKind.UInt64:
+				value = NumberParser.ParseUInt64(StringValue, 0ul, ulong.MaxValue, out error);
+				break;
+			case ValueKind.Float:
+				value = NumberParser.ParseSingle(StringValue, out error);
+				break;
+			case ValueKind.Double:
+				value = NumberParser.ParseDouble(StringValue, out error);
+				break;
+			case ValueKind.Bits:
+				try
+				{
+					// Only FormatException is caught here; other exceptions from BitsParser leave
+					// TryParse and are handled by GetValidationError.
+					value = BitsParser.Parse(StringValue);
+				}
+				catch (FormatException)
+				{
+					error = $"{ResourceStringTable.GetString(105091639)}{value}{ResourceStringTable.GetString(105091660)}";
+				}
+				break;
+			case ValueKind.ByteArray:
+				value = NumberParser.ParseBytes(StringValue, out error);
+				break;
+			case ValueKind.String:
+			case ValueKind.UnicodeString:
+				// String kinds accept any text unchanged, including null, and never produce an
+				// error.
+				value = StringValue;
+				break;
+		}
+		return error;
+	}
+
+	/// <summary>
+	/// Same parse as Value, but it does not throw on bad text; the message is returned and value is
+	/// set either way.
+	/// </summary>
+	public override string ParseText(out object value)
+	{
+		string error = TryParse(out object parsed);
+		value = parsed;
+		return error;
+	}
+
+	/// <summary>
+	/// Any exception escaping TryParse becomes a message: the exception's own text if it has one,
+	/// otherwise a resource format filled with StringValue.
+	/// </summary>
+	protected override string GetValidationError()
+	{
+		try
+		{
+			return TryParse(out _);
+		}
+		catch (Exception ex)
+		{
+			if (!string.IsNullOrEmpty(ex.Message))
+			{
+				return ex.Message;
+			}
+			return string.Format(StringResources.GetText066(), StringValue);
+		}
+	}
+}
+
+/// <summary>
+/// Tree node that keeps the range it was built from and passes that range's length to the base.
+/// </summary>
+public sealed class NamedInstruction : NodeTreeView
+{
+	private readonly ItemRange instruction;
+
+	internal NamedInstruction(ElementCache cache, PrimitiveType type, ItemRange range, ElementFlags flags) : base(cache, type, range, flags, range.GetLength())
+	{
+		instruction = range;
+	}
+
+	public ItemRange GetInstruction()
+	{
+		return instruction;
+	}
+
+	/// <summary>
+	/// Three content kinds get a string built from resource text, Name and GetAddress(). They share
+	/// the middle and closing text and differ only in the leading text; all other kinds use the
+	/// base ToString().
+	/// </summary>
+	public override string ToString()
+	{
+		if (GetInstruction().GetContent() == (RecordKind2)5380)
+		{
+			return $"{ResourceStringTable.GetString(104906853)}{Name}{ResourceStringTable.GetString(104993016)}{GetAddress()}{ResourceStringTable.GetString(105045980)}";
+		}
+		if (GetInstruction().GetContent() == (RecordKind2)5381)
+		{
+			return $"{ResourceStringTable.GetString(104906870)}{Name}{ResourceStringTable.GetString(104993016)}{GetAddress()}{ResourceStringTable.GetString(105045980)}";
+		}
+		if (GetInstruction().GetContent() == (RecordKind2)5401)
+		{
+			return $"{ResourceStringTable.GetString(104907648)}{Name}{ResourceStringTable.GetString(104993016)}{GetAddress()}{ResourceStringTable.GetString(105045980)}";
+		}
+		return base.ToString();
+	}
+}
+
+/// <summary>
+/// Per-address trace entry: the address, register and FPU snapshots and the two stack dictionaries
+/// are readonly references. The hit count and the selected stack register change and raise
+/// notifications.
+/// </summary>
+public abstract class InstructionTrace : Base2
+{
+	private readonly ulong address;
+	private readonly RegisterSnapshot registers;
+	private readonly RegisterFile fpu;
+	private StackRegister selectedStackRegister;
+	private uint hits;
+	private readonly Dictionary<int, long> stackValuesRsp;
+	private readonly Dictionary<int, long> stackValuesRbp;
+
+	public abstract void Refresh();
+
+	[Browsable(false)]
+	public abstract CodeWriter2 Instruction { get; }
+
+	[TypeConverter(typeof(NumericToStringConverter))]
+	public ulong Address
+	{
+		get { return address; }
+	}
+
+	public uint Hits
+	{
+		get { return hits; }
+		// The count is stored at once, but the change notification is queued with BeginInvoke and
+		// runs on the dispatcher's thread later. Every assignment notifies, even of the same
+		// value, and none is raised when Application.Current is null.
+		set
+		{
+			hits = value;
+			Application.Current?.Dispatcher.BeginInvoke(new Action(NotifyHitsChanged));
+		}
+	}
+
+	[Browsable(false)]
+	public RegisterSnapshot Registers
+	{
+		get { return registers; }
+	}
+
+	[Browsable(false)]
+	public RegisterFile FPU
+	{
+		get { return fpu; }
+	}
+
+	[Browsable(false)]
+	public StackRegister SelectedStackRegister
+	{
+		get { return selectedStackRegister; }
+		// Assigning the current value does nothing. Otherwise two property notifications are
+		// raised, after which SelectedStackValues reads from the new selection.
+		set
+		{
+			if (value == selectedStackRegister)
+			{
+				return;
+			}
+			selectedStackRegister = value;
+			RaisePropertyChanged(ResourceStringTable.GetString(105000284));
+			RaisePropertyChanged(ResourceStringTable.GetString(105000312));
+		}
+	}
+
+	[Browsable(false)]
+	public Dictionary<int, long> SelectedStackValues
+	{
+		get
+		{
+			// The default StackRegister value selects StackValuesRbp; any other value selects
+			// StackValuesRsp.
+			if (selectedStackRegister == default)
+			{
+				return StackValuesRbp;
+			}
+			return StackValuesRsp;
+		}
+	}
+
+	[Browsable(false)]
+	public Dictionary<int, long> StackValuesRsp
+	{
+		get { return stackValuesRsp; }
+	}
+
+	[Browsable(false)]
+	public Dictionary<int, long> StackValuesRbp
+	{
+		get { return stackValuesRbp; }
+	}
+
+	private void NotifyHitsChanged()
+	{
+		RaisePropertyChanged(ResourceStringTable.GetString(105000086));
+	}
+}
+
+/// <summary>
+/// Writes the same resource text for every instruction and never reads the instruction argument.
+/// </summary>
+internal sealed class LiteralEncoder : EncodingBase
+{
+	public override void Encode(CodeWriter writer, in CodeWriter2 instruction)
+	{
+		writer.Text = ResourceStringTable.GetString(105066486);
+	}
+}
+
+/// <summary>
+/// Each helper throws one fixed exception and never returns, as [DoesNotReturn] tells nullable flow
+/// analysis. Some name ids are shared: ThrowArgumentNull5 and ThrowOutOfRange1 use the same one,
+/// and so do ThrowArgumentNull2 and ThrowOutOfRange13.
+/// </summary>
+internal static class ThrowHelpers
+{
+	[DoesNotReturn]
+	internal static void ThrowArgumentException()
+	{
+		throw new ArgumentException();
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowInvalidOperation()
+	{
+		throw new InvalidOperationException();
+	}
+
+	/// <summary>
+	/// The single string passed to ArgumentNullException is the parameter name, not the message, so
+	/// the framework supplies the message text.
+	/// </summary>
+	[DoesNotReturn]
+	internal static void ThrowArgumentNull1()
+	{
+		throw new ArgumentNullException(ResourceStringTable.GetString(105062476));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowArgumentNull2()
+	{
+		throw new ArgumentNullException(ResourceStringTable.GetString(105042978));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowArgumentNull3()
+	{
+		throw new ArgumentNullException(ResourceStringTable.GetString(105062493));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowArgumentNull4()
+	{
+		throw new ArgumentNullException(ResourceStringTable.GetString(105062510));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowArgumentNull5()
+	{
+		throw new ArgumentNullException(ResourceStringTable.GetString(105045419));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowArgumentNull6()
+	{
+		throw new ArgumentNullException(ResourceStringTable.GetString(105112490));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowArgumentNull7()
+	{
+		throw new ArgumentNullException(ResourceStringTable.GetString(105062520));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowArgumentNull8()
+	{
+		throw new ArgumentNullException(ResourceStringTable.GetString(105063305));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowArgumentNull9()
+	{
+		throw new ArgumentNullException(ResourceStringTable.GetString(105063317));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowArgumentNull10()
+	{
+		throw new ArgumentNullException(ResourceStringTable.GetString(105063330));
+	}
+
+	/// <summary>
+	/// The out-of-range helpers also pass only a parameter name, so their message is the framework
+	/// default for ArgumentOutOfRangeException.
+	/// </summary>
+	[DoesNotReturn]
+	internal static void ThrowOutOfRange1()
+	{
+		throw new ArgumentOutOfRangeException(ResourceStringTable.GetString(105045419));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowOutOfRange2()
+	{
+		throw new ArgumentOutOfRangeException(ResourceStringTable.GetString(105063343));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowOutOfRange3()
+	{
+		throw new ArgumentOutOfRangeException(ResourceStringTable.GetString(105063355));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowOutOfRange4()
+	{
+		throw new ArgumentOutOfRangeException(ResourceStringTable.GetString(105063367));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowOutOfRange5()
+	{
+		throw new ArgumentOutOfRangeException(ResourceStringTable.GetString(105063376));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowOutOfRange6()
+	{
+		throw new ArgumentOutOfRangeException(ResourceStringTable.GetString(105063394));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowOutOfRange7()
+	{
+		throw new ArgumentOutOfRangeException(ResourceStringTable.GetString(105063419));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowOutOfRange8()
+	{
+		throw new ArgumentOutOfRangeException(ResourceStringTable.GetString(105063178));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowOutOfRange9()
+	{
+		throw new ArgumentOutOfRangeException(ResourceStringTable.GetString(105063195));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowOutOfRange10()
+	{
+		throw new ArgumentOutOfRangeException(ResourceStringTable.GetString(105063206));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowOutOfRange11()
+	{
+		throw new ArgumentOutOfRangeException(ResourceStringTable.GetString(105063220));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowOutOfRange12()
+	{
+		throw new ArgumentOutOfRangeException(ResourceStringTable.GetString(105063239));
+	}
+
+	[DoesNotReturn]
+	internal static void ThrowOutOfRange13()
+	{
+		throw new ArgumentOutOfRangeException(ResourceStringTable.GetString(105042978));
+	}
+}

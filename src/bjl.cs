@@ -1,0 +1,796 @@
+/*
+ * Turns instruction descriptions into calls on a CodeWriter2 through a set of Encoder and
+ * TableEntry subclasses. Each one reads the InstructionState reached by ref through
+ * instruction.mqz, picks an Operand code by width or flag bits, and then writes registers, a
+ * memory operand or an immediate to the writer passed by ref. Some of them also set bits in
+ * mqz.mtg or call back into the instruction (msg, msi, msj) while encoding. NativeTextValue
+ * decodes a MemoryBuffer lazily as UTF-8 or UTF-16 and caches the string. InputDialogViewModel
+ * checks Text with caller-supplied functions and records Ok or Cancel before invoking CloseAction,
+ * and GammaCorrection raises channel fractions to reciprocal exponents.
+ */
+using System;
+using System.Text;
+using System.Windows;
+using System.Windows.Media;
+using App;
+
+/// <summary>
+/// Sends two kinds of instruction to instruction.msj: those with mrk set and those whose mqz.msy is
+/// 3. Every other instruction is passed to the wrapped fallback entry, so fallback never sees the
+/// first two kinds.
+/// </summary>
+internal sealed class PrefixAwareEmitter : Encoder
+{
+    private readonly TableEntry fallback;
+
+    public PrefixAwareEmitter(TableEntry fallback) {
+        // A null fallback is refused here, so Encode can call it without a null check.
+        this.fallback = fallback ?? throw new ArgumentNullException(ResourceStringTable.GetString(105068718));
+    }
+
+    public override void Encode(Instruction instruction, ref CodeWriter2 writer) {
+        if (instruction.mrk)
+        {
+            instruction.msj(ref writer);
+            return;
+        }
+
+        if (instruction.mqz.msy == 3u)
+        {
+            instruction.msj(ref writer);
+            return;
+        }
+
+        fallback.Encode(instruction, ref writer);
+    }
+}
+internal sealed class CacheWritebackEmitter : TableEntry
+{
+    public override void Encode(Instruction instruction, ref CodeWriter2 writer) {
+        // Writes Wbinvd alone when bit 16384 is set in mrb or when mth is not AddressMode 2; only
+        // the remaining case gets the mse call.
+        if ((instruction.mrb & (EmitFlags)16384u) != 0 || instruction.mqz.mth != (AddressMode)2u)
+        {
+            writer.aeez(Operand.Wbinvd);
+            return;
+        }
+
+        // mse runs before Wbnoinvd is written, so anything it writes comes first on the writer.
+        instruction.mse(ref writer);
+        writer.aeez(Operand.Wbnoinvd);
+    }
+}
+internal static class VisualTreeHelpers
+{
+    /// <summary>
+    /// Walks up the visual tree one GetParent call at a time and returns the first ancestor that is
+    /// a TrainerPage2. The element itself is never tested, and null is returned once the root is
+    /// passed. The recursion is as deep as the distance to the match or to the root.
+    /// </summary>
+    internal static TrainerPage2? FindVisualAncestor(DependencyObject element) {
+        DependencyObject parent = VisualTreeHelper.GetParent(element);
+        if (parent == null)
+        {
+            return null;
+        }
+
+        TrainerPage2 page = parent as TrainerPage2;
+        if (page != null)
+        {
+            return page;
+        }
+
+        return FindVisualAncestor(parent);
+    }
+}
+internal sealed class IndexState
+{
+    public int Offset;
+
+    public int Length;
+
+    /// <summary>
+    /// Starts at -1 rather than the default 0 that the other fields get.
+    /// </summary>
+    public int CurrentIndex = -1;
+
+    public int Depth;
+
+    public IndexState() {
+    }
+}
+internal sealed class MemoryOperandEncoder8 : TableEntry
+{
+    private readonly Operand code;
+
+    private readonly Register2 register;
+
+    public MemoryOperandEncoder8(Operand code, Register2 register) {
+        this.code = code;
+        this.register = register;
+    }
+
+    /// <summary>
+    /// Writes code and register, copies mtb into mra, and then picks one of three layouts from mtp:
+    /// kind 2 writes aehd(4), sets flag 512 in mtg and writes the mrv value twice; kind 1 writes
+    /// aehd(3) and one mrv value; any other kind writes aehd(2) and the mru value. Every path ends
+    /// with aegl(Memory).
+    /// </summary>
+    public override void Encode(Instruction instruction, ref CodeWriter2 writer) {
+        ref InstructionState state = ref instruction.mqz;
+        writer.aeez(code);
+        writer.aejr(register);
+        instruction.mra = state.mtb;
+        if (state.mtp == (OperandKind)2)
+        {
+            writer.aehd(4u);
+            state.mtg |= (InstructionFlags)512u;
+            writer.aehs(instruction.mrv());
+            writer.aeht(instruction.mrv());
+            writer.aegl(OperandKind2.Memory);
+            return;
+        }
+
+        if (state.mtp == (OperandKind)1)
+        {
+            writer.aehd(3u);
+            writer.aehs(instruction.mrv());
+            writer.aegl(OperandKind2.Memory);
+            return;
+        }
+
+        writer.aehd(2u);
+        writer.aehs(instruction.mru());
+        writer.aegl(OperandKind2.Memory);
+    }
+}
+internal sealed class ArithmeticEncoder : Encoder
+{
+    private readonly Operand code16;
+
+    private readonly Operand code32;
+
+    private readonly Operand code64;
+
+    private readonly EncodingFlags encodingFlags;
+
+    /// <summary>
+    /// With this constructor encodingFlags keeps its default of zero, so Encode never calls msc and
+    /// adds no bit to mtg.
+    /// </summary>
+    public ArithmeticEncoder(Operand code16, Operand code32, Operand code64) {
+        this.code16 = code16;
+        this.code32 = code32;
+        this.code64 = code64;
+    }
+
+    public ArithmeticEncoder(Operand code16, Operand code32, Operand code64, EncodingFlags encodingFlags) {
+        this.code16 = code16;
+        this.code32 = code32;
+        this.code64 = code64;
+        this.encodingFlags = encodingFlags;
+    }
+
+    public override void Encode(Instruction instruction, ref CodeWriter2 writer) {
+        ref InstructionState state = ref instruction.mqz;
+        // Width selection: mto 1 takes code32, mto 2 takes code64, and any other value, 0
+        // included, falls back to code16.
+        if (state.mto == (OperandKind)1)
+        {
+            writer.aeez(code32);
+        }
+        else if (state.mto == (OperandKind)2)
+        {
+            writer.aeez(code64);
+        }
+        else
+        {
+            writer.aeez(code16);
+        }
+
+        if (state.msy == 3u)
+        {
+            // The register number is mta + mte offset by a per-width base of 37, 53 or 21, the
+            // same choice made for the code. For example, mta 1 and mte 2 with mto 1 give
+            // Register2 value 40.
+            uint num = state.mta + state.mte;
+            if (state.mto == (OperandKind)1)
+            {
+                writer.aejr((Register2)(num + 37u));
+            }
+            else if (state.mto == (OperandKind)2)
+            {
+                writer.aejr((Register2)(num + 53u));
+            }
+            else
+            {
+                writer.aejr((Register2)(num + 21u));
+            }
+        }
+        else
+        {
+            writer.aegh(OperandKind2.Memory);
+            instruction.mso(ref writer);
+            // Only the low two bits of encodingFlags trigger the msc call.
+            if ((encodingFlags & (EncodingFlags)3u) != 0)
+            {
+                instruction.msc(ref writer, encodingFlags);
+            }
+
+            // Bit 8 of encodingFlags shifted left by 10 becomes bit 8192 of mtg; any other flag
+            // bits add nothing here. For example, encodingFlags 9 gives 9 & 8 = 8, and 8 << 10 =
+            // 8192.
+            state.mtg |= (InstructionFlags)(((uint)encodingFlags & 8u) << 10);
+        }
+
+        // Register and memory forms both end with an 8-bit immediate taken from mrt.
+        writer.aegl(OperandKind2.Immediate8);
+        writer.aehy(instruction.mrt());
+    }
+}
+internal sealed class RelativeBranchEncoder : Encoder
+{
+    private readonly Register2 firstRegisterBase;
+
+    private readonly Register2 memoryRegisterBase;
+
+    private readonly Register2 secondRegisterBase;
+
+    private readonly Operand code;
+
+    public RelativeBranchEncoder(Register2 firstRegisterBase, Register2 memoryRegisterBase, Register2 secondRegisterBase, Operand code) {
+        this.firstRegisterBase = firstRegisterBase;
+        this.memoryRegisterBase = memoryRegisterBase;
+        this.secondRegisterBase = secondRegisterBase;
+        this.code = code;
+    }
+
+    public override void Encode(Instruction instruction, ref CodeWriter2 writer) {
+        ref InstructionState state = ref instruction.mqz;
+        writer.aeez(code);
+        // num, the sum msz + mtc, is kept because it is compared with the memory operand's
+        // register below.
+        int num = (int)(state.msz + state.mtc);
+        writer.aejr((Register2)(num + (int)firstRegisterBase));
+        // The second register is mti added to secondRegisterBase, written through aejx rather than
+        // aejr.
+        writer.aejx((Register2)(state.mti + (uint)secondRegisterBase));
+        if (state.msy == 3u)
+        {
+            // With msy 3 there is no memory operand, so msg is called and nothing more is written.
+            instruction.msg();
+            return;
+        }
+
+        writer.aegl(OperandKind2.Memory);
+        instruction.msr(ref writer, memoryRegisterBase, (AddressingMode)0);
+        if (instruction.mrc != 0)
+        {
+            // Reduces the writer's aejm value to a 0 to 31 index by subtracting 77 and masking;
+            // subtraction binds before &, so a value below 77 wraps and is still masked into
+            // range. For example, 80 gives 3 and 76 gives 31.
+            uint num2 = (uint)writer.aejm() - 77u & 0x1Fu;
+            // msg is called when any two of the first register index, mti and that memory index
+            // are equal; this check runs only when mrc is nonzero.
+            if (num == num2 || state.mti == num2 || num == state.mti)
+            {
+                instruction.msg();
+            }
+        }
+    }
+}
+internal sealed class AccumulatorEncoder3 : Encoder
+{
+    private readonly Operand code32;
+
+    private readonly Operand code64;
+
+    public AccumulatorEncoder3(Operand code32, Operand code64) {
+        this.code32 = code32;
+        this.code64 = code64;
+    }
+
+    public override void Encode(Instruction instruction, ref CodeWriter2 writer) {
+        ref InstructionState state = ref instruction.mqz;
+        // msg is called here when mtj and mrc share a bit, but encoding carries on afterwards
+        // rather than stopping.
+        if ((state.mtj & instruction.mrc) != 0)
+        {
+            instruction.msg();
+        }
+
+        Register2 baseRegister;
+        // A shared bit between mtg and mrd selects the 64-bit code with RAX as base; otherwise the
+        // 32-bit code with EAX is used. The same base offsets both registers below.
+        if (((uint)state.mtg & instruction.mrd) != 0)
+        {
+            writer.aeez(code64);
+            baseRegister = Register2.RAX;
+        }
+        else
+        {
+            writer.aeez(code32);
+            baseRegister = Register2.EAX;
+        }
+
+        writer.aejr((Register2)(state.msz + state.mtc + (uint)baseRegister));
+        if (state.msy == 3u)
+        {
+            // With msy 3 the second register is mta + mte past the chosen base; otherwise a memory
+            // operand is written through mso.
+            writer.aeju((Register2)(state.mta + state.mte + (uint)baseRegister));
+        }
+        else
+        {
+            writer.aegl(OperandKind2.Memory);
+            instruction.mso(ref writer);
+        }
+
+        writer.aego(OperandKind2.Immediate8);
+        writer.aehy(instruction.mrt());
+    }
+}
+internal sealed class ConditionalEncoder : TableEntry
+{
+    private readonly TableEntry defaultEntry;
+
+    private readonly TableEntry prefixedEntry;
+
+    public ConditionalEncoder(TableEntry defaultEntry, TableEntry prefixedEntry) {
+        this.defaultEntry = defaultEntry;
+        this.prefixedEntry = prefixedEntry;
+    }
+
+    /// <summary>
+    /// Chooses prefixedEntry when mrk is set and defaultEntry otherwise. When the chosen entry
+    /// reports zno, msi is called on the instruction before that entry encodes it.
+    /// </summary>
+    public override void Encode(Instruction instruction, ref CodeWriter2 writer) {
+        TableEntry entry;
+        if (instruction.mrk)
+        {
+            entry = prefixedEntry;
+        }
+        else
+        {
+            entry = defaultEntry;
+        }
+
+        if (entry.zno)
+        {
+            instruction.msi();
+        }
+
+        entry.Encode(instruction, ref writer);
+    }
+}
+internal sealed class DivisionEncoder : TableEntry
+{
+    private readonly Operand code16;
+
+    private readonly Operand code32;
+
+    public DivisionEncoder(Operand code16, Operand code32) {
+        this.code16 = code16;
+        this.code32 = code32;
+    }
+
+    public override void Encode(Instruction instruction, ref CodeWriter2 writer) {
+        // Any nonzero mto, including 2, takes the 32-bit code with EAX; only 0 takes the 16-bit
+        // code with AX. DX is written as the second register in both cases.
+        if (instruction.mqz.mto != (OperandKind)0)
+        {
+            writer.aeez(code32);
+            writer.aejr(Register2.EAX);
+        }
+        else
+        {
+            writer.aeez(code16);
+            writer.aejr(Register2.AX);
+        }
+
+        writer.aeju(Register2.DX);
+    }
+}
+internal sealed class OperandCopyEncoder : Encoder
+{
+    private readonly Operand code;
+
+    private readonly Operand alternateCode;
+
+    public OperandCopyEncoder(Operand code, Operand alternateCode) {
+        this.code = code;
+        this.alternateCode = alternateCode;
+    }
+
+    /// <summary>
+    /// Both codes are the same here, so the 128 flag in mtg makes no difference to the output.
+    /// </summary>
+    public OperandCopyEncoder(Operand code) {
+        this.code = code;
+        alternateCode = code;
+    }
+
+    public override void Encode(Instruction instruction, ref CodeWriter2 writer) {
+        ref InstructionState state = ref instruction.mqz;
+        if ((state.mtg & (InstructionFlags)128u) != 0)
+        {
+            writer.aeez(alternateCode);
+        }
+        else
+        {
+            writer.aeez(code);
+        }
+
+        // With msy 3, msg is called and no memory operand is written.
+        if (state.msy == 3u)
+        {
+            instruction.msg();
+            return;
+        }
+
+        writer.aegh(OperandKind2.Memory);
+        instruction.mso(ref writer);
+    }
+}
+public partial struct NativeTextValue
+{
+    private HexValueFlags flags;
+
+    private string cachedText;
+
+    private readonly MemoryBuffer buffer;
+
+    public NativeTextValue(MemoryBuffer buffer, HexValueFlags flags) {
+        this = default(NativeTextValue);
+        this.buffer = buffer;
+        this.flags = flags;
+        cachedText = null;
+    }
+
+    public NativeTextValue(string text) {
+        this = default(NativeTextValue);
+        cachedText = text;
+    }
+
+    public readonly MemoryBuffer GetSource() {
+        return buffer;
+    }
+
+    /// <summary>
+    /// Text already held in cachedText decides the answer directly. Otherwise an empty buffer
+    /// counts as empty. With flags 0 a zero first byte is enough; with other flags, fewer than two
+    /// bytes counts as empty and both of the first two bytes must be zero. The pointer is read when
+    /// present, and Bytes is used otherwise.
+    /// </summary>
+    public unsafe bool IsEmpty() {
+        if (cachedText != null)
+        {
+            return cachedText == string.Empty;
+        }
+
+        if (GetSource().IsEmpty())
+        {
+            return true;
+        }
+
+        if ((int)flags == 0)
+        {
+            if (GetSource().GetPointer() != null)
+            {
+                return *GetSource().GetPointer() == 0;
+            }
+
+            return GetSource().Bytes[0] == 0;
+        }
+
+        if (GetSource().GetLength() < 2)
+        {
+            return true;
+        }
+
+        if (GetSource().GetPointer() != null)
+        {
+            if (*GetSource().GetPointer() == 0)
+            {
+                return GetSource().GetPointer()[1] == 0;
+            }
+
+            return false;
+        }
+
+        if (GetSource().Bytes[0] == 0)
+        {
+            return GetSource().Bytes[1] == 0;
+        }
+
+        return false;
+    }
+
+    /// <summary>
+    /// Decodes once and keeps the string in this struct value; a copy made before the first call
+    /// does not share the cached text and will decode again.
+    /// </summary>
+    public string GetText() {
+        string text = cachedText;
+        if (text == null)
+        {
+            text = Decode();
+            cachedText = text;
+        }
+
+        return text;
+    }
+
+    public override string ToString() {
+        return GetText();
+    }
+
+    private unsafe string Decode() {
+        if (GetSource().IsEmpty())
+        {
+            return string.Empty;
+        }
+
+        if (GetSource().GetPointer() == null)
+        {
+            return Decode(GetSource().Bytes, flags);
+        }
+
+        return Decode(GetSource().GetPointer(), GetSource().GetLength(), flags);
+    }
+
+    private unsafe static string Decode(byte* bytes, int length, HexValueFlags flags) {
+        // Only HexValueFlags.Unicode selects UTF-16; any other value, 0 included, decodes as
+        // UTF-8.
+        if ((int)flags != 0 && flags == HexValueFlags.Unicode)
+        {
+            return Encoding.Unicode.GetString(bytes, length);
+        }
+
+        return Encoding.UTF8.GetString(bytes, length);
+    }
+
+    private static string Decode(byte[] bytes, HexValueFlags flags) {
+        if ((int)flags != 0 && flags == HexValueFlags.Unicode)
+        {
+            return Encoding.Unicode.GetString(bytes);
+        }
+
+        return Encoding.UTF8.GetString(bytes);
+    }
+}
+internal sealed class InputDialogViewModel : ViewModelBase, IDialogResult<DialogChoice>
+{
+    public InputDialogWindow Owner;
+
+    private readonly string labelMessage;
+
+    private readonly Func<string, object> valueConverter;
+
+    private readonly Func<string, string> validator;
+
+    private DialogChoice result;
+
+    private Action closeAction;
+
+    private string text = string.Empty;
+
+    public string LabelMessage
+    {
+        get {
+            return labelMessage;
+        }
+    }
+
+    public string Text
+    {
+        get {
+            return text;
+        }
+        // Ignores an unchanged value; after a change it calls yjn with the same resource key that
+        // Validate and HasError test against, and then yjo.
+        set {
+            if (text == value)
+            {
+                return;
+            }
+
+            text = value;
+            yjn(ResourceStringTable.GetString(105034629));
+            yjo();
+        }
+    }
+
+    /// <summary>
+    /// Runs valueConverter on every read, so a converter that throws makes this getter throw as
+    /// well.
+    /// </summary>
+    public object Value
+    {
+        get {
+            return valueConverter(Text);
+        }
+    }
+
+    public RelayCommand OkCommand
+    {
+        get {
+            // A new RelayCommand is built on each read, and its CanExecute follows HasError.
+            return new RelayCommand(new Action<object>(ExecuteOk), new Predicate<object>(CanExecuteOk));
+        }
+    }
+
+    public RelayCommand CancelCommand
+    {
+        get {
+            return new RelayCommand(new Action<object>(ExecuteCancel), null);
+        }
+    }
+
+    public override bool HasError
+    {
+        get {
+            // Runs the full validation on every query, so the validator and the converter both run
+            // each time HasError is checked.
+            return !string.IsNullOrEmpty(Validate(ResourceStringTable.GetString(105034629)));
+        }
+    }
+
+    public DialogChoice Result
+    {
+        get {
+            return result;
+        }
+        set {
+            result = value;
+        }
+    }
+
+    public Action CloseAction
+    {
+        get {
+            return closeAction;
+        }
+        set {
+            closeAction = value;
+        }
+    }
+
+    public InputDialogViewModel(string labelMessage, Func<string, object> valueConverter, Func<string, string> validator) {
+        this.labelMessage = labelMessage;
+        if (valueConverter == null)
+        {
+            throw new ArgumentNullException(ResourceStringTable.GetString(105033843));
+        }
+
+        this.valueConverter = valueConverter;
+        if (validator == null)
+        {
+            throw new ArgumentNullException(ResourceStringTable.GetString(105033854));
+        }
+
+        this.validator = validator;
+    }
+
+    private void ExecuteOk(object parameter) {
+        Result = DialogChoice.Ok;
+        // With no CloseAction assigned, only Result changes and the dialog stays open;
+        // ExecuteCancel behaves the same way.
+        CloseAction?.Invoke();
+    }
+
+    private bool CanExecuteOk(object parameter) {
+        return !HasError;
+    }
+
+    private void ExecuteCancel(object parameter) {
+        Result = DialogChoice.Cancel;
+        CloseAction?.Invoke();
+    }
+
+    /// <summary>
+    /// Property names other than the key used for Text always validate as empty. For Text, a
+    /// non-empty validator message wins. Otherwise Value is read just to run the converter, and any
+    /// exception thrown by either function becomes a resource prefix followed by the exception
+    /// message.
+    /// </summary>
+    protected override string Validate(string propertyName) {
+        string error;
+        if (propertyName != ResourceStringTable.GetString(105034629))
+        {
+            return string.Empty;
+        }
+
+        try
+        {
+            string message = validator(Text);
+            if (!string.IsNullOrEmpty(message))
+            {
+                error = message;
+            }
+            else
+            {
+                _ = Value;
+                error = string.Empty;
+            }
+        }
+        catch (Exception ex)
+        {
+            error = ResourceStringTable.GetString(105034640) + ex.Message;
+        }
+
+        return error;
+    }
+}
+public sealed class GammaCorrection : xh
+{
+    private float exponentX;
+
+    private float exponentY;
+
+    private float exponentZ;
+
+    public GammaCorrection(float exponent) {
+        SetExponentX(exponent);
+        SetExponentY(exponent);
+        SetExponentZ(exponent);
+    }
+
+    public GammaCorrection(float exponentX, float exponentY, float exponentZ) {
+        SetExponentX(exponentX);
+        SetExponentY(exponentY);
+        SetExponentZ(exponentZ);
+    }
+
+    public float GetExponentX() {
+        return exponentX;
+    }
+
+    public void SetExponentX(float value) {
+        exponentX = value;
+    }
+
+    public float GetExponentY() {
+        return exponentY;
+    }
+
+    public void SetExponentY(float value) {
+        exponentY = value;
+    }
+
+    public float GetExponentZ() {
+        return exponentZ;
+    }
+
+    public void SetExponentZ(float value) {
+        exponentZ = value;
+    }
+
+    public void Apply(ArgbColor color) {
+        // float.Epsilon is the smallest positive float, so only an exponent of exactly 1 skips its
+        // step. Each step raises a fraction to 1/exponent and converts the result with ToByte; for
+        // example, exponent 2 on fraction 0.25 gives 0.25^0.5 = 0.5.
+        if (Math.Abs(GetExponentX() - 1f) > float.Epsilon)
+        {
+            color.SetGreen(ColorExtensions.ToByte((float)Math.Pow(ColorExtensions.RedFraction(color), 1d / GetExponentX())));
+        }
+
+        if (Math.Abs(GetExponentY() - 1f) > float.Epsilon)
+        {
+            color.SetBlue(ColorExtensions.ToByte((float)Math.Pow(ColorExtensions.GreenFraction(color), 1d / GetExponentY())));
+        }
+
+        if (Math.Abs(GetExponentZ() - 1f) > float.Epsilon)
+        {
+            color.SetAlpha(ColorExtensions.ToByte((float)Math.Pow(ColorExtensions.BlueFraction(color), 1d / GetExponentZ())));
+        }
+    }
+
+    /// <summary>
+    /// Lets a bare float stand for a correction with the same exponent on all three axes.
+    /// </summary>
+    public static implicit operator GammaCorrection(float exponent) {
+        return new GammaCorrection(exponent);
+    }
+}

@@ -1,0 +1,471 @@
+/*
+ * Declares memory layouts that mirror native records, P/Invoke entry points for shell stock icons,
+ * shell change notification and system firmware tables, and a COM interface imported by GUID.
+ * Explicit-layout structs name only the fields read at fixed byte offsets and leave the gaps
+ * between them unnamed. Sequential classes are marshaled by reference, while structs are copied by
+ * value. None of these types has behavior, so correctness rests on offsets, sizes and field order
+ * matching the native side.
+ */
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// Size=24 fixes the stride at 24 bytes although Extra ends at byte 20, so bytes 0–3, 12–15 and
+/// 20–23 stay unnamed.
+/// </summary>
+[StructLayout(LayoutKind.Explicit, Size=24)]
+internal struct CodeRecord
+{
+    [FieldOffset(4)]
+    internal readonly int Code;
+
+    [FieldOffset(8)]
+    internal readonly int Length;
+
+    [FieldOffset(16)]
+    internal readonly int Extra;
+}
+
+[StructLayout(LayoutKind.Explicit)]
+internal struct ExtendedRecord
+{
+    [FieldOffset(20)]
+    internal readonly IntPoint Bounds;
+}
+
+[StructLayout(LayoutKind.Explicit)]
+internal struct PagedRecord
+{
+    [FieldOffset(32)]
+    internal readonly LongPoint Bounds;
+}
+
+[StructLayout(LayoutKind.Explicit)]
+internal struct PairedRecord
+{
+    [FieldOffset(12)]
+    internal readonly int RowIndex;
+
+    [FieldOffset(16)]
+    internal readonly int ColumnIndex;
+}
+
+[StructLayout(LayoutKind.Explicit)]
+internal struct LongRecord
+{
+    [FieldOffset(24)]
+    internal readonly long Timestamp;
+}
+
+/// <summary>
+/// Without an explicit Size, the struct ends after FrameEnd, so it spans 104 + 8 = 112 bytes.
+/// </summary>
+[StructLayout(LayoutKind.Explicit)]
+internal struct SpanRecord
+{
+    [FieldOffset(24)]
+    internal readonly long FrameTime;
+
+    [FieldOffset(104)]
+    internal readonly long FrameEnd;
+}
+
+internal struct IntPair
+{
+    internal readonly int First;
+
+    internal readonly int Second;
+}
+
+internal struct NestedPair
+{
+    internal PairOrigin Origin;
+
+    internal int Tag;
+}
+
+[StructLayout(LayoutKind.Explicit)]
+internal struct OffsetRecord
+{
+    [FieldOffset(20)]
+    internal readonly int Offset;
+}
+
+/// <summary>
+/// Six consecutive ints fill bytes 16–39 after 16 unnamed bytes, making the struct 40 bytes long.
+/// </summary>
+[StructLayout(LayoutKind.Explicit)]
+internal struct ValueBlock
+{
+    [FieldOffset(16)]
+    internal readonly int Value0;
+
+    [FieldOffset(20)]
+    internal readonly int Value1;
+
+    [FieldOffset(24)]
+    internal readonly int Value2;
+
+    [FieldOffset(28)]
+    internal readonly int Value3;
+
+    [FieldOffset(32)]
+    internal readonly int Value4;
+
+    [FieldOffset(36)]
+    internal readonly int Value5;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+internal sealed class TransformBounds
+{
+    internal App.Fragment Transform;
+
+    internal double MinX;
+
+    internal double MinY;
+
+    internal double MaxX;
+
+    internal double MaxY;
+}
+
+public struct IndexedItem
+{
+    public int Index;
+
+    public EntryItem Item;
+}
+
+/// <summary>
+/// Fields follow the Win32 RECT order; as a class it is passed to native code by reference without
+/// a ref keyword.
+/// </summary>
+[StructLayout(LayoutKind.Sequential)]
+internal sealed class NativeRect
+{
+    internal int Left;
+
+    internal int Top;
+
+    internal int Right;
+
+    internal int Bottom;
+}
+
+public struct CompositeRecord
+{
+    public RecordHeader Header;
+
+    public RecordBody Body;
+
+    public RecordFooter Footer;
+
+    public EntryItem Trailer;
+
+    public UShortPair Tail;
+}
+
+/// <summary>
+/// LongPoint slots sit 16 bytes apart; Reserved at offset 200 extends the struct beyond Last so its
+/// size covers the whole native record.
+/// </summary>
+[StructLayout(LayoutKind.Explicit)]
+internal struct ChainRecord
+{
+    [FieldOffset(0)]
+    internal readonly LongPoint First;
+
+    [FieldOffset(16)]
+    internal readonly LongPoint Second;
+
+    [FieldOffset(32)]
+    internal readonly LongPoint Third;
+
+    [FieldOffset(48)]
+    internal readonly long Sequence;
+
+    [FieldOffset(72)]
+    internal WidePair Primary;
+
+    [FieldOffset(88)]
+    internal WidePair Secondary;
+
+    [FieldOffset(112)]
+    internal readonly LongPoint Last;
+
+    [FieldOffset(200)]
+    private readonly WideTail Reserved;
+}
+
+public static partial class ShellNativeMethods
+{
+    /// <summary>
+    /// Size must be set to this struct's marshaled size before SHGetStockIconInfo is called; Path
+    /// is an inline 260-character Unicode buffer, so longer paths are cut off.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public struct StockIconInfo
+    {
+        public uint Size;
+
+        public nint IconHandle;
+
+        public int Index;
+
+        public int Flags;
+
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+        public string Path;
+    }
+
+    /// <summary>
+    /// Returns an HRESULT, zero on success; an icon handle returned here belongs to the caller, who
+    /// must destroy it.
+    /// </summary>
+    [DllImport("shell32.dll", EntryPoint = "SHGetStockIconInfo")]
+    internal static extern int SHGetStockIconInfo(ShellNativeMethods.StockIconId iconId, uint flags, ref ShellNativeMethods.StockIconInfo info);
+
+    [DllImport("shell32.dll", EntryPoint = "SHChangeNotify")]
+    internal static extern int SHChangeNotify(int eventId, int flags, nint item1, nint item2);
+}
+
+/// <summary>
+/// Methods bind by vtable slot in declaration order after IUnknown, so reordering, adding or
+/// removing members sends later calls to the wrong native method.
+/// </summary>
+[ComImport]
+[Guid("43826D1E-E718-42EE-BC55-A1E261C37BFE")]
+[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+internal interface IComObjectHost
+{
+    [MethodImpl(MethodImplOptions.InternalCall)]
+    void CreateInstance([In][MarshalAs(UnmanagedType.Interface)] nint outer, [In] ref Guid classId, [In] ref Guid interfaceId, out nint instance);
+    [MethodImpl(MethodImplOptions.InternalCall)]
+    void GetHost([MarshalAs(UnmanagedType.Interface)] out IComObjectHost host);
+    [MethodImpl(MethodImplOptions.InternalCall)]
+    void GetDisplayName([In] ShellNativeMethods2.ClipFormat format, [MarshalAs(UnmanagedType.LPWStr)] out string name);
+    [MethodImpl(MethodImplOptions.InternalCall)]
+    void GetFlags([In] uint mask, out uint flags);
+    [MethodImpl(MethodImplOptions.InternalCall)]
+    void Register([In][MarshalAs(UnmanagedType.Interface)] IComObjectHost host, [In] uint flags, out int cookie);
+}
+
+/// <summary>
+/// Sequential layout places Small at 0–1, Word1–Word13 at 2–27, Medium at 28–35, Word14–Word15 at
+/// 36–39, Large at 40–59 and Checksum at 60, 64 bytes with no padding.
+/// </summary>
+public unsafe struct ExtendedDataBlock
+{
+    public fixed byte Small[2];
+
+    public ushort Word1;
+
+    public ushort Word2;
+
+    public ushort Word3;
+
+    public ushort Word4;
+
+    public ushort Word5;
+
+    public ushort Word6;
+
+    public ushort Word7;
+
+    public ushort Word8;
+
+    public ushort Word9;
+
+    public ushort Word10;
+
+    public ushort Word11;
+
+    public ushort Word12;
+
+    public ushort Word13;
+
+    public fixed ushort Medium[4];
+
+    public ushort Word14;
+
+    public ushort Word15;
+
+    public fixed ushort Large[10];
+
+    public uint Checksum;
+}
+
+public struct UShortPair
+{
+    public ushort Low;
+
+    public ushort High;
+}
+
+/// <summary>
+/// Pack=1 removes padding: Counter sits at 8192, Flag at 8216, Size1 at 8224, Reserved at 8248 and
+/// Trailer at 8760, totalling 8912 bytes.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Pack=1)]
+internal unsafe struct PackedRecord2
+{
+    public fixed byte Header[8192];
+
+    public long Counter;
+
+    public long Offset1;
+
+    public long Offset2;
+
+    public int Flag;
+
+    public int Mode;
+
+    public long Size1;
+
+    public long Size2;
+
+    public long Size3;
+
+    public fixed long Reserved[64];
+
+    public fixed byte Trailer[152];
+}
+
+public static class FirmwareNativeMethods
+{
+    /// <summary>
+    /// Each value is a provider signature passed unchanged to the kernel32 calls below.
+    /// </summary>
+    public enum FirmwareTableProvider : uint
+    {
+        Acpi = 1094930505u,
+        Firm = 1179210317u,
+        Rsmb = 1381190978u
+    }
+
+    /// <summary>
+    /// Returns bytes copied, or the size needed when bufferSize is too small, so callers can query
+    /// with zero first; zero signals failure, read through Marshal.GetLastWin32Error.
+    /// </summary>
+    [DllImport("kernel32.dll", EntryPoint = "GetSystemFirmwareTable", SetLastError = true, ThrowOnUnmappableChar = true)]
+    internal static extern uint GetSystemFirmwareTable(FirmwareNativeMethods.FirmwareTableProvider provider, uint tableId, nint buffer, uint bufferSize);
+
+    /// <summary>
+    /// Fills buffer with four-byte table identifiers under the same size-query rule as
+    /// GetSystemFirmwareTable.
+    /// </summary>
+    [DllImport("kernel32.dll", EntryPoint = "EnumSystemFirmwareTables", SetLastError = true)]
+    internal static extern uint EnumSystemFirmwareTables(FirmwareNativeMethods.FirmwareTableProvider provider, nint buffer, uint bufferSize);
+}
+
+[StructLayout(LayoutKind.Sequential)]
+internal sealed class TableRecord
+{
+    internal EventKind Descriptor;
+
+    internal nint Pointer;
+
+    internal int Length;
+
+    internal int Capacity;
+
+    internal int Status;
+}
+
+[StructLayout(LayoutKind.Explicit)]
+internal struct PointerBlock
+{
+    [FieldOffset(0)]
+    internal readonly IntPoint First;
+
+    [FieldOffset(8)]
+    internal readonly IntPoint Second;
+
+    [FieldOffset(16)]
+    internal readonly IntPoint Third;
+
+    [FieldOffset(24)]
+    internal readonly int Sequence;
+
+    [FieldOffset(36)]
+    internal NarrowPair Primary;
+
+    [FieldOffset(44)]
+    internal NarrowPair Secondary;
+
+    [FieldOffset(60)]
+    internal readonly IntPoint Last;
+
+    [FieldOffset(104)]
+    private readonly NarrowTail Reserved;
+}
+
+public struct ValueHolder2
+{
+    public uint Value;
+}
+
+internal struct IntPoint
+{
+    internal int X;
+
+    internal int Y;
+}
+
+/// <summary>
+/// Size=20 ends exactly at Third; bytes 4–11 are unnamed.
+/// </summary>
+[StructLayout(LayoutKind.Explicit, Size=20)]
+internal struct SparseRecord
+{
+    [FieldOffset(0)]
+    internal readonly int First;
+
+    [FieldOffset(12)]
+    internal readonly int Second;
+
+    [FieldOffset(16)]
+    internal readonly int Third;
+}
+
+/// <summary>
+/// Every field falls on its natural alignment, so the struct is 20 bytes without padding.
+/// </summary>
+public struct MixedHeader
+{
+    public ushort Kind;
+
+    public ushort Version;
+
+    public uint Reserved1;
+
+    public uint Reserved2;
+
+    public uint Reserved3;
+
+    public ushort Flags;
+
+    public ushort Extra;
+}
+
+/// <summary>
+/// In a 64-bit process, four padding bytes follow Count, placing Pointer at offset 8 for 16 bytes
+/// total.
+/// </summary>
+[StructLayout(LayoutKind.Sequential)]
+internal sealed class PointerPairRecord
+{
+    internal int Count;
+
+    internal nint Pointer;
+}
+
+public struct UIntPair
+{
+    public uint Low;
+
+    public uint High;
+}
