@@ -41,7 +41,7 @@ public sealed class RequestDialogViewModel : ObservableBase, IDialog<bool>
             if (!(value == gameTitle))
             {
                 gameTitle = value;
-                yjn(StringTable.GetString(104989175));
+                yjn(ResourceStringTable.GetString(104989175));
             }
         }
     }
@@ -78,7 +78,7 @@ public sealed class RequestDialogViewModel : ObservableBase, IDialog<bool>
                 return;
             }
             selectedDistribution = value;
-            yjn(StringTable.GetString(104990377));
+            yjn(ResourceStringTable.GetString(104990377));
         }
     }
 
@@ -93,7 +93,7 @@ public sealed class RequestDialogViewModel : ObservableBase, IDialog<bool>
             if (value != penaltyAccepted)
             {
                 penaltyAccepted = value;
-                yjn(StringTable.GetString(104990424));
+                yjn(ResourceStringTable.GetString(104990424));
             }
         }
     }
@@ -109,7 +109,7 @@ public sealed class RequestDialogViewModel : ObservableBase, IDialog<bool>
             if (value != isRequesting)
             {
                 isRequesting = value;
-                yjn(StringTable.GetString(104990450));
+                yjn(ResourceStringTable.GetString(104990450));
             }
         }
     }
@@ -189,7 +189,7 @@ public sealed class RequestDialogViewModel : ObservableBase, IDialog<bool>
         }
         else
         {
-            ConverterLoaders.TryGetValueAsync(StringTable.GetString(104990319), DialogChoice.Ok, null);
+            ConverterLoaders.TryGetValueAsync(ResourceStringTable.GetString(104990319), DialogChoice.Ok, null);
         }
     }
 

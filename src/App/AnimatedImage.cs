@@ -51,11 +51,11 @@ namespace App
 
         static AnimatedImage()
         {
-            PrimaryFormatId = new Guid(StringTable.GetString(105070933));
-            SecondaryFormatId = new Guid(StringTable.GetString(105070726));
+            PrimaryFormatId = new Guid(ResourceStringTable.GetString(105070933));
+            SecondaryFormatId = new Guid(ResourceStringTable.GetString(105070726));
             // Every assignment of Uri goes through OnUriChanged, which stops the current animation
             // and loads the new value.
-            UriProperty = DependencyProperty.Register(StringTable.GetString(105070771), typeof(Uri), typeof(AnimatedImage), new PropertyMetadata(null, OnUriChanged));
+            UriProperty = DependencyProperty.Register(ResourceStringTable.GetString(105070771), typeof(Uri), typeof(AnimatedImage), new PropertyMetadata(null, OnUriChanged));
             // Overriding the inherited Visibility metadata lets hiding the control pause frame
             // updates.
             VisibilityProperty.OverrideMetadata(typeof(AnimatedImage), new PropertyMetadata(Visibility.Visible, OnVisibilityChanged));
@@ -159,7 +159,7 @@ namespace App
         private void LoadFromStream(Stream stream)
         {
             if (stream == null)
-                throw new ArgumentException(StringTable.GetString(105070777));
+                throw new ArgumentException(ResourceStringTable.GetString(105070777));
 
             // ComStreamAdapter exposes the managed stream to GDI+ as a COM stream.
             int status = NativeMethods.Gdip.LoadImageFromStream(new ComStreamAdapter(stream), out nint handle);
@@ -190,7 +190,7 @@ namespace App
                 {
                     resource = Application.GetContentStream(uri) ?? Application.GetResourceStream(uri);
                 }
-                else if (uri.GetLeftPart(UriPartial.Authority).Contains(StringTable.GetString(105070799)))
+                else if (uri.GetLeftPart(UriPartial.Authority).Contains(ResourceStringTable.GetString(105070799)))
                 {
                     resource = Application.GetRemoteStream(uri);
                 }
@@ -202,7 +202,7 @@ namespace App
                 // This exception and any from LoadFromStream end in the catch below, so callers go
                 // on to StartAnimation even when nothing loaded.
                 if (resource == null)
-                    throw new FileNotFoundException(StringTable.GetString(105070818), uri.ToString());
+                    throw new FileNotFoundException(ResourceStringTable.GetString(105070818), uri.ToString());
 
                 LoadFromStream(resource.Stream);
             }
@@ -302,7 +302,7 @@ namespace App
         {
             // Refusing zero keeps a zero NativeHandle meaning that no image is loaded.
             if (handle == IntPtr.Zero)
-                throw new ArgumentException(StringTable.GetString(105070840));
+                throw new ArgumentException(ResourceStringTable.GetString(105070840));
 
             NativeHandle = handle;
         }
@@ -442,7 +442,7 @@ namespace App
                 // When the native call returns status 2 and either dimension is 32767 or more, an
                 // ArgumentException takes the place of the GDI+ status error.
                 if (Width >= 32767d || Height >= 32767d)
-                    throw new ArgumentException(StringTable.GetString(105070604));
+                    throw new ArgumentException(ResourceStringTable.GetString(105070604));
             }
 
             // Errors are raised only while a handle exists; with a zero handle the call's hbitmap

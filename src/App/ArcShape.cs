@@ -10,13 +10,13 @@ namespace App {
         /// Property names come from StringTable. The defaults are thickness 0 in Pixel units, start
         /// angle 0 and end angle 90, so an untouched arc runs from 0 to 90.
         /// </summary>
-        public static readonly System.Windows.DependencyProperty ArcThicknessProperty = System.Windows.DependencyProperty.Register(StringTable.GetString(105073758), typeof(double), typeof(ArcShape), new RenderInvalidationMetadata(0d, MetadataFlags.AffectsRender));
+        public static readonly System.Windows.DependencyProperty ArcThicknessProperty = System.Windows.DependencyProperty.Register(ResourceStringTable.GetString(105073758), typeof(double), typeof(ArcShape), new RenderInvalidationMetadata(0d, MetadataFlags.AffectsRender));
         
-        public static readonly System.Windows.DependencyProperty ArcThicknessUnitProperty = System.Windows.DependencyProperty.Register(StringTable.GetString(105079000), typeof(LengthUnit), typeof(ArcShape), new RenderInvalidationMetadata(LengthUnit.Pixel, MetadataFlags.AffectsRender));
+        public static readonly System.Windows.DependencyProperty ArcThicknessUnitProperty = System.Windows.DependencyProperty.Register(ResourceStringTable.GetString(105079000), typeof(LengthUnit), typeof(ArcShape), new RenderInvalidationMetadata(LengthUnit.Pixel, MetadataFlags.AffectsRender));
         
-        public static readonly System.Windows.DependencyProperty EndAngleProperty = System.Windows.DependencyProperty.Register(StringTable.GetString(105079027), typeof(double), typeof(ArcShape), new RenderInvalidationMetadata(90d, MetadataFlags.AffectsRender));
+        public static readonly System.Windows.DependencyProperty EndAngleProperty = System.Windows.DependencyProperty.Register(ResourceStringTable.GetString(105079027), typeof(double), typeof(ArcShape), new RenderInvalidationMetadata(90d, MetadataFlags.AffectsRender));
         
-        public static readonly System.Windows.DependencyProperty StartAngleProperty = System.Windows.DependencyProperty.Register(StringTable.GetString(105078786), typeof(double), typeof(ArcShape), new RenderInvalidationMetadata(0d, MetadataFlags.AffectsRender));
+        public static readonly System.Windows.DependencyProperty StartAngleProperty = System.Windows.DependencyProperty.Register(ResourceStringTable.GetString(105078786), typeof(double), typeof(ArcShape), new RenderInvalidationMetadata(0d, MetadataFlags.AffectsRender));
         
         public double ArcThickness {
             get {

@@ -7,7 +7,7 @@ namespace App {
         /// <summary>
         /// Defaults to Horizontal, and nothing in this class reads it except its wrapper.
         /// </summary>
-        public static readonly System.Windows.DependencyProperty OrientationProperty = System.Windows.DependencyProperty.Register(StringTable.GetString(105075567), typeof(System.Windows.Controls.Orientation), typeof(ButtonStack), new System.Windows.PropertyMetadata(System.Windows.Controls.Orientation.Horizontal));
+        public static readonly System.Windows.DependencyProperty OrientationProperty = System.Windows.DependencyProperty.Register(ResourceStringTable.GetString(105075567), typeof(System.Windows.Controls.Orientation), typeof(ButtonStack), new System.Windows.PropertyMetadata(System.Windows.Controls.Orientation.Horizontal));
         
         /// <summary>
         /// Button, RadioButton and ToggleButton items are placed directly, with no generated

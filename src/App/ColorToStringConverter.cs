@@ -11,8 +11,8 @@ namespace App {
                 return string.Empty;
             }
             System.Windows.Media.Color color = brush.Color;
-            string prefix = StringTable.GetString(105011165);
-            string format = StringTable.GetString(105011173);
+            string prefix = ResourceStringTable.GetString(105011165);
+            string format = ResourceStringTable.GetString(105011173);
             // Alpha is written only when the colour is not fully opaque. For example, A=128 gives
             // the prefix and four formatted channels, while A=255 gives the prefix and only R, G
             // and B.

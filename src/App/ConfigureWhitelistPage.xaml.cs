@@ -57,7 +57,7 @@ namespace App
             // gives 750 by 550.
             this._configWindow = new AppWindowBase
             {
-                Title = StringTable.GetString(104990101),
+                Title = ResourceStringTable.GetString(104990101),
                 Height = AppConfiguration.MainWindow.Height - 50,
                 Width = AppConfiguration.MainWindow.Width - 50,
                 WindowStartupLocation = WindowStartupLocation.CenterOwner,
@@ -83,7 +83,7 @@ namespace App
             {
                 // With UseShellExecute the string is opened by the shell rather than run as an
                 // executable, so its default handler decides what launches.
-                Process.Start(new ProcessStartInfo(StringTable.GetString(105020159))
+                Process.Start(new ProcessStartInfo(ResourceStringTable.GetString(105020159))
                 {
                     UseShellExecute = true
                 });
@@ -92,7 +92,7 @@ namespace App
             {
                 // Any launch failure is reported with its message instead of propagating out of
                 // the click handler.
-                MessageBox.Show(ex.Message, StringTable.GetString(104990135), MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(ex.Message, ResourceStringTable.GetString(104990135), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -100,14 +100,14 @@ namespace App
         {
             try
             {
-                Process.Start(new ProcessStartInfo(StringTable.GetString(104990144))
+                Process.Start(new ProcessStartInfo(ResourceStringTable.GetString(104990144))
                 {
                     UseShellExecute = true
                 });
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message, StringTable.GetString(104990135), MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(ex.Message, ResourceStringTable.GetString(104990135), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 

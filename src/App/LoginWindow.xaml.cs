@@ -37,7 +37,7 @@ public sealed partial class LoginWindow : AppWindowBase, INotifyPropertyChanged
     {
         // This runs before InitializeComponent, so the window opens minimized when a command-line
         // marker is present or the background-start setting is on.
-        if (Environment.CommandLine.Contains(StringTable.GetString(105032949)) || UserSettings.AppSettings.StartInBackground)
+        if (Environment.CommandLine.Contains(ResourceStringTable.GetString(105032949)) || UserSettings.AppSettings.StartInBackground)
             WindowState = WindowState.Minimized;
 
         // DataContext must be set before the XAML loads so the bindings to Email, RememberLogin
@@ -76,17 +76,17 @@ public sealed partial class LoginWindow : AppWindowBase, INotifyPropertyChanged
         {
             // A string that is still not numeric after the removal throws FormatException, which
             // the outer catch turns into the no-update result.
-            var currentVersion = Convert.ToInt32(StringTable.GetString(105033133).Replace(StringTable.GetString(105045964), string.Empty));
+            var currentVersion = Convert.ToInt32(ResourceStringTable.GetString(105033133).Replace(ResourceStringTable.GetString(105045964), string.Empty));
 
             // Only HttpRequestException from this first request is swallowed, so an unreachable
             // release feed falls through to the preview and final checks.
             try
             {
-                var newRelease = await GameRepository.HttpClient.GetStringAsync(StringTable.GetString(105003306));
+                var newRelease = await GameRepository.HttpClient.GetStringAsync(ResourceStringTable.GetString(105003306));
 
                 if (!string.IsNullOrEmpty(newRelease))
                 {
-                    if (Convert.ToInt32(newRelease.Replace(StringTable.GetString(105045964), string.Empty)) <
+                    if (Convert.ToInt32(newRelease.Replace(ResourceStringTable.GetString(105045964), string.Empty)) <
                         currentVersion)
                     {
                         return (true, false, true, Version.Parse(newRelease));
@@ -94,7 +94,7 @@ public sealed partial class LoginWindow : AppWindowBase, INotifyPropertyChanged
 
                     // Equal versions end the check with no update, so the preview feed is not
                     // consulted.
-                    if (Convert.ToInt32(newRelease.Replace(StringTable.GetString(105045964), string.Empty)) ==
+                    if (Convert.ToInt32(newRelease.Replace(ResourceStringTable.GetString(105045964), string.Empty)) ==
                         currentVersion)
                     {
                         return (false, false, true, Version.Parse(newRelease));
@@ -109,8 +109,8 @@ public sealed partial class LoginWindow : AppWindowBase, INotifyPropertyChanged
             if (UserSettings.AppSettings.IncludePreviewVersions)
             {
                 var newPrerelease =
-                    await GameRepository.HttpClient.GetStringAsync(StringTable.GetString(105018481));
-                if (Convert.ToInt32(newPrerelease.Replace(StringTable.GetString(105045964), string.Empty)) >
+                    await GameRepository.HttpClient.GetStringAsync(ResourceStringTable.GetString(105018481));
+                if (Convert.ToInt32(newPrerelease.Replace(ResourceStringTable.GetString(105045964), string.Empty)) >
                     currentVersion)
                 {
                     return (true, true, false, Version.Parse(newPrerelease));
@@ -120,16 +120,16 @@ public sealed partial class LoginWindow : AppWindowBase, INotifyPropertyChanged
             // The final request decides the result: a response of 120 against a current 110
             // reports an update, while 110 does not.
             var newVersionResponse =
-                await GameRepository.HttpClient.GetStringAsync(StringTable.GetString(105019373));
+                await GameRepository.HttpClient.GetStringAsync(ResourceStringTable.GetString(105019373));
 
-            return (Convert.ToInt32(newVersionResponse.Replace(StringTable.GetString(105045964), string.Empty)) >
+            return (Convert.ToInt32(newVersionResponse.Replace(ResourceStringTable.GetString(105045964), string.Empty)) >
                     currentVersion, false, false, Version.Parse(newVersionResponse));
         }
         catch (Exception ex)
         {
             // Every other failure, including parse errors and HTTP errors after the first request,
             // is logged and reported as no update.
-            SessionState.LogInfo(StringTable.GetString(105003360) + ex.Message);
+            SessionState.LogInfo(ResourceStringTable.GetString(105003360) + ex.Message);
             return (false, false, false, null);
         }
     }
@@ -281,7 +281,7 @@ public sealed partial class LoginWindow : AppWindowBase, INotifyPropertyChanged
         // Fills both fields from fixed strings with remembering turned off, then runs the login
         // command directly.
         RememberLogin = false;
-        Email = StringTable.GetString(105039761);
+        Email = ResourceStringTable.GetString(105039761);
         Password = LocalizationCatalog.AutoLoginPassword.GetValue();
         LoginCommand.Execute(null);
     }

@@ -20,9 +20,9 @@ private bool isFocused;
 private string address;
 private bool readOnly;
 public int byteSize = 4;
-private string description = StringTable.GetString(104992636);
+private string description = ResourceStringTable.GetString(104992636);
 private ValueKind type = ValueKind.Int32;
-private string value = StringTable.GetString(105022124);
+private string value = ResourceStringTable.GetString(105022124);
 [JsonPropertyName(";,,,..;;;;...;..,...;;,..;,.,;")]
 public string Guid
 {
@@ -43,7 +43,7 @@ if (value == guid)
 return;
 }
 guid = value;
-OnPropertyChanged(StringTable.GetString(104918611));
+OnPropertyChanged(ResourceStringTable.GetString(104918611));
 }
 }
 [JsonIgnore]
@@ -72,7 +72,7 @@ if (value == description)
 return;
 }
 description = value;
-OnPropertyChanged(StringTable.GetString(105021336));
+OnPropertyChanged(ResourceStringTable.GetString(105021336));
 }
 }
 [JsonPropertyName(".,.,.;,,;;..;.;.;;.,.;;;.,,;.;")]
@@ -89,7 +89,7 @@ if (value == address)
 return;
 }
 address = value;
-OnPropertyChanged(StringTable.GetString(105045138));
+OnPropertyChanged(ResourceStringTable.GetString(105045138));
 }
 }
 [JsonPropertyName(";,;;,,;,,...,,.;.,..;.,;,;,.;.")]
@@ -106,7 +106,7 @@ if (value == type)
 return;
 }
 type = value;
-OnPropertyChanged(StringTable.GetString(105037180));
+OnPropertyChanged(ResourceStringTable.GetString(105037180));
 }
 }
 [JsonPropertyName(",;;;;.,,,;;,,.;;;..;,,;..,.;.,")]
@@ -123,7 +123,7 @@ if (value == readOnly)
 return;
 }
 readOnly = value;
-OnPropertyChanged(StringTable.GetString(104917382));
+OnPropertyChanged(ResourceStringTable.GetString(104917382));
 }
 }
 [JsonIgnore]
@@ -176,12 +176,12 @@ if (!string.IsNullOrEmpty(Address) && !ReadOnly)
 ProcessMemory.WriteValue(Type, ProcessAnalyzer.ParseHexAddress(Address), string.Empty, value, ProcessMemory.OperationMode.Default);
 }
 this.value = value;
-OnPropertyChanged(StringTable.GetString(105036954));
+OnPropertyChanged(ResourceStringTable.GetString(105036954));
 }
 }
 private void RaiseValueChanged()
 {
-OnPropertyChanged(StringTable.GetString(105036954));
+OnPropertyChanged(ResourceStringTable.GetString(105036954));
 }
 }
 }

@@ -92,19 +92,19 @@ namespace App
         /// null, and ShowImage to NullableBoxes.DefaultBox.
         /// </summary>
         public static readonly DependencyProperty MessageProperty = DependencyProperty.Register(
-            StringTable
+            ResourceStringTable
                 .GetString(105005233), typeof(string), typeof(MessageWindow), new PropertyMetadata(null));
 
         public static readonly DependencyProperty ImageProperty = DependencyProperty.Register(
-           StringTable
+           ResourceStringTable
                .GetString(104996164), typeof(Geometry), typeof(MessageWindow), new PropertyMetadata(null));
 
         public static readonly DependencyProperty ImageBrushProperty = DependencyProperty.Register(
-           StringTable
+           ResourceStringTable
                .GetString(105084929), typeof(Brush), typeof(MessageWindow), new PropertyMetadata(null));
 
         public static readonly DependencyProperty ShowImageProperty = DependencyProperty.Register(
-           StringTable
+           ResourceStringTable
                .GetString(105084950), typeof(bool), typeof(MessageWindow), new PropertyMetadata(
            NullableBoxes.DefaultBox));
 
@@ -172,7 +172,7 @@ namespace App
             base.OnApplyTemplate();
             // Buttons go in as OK, Yes, No, Cancel, the same order the Ctrl+C text lists them; if
             // the panel is missing, none of them is shown.
-            buttonPanel = GetTemplateChild(StringTable.GetString(105073902)) as Panel;
+            buttonPanel = GetTemplateChild(ResourceStringTable.GetString(105073902)) as Panel;
 
             if (buttonPanel != null)
             {
@@ -197,7 +197,7 @@ namespace App
                 }
             }
 
-            closeButton = GetTemplateChild(StringTable.GetString(105071238)) as Button;
+            closeButton = GetTemplateChild(ResourceStringTable.GetString(105071238)) as Button;
 
             if (closeButton != null)
             {
@@ -247,26 +247,26 @@ namespace App
 
                 if (okAllowed == true)
                 {
-                    builder.Append(StringTable.GetString(105101145));
-                    builder.Append(StringTable.GetString(105113646));
+                    builder.Append(ResourceStringTable.GetString(105101145));
+                    builder.Append(ResourceStringTable.GetString(105113646));
                 }
 
                 if (yesAllowed == true)
                 {
-                    builder.Append(StringTable.GetString(105096774));
-                    builder.Append(StringTable.GetString(105113646));
+                    builder.Append(ResourceStringTable.GetString(105096774));
+                    builder.Append(ResourceStringTable.GetString(105113646));
                 }
 
                 if (noAllowed == true)
                 {
-                    builder.Append(StringTable.GetString(105101102));
-                    builder.Append(StringTable.GetString(105113646));
+                    builder.Append(ResourceStringTable.GetString(105101102));
+                    builder.Append(ResourceStringTable.GetString(105113646));
                 }
 
                 if (cancelAllowed == true)
                 {
-                    builder.Append(StringTable.GetString(105090017));
-                    builder.Append(StringTable.GetString(105113646));
+                    builder.Append(ResourceStringTable.GetString(105090017));
+                    builder.Append(ResourceStringTable.GetString(105113646));
                 }
 
                 builder.Append(Environment.NewLine);
@@ -442,17 +442,17 @@ namespace App
             // so each argument is checked against the named values before any window is built.
             if (IsValidButton(button) == false)
             {
-                throw new InvalidEnumArgumentException(StringTable.GetString(105084966), (int)button, typeof(MessageBoxButton));
+                throw new InvalidEnumArgumentException(ResourceStringTable.GetString(105084966), (int)button, typeof(MessageBoxButton));
             }
 
             if (IsValidImage(image) == false)
             {
-                throw new InvalidEnumArgumentException(StringTable.GetString(105084979), (int)image, typeof(MessageBoxImage));
+                throw new InvalidEnumArgumentException(ResourceStringTable.GetString(105084979), (int)image, typeof(MessageBoxImage));
             }
 
             if (IsValidResult(defaultResult) == false)
             {
-                throw new InvalidEnumArgumentException(StringTable.GetString(105084990), (int)defaultResult, typeof(MessageBoxResult));
+                throw new InvalidEnumArgumentException(ResourceStringTable.GetString(105084990), (int)defaultResult, typeof(MessageBoxResult));
             }
 
             // With no owner and no main window, the dialog centers on the screen and is made

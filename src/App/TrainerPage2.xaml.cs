@@ -39,7 +39,7 @@ namespace App
                 trainerInfo = addTime.ToString();
 
             // When options or its AddedDate is null, the text falls back to a string-table entry.
-            steamInfo.TrainerInfo = trainerInfo ?? StringTable.GetString(105001999);
+            steamInfo.TrainerInfo = trainerInfo ?? ResourceStringTable.GetString(105001999);
         }
 
         private async void Launch_MouseDown(object sender, MouseButtonEventArgs e)

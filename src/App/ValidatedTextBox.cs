@@ -21,7 +21,7 @@ public class ValidatedTextBox : TextBox, IValidatable
     /// 出错
     /// </summary>
     public static readonly DependencyProperty IsErrorProperty =
-        DependencyProperty.Register(StringTable.GetString(105074030), typeof(bool), typeof(ValidatedTextBox),
+        DependencyProperty.Register(ResourceStringTable.GetString(105074030), typeof(bool), typeof(ValidatedTextBox),
             new PropertyMetadata(NullableBoxes.FalseBox));
 
     /// <summary>
@@ -37,7 +37,7 @@ public class ValidatedTextBox : TextBox, IValidatable
     /// 错误内容
     /// </summary>
     public static readonly DependencyProperty ErrorMessageProperty =
-        DependencyProperty.Register(StringTable.GetString(105074040), typeof(string), typeof(ValidatedTextBox),
+        DependencyProperty.Register(ResourceStringTable.GetString(105074040), typeof(string), typeof(ValidatedTextBox),
             new PropertyMetadata((object)null));
 
     /// <summary>
@@ -57,7 +57,7 @@ public class ValidatedTextBox : TextBox, IValidatable
     /// 文本内容格式验证类型
     /// </summary>
     public static readonly DependencyProperty TextTypeProperty =
-        DependencyProperty.Register(StringTable.GetString(105073803), typeof(TextValidationKind), typeof(ValidatedTextBox),
+        DependencyProperty.Register(ResourceStringTable.GetString(105073803), typeof(TextValidationKind), typeof(ValidatedTextBox),
             new PropertyMetadata(TextValidationKind.Common));
 
     /// <summary>
@@ -99,7 +99,7 @@ public class ValidatedTextBox : TextBox, IValidatable
     #endregion 自定义验证函数
 
     public static readonly DependencyProperty ShowClearButtonProperty =
-        DependencyProperty.Register(StringTable.GetString(105073818), typeof(bool), typeof(ValidatedTextBox),
+        DependencyProperty.Register(ResourceStringTable.GetString(105073818), typeof(bool), typeof(ValidatedTextBox),
             new PropertyMetadata(NullableBoxes.FalseBox));
 
     /// <summary>
@@ -158,8 +158,8 @@ public class ValidatedTextBox : TextBox, IValidatable
                 result = string.IsNullOrEmpty(pattern)
                     ? (StringExtensions.MatchesEnumPattern(this.Text, this.TextType)
                         ? ResultFactory.Success(string.Empty)
-                        : ResultFactory.Failure(StringTable.GetString(105085726)))
-                    : (StringExtensions.MatchesPattern(this.Text, pattern) ? ResultFactory.Success(string.Empty) : ResultFactory.Failure(StringTable.GetString(105085726)));
+                        : ResultFactory.Failure(ResourceStringTable.GetString(105085726)))
+                    : (StringExtensions.MatchesPattern(this.Text, pattern) ? ResultFactory.Success(string.Empty) : ResultFactory.Failure(ResourceStringTable.GetString(105085726)));
             }
             else {
                 result = ResultFactory.Success(string.Empty);
@@ -168,7 +168,7 @@ public class ValidatedTextBox : TextBox, IValidatable
         else if (ValidationRules.GetNecessary(this)) {
             // Empty text fails only when ValidationRules marks the box as required. Empty text
             // that is not required passes.
-            result = ResultFactory.Failure(StringTable.GetString(105073680));
+            result = ResultFactory.Failure(ResourceStringTable.GetString(105073680));
         }
         else {
             result = ResultFactory.Success(string.Empty);

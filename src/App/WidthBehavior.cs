@@ -12,9 +12,9 @@ namespace App
 		/// <summary>
 		/// The Inherits option is what carries a value set on an ancestor down to its descendants.
 		/// </summary>
-		public static readonly DependencyProperty ConsistentWidthProperty = DependencyProperty.RegisterAttached(StringTable.GetString(105072613), typeof(bool), typeof(WidthBehavior), new FrameworkPropertyMetadata(NullableBoxes.ConsistentWidthDefault, FrameworkPropertyMetadataOptions.Inherits));
+		public static readonly DependencyProperty ConsistentWidthProperty = DependencyProperty.RegisterAttached(ResourceStringTable.GetString(105072613), typeof(bool), typeof(WidthBehavior), new FrameworkPropertyMetadata(NullableBoxes.ConsistentWidthDefault, FrameworkPropertyMetadataOptions.Inherits));
 
-		public static readonly DependencyProperty AutoWidthProperty = DependencyProperty.RegisterAttached(StringTable.GetString(105072639), typeof(bool), typeof(WidthBehavior), new FrameworkPropertyMetadata(NullableBoxes.AutoWidthDefault, FrameworkPropertyMetadataOptions.Inherits));
+		public static readonly DependencyProperty AutoWidthProperty = DependencyProperty.RegisterAttached(ResourceStringTable.GetString(105072639), typeof(bool), typeof(WidthBehavior), new FrameworkPropertyMetadata(NullableBoxes.AutoWidthDefault, FrameworkPropertyMetadataOptions.Inherits));
 
 		public static void SetConsistentWidth(DependencyObject element, bool value)
 		{

@@ -49,9 +49,9 @@ namespace App
             // of the monthly name gives the first one's Value.
             if (prices != null)
             {
-                ((PricingViewModel)this.DataContext).MonthlyPrice = System.Linq.Enumerable.First(prices, option => option.Name == StringTable.GetString(105002660)).Value;
-                ((PricingViewModel)this.DataContext).YearlyPrice = System.Linq.Enumerable.First(prices, option => option.Name == StringTable.GetString(105002686)).Value;
-                ((PricingViewModel)this.DataContext).LifetimePrice = System.Linq.Enumerable.First(prices, option => option.Name == StringTable.GetString(105002707)).Value;
+                ((PricingViewModel)this.DataContext).MonthlyPrice = System.Linq.Enumerable.First(prices, option => option.Name == ResourceStringTable.GetString(105002660)).Value;
+                ((PricingViewModel)this.DataContext).YearlyPrice = System.Linq.Enumerable.First(prices, option => option.Name == ResourceStringTable.GetString(105002686)).Value;
+                ((PricingViewModel)this.DataContext).LifetimePrice = System.Linq.Enumerable.First(prices, option => option.Name == ResourceStringTable.GetString(105002707)).Value;
             }
         }
 
@@ -105,15 +105,15 @@ namespace App
     /// </summary>
     public class ShapeAttachedProperties
     {
-        public static readonly System.Windows.DependencyProperty GeometryProperty = System.Windows.DependencyProperty.RegisterAttached(StringTable.GetString(105086418), typeof(System.Windows.Media.Geometry), typeof(ShapeAttachedProperties), new System.Windows.PropertyMetadata(null));
+        public static readonly System.Windows.DependencyProperty GeometryProperty = System.Windows.DependencyProperty.RegisterAttached(ResourceStringTable.GetString(105086418), typeof(System.Windows.Media.Geometry), typeof(ShapeAttachedProperties), new System.Windows.PropertyMetadata(null));
 
         /// <summary>
         /// The NaN default follows WPF's convention for an unset size, so GetWidth returns NaN on
         /// an element that never had it set.
         /// </summary>
-        public static readonly System.Windows.DependencyProperty WidthProperty = System.Windows.DependencyProperty.RegisterAttached(StringTable.GetString(105086429), typeof(double), typeof(ShapeAttachedProperties), new System.Windows.PropertyMetadata(double.NaN));
+        public static readonly System.Windows.DependencyProperty WidthProperty = System.Windows.DependencyProperty.RegisterAttached(ResourceStringTable.GetString(105086429), typeof(double), typeof(ShapeAttachedProperties), new System.Windows.PropertyMetadata(double.NaN));
 
-        public static readonly System.Windows.DependencyProperty HeightProperty = System.Windows.DependencyProperty.RegisterAttached(StringTable.GetString(105086441), typeof(double), typeof(ShapeAttachedProperties), new System.Windows.PropertyMetadata(double.NaN));
+        public static readonly System.Windows.DependencyProperty HeightProperty = System.Windows.DependencyProperty.RegisterAttached(ResourceStringTable.GetString(105086441), typeof(double), typeof(ShapeAttachedProperties), new System.Windows.PropertyMetadata(double.NaN));
 
         public static void SetGeometry(System.Windows.DependencyObject element, System.Windows.Media.Geometry value)
         {
@@ -154,13 +154,13 @@ namespace App
         /// Its change callback does all the wiring; a null or non-Popup new value makes the
         /// callback return without doing anything.
         /// </summary>
-        public static readonly System.Windows.DependencyProperty PopupProperty = System.Windows.DependencyProperty.RegisterAttached(StringTable.GetString(105085163), typeof(System.Windows.Controls.Primitives.Popup), typeof(PopupMenuBehavior), new System.Windows.PropertyMetadata(null, OnPopupChanged));
+        public static readonly System.Windows.DependencyProperty PopupProperty = System.Windows.DependencyProperty.RegisterAttached(ResourceStringTable.GetString(105085163), typeof(System.Windows.Controls.Primitives.Popup), typeof(PopupMenuBehavior), new System.Windows.PropertyMetadata(null, OnPopupChanged));
 
         /// <summary>
         /// Back-reference stored on the MenuItem that points to the element carrying Popup, so the
         /// menu item's event handlers can find the popup again.
         /// </summary>
-        internal static readonly System.Windows.DependencyProperty TopLineProperty = System.Windows.DependencyProperty.RegisterAttached(StringTable.GetString(105085175), typeof(System.Windows.FrameworkElement), typeof(PopupMenuBehavior), new System.Windows.PropertyMetadata(null));
+        internal static readonly System.Windows.DependencyProperty TopLineProperty = System.Windows.DependencyProperty.RegisterAttached(ResourceStringTable.GetString(105085175), typeof(System.Windows.FrameworkElement), typeof(PopupMenuBehavior), new System.Windows.PropertyMetadata(null));
 
         /// <summary>
         /// Acts only when a MenuItem's control template created the popup, because it reaches the
@@ -241,13 +241,13 @@ namespace App
         /// Journal keeps the value in navigation history, and BindsTwoWayByDefault makes bindings
         /// to IsChecked two-way unless a Mode is given.
         /// </summary>
-        public static readonly System.Windows.DependencyProperty IsCheckedProperty = System.Windows.DependencyProperty.Register(StringTable.GetString(105036989), typeof(bool?), typeof(TriStateContentControl), new System.Windows.FrameworkPropertyMetadata(NullableBoxes.DefaultValue, System.Windows.FrameworkPropertyMetadataOptions.Journal | System.Windows.FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+        public static readonly System.Windows.DependencyProperty IsCheckedProperty = System.Windows.DependencyProperty.Register(ResourceStringTable.GetString(105036989), typeof(bool?), typeof(TriStateContentControl), new System.Windows.FrameworkPropertyMetadata(NullableBoxes.DefaultValue, System.Windows.FrameworkPropertyMetadataOptions.Journal | System.Windows.FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
-        public static readonly System.Windows.DependencyProperty CheckedContentProperty = System.Windows.DependencyProperty.Register(StringTable.GetString(105081271), typeof(object), typeof(TriStateContentControl), new System.Windows.PropertyMetadata(null));
+        public static readonly System.Windows.DependencyProperty CheckedContentProperty = System.Windows.DependencyProperty.Register(ResourceStringTable.GetString(105081271), typeof(object), typeof(TriStateContentControl), new System.Windows.PropertyMetadata(null));
 
-        public static readonly System.Windows.DependencyProperty UnCheckedContentProperty = System.Windows.DependencyProperty.Register(StringTable.GetString(105081288), typeof(object), typeof(TriStateContentControl), new System.Windows.PropertyMetadata(null));
+        public static readonly System.Windows.DependencyProperty UnCheckedContentProperty = System.Windows.DependencyProperty.Register(ResourceStringTable.GetString(105081288), typeof(object), typeof(TriStateContentControl), new System.Windows.PropertyMetadata(null));
 
-        public static readonly System.Windows.DependencyProperty IndeterminateContentProperty = System.Windows.DependencyProperty.Register(StringTable.GetString(105081315), typeof(object), typeof(TriStateContentControl), new System.Windows.PropertyMetadata(null));
+        public static readonly System.Windows.DependencyProperty IndeterminateContentProperty = System.Windows.DependencyProperty.Register(ResourceStringTable.GetString(105081315), typeof(object), typeof(TriStateContentControl), new System.Windows.PropertyMetadata(null));
 
         [System.ComponentModel.CategoryAttribute("Appearance")]
         [System.ComponentModel.TypeConverterAttribute(typeof(System.Windows.NullableBoolConverter))]

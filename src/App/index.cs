@@ -173,15 +173,15 @@ namespace App
 
 		private bool readOnly;
 
-		private string description = StringTable.GetString(104992636);
+		private string description = ResourceStringTable.GetString(104992636);
 
-		private string checkedValue = StringTable.GetString(105030255);
+		private string checkedValue = ResourceStringTable.GetString(105030255);
 
-		private string uncheckedValue = StringTable.GetString(105050601);
+		private string uncheckedValue = ResourceStringTable.GetString(105050601);
 
 		private ValueKind type = ValueKind.Byte;
 
-		private string value = StringTable.GetString(105022124);
+		private string value = ResourceStringTable.GetString(105022124);
 
 		[JsonPropertyName(",;.,;..,,.;..,,;,.,;,;..;;;;,;")]
 		public string Guid
@@ -200,7 +200,7 @@ namespace App
 				if (!(value == guid))
 				{
 					guid = value;
-					OnPropertyChanged(StringTable.GetString(104918611));
+					OnPropertyChanged(ResourceStringTable.GetString(104918611));
 				}
 			}
 		}
@@ -230,7 +230,7 @@ namespace App
 				if (!(value == description))
 				{
 					description = value;
-					OnPropertyChanged(StringTable.GetString(105021336));
+					OnPropertyChanged(ResourceStringTable.GetString(105021336));
 				}
 			}
 		}
@@ -247,7 +247,7 @@ namespace App
 				if (!(value == address))
 				{
 					address = value;
-					OnPropertyChanged(StringTable.GetString(105045138));
+					OnPropertyChanged(ResourceStringTable.GetString(105045138));
 				}
 			}
 		}
@@ -264,7 +264,7 @@ namespace App
 				if (!(value == checkedValue))
 				{
 					checkedValue = value;
-					OnPropertyChanged(StringTable.GetString(104918622));
+					OnPropertyChanged(ResourceStringTable.GetString(104918622));
 				}
 			}
 		}
@@ -281,7 +281,7 @@ namespace App
 				if (!(value == uncheckedValue))
 				{
 					uncheckedValue = value;
-					OnPropertyChanged(StringTable.GetString(104918637));
+					OnPropertyChanged(ResourceStringTable.GetString(104918637));
 				}
 			}
 		}
@@ -298,7 +298,7 @@ namespace App
 				if (value != type)
 				{
 					type = value;
-					OnPropertyChanged(StringTable.GetString(105037180));
+					OnPropertyChanged(ResourceStringTable.GetString(105037180));
 				}
 			}
 		}
@@ -318,7 +318,7 @@ namespace App
 					// Setting the checked state assigns CheckedValue or UnCheckedValue through the
 					// Value setter, which also writes that value to memory.
 					Value = (isChecked ? CheckedValue : UnCheckedValue);
-					OnPropertyChanged(StringTable.GetString(105036989));
+					OnPropertyChanged(ResourceStringTable.GetString(105036989));
 				}
 			}
 		}
@@ -335,7 +335,7 @@ namespace App
 				if (value != readOnly)
 				{
 					readOnly = value;
-					OnPropertyChanged(StringTable.GetString(104917382));
+					OnPropertyChanged(ResourceStringTable.GetString(104917382));
 				}
 			}
 		}
@@ -361,7 +361,7 @@ namespace App
 						// false. If it was true, that assigns UnCheckedValue through Value, which
 						// writes it to memory.
 						IsChecked = value.Equals(CheckedValue);
-						OnPropertyChanged(StringTable.GetString(105036954));
+						OnPropertyChanged(ResourceStringTable.GetString(105036954));
 					}), Array.Empty<object>());
 				}
 			}
@@ -385,7 +385,7 @@ namespace App
 						ProcessMemory.WriteValue(Type, ProcessAnalyzer.ParseHexAddress(Address), string.Empty, value, ProcessMemory.OperationMode.Default);
 					}
 					this.value = value;
-					OnPropertyChanged(StringTable.GetString(105036954));
+					OnPropertyChanged(ResourceStringTable.GetString(105036954));
 				}
 			}
 		}

@@ -157,17 +157,17 @@ namespace App.Controls {
         [System.Text.Json.Serialization.JsonIgnore]
         public System.Drawing.Color keyboardRgbActivateColor = System.Drawing.Color.Green;
         /// <summary>
-        /// The initial text comes from Strings.sgv and is not parsed at construction, so
+        /// The initial text comes from ResourceStringTable and is not parsed at construction, so
         /// keyboardRgbActivateColor stays green until KeyboardRGBActivateColor is assigned a
         /// different string.
         /// </summary>
-        private string keyboardRgbActivateColorText = Strings.sgv(1685333975);
+        private string keyboardRgbActivateColorText = ResourceStringTable.GetString(1685333975);
         [System.Text.Json.Serialization.JsonIgnore]
         public System.Drawing.Color keyboardRgbUnusedColor = System.Drawing.Color.White;
-        private string keyboardRgbUnusedColorText = Strings.sgv(1685333985);
+        private string keyboardRgbUnusedColorText = ResourceStringTable.GetString(1685333985);
         [System.Text.Json.Serialization.JsonIgnore]
         public System.Drawing.Color keyboardRgbDeactivateColor = System.Drawing.Color.Red;
-        private string keyboardRgbDeactivateColorText = Strings.sgv(1685334003);
+        private string keyboardRgbDeactivateColorText = ResourceStringTable.GetString(1685334003);
         private string email = string.Empty;
         private string password = string.Empty;
         private bool useProcessWatcher = true;
@@ -214,9 +214,9 @@ namespace App.Controls {
         /// </summary>
         internal static string GetDataFolder() {
             if (AppPaths.ahtb) {
-                return System.IO.Path.Combine(AppPaths.ahtf, Strings.sgv(1685333773));
+                return System.IO.Path.Combine(AppPaths.ahtf, ResourceStringTable.GetString(1685333773));
             }
-            return System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + Strings.sgv(1685333667);
+            return System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + ResourceStringTable.GetString(1685333667);
         }
 
         /// <summary>
@@ -225,16 +225,16 @@ namespace App.Controls {
         /// </summary>
         public static string GetSharedDataFolder() {
             if (AppPaths.ahtb) {
-                return System.IO.Path.Combine(AppPaths.ahtf, Strings.sgv(1685333773), Strings.sgv(1685333788));
+                return System.IO.Path.Combine(AppPaths.ahtf, ResourceStringTable.GetString(1685333773), ResourceStringTable.GetString(1685333788));
             }
-            return System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + Strings.sgv(1685333799);
+            return System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + ResourceStringTable.GetString(1685333799);
         }
 
         /// <summary>
         /// Recomputed on every call, so the path follows AppPaths.ahtb at the moment of use.
         /// </summary>
         private static string GetSettingsFilePath() {
-            return System.IO.Path.Combine(GetDataFolder(), Strings.sgv(1685333841));
+            return System.IO.Path.Combine(GetDataFolder(), ResourceStringTable.GetString(1685333841));
         }
 
         /// <summary>
@@ -257,15 +257,15 @@ namespace App.Controls {
                 // Keyboard.IsKeyDown reads the live key state, so Shift must still be held at the
                 // moment this line runs.
                 if (System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftShift) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightShift)) {
-                    if (System.Windows.MessageBox.Show(Strings.sgv(1685333884), Strings.sgv(1685332178), System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question, System.Windows.MessageBoxResult.Yes, System.Windows.MessageBoxOptions.DefaultDesktopOnly) == System.Windows.MessageBoxResult.Yes) {
+                    if (System.Windows.MessageBox.Show(ResourceStringTable.GetString(1685333884), ResourceStringTable.GetString(1685332178), System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question, System.Windows.MessageBoxResult.Yes, System.Windows.MessageBoxOptions.DefaultDesktopOnly) == System.Windows.MessageBoxResult.Yes) {
                         resetSettings = true;
                         // A Yes here keeps saving enabled, so the reset values overwrite the
                         // stored file on the next SaveSettings; No sets skipSaving and the file on
                         // disk stays as it was.
-                        skipSaving = System.Windows.MessageBox.Show(Strings.sgv(1685332218), Strings.sgv(1685332178), System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question, System.Windows.MessageBoxResult.Yes, System.Windows.MessageBoxOptions.DefaultDesktopOnly) == System.Windows.MessageBoxResult.No;
-                    } else if (System.Windows.MessageBox.Show(Strings.sgv(1685332362), Strings.sgv(1685332414), System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question, System.Windows.MessageBoxResult.Yes, System.Windows.MessageBoxOptions.DefaultDesktopOnly) == System.Windows.MessageBoxResult.Yes) {
+                        skipSaving = System.Windows.MessageBox.Show(ResourceStringTable.GetString(1685332218), ResourceStringTable.GetString(1685332178), System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question, System.Windows.MessageBoxResult.Yes, System.Windows.MessageBoxOptions.DefaultDesktopOnly) == System.Windows.MessageBoxResult.No;
+                    } else if (System.Windows.MessageBox.Show(ResourceStringTable.GetString(1685332362), ResourceStringTable.GetString(1685332414), System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question, System.Windows.MessageBoxResult.Yes, System.Windows.MessageBoxOptions.DefaultDesktopOnly) == System.Windows.MessageBoxResult.Yes) {
                         disableHardwareAcceleration = true;
-                    } else if (System.Windows.MessageBox.Show(Strings.sgv(1685332422), Strings.sgv(1685332451), System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question, System.Windows.MessageBoxResult.Yes, System.Windows.MessageBoxOptions.DefaultDesktopOnly) == System.Windows.MessageBoxResult.Yes) {
+                    } else if (System.Windows.MessageBox.Show(ResourceStringTable.GetString(1685332422), ResourceStringTable.GetString(1685332451), System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question, System.Windows.MessageBoxResult.Yes, System.Windows.MessageBoxOptions.DefaultDesktopOnly) == System.Windows.MessageBoxResult.Yes) {
                         resetWindowPosition = true;
                     }
                 }
@@ -286,7 +286,7 @@ namespace App.Controls {
                         // assignment at the end of the method.
                         ApplyRestrictedModeDefaults();
                         settingsLoaded = true;
-                        AppPaths.ahuf(Strings.sgv(1685332226));
+                        AppPaths.ahuf(ResourceStringTable.GetString(1685332226));
                         return;
                     }
                     useDefaults = true;
@@ -321,9 +321,9 @@ namespace App.Controls {
                     Instance.MainWindowHeight = 910d;
                     Instance.MainWindowWidth = 1310d;
                 }
-                AppPaths.ahuf(Strings.sgv(1685332226));
+                AppPaths.ahuf(ResourceStringTable.GetString(1685332226));
             } catch (System.Exception ex) {
-                AppPaths.ahuf(Strings.sgv(1685332244) + ex.Message);
+                AppPaths.ahuf(ResourceStringTable.GetString(1685332244) + ex.Message);
             }
             settingsLoaded = true;
         }
@@ -401,12 +401,12 @@ namespace App.Controls {
                 // KeyboardRGBManufacturer makes it the first key written.
                 byte[] data = System.Text.Json.JsonSerializer.SerializeToUtf8Bytes<AppSettings>(Instance, new System.Text.Json.JsonSerializerOptions() { WriteIndented = true });
                 System.IO.File.WriteAllBytes(path, data);
-                AppPaths.ahuf(Strings.sgv(1685332297));
+                AppPaths.ahuf(ResourceStringTable.GetString(1685332297));
             } catch (System.Exception ex) {
                 try {
                     // Invariant culture keeps the time stamp format the same whatever the user's
                     // locale.
-                    AppPaths.ahuf(Strings.sgv(1685332306) + System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture) + Strings.sgv(1685333539) + ex?.ToString());
+                    AppPaths.ahuf(ResourceStringTable.GetString(1685332306) + System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture) + ResourceStringTable.GetString(1685333539) + ex?.ToString());
                 } catch (System.Exception) {
                 }
             }
@@ -414,16 +414,16 @@ namespace App.Controls {
 
         /// <summary>
         /// Handler for OpenSettingsFolder. It shows an information box when no settings file exists
-        /// yet. Otherwise it starts Strings.sgv(1685333904) through the shell, with an argument
+        /// yet. Otherwise it starts ResourceStringTable.GetString(1685333904) through the shell, with an argument
         /// string built around the file path, and ignores any failure to start.
         /// </summary>
         private static void OpenSettingsFile(object parameter) {
             if (!System.IO.File.Exists(GetSettingsFilePath())) {
-                System.Windows.MessageBox.Show(Strings.sgv(1685333566), Strings.sgv(1685333893), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+                System.Windows.MessageBox.Show(ResourceStringTable.GetString(1685333566), ResourceStringTable.GetString(1685333893), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
                 return;
             }
             try {
-                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Strings.sgv(1685333904), Strings.sgv(1685333927) + GetSettingsFilePath() + Strings.sgv(1685347520)) { UseShellExecute = true });
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(ResourceStringTable.GetString(1685333904), ResourceStringTable.GetString(1685333927) + GetSettingsFilePath() + ResourceStringTable.GetString(1685347520)) { UseShellExecute = true });
             } catch {
             }
         }
@@ -477,7 +477,7 @@ namespace App.Controls {
                     return;
                 }
                 textToSpeech = value;
-                yyb(Strings.sgv(1685332340));
+                yyb(ResourceStringTable.GetString(1685332340));
             }
         }
 
@@ -491,7 +491,7 @@ namespace App.Controls {
                     return;
                 }
                 includePreviewVersions = value;
-                yyb(Strings.sgv(1685332635));
+                yyb(ResourceStringTable.GetString(1685332635));
             }
         }
 
@@ -505,7 +505,7 @@ namespace App.Controls {
                     return;
                 }
                 showHomepageSponsor = value;
-                yyb(Strings.sgv(1685332644));
+                yyb(ResourceStringTable.GetString(1685332644));
             }
         }
 
@@ -519,7 +519,7 @@ namespace App.Controls {
                     return;
                 }
                 showGiveaways = value;
-                yyb(Strings.sgv(1685332674));
+                yyb(ResourceStringTable.GetString(1685332674));
             }
         }
 
@@ -533,7 +533,7 @@ namespace App.Controls {
                     return;
                 }
                 minimizeToTray = value;
-                yyb(Strings.sgv(1685332694));
+                yyb(ResourceStringTable.GetString(1685332694));
             }
         }
 
@@ -547,7 +547,7 @@ namespace App.Controls {
                     return;
                 }
                 minimizeToTrayUsingMinimizeButton = value;
-                yyb(Strings.sgv(1685332731));
+                yyb(ResourceStringTable.GetString(1685332731));
             }
         }
 
@@ -565,7 +565,7 @@ namespace App.Controls {
                     return;
                 }
                 useMicaEffect = value;
-                yyb(Strings.sgv(1685332499));
+                yyb(ResourceStringTable.GetString(1685332499));
             }
         }
 
@@ -673,8 +673,8 @@ namespace App.Controls {
                 }
                 volume = value;
                 ItemRepository.zen(value);
-                yyb(Strings.sgv(1685332519));
-                yyb(Strings.sgv(1685332528));
+                yyb(ResourceStringTable.GetString(1685332519));
+                yyb(ResourceStringTable.GetString(1685332528));
             }
         }
 
@@ -765,7 +765,7 @@ namespace App.Controls {
                     return;
                 }
                 hasUnreadMessage = value;
-                yyb(Strings.sgv(1685332550));
+                yyb(ResourceStringTable.GetString(1685332550));
             }
         }
 
@@ -783,7 +783,7 @@ namespace App.Controls {
                     return;
                 }
                 muteTrainerHotkey = value;
-                yyb(Strings.sgv(1685332585));
+                yyb(ResourceStringTable.GetString(1685332585));
             }
         }
 
@@ -797,7 +797,7 @@ namespace App.Controls {
                     return;
                 }
                 activateTrainerHotkey = value;
-                yyb(Strings.sgv(1685332593));
+                yyb(ResourceStringTable.GetString(1685332593));
             }
         }
 
@@ -811,7 +811,7 @@ namespace App.Controls {
                     return;
                 }
                 defaultStartingHotkey = value;
-                yyb(Strings.sgv(1685332893));
+                yyb(ResourceStringTable.GetString(1685332893));
             }
         }
 
@@ -873,7 +873,7 @@ namespace App.Controls {
                     return;
                 }
                 useDarkMode = value;
-                yyb(Strings.sgv(1685332921));
+                yyb(ResourceStringTable.GetString(1685332921));
                 ApplyTheme(value ? ThemeKind.Dark : ThemeKind.Light);
                 RefreshThemeBrushes();
             }
@@ -889,7 +889,7 @@ namespace App.Controls {
                     return;
                 }
                 includeThirdParty = value;
-                yyb(Strings.sgv(1685332943));
+                yyb(ResourceStringTable.GetString(1685332943));
             }
         }
 
@@ -902,21 +902,21 @@ namespace App.Controls {
         /// </summary>
         internal void RefreshThemeBrushes() {
             if (string.IsNullOrEmpty(HeaderBackgroundColor)) {
-                HeaderBackgroundBrushInternal = (System.Windows.Media.SolidColorBrush)System.Windows.Application.Current.FindResource(Strings.sgv(1685332951));
+                HeaderBackgroundBrushInternal = (System.Windows.Media.SolidColorBrush)System.Windows.Application.Current.FindResource(ResourceStringTable.GetString(1685332951));
             }
             if (string.IsNullOrEmpty(HeaderForegroundColor)) {
-                HeaderForegroundBrushInternal = (System.Windows.Media.SolidColorBrush)System.Windows.Application.Current.FindResource(Strings.sgv(1685332746));
+                HeaderForegroundBrushInternal = (System.Windows.Media.SolidColorBrush)System.Windows.Application.Current.FindResource(ResourceStringTable.GetString(1685332746));
             }
             if (string.IsNullOrEmpty(HeaderForegroundColorOrange)) {
-                HeaderForegroundOrangeBrushInternal = (System.Windows.Media.SolidColorBrush)System.Windows.Application.Current.FindResource(Strings.sgv(1685332765));
+                HeaderForegroundOrangeBrushInternal = (System.Windows.Media.SolidColorBrush)System.Windows.Application.Current.FindResource(ResourceStringTable.GetString(1685332765));
             }
             if (HeaderBackgroundImage == null || HeaderBackgroundImage.Length == 0) {
                 HeaderBackgroundImageInternal = null;
             }
-            yyb(Strings.sgv(1685332772));
-            yyb(Strings.sgv(1685332824));
-            yyb(Strings.sgv(1685332860));
-            yyb(Strings.sgv(1685335210));
+            yyb(ResourceStringTable.GetString(1685332772));
+            yyb(ResourceStringTable.GetString(1685332824));
+            yyb(ResourceStringTable.GetString(1685332860));
+            yyb(ResourceStringTable.GetString(1685335210));
         }
 
         /// <summary>
@@ -931,11 +931,11 @@ namespace App.Controls {
             dictionaries.Clear();
             // The interpolation uses the ThemeKind member name, so renaming a member changes the
             // resource URI.
-            dictionaries.Add(new System.Windows.ResourceDictionary() { Source = new System.Uri($"{Strings.sgv(1685335246)}{theme}{Strings.sgv(1685335287)}", System.UriKind.RelativeOrAbsolute) });
-            dictionaries.Add(new System.Windows.ResourceDictionary() { Source = new System.Uri(Strings.sgv(1685335043), System.UriKind.RelativeOrAbsolute) });
-            string prefix = Strings.sgv(1685335106);
-            string variant = theme == ThemeKind.Dark ? Strings.sgv(1685335151) : Strings.sgv(1685335132);
-            dictionaries.Add(new System.Windows.ResourceDictionary() { Source = new System.Uri(prefix + variant + Strings.sgv(1685335287), System.UriKind.Relative) });
+            dictionaries.Add(new System.Windows.ResourceDictionary() { Source = new System.Uri($"{ResourceStringTable.GetString(1685335246)}{theme}{ResourceStringTable.GetString(1685335287)}", System.UriKind.RelativeOrAbsolute) });
+            dictionaries.Add(new System.Windows.ResourceDictionary() { Source = new System.Uri(ResourceStringTable.GetString(1685335043), System.UriKind.RelativeOrAbsolute) });
+            string prefix = ResourceStringTable.GetString(1685335106);
+            string variant = theme == ThemeKind.Dark ? ResourceStringTable.GetString(1685335151) : ResourceStringTable.GetString(1685335132);
+            dictionaries.Add(new System.Windows.ResourceDictionary() { Source = new System.Uri(prefix + variant + ResourceStringTable.GetString(1685335287), System.UriKind.Relative) });
             if (Instance.UseMicaEffect && AppContext.obu != null) {
                 MicaHost.jrs(AppContext.obu);
             }
@@ -951,7 +951,7 @@ namespace App.Controls {
                     return;
                 }
                 disableIngameOverlayGlobal = value;
-                yyb(Strings.sgv(1685335154));
+                yyb(ResourceStringTable.GetString(1685335154));
             }
         }
 
@@ -965,7 +965,7 @@ namespace App.Controls {
                     return;
                 }
                 useAlternativeIngameOverlayHotkey = value;
-                yyb(Strings.sgv(1685335443));
+                yyb(ResourceStringTable.GetString(1685335443));
             }
         }
 
@@ -979,7 +979,7 @@ namespace App.Controls {
                     return;
                 }
                 mobileAppDisableOverlay = value;
-                yyb(Strings.sgv(1685335499));
+                yyb(ResourceStringTable.GetString(1685335499));
             }
         }
 
@@ -993,7 +993,7 @@ namespace App.Controls {
                     return;
                 }
                 mobileAppDisableHotkeys = value;
-                yyb(Strings.sgv(1685335509));
+                yyb(ResourceStringTable.GetString(1685335509));
             }
         }
 
@@ -1007,7 +1007,7 @@ namespace App.Controls {
                     return;
                 }
                 mobileAppAutoConnectOnStart = value;
-                yyb(Strings.sgv(1685335543));
+                yyb(ResourceStringTable.GetString(1685335543));
             }
         }
 
@@ -1032,9 +1032,9 @@ namespace App.Controls {
                     if (settingsLoaded) {
                         ItemRepository.zee();
                     }
-                    yyb(Strings.sgv(1685335317));
+                    yyb(ResourceStringTable.GetString(1685335317));
                 }
-                yyb(Strings.sgv(1685335357));
+                yyb(ResourceStringTable.GetString(1685335357));
             }
         }
 
@@ -1088,7 +1088,7 @@ namespace App.Controls {
                     return;
                 }
                 keyboardRgb = value;
-                yyb(Strings.sgv(1685335363));
+                yyb(ResourceStringTable.GetString(1685335363));
             }
         }
 
@@ -1106,7 +1106,7 @@ namespace App.Controls {
                     return;
                 }
                 showTrainerChangelog = value;
-                yyb(Strings.sgv(1685335377));
+                yyb(ResourceStringTable.GetString(1685335377));
             }
         }
 
@@ -1120,7 +1120,7 @@ namespace App.Controls {
                     return;
                 }
                 showControllerNotifications = value;
-                yyb(Strings.sgv(1685335420));
+                yyb(ResourceStringTable.GetString(1685335420));
             }
         }
 
@@ -1144,7 +1144,7 @@ namespace App.Controls {
                     return;
                 }
                 autoLogin = value;
-                yyb(Strings.sgv(1685335698));
+                yyb(ResourceStringTable.GetString(1685335698));
             }
         }
 
@@ -1158,7 +1158,7 @@ namespace App.Controls {
                     return;
                 }
                 useProxy = value;
-                yyb(Strings.sgv(1685335714));
+                yyb(ResourceStringTable.GetString(1685335714));
             }
         }
 
@@ -1172,7 +1172,7 @@ namespace App.Controls {
                     return;
                 }
                 proxyAddress = value;
-                yyb(Strings.sgv(1685335741));
+                yyb(ResourceStringTable.GetString(1685335741));
             }
         }
 
@@ -1190,7 +1190,7 @@ namespace App.Controls {
                     return;
                 }
                 proxyUsername = value;
-                yyb(Strings.sgv(1685335744));
+                yyb(ResourceStringTable.GetString(1685335744));
             }
         }
 
@@ -1204,7 +1204,7 @@ namespace App.Controls {
                     return;
                 }
                 proxyPassword = value;
-                yyb(Strings.sgv(1685335764));
+                yyb(ResourceStringTable.GetString(1685335764));
             }
         }
 
@@ -1223,7 +1223,7 @@ namespace App.Controls {
                     return;
                 }
                 enableHardwareAcceleration = value;
-                yyb(Strings.sgv(1685335800));
+                yyb(ResourceStringTable.GetString(1685335800));
             }
         }
 
@@ -1248,7 +1248,7 @@ namespace App.Controls {
                     } else {
                         trainerHotkeysAreDisabled = value;
                     }
-                    yyb(Strings.sgv(1685333943));
+                    yyb(ResourceStringTable.GetString(1685333943));
                 });
             }
         }
@@ -1271,7 +1271,7 @@ namespace App.Controls {
                 }
                 disableAllTrainerHotkeys = value;
                 TrainerHotkeysAreDisabled = value;
-                yyb(Strings.sgv(1685335577));
+                yyb(ResourceStringTable.GetString(1685335577));
             }
         }
 
@@ -1316,7 +1316,7 @@ namespace App.Controls {
                 }
                 if (string.IsNullOrEmpty(value)) {
                     headerBackgroundColor = string.Empty;
-                    yyb(Strings.sgv(1685335608));
+                    yyb(ResourceStringTable.GetString(1685335608));
                     RefreshThemeBrushes();
                     return;
                 }
@@ -1324,8 +1324,8 @@ namespace App.Controls {
                     System.Drawing.Color color = System.Drawing.ColorTranslator.FromHtml(value);
                     HeaderBackgroundBrushInternal = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B));
                     headerBackgroundColor = value;
-                    yyb(Strings.sgv(1685335608));
-                    yyb(Strings.sgv(1685332772));
+                    yyb(ResourceStringTable.GetString(1685335608));
+                    yyb(ResourceStringTable.GetString(1685332772));
                 } catch {
                 }
             }
@@ -1356,7 +1356,7 @@ namespace App.Controls {
                 }
                 if (string.IsNullOrEmpty(value)) {
                     headerForegroundColor = string.Empty;
-                    yyb(Strings.sgv(1685335620));
+                    yyb(ResourceStringTable.GetString(1685335620));
                     RefreshThemeBrushes();
                     return;
                 }
@@ -1364,8 +1364,8 @@ namespace App.Controls {
                     System.Drawing.Color color = System.Drawing.ColorTranslator.FromHtml(value);
                     HeaderForegroundBrushInternal = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B));
                     headerForegroundColor = value;
-                    yyb(Strings.sgv(1685335620));
-                    yyb(Strings.sgv(1685332824));
+                    yyb(ResourceStringTable.GetString(1685335620));
+                    yyb(ResourceStringTable.GetString(1685332824));
                 } catch {
                 }
             }
@@ -1396,7 +1396,7 @@ namespace App.Controls {
                 }
                 if (string.IsNullOrEmpty(value)) {
                     headerForegroundColorOrange = string.Empty;
-                    yyb(Strings.sgv(1685335648));
+                    yyb(ResourceStringTable.GetString(1685335648));
                     RefreshThemeBrushes();
                     return;
                 }
@@ -1404,8 +1404,8 @@ namespace App.Controls {
                     System.Drawing.Color color = System.Drawing.ColorTranslator.FromHtml(value);
                     HeaderForegroundOrangeBrushInternal = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B));
                     headerForegroundColorOrange = value;
-                    yyb(Strings.sgv(1685335648));
-                    yyb(Strings.sgv(1685332860));
+                    yyb(ResourceStringTable.GetString(1685335648));
+                    yyb(ResourceStringTable.GetString(1685332860));
                 } catch {
                 }
             }
@@ -1445,8 +1445,8 @@ namespace App.Controls {
                         HeaderBackgroundImageInternal = ImageDecoder.aclp(value);
                     }
                     headerBackgroundImage = value;
-                    yyb(Strings.sgv(1685335942));
-                    yyb(Strings.sgv(1685335210));
+                    yyb(ResourceStringTable.GetString(1685335942));
+                    yyb(ResourceStringTable.GetString(1685335210));
                 } catch {
                 }
             }
@@ -1469,7 +1469,7 @@ namespace App.Controls {
                 try {
                     keyboardRgbActivateColor = System.Drawing.ColorTranslator.FromHtml(value);
                     keyboardRgbActivateColorText = value;
-                    yyb(Strings.sgv(1685335970));
+                    yyb(ResourceStringTable.GetString(1685335970));
                 } catch {
                     keyboardRgbActivateColor = System.Drawing.Color.Green;
                 }
@@ -1492,7 +1492,7 @@ namespace App.Controls {
                 try {
                     keyboardRgbUnusedColor = System.Drawing.ColorTranslator.FromHtml(value);
                     keyboardRgbUnusedColorText = value;
-                    yyb(Strings.sgv(1685336013));
+                    yyb(ResourceStringTable.GetString(1685336013));
                 } catch {
                     keyboardRgbUnusedColor = System.Drawing.Color.White;
                 }
@@ -1514,7 +1514,7 @@ namespace App.Controls {
                 try {
                     keyboardRgbDeactivateColor = System.Drawing.ColorTranslator.FromHtml(value);
                     keyboardRgbDeactivateColorText = value;
-                    yyb(Strings.sgv(1685336046));
+                    yyb(ResourceStringTable.GetString(1685336046));
                 } catch {
                     keyboardRgbDeactivateColor = System.Drawing.Color.Red;
                 }
@@ -1598,7 +1598,7 @@ namespace App.Controls {
                     return;
                 }
                 hideGlobalSearchButton = value;
-                yyb(Strings.sgv(1685335823));
+                yyb(ResourceStringTable.GetString(1685335823));
             }
         }
 
@@ -1612,7 +1612,7 @@ namespace App.Controls {
                     return;
                 }
                 expandFavoriteList = value;
-                yyb(Strings.sgv(1685335848));
+                yyb(ResourceStringTable.GetString(1685335848));
             }
         }
 
@@ -1626,7 +1626,7 @@ namespace App.Controls {
                     return;
                 }
                 hideFavoriteExpandButton = value;
-                yyb(Strings.sgv(1685335857));
+                yyb(ResourceStringTable.GetString(1685335857));
             }
         }
 
@@ -1640,7 +1640,7 @@ namespace App.Controls {
                     return;
                 }
                 hideCosmosButton = value;
-                yyb(Strings.sgv(1685335888));
+                yyb(ResourceStringTable.GetString(1685335888));
             }
         }
 
@@ -1654,7 +1654,7 @@ namespace App.Controls {
                     return;
                 }
                 enableNavigationSystem = value;
-                yyb(Strings.sgv(1685335931));
+                yyb(ResourceStringTable.GetString(1685335931));
             }
         }
 
@@ -1675,7 +1675,7 @@ namespace App.Controls {
                 if (settingsLoaded && !value) {
                     ItemRepository.zek(true);
                 }
-                yyb(Strings.sgv(1685334148));
+                yyb(ResourceStringTable.GetString(1685334148));
             }
         }
 
@@ -1689,7 +1689,7 @@ namespace App.Controls {
                     return;
                 }
                 trainerViewMode = value;
-                yyb(Strings.sgv(1685334188));
+                yyb(ResourceStringTable.GetString(1685334188));
             }
         }
 
@@ -1723,7 +1723,7 @@ namespace App.Controls {
                     return;
                 }
                 rememberActivatedCheatsNoticeShown = value;
-                yyb(Strings.sgv(1685334198));
+                yyb(ResourceStringTable.GetString(1685334198));
             }
         }
 
@@ -1805,13 +1805,13 @@ namespace App.Controls {
                 if (settingsLoaded) {
                     FontSettings.agdh(new System.Nullable<int>(value), null);
                 }
-                yyb(Strings.sgv(1685349902));
+                yyb(ResourceStringTable.GetString(1685349902));
             }
         }
 
         /// <summary>
         /// After loading, switching this on registers a scheduled task named
-        /// Strings.sgv(1685336824) with CreateOrUpdate, so repeating it replaces the task rather
+        /// ResourceStringTable.GetString(1685336824) with CreateOrUpdate, so repeating it replaces the task rather
         /// than adding a second one. If registration fails, the message goes to AppPaths.ahuf and
         /// the setter returns without storing true. Switching it off looks the task up and deletes
         /// it, ignores errors and always stores false. During deserialization only the field
@@ -1832,7 +1832,7 @@ namespace App.Controls {
                             using (Microsoft.Win32.TaskScheduler.TaskService taskService = new Microsoft.Win32.TaskScheduler.TaskService()) {
                                 Microsoft.Win32.TaskScheduler.TaskDefinition task = taskService.NewTask();
                                 task.Principal.RunLevel = Microsoft.Win32.TaskScheduler.TaskRunLevel.Highest;
-                                task.RegistrationInfo.Description = Strings.sgv(1685334255);
+                                task.RegistrationInfo.Description = ResourceStringTable.GetString(1685334255);
                                 task.Settings.Compatibility = Microsoft.Win32.TaskScheduler.TaskCompatibility.V2_3;
                                 // In this library, an ExecutionTimeLimit of TimeSpan.Zero means no
                                 // limit, so the started process is not stopped after a set run
@@ -1848,22 +1848,22 @@ namespace App.Controls {
                                 Microsoft.Win32.TaskScheduler.LogonTrigger trigger = new Microsoft.Win32.TaskScheduler.LogonTrigger() { UserId = System.Security.Principal.WindowsIdentity.GetCurrent().Name };
                                 trigger.Enabled = true;
                                 task.Triggers.Add(trigger);
-                                // AppPaths.ahte is wrapped in the same Strings.sgv(1685347520)
+                                // AppPaths.ahte is wrapped in the same ResourceStringTable.GetString(1685347520)
                                 // string on both sides, and AppPaths.ahtf, or an empty string when
                                 // it is null, becomes the working directory.
-                                string executable = Strings.sgv(1685347520) + AppPaths.ahte + Strings.sgv(1685347520);
+                                string executable = ResourceStringTable.GetString(1685347520) + AppPaths.ahte + ResourceStringTable.GetString(1685347520);
                                 task.Actions.Add(new Microsoft.Win32.TaskScheduler.ExecAction(executable, null, AppPaths.ahtf ?? string.Empty));
-                                taskService.RootFolder.RegisterTaskDefinition(Strings.sgv(1685336824), task, Microsoft.Win32.TaskScheduler.TaskCreation.CreateOrUpdate, System.Security.Principal.WindowsIdentity.GetCurrent().Name, null, Microsoft.Win32.TaskScheduler.TaskLogonType.InteractiveToken, null);
+                                taskService.RootFolder.RegisterTaskDefinition(ResourceStringTable.GetString(1685336824), task, Microsoft.Win32.TaskScheduler.TaskCreation.CreateOrUpdate, System.Security.Principal.WindowsIdentity.GetCurrent().Name, null, Microsoft.Win32.TaskScheduler.TaskLogonType.InteractiveToken, null);
                             }
                         } catch (System.Exception ex) {
-                            AppPaths.ahuf(Strings.sgv(1685334261) + ex.Message);
+                            AppPaths.ahuf(ResourceStringTable.GetString(1685334261) + ex.Message);
                             return;
                         }
                     } else {
                         try {
                             // A missing task is not an error: FindTask returns null and nothing is
                             // deleted.
-                            Microsoft.Win32.TaskScheduler.Task existingTask = Microsoft.Win32.TaskScheduler.TaskService.Instance.FindTask(Strings.sgv(1685336824), true);
+                            Microsoft.Win32.TaskScheduler.Task existingTask = Microsoft.Win32.TaskScheduler.TaskService.Instance.FindTask(ResourceStringTable.GetString(1685336824), true);
                             if (existingTask != null) {
                                 Microsoft.Win32.TaskScheduler.TaskService.Instance.RootFolder.DeleteTask(existingTask.Name, true);
                             }
@@ -1874,7 +1874,7 @@ namespace App.Controls {
                 // Reached on every successful path, and always on the switch-off path because its
                 // errors are swallowed.
                 autostartWithWindows = value;
-                yyb(Strings.sgv(1685334051));
+                yyb(ResourceStringTable.GetString(1685334051));
             }
         }
 
@@ -1955,10 +1955,10 @@ namespace App.Controls {
                     return;
                 }
                 if (settingsLoaded && value) {
-                    MessageDialog.fdo(Strings.sgv(1685334094), dje_zS9FU8SZCBAM8Y2U7H5WV9FT25NNBKVESSM825TUDRFA53YA_ejd.Ok, null);
+                    MessageDialog.fdo(ResourceStringTable.GetString(1685334094), dje_zS9FU8SZCBAM8Y2U7H5WV9FT25NNBKVESSM825TUDRFA53YA_ejd.Ok, null);
                 }
                 autoDeleteOldSavegameFiles = value;
-                yyb(Strings.sgv(1685334439));
+                yyb(ResourceStringTable.GetString(1685334439));
             }
         }
 
@@ -2026,11 +2026,11 @@ namespace App.Controls {
         /// </summary>
         private void TestVolume(object parameter) {
             if (VolumeMuted) {
-                MessageDialog.fdo(Strings.sgv(1685334468), dje_zS9FU8SZCBAM8Y2U7H5WV9FT25NNBKVESSM825TUDRFA53YA_ejd.Ok, null);
+                MessageDialog.fdo(ResourceStringTable.GetString(1685334468), dje_zS9FU8SZCBAM8Y2U7H5WV9FT25NNBKVESSM825TUDRFA53YA_ejd.Ok, null);
             } else {
                 try {
-                    if (Microsoft.Win32.Registry.GetValue(Strings.sgv(1685334281), Strings.sgv(1685334339), null) == null) {
-                        MessageDialog.fdo(Strings.sgv(1685334359), dje_zS9FU8SZCBAM8Y2U7H5WV9FT25NNBKVESSM825TUDRFA53YA_ejd.Ok, null);
+                    if (Microsoft.Win32.Registry.GetValue(ResourceStringTable.GetString(1685334281), ResourceStringTable.GetString(1685334339), null) == null) {
+                        MessageDialog.fdo(ResourceStringTable.GetString(1685334359), dje_zS9FU8SZCBAM8Y2U7H5WV9FT25NNBKVESSM825TUDRFA53YA_ejd.Ok, null);
                     }
                 } catch {
                 }

@@ -37,7 +37,7 @@ namespace App.Controls
                 if (!(value == gameTitle))
                 {
                     gameTitle = value;
-                    yyb(Strings.sgv(1685367372));
+                    yyb(ResourceStringTable.GetString(1685367372));
                 }
             }
         }
@@ -69,7 +69,7 @@ namespace App.Controls
                 if (value != selectedDistribution)
                 {
                     selectedDistribution = value;
-                    yyb(Strings.sgv(1685367286));
+                    yyb(ResourceStringTable.GetString(1685367286));
                 }
             }
         }
@@ -85,7 +85,7 @@ namespace App.Controls
                 if (value != penaltyAccepted)
                 {
                     penaltyAccepted = value;
-                    yyb(Strings.sgv(1685367073));
+                    yyb(ResourceStringTable.GetString(1685367073));
                 }
             }
         }
@@ -101,7 +101,7 @@ namespace App.Controls
                 if (value != isRequesting)
                 {
                     isRequesting = value;
-                    yyb(Strings.sgv(1685367115));
+                    yyb(ResourceStringTable.GetString(1685367115));
                 }
             }
         }
@@ -165,7 +165,7 @@ namespace App.Controls
             }
             else
             {
-                MessageDialog.fdo(Strings.sgv(1685367476), DialogButtons.Ok, null);
+                MessageDialog.fdo(ResourceStringTable.GetString(1685367476), DialogButtons.Ok, null);
             }
         }
 

@@ -12,13 +12,13 @@ namespace App.Controls
     public class ItemLayoutPanel : ItemLayoutBase
     {
         public static readonly DependencyProperty ItemWidthProperty =
-            DependencyProperty.Register(Strings.sgv(1685446587), typeof(double), typeof(ItemLayoutPanel), new PropertyMetadata(BoxedValues.tlp));
+            DependencyProperty.Register(ResourceStringTable.GetString(1685446587), typeof(double), typeof(ItemLayoutPanel), new PropertyMetadata(BoxedValues.tlp));
 
         public static readonly DependencyProperty ItemHeightProperty =
-            DependencyProperty.Register(Strings.sgv(1685446603), typeof(double), typeof(ItemLayoutPanel), new PropertyMetadata(BoxedValues.tlp));
+            DependencyProperty.Register(ResourceStringTable.GetString(1685446603), typeof(double), typeof(ItemLayoutPanel), new PropertyMetadata(BoxedValues.tlp));
 
         public static readonly DependencyProperty ItemMarginProperty =
-           DependencyProperty.Register(Strings.sgv(1685446570), typeof(Thickness), typeof(ItemLayoutPanel), new PropertyMetadata(default(Thickness)));
+           DependencyProperty.Register(ResourceStringTable.GetString(1685446570), typeof(Thickness), typeof(ItemLayoutPanel), new PropertyMetadata(default(Thickness)));
 
         public double ItemWidth
         {

@@ -33,7 +33,7 @@ namespace App.Controls
             {
                 if (value == guid) return;
                 guid = value;
-                Notify(Strings.Get(1685471612));
+                Notify(ResourceStringTable.GetString(1685471612));
             }
         }
 
@@ -42,7 +42,7 @@ namespace App.Controls
         [JsonIgnore]
         public bool IsFocused { get => isFocused; set => isFocused = value; }
 
-        private string description = Strings.Get(1685365189);
+        private string description = ResourceStringTable.GetString(1685365189);
 
         [JsonPropertyName(".;,..,.,.,;.,,.;.;..;;.;.,,,,,")]
         public string Description
@@ -52,7 +52,7 @@ namespace App.Controls
             {
                 if (value == description) return;
                 description = value;
-                Notify(Strings.Get(1685378704));
+                Notify(ResourceStringTable.GetString(1685378704));
             }
         }
 
@@ -66,7 +66,7 @@ namespace App.Controls
             {
                 if (value == minimum) return;
                 minimum = value;
-                Notify(Strings.Get(1685445822));
+                Notify(ResourceStringTable.GetString(1685445822));
             }
         }
 
@@ -84,7 +84,7 @@ namespace App.Controls
             {
                 if (value == currentValue) return;
                 currentValue = value;
-                Notify(Strings.Get(1685329298));
+                Notify(ResourceStringTable.GetString(1685329298));
             }
         }
 
@@ -98,7 +98,7 @@ namespace App.Controls
             {
                 if (value == maximum) return;
                 maximum = value;
-                Notify(Strings.Get(1685448179));
+                Notify(ResourceStringTable.GetString(1685448179));
             }
         }
         
@@ -126,11 +126,11 @@ namespace App.Controls
         private string? Validate(string v) {
             var n = NumberParser.Parse(v, out string? y);
             if (y is null && n > Maximum)
-                y = $"{Strings.Get(1685471969)}{Maximum}";
+                y = $"{ResourceStringTable.GetString(1685471969)}{Maximum}";
             // Only reached if the maximum check passed. With Minimum 0, "-1" gives the minimum
             // message ending in 0.
             if (y is null && n < Minimum)
-                y = $"{Strings.Get(1685471771)}{Minimum}";
+                y = $"{ResourceStringTable.GetString(1685471771)}{Minimum}";
             return y;
         }
     }

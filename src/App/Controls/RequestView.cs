@@ -23,7 +23,7 @@ namespace App.Controls
             if (!contentLoaded)
             {
                 contentLoaded = true;
-                Application.LoadComponent(this, new Uri(Strings.sgv(1685362674), UriKind.Relative));
+                Application.LoadComponent(this, new Uri(ResourceStringTable.GetString(1685362674), UriKind.Relative));
             }
         }
 

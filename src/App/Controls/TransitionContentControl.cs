@@ -13,7 +13,7 @@ namespace App.Controls
         private System.Windows.FrameworkElement? contentElement;
 
         public static readonly System.Windows.DependencyProperty TransitionModeProperty = System.Windows.DependencyProperty.Register(
-            Strings.Get(1685439019), typeof(TransitionDirection), typeof(TransitionContentControl), new System.Windows.PropertyMetadata(TransitionDirection.Right2Left, OnTransitionModeChanged));
+            ResourceStringTable.GetString(1685439019), typeof(TransitionDirection), typeof(TransitionContentControl), new System.Windows.PropertyMetadata(TransitionDirection.Right2Left, OnTransitionModeChanged));
 
         /// <summary>
         /// Forwards the new direction from the static callback to the instance that changed.
@@ -30,7 +30,7 @@ namespace App.Controls
         }
 
         public static readonly System.Windows.DependencyProperty TransitionStoryboardProperty = System.Windows.DependencyProperty.Register(
-            Strings.Get(1685439036), typeof(System.Windows.Media.Animation.Storyboard),
+            ResourceStringTable.GetString(1685439036), typeof(System.Windows.Media.Animation.Storyboard),
             typeof(TransitionContentControl), new System.Windows.PropertyMetadata(null));
 
         public System.Windows.Media.Animation.Storyboard? TransitionStoryboard
