@@ -134,30 +134,30 @@ internal static class AppExtensions
 
     private static nint GetMonitorUnderCursor()
     {
-        var point = default(InteropValues.dje_zED5R68SS_ejd);
+        var point = default(InteropValues.POINT);
         // If this call reports failure, both point fields are zeroed so the next call still
         // receives a defined point.
-        if (!NativeMethods.dje_zRWMC7K8V46XTAWA_ejd(ref point))
+        if (!NativeMethods.GetCursorPos(ref point))
         {
-            point.dje_z6DYB86V8_ejd = 0;
-            point.dje_zR59JGTG8_ejd = 0;
+            point.X = 0;
+            point.Y = 0;
         }
 
-        return NativeMethods.dje_zL35FGL7JQF3A8Q2_ejd(point, 2);
+        return NativeMethods.MonitorFromPoint(point, 2);
     }
 
     private static InteropValues.RECT GetMonitorRect(nint monitor)
     {
         // The struct's marshalled size is stored in it before being passed by reference to the
         // native call.
-        var monitorInfo = new InteropValues.dje_zZRFWQMHQDZEAWHGNNWP5C_ejd
+        var monitorInfo = new InteropValues.MONITORINFO
         {
-            dje_zDAQJ68T6_ejd = (uint)Marshal.SizeOf(typeof(InteropValues.dje_zZRFWQMHQDZEAWHGNNWP5C_ejd))
+            cbSize = (uint)Marshal.SizeOf(typeof(InteropValues.MONITORINFO))
         };
 
-        NativeMethods.dje_zG932RW77GA8CXDQ_ejd(monitor, ref monitorInfo);
+        NativeMethods.GetMonitorInfo(monitor, ref monitorInfo);
 
-        return monitorInfo.dje_zAYSWJ7KB72XQN6Z_ejd;
+        return monitorInfo.rcMonitor;
     }
 
     private static void CenterInMonitor(nint monitor, Size size, ref double x, ref double y)
@@ -177,7 +177,7 @@ internal static class AppExtensions
         // When the lookup returns a zero handle the window is left where it is.
         if (taskBarLocation != IntPtr.Zero)
         {
-            NativeMethods.dje_zH4LYKF9BLWNW2HQ_ejd(new WindowInteropHelper(window).Handle, out var windowRect);
+            NativeMethods.GetWindowRect(new WindowInteropHelper(window).Handle, out var windowRect);
             double x = windowRect.Left;
             double y = windowRect.Top;
             var source1 = PresentationSource.FromVisual(window);
@@ -268,7 +268,7 @@ internal static class AppExtensions
         // Blank messages are dropped before conversion, and the remaining texts keep depth-first
         // order.
         var strArray = ex.FlattenExceptions().Where(e => !string.IsNullOrWhiteSpace(e.Message))
-            .Select(e => cds.zvy(e).Trim());
+            .Select(e => e.Message.Trim());
         return string.Join(Environment.NewLine, strArray);
     }
 

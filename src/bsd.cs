@@ -677,36 +677,6 @@ public abstract class TriggerActionBase : System.Windows.Media.Animation.Animata
 		IsEnabledProperty = System.Windows.DependencyProperty.Register(ResourceStringTable.GetString(105026210), typeof(bool), typeof(TriggerActionBase), new System.Windows.FrameworkPropertyMetadata(DefaultValues.IsEnabledDefault));
 	}
 }
-public static class HandleUtilities
-{
-	/// <summary>
-	/// Both the invalid-handle sentinel and zero count as invalid, so Release skips either.
-	/// </summary>
-	public static bool IsInvalid(this nint handle)
-	{
-		return handle == NativeHandles.InvalidHandleValue || handle == IntPtr.Zero;
-	}
-
-	/// <summary>
-	/// An exception from CloseHandle is written to Trace and swallowed. The caller's variable keeps
-	/// its value, since the handle is passed by value.
-	/// </summary>
-	[SecurityCritical]
-	public static void Release(this nint handle)
-	{
-		if (!IsInvalid(handle))
-		{
-			try
-			{
-				NativeMethods2.CloseHandle(handle);
-			}
-			catch (Exception ex)
-			{
-				Trace.TraceError(ex.Message);
-			}
-		}
-	}
-}
 internal sealed class ModeSpec : ExpressionBase
 {
 	public override void Write(CodeWriter writer, in CodeWriter2 context, int indent)

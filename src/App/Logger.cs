@@ -3,7 +3,7 @@
  * shares the same data. Log, LogVerbose, LogWarning and LogInfo each build a LogEntry with a level
  * and a timestamp, formatted with a resource-table pattern, and add it to Entries. LogWarning also
  * forwards the message to SessionState and queues a switch to the debug page. PostLogMessage
- * appends to the buffer through the UI dispatcher. The Create methods return new RelayCommand3
+ * appends to the buffer through the UI dispatcher. The Create methods return new RelayCommand
  * instances that are enabled only while the list or the buffer is non-empty.
  */
 using System;
@@ -20,9 +20,9 @@ namespace App
         /// This is a property getter, so each read builds a fresh command. It is enabled only while
         /// Entries holds at least one item.
         /// </summary>
-        public static RelayCommand3 ClearLogCommand => new RelayCommand3(_ => CollectionExtensions2.ClearAll(Entries), _ => Entries.Count > 0);
-        public static RelayCommand3 CreateTextBoxResetCommand() => new RelayCommand3(_ => { GetTextBox().Clear(); }, _ => GetTextBox().Count > 0);
-        public static RelayCommand3 CreateCopyEntriesCommand() => new RelayCommand3(_ =>
+        public static RelayCommand ClearLogCommand => new RelayCommand(_ => CollectionExtensions2.ClearAll(Entries), _ => Entries.Count > 0);
+        public static RelayCommand CreateTextBoxResetCommand() => new RelayCommand(_ => { GetTextBox().Clear(); }, _ => GetTextBox().Count > 0);
+        public static RelayCommand CreateCopyEntriesCommand() => new RelayCommand(_ =>
         {
             var builder = new StringBuilder();
             foreach (var entry in Entries)
@@ -31,11 +31,11 @@ namespace App
                 // string, then the message.
                 builder.AppendLine($"{entry.DateTime}{ResourceStringTable.GetString(105036129)}{entry.Message}");
             }
-            ClipboardAccess.SetText(builder.ToString());
+            Clipboard.SetText(builder.ToString());
         }, _ => Entries.Count > 0);
-        public static RelayCommand3 CreateCopyTextCommand() => new RelayCommand3(_ => ClipboardAccess.SetText(GetTextBox().Text), _ => GetTextBox().Count > 0);
-        public static RelayCommand3 CreateNoOpCommand() => new RelayCommand3(_ => { }, _ => Entries.Count > 0);
-        public static RelayCommand3 CreateEmptyCommand() => new RelayCommand3(_ => { }, _ => GetTextBox().Count > 0);
+        public static RelayCommand CreateCopyTextCommand() => new RelayCommand(_ => Clipboard.SetText(GetTextBox().Text), _ => GetTextBox().Count > 0);
+        public static RelayCommand CreateNoOpCommand() => new RelayCommand(_ => { }, _ => Entries.Count > 0);
+        public static RelayCommand CreateEmptyCommand() => new RelayCommand(_ => { }, _ => GetTextBox().Count > 0);
         public static void Log(string message, LogLevel level)
         {
             var entry = new LogEntry();
