@@ -16,9 +16,9 @@ public sealed class AttachmentViewModel
 
 	private byte[] content;
 
-	public RelayCommand3 SaveCommand => new RelayCommand3(SaveFile, null);
+	public RelayCommand SaveCommand => new RelayCommand(SaveFile, null);
 
-	public RelayCommand3 OpenCommand => new RelayCommand3(OpenFile, null);
+	public RelayCommand OpenCommand => new RelayCommand(OpenFile, null);
 
 	[JsonPropertyName(";;,,,...;.;..;,;.;,,.;..,,;,.;")]
 	public bool IsVisible

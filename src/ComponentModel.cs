@@ -248,7 +248,7 @@ public static partial class ProcessScanner
     /// </summary>
     private static unsafe void FillProcesses(IList<ProcessInfo> list)
     {
-        App.dje_zJTG83MNACBA56NDX3HGYN5UZWEEQ_ejd.LogNone(ResourceStringTable.GetString(105111225));
+        App.Logger.LogNone(ResourceStringTable.GetString(105111225));
         list.Clear();
         List<Process> processes = Process.GetProcesses().OrderByDescending(p => p.PrivateMemorySize64).ToList();
         Process current = Process.GetCurrentProcess();
@@ -265,9 +265,9 @@ public static partial class ProcessScanner
                 try
                 {
                     nint handle = NativeMethods2.dje_zXWZASCXZ_ejd(NativeMethods2.ProcessAccessRights.SpecificRightsAll, false, process.Id);
-                    // When HandleUtilities.wyw returns true for the handle, the process gets no
+                    // When HandleUtilities.IsInvalid returns true for the handle, the process gets no
                     // entry at all.
-                    if (HandleUtilities.wyw(handle))
+                    if (HandleUtilities.IsInvalid(handle))
                     {
                         continue;
                     }
@@ -294,7 +294,7 @@ public static partial class ProcessScanner
             }
         }
         stopwatch.Stop();
-        App.dje_zJTG83MNACBA56NDX3HGYN5UZWEEQ_ejd.LogNone($"{ResourceStringTable.GetString(105111273)}{stopwatch.ElapsedMilliseconds}{ResourceStringTable.GetString(105111069)}");
+        App.Logger.LogNone($"{ResourceStringTable.GetString(105111273)}{stopwatch.ElapsedMilliseconds}{ResourceStringTable.GetString(105111069)}");
     }
 
     /// <summary>
@@ -673,7 +673,7 @@ internal sealed partial class AccountViewModel : ViewModelBase
                 return;
             }
             this.value = value;
-            this.yjn(ResourceStringTable.GetString(105016788));
+            this.OnPropertyChanged(ResourceStringTable.GetString(105016788));
         }
     }
 

@@ -3,12 +3,50 @@
  * for it. CreateConverter returns a function that parses text with the invariant culture.
  * CreateValidator returns a function that gives an empty string for valid text and a resource
  * message otherwise. Each delegate is bound to its own holder object, which carries the converter.
+ * TryGetValueAsync shows a message in a ConfirmDialog and completes with the button pressed.
  */
 using System;
 using System.ComponentModel;
+using System.Threading.Tasks;
+using System.Windows;
 
 public static class ConverterLoaders
 {
+    /// <summary>
+    /// Shows message in a ConfirmDialog with the given buttons, over owner (a window or an element
+    /// in one; null means the main window), and completes with the button pressed, or null when
+    /// the dialog was closed without one.
+    /// </summary>
+    public static Task<DialogChoice?> TryGetValueAsync(string message, DialogChoice buttons, object owner)
+    {
+        return Application.Current.Dispatcher.Invoke(() => ShowAsync(new App.ConfirmDialog(message, buttons), owner));
+    }
+
+    private static Task<DialogChoice?> ShowAsync(IDialog<DialogChoice> dialog, object owner)
+    {
+        var completion = new TaskCompletionSource<DialogChoice?>();
+        var ownerWindow = owner as Window ?? (owner is DependencyObject element ? Window.GetWindow(element) : null) ?? Application.Current.MainWindow;
+        var window = new Window
+        {
+            Content = dialog,
+            SizeToContent = SizeToContent.WidthAndHeight,
+            ResizeMode = ResizeMode.NoResize,
+            ShowInTaskbar = false,
+            WindowStartupLocation = ownerWindow != null ? WindowStartupLocation.CenterOwner : WindowStartupLocation.CenterScreen,
+        };
+        if (ownerWindow != null && ownerWindow.IsLoaded)
+            window.Owner = ownerWindow;
+        bool answered = false;
+        dialog.CloseAction = () =>
+        {
+            answered = true;
+            window.Close();
+        };
+        window.Closed += (_, _) => completion.TrySetResult(answered ? dialog.Result : null);
+        window.Show();
+        return completion.Task;
+    }
+
     private static Func<string, T> CreateConverter<T>()
     {
         InvariantConverter<T> converter = new InvariantConverter<T>();

@@ -255,12 +255,12 @@ public sealed class GameTitle : ViewModelBase
 			if (bigCover)
 			{
 				this.BigGameCover = bitmapImageData;
-				this.yjn(ResourceStringTable.GetString(105038855));
+				this.OnPropertyChanged(ResourceStringTable.GetString(105038855));
 			}
 			else
 			{
 				this.GameCover = bitmapImageData;
-				this.yjn(ResourceStringTable.GetString(105038874));
+				this.OnPropertyChanged(ResourceStringTable.GetString(105038874));
 			}
 		}
 	}
@@ -278,7 +278,7 @@ public sealed class GameTitle : ViewModelBase
 		}
 		// Flips true and false; a null IsTracked stays null.
 		this.IsTracked = this.IsTracked != null ? new bool?(!this.IsTracked.GetValueOrDefault()) : null;
-		this.yjn(ResourceStringTable.GetString(105039087));
+		this.OnPropertyChanged(ResourceStringTable.GetString(105039087));
 		// Each refresh is skipped when no content context is active. All four views are refreshed
 		// because tracking can change which items each one shows.
 		ActiveViewLocator.GetContentContext()?.TrackedCollectionView.Refresh();

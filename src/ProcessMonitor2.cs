@@ -145,7 +145,7 @@ internal static class ProcessMonitor2
 		}
 		while (NativeMethods2.Process32Next(snapshot, ref entry));
 
-		HandleUtilities.Close(snapshot);
+		HandleUtilities.Release(snapshot);
 		return text;
 	}
 

@@ -26,7 +26,7 @@ using Microsoft.Win32;
 
 #endregion
 
-public sealed partial class ProfileViewModel : ViewModelBase, IDialogResult<bool>
+public sealed partial class ProfileViewModel : ViewModelBase, IDialog<bool>
 {
     /// <summary>
     /// Wraps specialThanksListInternal so the UI binds to a filterable view instead of the raw

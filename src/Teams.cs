@@ -39,7 +39,7 @@ public sealed class GameBoost : ViewModelBase
         if (cover is not null)
         {
             GameCover = cover;
-            CallPropertyChanged(ResourceStringTable.GetString(105038874));
+            OnPropertyChanged(ResourceStringTable.GetString(105038874));
         }
     }
     [JsonIgnore]

@@ -85,7 +85,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
 		}
 		// Reached both when the launch preconditions fail and when polling times out.
 		EventNotifier.ngc(EventNotifier.NativeHandle.TrainerCannotFindGame, false);
-		this.yjn(ResourceStringTable.GetString(104993448));
+		this.OnPropertyChanged(ResourceStringTable.GetString(104993448));
 	}
 
 	private async void UpdatePage()
@@ -260,12 +260,12 @@ public sealed partial class TrainerViewModel : ViewModelBase
 		{
 			// Ignores parameter and runs whatever command CreateCopyEntriesCommand returns,
 			// passing null.
-			dje_zJTG83MNACBA56NDX3HGYN5UZWEEQ_ejd.CreateCopyEntriesCommand().Execute(null);
+			Logger.CreateCopyEntriesCommand().Execute(null);
 		}
 
 		internal void ClearLog(object parameter)
 		{
-			dje_zJTG83MNACBA56NDX3HGYN5UZWEEQ_ejd.ClearLogCommand.Execute(null);
+			Logger.ClearLogCommand.Execute(null);
 		}
 
 		internal bool IsActionItemUsable(ToggleItem item)

@@ -235,7 +235,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
             if (controllerTimer.Enabled)
             {
                 controllerTimer.Stop();
-                AppLogger.LogInfo(ResourceStringTable.GetString(104993478));
+                Logger.LogInfo(ResourceStringTable.GetString(104993478));
                 if (UserSettings.AppSettings.ShowControllerNotifications)
                 {
                     ErrorReporter.ShowWarning(ResourceStringTable.GetString(104993478), string.Empty);
@@ -244,7 +244,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
         }
         else if (!controllerTimer.Enabled)
         {
-            AppLogger.LogVerbose(ResourceStringTable.GetString(104993504));
+            Logger.LogVerbose(ResourceStringTable.GetString(104993504));
             if (UserSettings.AppSettings.ShowControllerNotifications)
             {
                 ErrorReporter.ShowInfo(ResourceStringTable.GetString(104993504), string.Empty);
@@ -259,12 +259,12 @@ public sealed partial class TrainerViewModel : ViewModelBase
         nint snapshot = NativeMethods2.CreateToolhelp32Snapshot(NativeMethods2.SnapshotFlags.Process, 0);
         // The snapshot handle is closed on every path after this point, including when the first
         // entry can't be read.
-        if (HandleUtilities.IsInvalidHandle(snapshot)) return;
+        if (HandleUtilities.IsInvalid(snapshot)) return;
 
         var entry = new NativeMethods2.CheatData { Size = Marshal.SizeOf(typeof(NativeMethods2.CheatData)) };
         if (!NativeMethods2.Process32First(snapshot, ref entry))
         {
-            HandleUtilities.CloseHandle(snapshot);
+            HandleUtilities.Release(snapshot);
             return;
         }
 
@@ -280,7 +280,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
             }
         } while (NativeMethods2.Process32Next(snapshot, ref entry));
 
-        HandleUtilities.CloseHandle(snapshot);
+        HandleUtilities.Release(snapshot);
 
         // Compares against the previous IsGameRunning value, which is why the property is updated
         // only after this block.
@@ -397,7 +397,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
 
             // The top trainer switch menu is visible only on the Plugins and Editor pages.
             ShowTopTrainerSwitchMenu = value is TrainerPage.Plugins or TrainerPage.Editor;
-            NPC(nameof(SelectedTrainerPage));
+            OnPropertyChanged(nameof(SelectedTrainerPage));
             isPageChanging = false;
         }
     }
@@ -414,7 +414,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
             // this setter runs or it throws.
             if (value == inputModeValue || !OverlayHost.IsVisible) return;
             inputModeValue = value;
-            NPC(nameof(InputMode));
+            OnPropertyChanged(nameof(InputMode));
         }
     }
 
@@ -432,7 +432,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
             if (value == listViewMode || !OverlayHost.IsVisible) return;
             listViewMode = value;
             UserSettings.AppSettings.TrainerViewMode = value;
-            NPC(nameof(ListViewEnabled));
+            OnPropertyChanged(nameof(ListViewEnabled));
             RefreshViewModeAsync();
         }
     }
@@ -447,7 +447,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
         {
             if (value == hotkeysMutedValue) return;
             hotkeysMutedValue = value;
-            NPC(nameof(HotkeysMuted));
+            OnPropertyChanged(nameof(HotkeysMuted));
         }
     }
 
@@ -461,7 +461,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
         {
             if (value == numLockOn) return;
             numLockOn = value;
-            NPC(nameof(NumLockStatus));
+            OnPropertyChanged(nameof(NumLockStatus));
         }
     }
 
@@ -475,7 +475,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
         {
             if (value == gameRunning) return;
             gameRunning = value;
-            NPC(nameof(IsGameRunning));
+            OnPropertyChanged(nameof(IsGameRunning));
         }
     }
 
@@ -489,7 +489,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
         {
             if (value == trainerActivating) return;
             trainerActivating = value;
-            NPC(nameof(TrainerIsActivating));
+            OnPropertyChanged(nameof(TrainerIsActivating));
         }
     }
 
@@ -503,7 +503,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
         {
             if (value == showTopSwitchMenu) return;
             showTopSwitchMenu = value;
-            NPC(nameof(ShowTopTrainerSwitchMenu));
+            OnPropertyChanged(nameof(ShowTopTrainerSwitchMenu));
         }
     }
 
@@ -517,7 +517,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
         {
             if (value == trainerPageCollapsed) return;
             trainerPageCollapsed = value;
-            NPC(nameof(IsTrainerPageViewCollapsed));
+            OnPropertyChanged(nameof(IsTrainerPageViewCollapsed));
         }
     }
 
@@ -541,7 +541,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
             }
 
             UserSettings.AppSettings.FavoriteTrainers.Remove(new TrainerEntry(Trainer.GetSeed(), Trainer.Distributions, string.Empty, false, null, -1));
-            NPC(nameof(TrainerIsFavorite));
+            OnPropertyChanged(nameof(TrainerIsFavorite));
             UserSettings.SaveSettings();
         }
     }
@@ -556,7 +556,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
         {
             if (value == trainerActivated) return;
             trainerActivated = value;
-            NPC(nameof(TrainerIsActivated));
+            OnPropertyChanged(nameof(TrainerIsActivated));
         }
     }
 
@@ -577,7 +577,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
                 if (!TrainerSettings.HideNotesOrAttachmentsNotice)
                 HasAttachmentsOrSpecialInstructions = true;
             }
-            NPC(nameof(HasSpecialInstructions));
+            OnPropertyChanged(nameof(HasSpecialInstructions));
         }
     }
 
@@ -598,7 +598,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
                 if (!TrainerSettings.HideNotesOrAttachmentsNotice)
                 HasAttachmentsOrSpecialInstructions = true;
             }
-            NPC(nameof(HasAttachments));
+            OnPropertyChanged(nameof(HasAttachments));
         }
     }
 
@@ -615,7 +615,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
             // The combined flag is stored in inverted form, so clearing it hides the notice on
             // later true values of HasSpecialInstructions or HasAttachments.
             TrainerSettings.HideNotesOrAttachmentsNotice = !value;
-            NPC(nameof(HasAttachmentsOrSpecialInstructions));
+            OnPropertyChanged(nameof(HasAttachmentsOrSpecialInstructions));
         }
     }
 

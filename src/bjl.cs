@@ -560,7 +560,7 @@ public partial struct NativeTextValue
         return Encoding.UTF8.GetString(bytes);
     }
 }
-internal sealed class InputDialogViewModel : ViewModelBase, IDialogResult<DialogChoice>
+internal sealed class InputDialogViewModel : ViewModelBase, IDialog<DialogChoice>
 {
     public InputDialogWindow Owner;
 
@@ -588,8 +588,8 @@ internal sealed class InputDialogViewModel : ViewModelBase, IDialogResult<Dialog
         get {
             return text;
         }
-        // Ignores an unchanged value; after a change it calls yjn with the same resource key that
-        // Validate and HasError test against, and then yjo.
+        // Ignores an unchanged value; after a change it calls OnPropertyChanged with the same resource key that
+        // Validate and HasError test against, and then UpdateAllProperties.
         set {
             if (text == value)
             {
@@ -597,8 +597,8 @@ internal sealed class InputDialogViewModel : ViewModelBase, IDialogResult<Dialog
             }
 
             text = value;
-            yjn(ResourceStringTable.GetString(105034629));
-            yjo();
+            OnPropertyChanged(ResourceStringTable.GetString(105034629));
+            UpdateAllProperties();
         }
     }
 
@@ -633,7 +633,7 @@ internal sealed class InputDialogViewModel : ViewModelBase, IDialogResult<Dialog
         get {
             // Runs the full validation on every query, so the validator and the converter both run
             // each time HasError is checked.
-            return !string.IsNullOrEmpty(Validate(ResourceStringTable.GetString(105034629)));
+            return !string.IsNullOrEmpty(GetValidationError(ResourceStringTable.GetString(105034629)));
         }
     }
 
@@ -695,7 +695,7 @@ internal sealed class InputDialogViewModel : ViewModelBase, IDialogResult<Dialog
     /// exception thrown by either function becomes a resource prefix followed by the exception
     /// message.
     /// </summary>
-    protected override string Validate(string propertyName) {
+    protected override string GetValidationError(string propertyName) {
         string error;
         if (propertyName != ResourceStringTable.GetString(105034629))
         {

@@ -21,7 +21,7 @@ namespace App;
 
 [Marker(1)]
 [Flag(0)]
-public sealed class RequestDialogViewModel : ObservableBase, IDialog<bool>
+public sealed class RequestDialogViewModel : ViewModelBase, IDialog<bool>
 {
     private string gameTitle;
     private dje_zL2MSEJTNE4GY5CT7ZN5TWSS8S6SNVJAPS857W4KZ386KX3Q_ejd? selectedDistribution;
@@ -41,7 +41,7 @@ public sealed class RequestDialogViewModel : ObservableBase, IDialog<bool>
             if (!(value == gameTitle))
             {
                 gameTitle = value;
-                yjn(ResourceStringTable.GetString(104989175));
+                OnPropertyChanged(ResourceStringTable.GetString(104989175));
             }
         }
     }
@@ -78,7 +78,7 @@ public sealed class RequestDialogViewModel : ObservableBase, IDialog<bool>
                 return;
             }
             selectedDistribution = value;
-            yjn(ResourceStringTable.GetString(104990377));
+            OnPropertyChanged(ResourceStringTable.GetString(104990377));
         }
     }
 
@@ -93,7 +93,7 @@ public sealed class RequestDialogViewModel : ObservableBase, IDialog<bool>
             if (value != penaltyAccepted)
             {
                 penaltyAccepted = value;
-                yjn(ResourceStringTable.GetString(104990424));
+                OnPropertyChanged(ResourceStringTable.GetString(104990424));
             }
         }
     }
@@ -109,7 +109,7 @@ public sealed class RequestDialogViewModel : ObservableBase, IDialog<bool>
             if (value != isRequesting)
             {
                 isRequesting = value;
-                yjn(ResourceStringTable.GetString(104990450));
+                OnPropertyChanged(ResourceStringTable.GetString(104990450));
             }
         }
     }

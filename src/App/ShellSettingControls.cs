@@ -137,7 +137,7 @@ namespace App
 	/// <summary>
 	/// Steam 信息页面的视图模型
 	/// </summary>
-	public sealed class SteamInfoViewModel : ViewModelBase, IDialogResult<bool>
+	public sealed class SteamInfoViewModel : ViewModelBase, IDialog<bool>
 	{
 		private Action? closeMethod = null;
 		/// <summary>
@@ -204,7 +204,7 @@ namespace App
 		/// </summary>
 		internal async void FetchSteamInfoAsync()
 		{
-			yjn(ResourceStringTable.GetString(105002440));
+			OnPropertyChanged(ResourceStringTable.GetString(105002440));
 			string url = $"https://api.steamcmd.net/v1/info/{appId}";
 			try
 			{
@@ -247,7 +247,7 @@ namespace App
 				if (value != steamInfo)
 				{
 					steamInfo = value;
-					yjn(ResourceStringTable.GetString(105002361));
+					OnPropertyChanged(ResourceStringTable.GetString(105002361));
 				}
 			}
 		}
@@ -261,7 +261,7 @@ namespace App
 		/// <summary>
 		/// 关闭页面参数
 		/// </summary>
-		bool IDialogResult<bool>.Result
+		bool IDialog<bool>.Result
 		{
 			get => _Result;
 			set => _Result = value;

@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 
 namespace App;
 
-public sealed class TrainerRequestViewModel : ViewModelBase, IDialogResult<bool>
+public sealed class TrainerRequestViewModel : ViewModelBase, IDialog<bool>
 {
     /// <summary>
     /// Must be set by the owner before sending, because it is always the first request argument.
@@ -31,7 +31,7 @@ public sealed class TrainerRequestViewModel : ViewModelBase, IDialogResult<bool>
                 return;
             
             distributions = value;
-            yjn(ResourceStringTable.GetString(104990357));
+            OnPropertyChanged(ResourceStringTable.GetString(104990357));
         }
     }
 
@@ -49,7 +49,7 @@ public sealed class TrainerRequestViewModel : ViewModelBase, IDialogResult<bool>
                 return;
             
             selectedDistribution = value;
-            yjn(ResourceStringTable.GetString(104990377));
+            OnPropertyChanged(ResourceStringTable.GetString(104990377));
         }
     }
 
@@ -63,7 +63,7 @@ public sealed class TrainerRequestViewModel : ViewModelBase, IDialogResult<bool>
                 return;
             
             description = value;
-            yjn(ResourceStringTable.GetString(105021336));
+            OnPropertyChanged(ResourceStringTable.GetString(105021336));
         }
     }
 
@@ -77,7 +77,7 @@ public sealed class TrainerRequestViewModel : ViewModelBase, IDialogResult<bool>
                 return;
             
             version = value;
-            yjn(ResourceStringTable.GetString(105005251));
+            OnPropertyChanged(ResourceStringTable.GetString(105005251));
         }
     }
 
@@ -91,7 +91,7 @@ public sealed class TrainerRequestViewModel : ViewModelBase, IDialogResult<bool>
                 return;
             
             testedTrainer = value;
-            yjn(ResourceStringTable.GetString(104990404));
+            OnPropertyChanged(ResourceStringTable.GetString(104990404));
         }
     }
     
@@ -105,7 +105,7 @@ public sealed class TrainerRequestViewModel : ViewModelBase, IDialogResult<bool>
                 return;
             
             penaltyAccepted = value;
-            yjn(ResourceStringTable.GetString(104990424));
+            OnPropertyChanged(ResourceStringTable.GetString(104990424));
         }
     }
 
@@ -119,7 +119,7 @@ public sealed class TrainerRequestViewModel : ViewModelBase, IDialogResult<bool>
                 return;
             
             isRequesting = value;
-            yjn(ResourceStringTable.GetString(104990450));
+            OnPropertyChanged(ResourceStringTable.GetString(104990450));
         }
     }
     

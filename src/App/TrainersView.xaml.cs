@@ -116,7 +116,7 @@ public sealed class TrainersView : ViewModelBase
             // Example: "  dark  soul " becomes ["dark", "soul"]; text of only spaces gives an
             // empty array. The view is not refreshed here, only when StartSearchCommand runs.
             _searchTrainerTerms = value.Split(' ', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
-            NotifyPropertyChanged();
+            OnPropertyChanged();
         }
     }
 
@@ -130,7 +130,7 @@ public sealed class TrainersView : ViewModelBase
             
             _searchByTrainerQueue = value;
             _searchTrainerQueueTerms = value.Split(' ', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
-            NotifyPropertyChanged();
+            OnPropertyChanged();
         }
     }
 
@@ -206,7 +206,7 @@ public sealed class TrainersView : ViewModelBase
             _requestFilterIndex = value;
             // Unlike the search text, a new filter index is applied at once.
             RequestsView.Refresh();
-            NotifyPropertyChanged();
+            OnPropertyChanged();
         }
     }
 
@@ -220,7 +220,7 @@ public sealed class TrainersView : ViewModelBase
 
             _trainerQueueFilterIndex = value;
             TrainerQueueView.Refresh();
-            NotifyPropertyChanged();
+            OnPropertyChanged();
         }
     }
 
@@ -234,7 +234,7 @@ public sealed class TrainersView : ViewModelBase
         set
         {
             _cryptoKeyOrErrorWebView2Visibility = value;
-            NotifyPropertyChanged();
+            OnPropertyChanged();
         }
     }
 
@@ -299,7 +299,7 @@ public sealed class TrainersView : ViewModelBase
                     break;
             }
 
-            NotifyPropertyChanged();
+            OnPropertyChanged();
         }
     }
 
@@ -333,7 +333,7 @@ public sealed class TrainersView : ViewModelBase
                     }
                     break;
             }
-            NotifyPropertyChanged();
+            OnPropertyChanged();
         }
     }
 

@@ -12,7 +12,7 @@ using System.Net;
 using System.Threading.Tasks;
 namespace App.Controls
 {
-    public sealed class DistributionRequestViewModel : ViewModelBase, IResultSource<bool>
+    public sealed class DistributionRequestViewModel : ViewModelBase, IDialog<bool>
     {
         private string gameTitle;
 
@@ -37,7 +37,7 @@ namespace App.Controls
                 if (!(value == gameTitle))
                 {
                     gameTitle = value;
-                    yyb(ResourceStringTable.GetString(1685367372));
+                    OnPropertyChanged(ResourceStringTable.GetString(1685367372));
                 }
             }
         }
@@ -69,7 +69,7 @@ namespace App.Controls
                 if (value != selectedDistribution)
                 {
                     selectedDistribution = value;
-                    yyb(ResourceStringTable.GetString(1685367286));
+                    OnPropertyChanged(ResourceStringTable.GetString(1685367286));
                 }
             }
         }
@@ -85,7 +85,7 @@ namespace App.Controls
                 if (value != penaltyAccepted)
                 {
                     penaltyAccepted = value;
-                    yyb(ResourceStringTable.GetString(1685367073));
+                    OnPropertyChanged(ResourceStringTable.GetString(1685367073));
                 }
             }
         }
@@ -101,7 +101,7 @@ namespace App.Controls
                 if (value != isRequesting)
                 {
                     isRequesting = value;
-                    yyb(ResourceStringTable.GetString(1685367115));
+                    OnPropertyChanged(ResourceStringTable.GetString(1685367115));
                 }
             }
         }

@@ -57,7 +57,7 @@ public sealed class GameSearchViewModel : ViewModelBase
         AllGamesList.Clear();
 
         if (strings.Length > 0)
-            foreach (var item in AppPaths.AllGamesList)
+            foreach (var item in SessionState.AllGamesList)
             {
                 var add = true;
                 var item1 = item;
@@ -109,7 +109,7 @@ public sealed class GameSearchViewModel : ViewModelBase
     /// </summary>
     private static readonly Regex GameNameRegex = new(@"^[a-zA-Z0-9](?:[a-zA-Z0-9 ._-]*[a-zA-Z0-9])?\.[a-zA-Z0-9_-]+$");
 
-    protected override string ValidateGameName(string columnName)
+    protected override string GetValidationError(string columnName)
     {
         if (columnName != nameof(GameName)) return string.Empty;
         if (!GameNameRegex.Match(GameName).Success) return Resources.Localization.Resources.submitNewGameWindow_InvalidProcessName;
@@ -119,7 +119,7 @@ public sealed class GameSearchViewModel : ViewModelBase
         return string.Empty;
     }
 
-    public override bool HasError => !string.IsNullOrEmpty(ValidateGameName(nameof(GameName)));
+    public override bool HasError => !string.IsNullOrEmpty(GetValidationError(nameof(GameName)));
 
     private async void SubmitRequest(object? _)
     {
@@ -151,12 +151,12 @@ public sealed class GameSearchViewModel : ViewModelBase
 
         if (success)
         {
-            MessageService.ShowSuccess(Resources.Localization.Resources.submitNewGameWindow_SubmissionSucceeded, string.Empty);
+            ErrorReporter.ShowSuccess(Resources.Localization.Resources.submitNewGameWindow_SubmissionSucceeded, string.Empty);
             CommandHost.CloseCommands.Execute(null, null);
         }
         else
         {
-            MessageService.ShowError(Resources.Localization.Resources.submitNewGameWindow_SubmissionFailed, string.Empty);
+            ErrorReporter.ShowError(Resources.Localization.Resources.submitNewGameWindow_SubmissionFailed, string.Empty);
         }
 
         IsSubmitting = false;
