@@ -17,8 +17,8 @@ public sealed partial class BrowserPage : Page
     InitializeComponent();
     ((RightPanelModel) DataContext).libraryView = this;
   }
-  private void OnSelectionChanged(object sender, ValueArgs<string> e) { if (((RightPanelModel) DataContext).StartSearchCommand.CanExecute(null)) ((RightPanelModel) DataContext).StartSearchCommand.Execute(null); }
-  private void OnDataGridQueueSelectionChanged(object sender, ValueArgs<string> e) { if (((RightPanelModel) DataContext).StartTrainerQueueSearchCommand.CanExecute(null)) ((RightPanelModel) DataContext).StartTrainerQueueSearchCommand.Execute(null); }
+  private void OnSelectionChanged(object sender, ValueEventArgs<string> e) { if (((RightPanelModel) DataContext).StartSearchCommand.CanExecute(null)) ((RightPanelModel) DataContext).StartSearchCommand.Execute(null); }
+  private void OnDataGridQueueSelectionChanged(object sender, ValueEventArgs<string> e) { if (((RightPanelModel) DataContext).StartTrainerQueueSearchCommand.CanExecute(null)) ((RightPanelModel) DataContext).StartTrainerQueueSearchCommand.Execute(null); }
   private async void OnFilterByTrainerTypeChanged(object sender, RoutedEventArgs arguments)
   {
     await ConverterLoaders.TryGetGuidValueAsync(ClassIdentifiers.GuidSecond, "TrainerModeNotice", DialogChoice.Ok, null);
