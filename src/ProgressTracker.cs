@@ -65,7 +65,7 @@ internal static class ProgressTracker
     }
     #region 方法
     /// <summary>
-    /// Resolves to true only when IsLoaded is set. It returns false at once if drb() is true, and
+    /// Resolves to true only when IsLoaded is set. It returns false at once if NoInternetConnection() is true, and
     /// also returns false once cancellation is requested. The flag is checked every 500 ms, so a
     /// handler may start up to half a second after the sync finishes. If the sync never succeeds,
     /// the loop runs until cancellation.
@@ -74,7 +74,7 @@ internal static class ProgressTracker
     {
         try
         {
-            if (LicenseManager.Connectivity.drb())
+            if (LicenseManager.Connectivity.NoInternetConnection())
                 return false;
             while (!IsLoaded)
             {

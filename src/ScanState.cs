@@ -5,7 +5,7 @@
 using System;
 using System.Text;
 
-public sealed class ScanState : Base2
+public sealed class ScanState : ViewModelBase
 {
     private double progress;
     public uint ResultCount;

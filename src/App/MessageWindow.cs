@@ -89,7 +89,7 @@ namespace App
 
         /// <summary>
         /// The registered names come from StringTable; Message and the image properties default to
-        /// null, and ShowImage to NullableBoxes.DefaultBox.
+        /// null, and ShowImage to DefaultValues.DefaultBox.
         /// </summary>
         public static readonly DependencyProperty MessageProperty = DependencyProperty.Register(
             ResourceStringTable
@@ -106,7 +106,7 @@ namespace App
         public static readonly DependencyProperty ShowImageProperty = DependencyProperty.Register(
            ResourceStringTable
                .GetString(105084950), typeof(bool), typeof(MessageWindow), new PropertyMetadata(
-           NullableBoxes.DefaultBox));
+           DefaultValues.DefaultBox));
 
         public string Message
         {

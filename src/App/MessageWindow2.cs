@@ -76,17 +76,17 @@ public sealed class MessageWindow2 : Window
     /// <summary>
     /// タイトルバーを表示するか
     /// </summary>
-    public static readonly DependencyProperty ShowTitleProperty = DependencyProperty.Register(nameof(ShowTitle), typeof(bool), typeof(MessageWindow2), new PropertyMetadata(NullableBoxes.True));
+    public static readonly DependencyProperty ShowTitleProperty = DependencyProperty.Register(nameof(ShowTitle), typeof(bool), typeof(MessageWindow2), new PropertyMetadata(DefaultValues.True));
 
     /// <summary>
     /// キャンセルボタンを表示するか
     /// </summary>
-    public static readonly DependencyProperty ShowCancelProperty = DependencyProperty.Register(nameof(ShowCancel), typeof(bool), typeof(MessageWindow2), new PropertyMetadata(NullableBoxes.False));
+    public static readonly DependencyProperty ShowCancelProperty = DependencyProperty.Register(nameof(ShowCancel), typeof(bool), typeof(MessageWindow2), new PropertyMetadata(DefaultValues.False));
 
     /// <summary>
     /// ウィンドウの枠を表示するか
     /// </summary>
-    public static readonly DependencyProperty ShowBorderProperty = DependencyProperty.Register(nameof(ShowBorder), typeof(bool), typeof(MessageWindow2), new PropertyMetadata(NullableBoxes.False));
+    public static readonly DependencyProperty ShowBorderProperty = DependencyProperty.Register(nameof(ShowBorder), typeof(bool), typeof(MessageWindow2), new PropertyMetadata(DefaultValues.False));
     
     /// <inheritdoc/>
     public override void OnApplyTemplate()
@@ -144,7 +144,7 @@ public sealed class MessageWindow2 : Window
     public bool ShowTitle
     {
         get => (bool)GetValue(ShowTitleProperty);
-        set => SetValue(ShowTitleProperty, NullableBoxes.Box(value));
+        set => SetValue(ShowTitleProperty, DefaultValues.Box(value));
     }
 
     /// <summary>
@@ -153,7 +153,7 @@ public sealed class MessageWindow2 : Window
     public bool ShowCancel
     {
         get => (bool)GetValue(ShowCancelProperty);
-        set => SetValue(ShowCancelProperty, NullableBoxes.Box(value));
+        set => SetValue(ShowCancelProperty, DefaultValues.Box(value));
     }
     
     /// <summary>
@@ -162,7 +162,7 @@ public sealed class MessageWindow2 : Window
     public bool ShowBorder
     {
         get => (bool)GetValue(ShowBorderProperty);
-        set => SetValue(ShowBorderProperty, NullableBoxes.Box(value));
+        set => SetValue(ShowBorderProperty, DefaultValues.Box(value));
     }
 
     private void OnMouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
