@@ -655,7 +655,7 @@ internal sealed partial class AccountViewModel : ViewModelBase
         {
             // Read from the session on every get; nothing shown raises a change notification for
             // this property.
-            return UserSession.urt().Id.ToString();
+            return UserSession.GetCurrentUser().Id.ToString();
         }
     }
 

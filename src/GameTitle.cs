@@ -231,7 +231,7 @@ public sealed class GameTitle : ViewModelBase
 
 	/// <summary>
 	/// For the large cover, it first tries urw when SteamID is set and above zero. If that yields
-	/// nothing, or for the small cover, it falls back to urv with Titleid. A null result leaves the
+	/// nothing, or for the small cover, it falls back to LoadCoverAsync with Titleid. A null result leaves the
 	/// cache empty, so the next getter read tries again.
 	/// </summary>
 	private async void LoadCover(bool bigCover)
@@ -248,7 +248,7 @@ public sealed class GameTitle : ViewModelBase
 		}
 		if (bitmapImageData == null)
 		{
-			bitmapImageData = await UserSession.urv(this.Titleid);
+			bitmapImageData = await UserSession.LoadCoverAsync(this.Titleid);
 		}
 		if (bitmapImageData != null)
 		{

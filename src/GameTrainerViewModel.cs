@@ -81,7 +81,7 @@ public sealed class GameTrainerViewModel : ViewModelBase
     /// </summary>
     private async void DownloadCover(int titleId)
     {
-        var cover = await UserSession.GetCoverImageAsync(titleId);
+        var cover = await UserSession.LoadCoverAsync(titleId);
         if (cover != null)
         {
             GameCover = cover;

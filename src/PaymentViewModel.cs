@@ -31,7 +31,7 @@ internal sealed class PaymentViewModel : ViewModelBase
     /// Read once at construction: with no account, or an account whose Email is null, the field
     /// starts empty.
     /// </summary>
-    private string _EmailAddress = UserSession.GetAccount()?.Email ?? string.Empty;
+    private string _EmailAddress = UserSession.GetCurrentUser()?.Email ?? string.Empty;
     private bool _IsUserChoiceVisible = true;
     private bool _WaitingForPayment = false;
     private bool _PaymentReceived = false;

@@ -34,7 +34,7 @@ public sealed class GameBoost : ViewModelBase
     public bool BoostedByCurrentUser { get { if (IsBoosted && UserId.HasValue) return UserId.Value == UserSession.GetCurrentUser().Id; else return false; } }
     private async void GetCoverAsync()
     {
-        var cover = await UserSession.GetGameCover(Titleidref);
+        var cover = await UserSession.LoadCoverAsync(Titleidref);
         // A null result leaves the cache empty, so the next getter read starts another fetch.
         if (cover is not null)
         {

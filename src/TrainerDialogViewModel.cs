@@ -350,7 +350,7 @@ public sealed partial class TrainerDialogViewModel : ViewModelBase
     /// </summary>
     private async void LoadGameImage(int titleid)
     {
-        BitmapSource? imageThatMightBeNull = await UserSession.LoadGameCover(titleid);
+        BitmapSource? imageThatMightBeNull = await UserSession.LoadCoverAsync(titleid);
         if (imageThatMightBeNull != null)
         {
             GameCover = imageThatMightBeNull;

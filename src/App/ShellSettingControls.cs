@@ -208,7 +208,7 @@ namespace App
 			string url = $"https://api.steamcmd.net/v1/info/{appId}";
 			try
 			{
-				var response = await UserSession.urr.GetAsync(url);
+				var response = await UserSession.Client.GetAsync(url);
 				var responseString = await response.Content.ReadAsStringAsync();
 
 				// A missing key makes a JsonNode indexer return null and the next indexer throw,

@@ -1,12 +1,15 @@
 /*
  * The state of the running program that every area shares: where it runs from, whether it runs
  * portable (IsBusy: its data then lives beside the executable), the message handed over on the
- * command line, the session log and a restart. Also called AppPaths in parts of the program.
+ * command line, the session log and a restart; the placeholder images and the folder of downloaded
+ * trainers. Also called AppPaths in parts of the program.
  */
 using System;
 using System.Diagnostics;
 using System.IO;
 using System.Windows;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
 
 namespace App
 {
@@ -27,6 +30,66 @@ namespace App
 
         /// <summary>The session log file: in the program's folder when portable, else in the user's data folder.</summary>
         public static string LogPath => Path.Combine(IsBusy ? AppDirectory : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Aurora"), "session.log");
+
+        /// <summary>The line breaks that split multi-line settings text into lines.</summary>
+        public static readonly string[] LineSeparators = { "\r\n", "\r", "\n" };
+
+        /// <summary>
+        /// The marker that precedes a trainer file's metadata block. The marker the trainer builder
+        /// writes is not in the repository; this placeholder matches no real trainer file, so such
+        /// files take the no-marker path.
+        /// </summary>
+        public static byte[] StubName => "TRAINER-STUB-MARKER"u8.ToArray();
+
+        /// <summary>The folder of downloaded trainers: "Trainers" in the program's data folder.</summary>
+        public static readonly DataFolder TertiaryEntry = new DataFolder("Trainers");
+
+        /// <summary>The program's data folder: beside the executable when portable, else in the user's data folder.</summary>
+        public static string DataDirectory => IsBusy ? Path.Combine(AppDirectory, "Aurora") : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Aurora");
+
+        private static BitmapSource enabledIcon;
+        private static BitmapSource disabledIcon;
+
+        /// <summary>Shown in place of a cover until the cover has loaded: a light grey square.</summary>
+        public static BitmapSource EnabledIcon => enabledIcon ??= CreatePlaceholder(Colors.LightGray);
+
+        /// <summary>Shown in place of an avatar while none is set: a grey square.</summary>
+        public static BitmapSource DisabledIcon => disabledIcon ??= CreatePlaceholder(Colors.Gray);
+
+        private static BitmapSource CreatePlaceholder(Color color)
+        {
+            var pixels = new byte[16 * 16 * 4];
+            for (int i = 0; i < pixels.Length; i += 4)
+            {
+                pixels[i] = color.B;
+                pixels[i + 1] = color.G;
+                pixels[i + 2] = color.R;
+                pixels[i + 3] = color.A;
+            }
+            var image = BitmapSource.Create(16, 16, 96, 96, PixelFormats.Bgra32, null, pixels, 16 * 4);
+            image.Freeze();
+            return image;
+        }
+
+        /// <summary>True when another program holds the file open so that it cannot be opened alone.</summary>
+        public static bool IsFileLocked(string path)
+        {
+            try
+            {
+                using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                {
+                }
+                return false;
+            }
+            catch (FileNotFoundException)
+            {
+                return false;
+            }
+            catch (IOException)
+            {
+                return true;
+            }
+        }
 
         /// <summary>Raised on the UI thread when a warning asks for the debug page.</summary>
         public static event Action DebugPageRequested;
@@ -66,6 +129,22 @@ namespace App
             Process.Start(new ProcessStartInfo(ExecutablePath) { UseShellExecute = true });
             if (shutdown)
                 Application.Current.Shutdown();
+        }
+    }
+
+    /// <summary>A folder in the program's data folder.</summary>
+    public sealed class DataFolder
+    {
+        private readonly string name;
+
+        public DataFolder(string name)
+        {
+            this.name = name;
+        }
+
+        public string GetPath()
+        {
+            return Path.Combine(SessionState.DataDirectory, name);
         }
     }
 }

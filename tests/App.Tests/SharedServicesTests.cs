@@ -26,3 +26,22 @@ public class SharedServicesTests
         Assert.Throws<Error2>(() => unicode.ReadString());
     }
 }
+
+public class SessionStateTests
+{
+    [Fact]
+    public void IsFileLockedWhileAnotherStreamHoldsTheFileAlone()
+    {
+        string path = Path.GetTempFileName();
+        try
+        {
+            using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.None))
+                Assert.True(SessionState.IsFileLocked(path));
+            Assert.False(SessionState.IsFileLocked(path));
+        }
+        finally
+        {
+            File.Delete(path);
+        }
+    }
+}
