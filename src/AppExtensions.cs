@@ -137,7 +137,7 @@ internal static class AppExtensions
         var point = default(InteropValues.POINT);
         // If this call reports failure, both point fields are zeroed so the next call still
         // receives a defined point.
-        if (!NativeMethods.GetCursorPos(ref point))
+        if (!NativeMethods.GetCursorPos(out point))
         {
             point.X = 0;
             point.Y = 0;

@@ -264,7 +264,7 @@ public static partial class ProcessScanner
                 string text = string.Empty;
                 try
                 {
-                    nint handle = NativeMethods2.dje_zXWZASCXZ_ejd(NativeMethods2.ProcessAccessRights.SpecificRightsAll, false, process.Id);
+                    nint handle = NativeMethods2.OpenProcess(NativeMethods2.ProcessAccessRights.SpecificRightsAll, false, process.Id);
                     // When HandleUtilities.IsInvalid returns true for the handle, the process gets no
                     // entry at all.
                     if (HandleUtilities.IsInvalid(handle))
@@ -277,7 +277,7 @@ public static partial class ProcessScanner
                     // nothing, because new string(char*) stops at the first null.
                     buffer[0] = '\0';
                     NativeMethods2.dje_zQ62GD33VJLEH8WQ_ejd(handle, default, buffer, ref size);
-                    NativeMethods2.dje_zY3BQUC6JJK9HZ4A_ejd(handle);
+                    NativeMethods2.CloseHandle(handle);
                     text = new string(buffer);
                     Icon icon = Icon.ExtractAssociatedIcon(text);
                     // With no icon, the bitmap becomes null rather than the 1x1 placeholder.

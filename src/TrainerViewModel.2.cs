@@ -146,7 +146,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
 		internal bool MatchesName(string name)
 		{
 			// Ordinal, case-insensitive equality, so culture settings do not change the result.
-			return this.Game.dje_z89FEJND7VJUJARQ_ejd.Equals(name, StringComparison.OrdinalIgnoreCase);
+			return this.Game.ExeFile.Equals(name, StringComparison.OrdinalIgnoreCase);
 		}
 	}
 

@@ -273,7 +273,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
         {
             // Each process image name is compared with Equals against the trainer's tags; the scan
             // stops at the first match.
-            if (Trainer.GetTags().Any(x => x.Equals(entry.szExeFile)))
+            if (Trainer.GetTags().Any(x => x.Equals(entry.ExeFile)))
             {
                 isFound = true;
                 break;
