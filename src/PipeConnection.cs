@@ -15,7 +15,7 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Timers;
 
-internal sealed partial class PipeConnection : Base2, IDisposable
+internal sealed partial class PipeConnection : ViewModelBase, IDisposable
 {
 	/// <summary>
 	/// One timer and one lock are shared by every instance, so ten seconds without any send or read
@@ -172,7 +172,7 @@ internal sealed partial class PipeConnection : Base2, IDisposable
 
 	private void OnIsConnected()
 	{
-		NotifyPropertyChanged(ResourceStringTable.GetString(105117973));
+		OnPropertyChanged(ResourceStringTable.GetString(105117973));
 	}
 
 	public void WriteByte(byte value)

@@ -9,7 +9,7 @@
 [global::System.Xml.Serialization.XmlInclude(typeof(App.NumericField))]
 [global::System.Xml.Serialization.XmlInclude(typeof(App.FloatOption))]
 [global::System.Xml.Serialization.XmlInclude(typeof(App.MemoryEntry))]
-public abstract class ValueEditor : Base2
+public abstract class ValueEditor : ViewModelBase
 {
     private bool isFocused;
 
