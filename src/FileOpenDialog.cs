@@ -165,7 +165,7 @@ public sealed class FileOpenDialog
             {
                 // With no owner given, the main window is used; if that is also null, GetHandle
                 // passes an empty handle and the dialog has no owner.
-                window = ActiveWindowLocator.GetMainWindow();
+                window = ActiveViewLocator.MainWindow;
             }
 
             if (IdNormalizer.IsIdMatch(dialog.Show(GetHandle(window)), DeviceId.Cancelled))

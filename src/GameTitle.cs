@@ -486,7 +486,7 @@ public sealed class GameTitle : ViewModelBase
 
 	private void ViewGameInformation(object param)
 	{
-		GameLauncher.ahmv(new AsyncLoadingPanel(this.SteamID!.Value), string.Empty);
+		GameLauncher.ShowView(new AsyncLoadingPanel(this.SteamID!.Value), string.Empty);
 	}
 
 	private bool CanViewGameInformation(object param)

@@ -179,7 +179,7 @@ public sealed partial class ProfileViewModel : ViewModelBase, IDialog<bool>
     /// <summary>
     /// Opens EditorPage through GameLauncher with an empty string argument.
     /// </summary>
-    public RelayCommand ShowAuroraFeaturesDialogCommand => new(_ => GameLauncher.ShowPage<EditorPage>(string.Empty), null);
+    public RelayCommand ShowAuroraFeaturesDialogCommand => new(_ => GameLauncher.Navigate<EditorPage>(string.Empty), null);
 
     public RelayCommand AddStandaloneDirectoryCommand => new(OpenStandaloneDirectory, null);
 

@@ -291,7 +291,7 @@ public sealed partial class TrainerDialogViewModel : ViewModelBase
             return new RelayCommand((param) =>
             {
                 // Switches the active view's page in place rather than opening a browser.
-                ActiveViewLocator.GetViewDataContext().SelectedPage = NavigationPages.Requests;
+                ActiveViewLocator.GetViewDataContext().SelectedPage = AppPage.Requests;
             },
             null);
         }

@@ -58,10 +58,10 @@ namespace App
             this._configWindow = new AppWindowBase
             {
                 Title = ResourceStringTable.GetString(104990101),
-                Height = AppConfiguration.MainWindow.Height - 50,
-                Width = AppConfiguration.MainWindow.Width - 50,
+                Height = ActiveViewLocator.MainWindow.Height - 50,
+                Width = ActiveViewLocator.MainWindow.Width - 50,
                 WindowStartupLocation = WindowStartupLocation.CenterOwner,
-                Owner = AppConfiguration.MainWindow,
+                Owner = ActiveViewLocator.MainWindow,
                 Content = this
             };
 
@@ -71,9 +71,9 @@ namespace App
 
             // Moves the main view off this page now that the page lives in the new window; skipped
             // when there is no data context or the command cannot execute.
-            if (AppConfiguration.GetViewDataContext()?.NavigateBackCommand.CanExecute(null) == true)
+            if (ActiveViewLocator.GetViewDataContext()?.NavigateBackCommand.CanExecute(null) == true)
             {
-                AppConfiguration.GetViewDataContext().NavigateBackCommand.Execute(null);
+                ActiveViewLocator.GetViewDataContext().NavigateBackCommand.Execute(null);
             }
         }
 

@@ -5,7 +5,7 @@ namespace App {
     public sealed partial class MessageDialog : AppWindowBase {
         public MessageDialog(string message) {
             // This cast throws unless MainWindow is a Window.
-            this.Owner = (System.Windows.Window)AppConfiguration.MainWindow;
+            this.Owner = (System.Windows.Window)ActiveViewLocator.MainWindow;
             this.InitializeComponent();
             this.messageTextBox.Text = message;
         }

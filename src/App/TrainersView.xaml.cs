@@ -348,7 +348,7 @@ public sealed class TrainersView : ViewModelBase
     {
         // The web view is hidden right after the dialog is created and shown again by the Unloaded
         // handler below.
-        _newGameView = DialogService.Create<NewGameView>(string.Empty);
+        _newGameView = GameLauncher.ShowWindow<NewGameView>(string.Empty);
         WebView2Visibility = Visibility.Hidden;
         _newGameView.Unloaded += NewGameView_Unloaded;
     });
@@ -362,7 +362,7 @@ public sealed class TrainersView : ViewModelBase
 
     public RelayCommand NewTrainerOptionRequestCommand => new(_ =>
     {
-        _trainerOptionView = DialogService.Create<TrainerOptionView>(string.Empty);
+        _trainerOptionView = GameLauncher.ShowWindow<TrainerOptionView>(string.Empty);
         WebView2Visibility = Visibility.Hidden;
         _trainerOptionView.Unloaded += TrainerOptionView_Unloaded;
     });

@@ -27,17 +27,17 @@ namespace App
         /// </summary>
         private void HomePage_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            ActiveViewLocator.GetViewDataContext().SelectedPage = EnumPage.Requests;
+            ActiveViewLocator.GetViewDataContext().SelectedPage = AppPage.Requests;
         }
 
         private void RequestsTextBlock_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            ActiveViewLocator.GetViewDataContext().SelectedPage = EnumPage.Requests;
+            ActiveViewLocator.GetViewDataContext().SelectedPage = AppPage.Requests;
         }
 
         private async void NavigateTextBlock_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            ActiveViewLocator.GetViewDataContext().SelectedPage = EnumPage.Requests;
+            ActiveViewLocator.GetViewDataContext().SelectedPage = AppPage.Requests;
         }
 
         private void RSSTextBlock_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

@@ -12,18 +12,18 @@ public sealed partial class GameSearchWindow : TransparentWindowBase
 {
     public GameSearchWindow()
     {
-        Owner = AppContext.MainWindow;
+        Owner = ActiveViewLocator.MainWindow;
         InitializeComponent();
         ((ScanViewModel)DataContext).OwnerWindow = this;
-        PageNavigator.Register("Submit a process opened", this);
+        GameLauncher.Register("Submit a process opened", this);
     }
 
     private void OnClosed(object? sender, RoutedEventArgs e)
     {
         // The key must match the one registered in the constructor, or the entry stays registered.
-        PageNavigator.Unregister("Submit a process opened");
+        GameLauncher.Unregister("Submit a process opened");
         ((ScanViewModel)DataContext).Dispose();
-        AppContext.GetCurrent().GameSearchWindow = null;
+        ActiveViewLocator.GetViewDataContext().GameSearchWindow = null;
     }
 
     private void OnProcessPreviewMouseDown(object sender, MouseButtonEventArgs e)

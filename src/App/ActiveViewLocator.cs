@@ -1,0 +1,24 @@
+/*
+ * Finds the main window, the shell content, the active window and the main view model.
+ */
+using System.Linq;
+using System.Windows;
+
+namespace App
+{
+    public static class ActiveViewLocator
+    {
+        public static MainWindow MainWindow => Application.Current?.MainWindow as MainWindow;
+
+        /// <summary>The shell content of the main window: dashboard, loading indicator, page host.</summary>
+        public static App.Controls.ShellWindow CurrentWindow => MainWindow?.ShellWindow;
+
+        /// <summary>The window that has the focus, else the main window.</summary>
+        public static Window ActiveWindow => Application.Current?.Windows.OfType<Window>().FirstOrDefault(window => window.IsActive) ?? MainWindow;
+
+        public static ShellViewModel GetViewDataContext()
+        {
+            return MainWindow?.DataContext as ShellViewModel;
+        }
+    }
+}

@@ -1,0 +1,61 @@
+/*
+ * The main window's view model: the selected page and the page history.
+ */
+using System.Collections.Generic;
+
+namespace App
+{
+    /// <summary>The pages of the main window; Dashboard is home.</summary>
+    public enum AppPage
+    {
+        Dashboard,
+        Trainers,
+        Requests
+    }
+
+    public sealed class ShellViewModel : ViewModelBase
+    {
+        private readonly Stack<object> history = new Stack<object>();
+        private AppPage selectedPage;
+        private object currentView;
+
+        public AppPage SelectedPage
+        {
+            get => selectedPage;
+            set
+            {
+                selectedPage = value;
+                OnPropertyChanged();
+                Navigate(CreatePage(value));
+            }
+        }
+
+        /// <summary>The view over the dashboard; null shows the dashboard.</summary>
+        public object CurrentView
+        {
+            get => currentView;
+            private set
+            {
+                currentView = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public RelayCommand NavigateBackCommand => new RelayCommand(_ => CurrentView = history.Pop(), _ => history.Count > 0);
+
+        /// <summary>Shows view over the dashboard; the view shown before it is kept for going back.</summary>
+        public void Navigate(object view)
+        {
+            history.Push(currentView);
+            CurrentView = view;
+        }
+
+        private static object CreatePage(AppPage page)
+        {
+            return page switch
+            {
+                _ => null,
+            };
+        }
+    }
+}
