@@ -451,7 +451,7 @@ public sealed partial class ProfileViewModel : ViewModelBase, IDialog<bool>
                         UserSettings.AppSettings.UseDarkMode = true;
                         var messageBox = new ConfirmDialog();
                         messageBox.SetButtons(MessageBoxButton.YesNoCancel);
-                        messageBox.SetTitle(ResourceStringTable.GetString(105014443));
+                        messageBox.SetCaption(ResourceStringTable.GetString(105014443));
                         messageBox.Message = ResourceStringTable.GetString(105014466);
 
                         if (MessageWindow.ShowWithOptions(messageBox) == MessageBoxResult.Yes)
@@ -471,7 +471,7 @@ public sealed partial class ProfileViewModel : ViewModelBase, IDialog<bool>
                         UserSettings.AppSettings.UseDarkMode = false;
                         var messageBox = new ConfirmDialog();
                         messageBox.SetButtons(MessageBoxButton.YesNoCancel);
-                        messageBox.SetTitle(ResourceStringTable.GetString(105014443));
+                        messageBox.SetCaption(ResourceStringTable.GetString(105014443));
                         messageBox.Message = ResourceStringTable.GetString(105014466);
 
                         if (MessageWindow.ShowWithOptions(messageBox) == MessageBoxResult.Yes)
@@ -506,7 +506,7 @@ public sealed partial class ProfileViewModel : ViewModelBase, IDialog<bool>
 
         var messageBox = new ConfirmDialog();
         messageBox.SetButtons(MessageBoxButton.YesNo);
-        messageBox.SetTitle(ResourceStringTable.GetString(105014348));
+        messageBox.SetCaption(ResourceStringTable.GetString(105014348));
         messageBox.Message = ResourceStringTable.GetString(105014379);
 
         if (MessageWindow.ShowWithOptions(messageBox) == MessageBoxResult.Yes)

@@ -224,7 +224,7 @@ internal static class TrainerHotkeys
             // on the next repaint.
             Bootstrap.GetSession()[referenceKey] =
                 cheat.IsActive
-                    ? new KeyAction(App.UserSettings.AppSettings.ActivateColor)
+                    ? new KeyAction(App.UserSettings.AppSettings._KeyboardRGBActivateColorInternal)
                     : new KeyAction(App.UserSettings.AppSettings.DeactivateColor);
         });
     }

@@ -7,10 +7,13 @@
  * search steps through the list, and clearing the box restores every brush. The _isLoaded flag
  * stops binding-time events from acting before the page is shown.
  */
+using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Windows;
 using System.Windows.Controls;
@@ -213,10 +216,13 @@ namespace App
                 var client = new HttpClient(httpClientHandler);
                 // Result blocks the UI thread until the request through the proxy finishes.
                 var response = client.GetAsync("https://downloads.example/TopLevelList.txt").Result;
-                // Both status branches throw, so every outcome ends in the catch. The non-success
-                // message also carries the status code.
+                // A success is reported; any other status throws, and its message carries the
+                // status code.
                 if (response.IsSuccessStatusCode)
-                    throw new Exception("Could not retrieve new auto bools list.");
+                {
+                    ConverterLoaders.TryGetValueAsync("The proxy works.", DialogChoice.Ok, null);
+                    return;
+                }
                 throw new Exception($"Could not retrieve new auto bools list. Response Code: {response.StatusCode}");
             }
             catch (Exception exception)

@@ -494,6 +494,7 @@ namespace App
         private bool _HasUnreadMessage = false;
 
         [JsonPropertyName("MuteTrainerHotkey")]
+        [JsonConverter(typeof(KeyGestureJsonConverter))]
         public KeyGesture MuteTrainerHotkey
         {
             get => _MuteTrainerHotkey;
@@ -507,6 +508,7 @@ namespace App
         private KeyGesture _MuteTrainerHotkey = new KeyGesture(Key.M, ModifierKeys.Control);
 
         [JsonPropertyName("ActivateTrainerHotkey")]
+        [JsonConverter(typeof(KeyGestureJsonConverter))]
         public KeyGesture ActivateTrainerHotkey
         {
             get => _ActivateTrainerHotkey;
@@ -520,6 +522,7 @@ namespace App
         private KeyGesture _ActivateTrainerHotkey = new KeyGesture(Key.F1, ModifierKeys.None);
 
         [JsonPropertyName("DefaultStartingHotkey")]
+        [JsonConverter(typeof(KeyGestureJsonConverter))]
         public KeyGesture DefaultStartingHotkey
         {
             get => _DefaultStartingHotkey;

@@ -1,0 +1,46 @@
+/*
+ * ConfirmDialog as the options of a message box (MessageWindow.ShowWithOptions): the buttons, the
+ * caption and the message. SetButtons also sets the buttons the dialog itself shows.
+ */
+using System.Windows;
+
+namespace App
+{
+    public sealed partial class ConfirmDialog
+    {
+        private MessageBoxButton buttons;
+        private string caption = string.Empty;
+        private string message = string.Empty;
+
+        public MessageBoxButton Buttons => buttons;
+
+        public string Caption => caption;
+
+        public string Message
+        {
+            get => message;
+            set
+            {
+                message = value;
+                messageLabel.Text = value;
+            }
+        }
+
+        public void SetButtons(MessageBoxButton value)
+        {
+            buttons = value;
+            choices = value switch
+            {
+                MessageBoxButton.OKCancel => DialogChoice.Ok | DialogChoice.Cancel,
+                MessageBoxButton.YesNo => DialogChoice.Yes | DialogChoice.No,
+                MessageBoxButton.YesNoCancel => DialogChoice.Yes | DialogChoice.No | DialogChoice.Cancel,
+                _ => DialogChoice.Ok,
+            };
+        }
+
+        public void SetCaption(string value)
+        {
+            caption = value;
+        }
+    }
+}
