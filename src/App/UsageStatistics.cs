@@ -60,7 +60,7 @@ namespace App
             set { version = value; }
         }
 
-        static string GetFilePath()
+        internal static string GetFilePath()
         {
             return Path.Combine(dataFolder, ResourceStringTable.GetString(105025476));
         }

@@ -1,0 +1,52 @@
+using System.Text;
+using System.Text.Json;
+using App;
+using Xunit;
+
+public class SettingsTests
+{
+    private static byte[] Xor(byte[] data) => data.Select(b => (byte)(b ^ 0x27)).ToArray();
+
+    [Fact]
+    public void RecordUsageWritesTheXoredFileThatLoadReadsBack()
+    {
+        string path = UsageStatistics.GetFilePath();
+        try
+        {
+            UsageStatistics.Instance.Start2 = DateTime.UtcNow.AddMinutes(-90);
+            UsageStatistics.RecordUsage();
+
+            using (var json = JsonDocument.Parse(Xor(File.ReadAllBytes(path))))
+                Assert.Equal(1, json.RootElement.GetProperty("Version").GetInt32());
+
+            UsageStatistics.Load();
+            Assert.True(UsageStatistics.Instance.LongestSession >= TimeSpan.FromMinutes(89));
+            Assert.True(UsageStatistics.Instance.TotalUpTime >= TimeSpan.FromMinutes(89));
+        }
+        finally
+        {
+            File.Delete(path);
+        }
+    }
+
+    [Fact]
+    public void LoadKeepsTheTotalsOfAVersionedFileAndResetsAnUnversionedOne()
+    {
+        string path = UsageStatistics.GetFilePath();
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        try
+        {
+            File.WriteAllBytes(path, Xor(Encoding.UTF8.GetBytes("{\"TotalUpTime\":\"05:00:00\",\"Version\":1}")));
+            UsageStatistics.Load();
+            Assert.Equal(TimeSpan.FromHours(5), UsageStatistics.Instance.TotalUpTime);
+
+            File.WriteAllBytes(path, Xor(Encoding.UTF8.GetBytes("{\"TotalUpTime\":\"05:00:00\"}")));
+            UsageStatistics.Load();
+            Assert.Equal(TimeSpan.Zero, UsageStatistics.Instance.TotalUpTime);
+        }
+        finally
+        {
+            File.Delete(path);
+        }
+    }
+}
