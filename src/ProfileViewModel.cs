@@ -18,6 +18,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media.Imaging;
@@ -228,6 +229,72 @@ public sealed partial class ProfileViewModel : ViewModelBase, IDialog<bool>
     {
         viewModel.Result = UserSettings.AppSettings.ControllerToggleKey;
         viewModel.BackupResult = UserSettings.AppSettings.ControllerToggleKey;
+    }
+
+    /// <summary>
+    /// The Change* handlers show a selection dialog seeded by the matching Apply helper and, once it
+    /// closes, store its Result when it differs from BackupResult (the stored value), then save.
+    /// </summary>
+    private async void ChangeMuteHotkeyAsync(object? _)
+    {
+        var viewModel = new HotkeySelectionOptionsViewModel();
+        ApplyMuteHotkey(viewModel);
+        await ShowSelectionDialogAsync(viewModel);
+        if (viewModel.Result != null && !Equals(viewModel.Result, viewModel.BackupResult))
+        {
+            UserSettings.AppSettings.MuteTrainerHotkey = viewModel.Result;
+            UserSettings.SaveSettings();
+        }
+    }
+
+    private async void ChangeActivateHotkeyAsync(object? _)
+    {
+        var viewModel = new HotkeySelectionOptionsViewModel();
+        ApplyActivateHotkey(viewModel);
+        await ShowSelectionDialogAsync(viewModel);
+        if (viewModel.Result != null && !Equals(viewModel.Result, viewModel.BackupResult))
+        {
+            UserSettings.AppSettings.ActivateTrainerHotkey = viewModel.Result;
+            UserSettings.SaveSettings();
+        }
+    }
+
+    private async void ChangeDefaultStartingHotkeyAsync(object? _)
+    {
+        var viewModel = new HotkeySelectionOptionsViewModel();
+        ApplyDefaultStartingHotkey(viewModel);
+        await ShowSelectionDialogAsync(viewModel);
+        if (viewModel.Result != null && !Equals(viewModel.Result, viewModel.BackupResult))
+        {
+            UserSettings.AppSettings.DefaultStartingHotkey = viewModel.Result;
+            UserSettings.SaveSettings();
+        }
+    }
+
+    private async void ChangeControllerTriggerAsync(object? _)
+    {
+        var viewModel = new KeyBindingViewModel();
+        ApplyControllerTrigger(viewModel);
+        await ShowSelectionDialogAsync(viewModel);
+        if (viewModel.Result != viewModel.BackupResult)
+        {
+            UserSettings.AppSettings.ControllerToggleKey = viewModel.Result;
+            UserSettings.SaveSettings();
+        }
+    }
+
+    /// <summary>
+    /// Shows the view model as a dialog over the main window; completes when the dialog is closed,
+    /// through its CloseAction or the Close command.
+    /// </summary>
+    private static Task ShowSelectionDialogAsync<T>(IDialog<T> viewModel)
+    {
+        var closed = new TaskCompletionSource();
+        GameLauncher? dialog = null;
+        viewModel.CloseAction = () => dialog?.Close();
+        dialog = GameLauncher.ShowView(viewModel, string.Empty);
+        dialog.Unloaded += (_, _) => closed.TrySetResult();
+        return closed.Task;
     }
 
     /// <summary>
