@@ -24,35 +24,35 @@ internal sealed class GameItem : ViewModelBase
     /// set it later.
     /// </summary>
     private int? _titleID;
-    private DistributionPlatforms _distribution;
+    private DistributionPlatform _distribution;
 
     /// <summary>
     /// Store this item came from; the setter also keeps DistributionBindable in step, and a store
     /// with no case leaves that value unchanged.
     /// </summary>
-    public DistributionPlatforms Distribution
+    public DistributionPlatform Distribution
     {
         get { return _distribution; }
         set
         {
             switch (value)
             {
-                case DistributionPlatforms.Steam:
+                case DistributionPlatform.Steam:
                     DistributionBindable = DistributionPlatform.Steam;
                     break;
-                case DistributionPlatforms.GOG:
+                case DistributionPlatform.Gog:
                     DistributionBindable = DistributionPlatform.Gog;
                     break;
-                case DistributionPlatforms.EAPlay:
+                case DistributionPlatform.EAPlay:
                     DistributionBindable = DistributionPlatform.EAPlay;
                     break;
-                case DistributionPlatforms.UbisoftConnect:
+                case DistributionPlatform.UbisoftConnect:
                     DistributionBindable = DistributionPlatform.UbisoftConnect;
                     break;
-                case DistributionPlatforms.GamePass:
+                case DistributionPlatform.XboxGamePass:
                     DistributionBindable = DistributionPlatform.XboxGamePass;
                     break;
-                case DistributionPlatforms.EPIC:
+                case DistributionPlatform.Epic:
                     DistributionBindable = DistributionPlatform.Epic;
                     break;
             }
@@ -115,31 +115,31 @@ internal sealed class GameItem : ViewModelBase
 
             switch (Distribution)
             {
-                case DistributionPlatforms.Steam:
+                case DistributionPlatform.Steam:
                     if (!int.TryParse(ProductId, out var steamID))
                         return null;
 
                     return $"steam://rungameid/{steamID}";
-                case DistributionPlatforms.GOG:
+                case DistributionPlatform.Gog:
                     // These stores get no launch link here, so launching them always reports an
                     // error unless LaunchUri was set.
                     return null;
-                case DistributionPlatforms.EAPlay:
+                case DistributionPlatform.EAPlay:
                     if (!string.IsNullOrEmpty(ProductId))
                         return $"origin://launchgame/{ProductId}";
 
                     return null;
-                case DistributionPlatforms.UbisoftConnect:
+                case DistributionPlatform.UbisoftConnect:
                     if (!int.TryParse(ProductId, out var ubisoftID))
                         return null;
 
                     return $"uplay://launch/{ubisoftID}/0";
-                case DistributionPlatforms.EPIC:
+                case DistributionPlatform.Epic:
                     if (!string.IsNullOrEmpty(ProductId))
                         return $"com.epicgames.launcher://apps/{ProductId}?action=launch&silent=true";
 
                     return null;
-                case DistributionPlatforms.GamePass:
+                case DistributionPlatform.XboxGamePass:
                     return null;
             }
 
@@ -297,17 +297,17 @@ internal sealed class GameItem : ViewModelBase
 
         // Each store maps to the platform list passed to StartTrainerAsync; one store passes two
         // platforms, and a store with no branch does nothing.
-        if (Distribution == DistributionPlatforms.Steam)
+        if (Distribution == DistributionPlatform.Steam)
             ActiveViewLocator.GetViewDataContext().StartTrainerAsync(this.TitleId.Value, null, new DistributionPlatform[] { DistributionPlatform.Steam }, true);
-        else if (Distribution == DistributionPlatforms.GOG)
+        else if (Distribution == DistributionPlatform.Gog)
             ActiveViewLocator.GetViewDataContext().StartTrainerAsync(this.TitleId.Value, null, new DistributionPlatform[] { DistributionPlatform.Gog }, true);
-        else if (Distribution == DistributionPlatforms.EAPlay)
+        else if (Distribution == DistributionPlatform.EAPlay)
             ActiveViewLocator.GetViewDataContext().StartTrainerAsync(this.TitleId.Value, null, new DistributionPlatform[] { DistributionPlatform.EAPlay }, true);
-        else if (Distribution == DistributionPlatforms.UbisoftConnect)
+        else if (Distribution == DistributionPlatform.UbisoftConnect)
             ActiveViewLocator.GetViewDataContext().StartTrainerAsync(this.TitleId.Value, null, new DistributionPlatform[] { DistributionPlatform.UbisoftConnect, DistributionPlatform.UbisoftPlus }, true);
-        else if (Distribution == DistributionPlatforms.GamePass)
+        else if (Distribution == DistributionPlatform.XboxGamePass)
             ActiveViewLocator.GetViewDataContext().StartTrainerAsync(this.TitleId.Value, null, new DistributionPlatform[] { DistributionPlatform.XboxGamePass }, true);
-        else if (Distribution == DistributionPlatforms.EPIC)
+        else if (Distribution == DistributionPlatform.Epic)
             ActiveViewLocator.GetViewDataContext().StartTrainerAsync(this.TitleId.Value, null, new DistributionPlatform[] { DistributionPlatform.Epic }, true);
         return;
     }
@@ -320,7 +320,7 @@ internal sealed class GameItem : ViewModelBase
     {
         if (!TitleId.HasValue || TitleId <= 0)
         {
-            if(Distribution == DistributionPlatforms.Steam)
+            if(Distribution == DistributionPlatform.Steam)
             {
                 if (!int.TryParse(ProductId, out int parsedValue))
                     return;
@@ -329,32 +329,32 @@ internal sealed class GameItem : ViewModelBase
                 var game = SessionState.AllGamesList.FirstOrDefault(t => t.SteamID == parsedValue);
                 TitleId = game is null ? null : game.Titleid;
             }
-            else if (Distribution == DistributionPlatforms.GOG)
+            else if (Distribution == DistributionPlatform.Gog)
             {
                 if (!int.TryParse(ProductId, out int parsedValue))
                     return;
                 var game = SessionState.AllGamesList.FirstOrDefault(t => t.GogID == parsedValue);
                 TitleId = game is null ? null : game.Titleid;
             }
-            else if (Distribution == DistributionPlatforms.EAPlay)
+            else if (Distribution == DistributionPlatform.EAPlay)
             {
                 // These stores compare the id as text, so no parse step can fail.
                 var game = SessionState.AllGamesList.FirstOrDefault(t => t.Eaplayid == ProductId);
                 TitleId = game is null ? null : game.Titleid;
             }
-            else if (Distribution == DistributionPlatforms.UbisoftConnect)
+            else if (Distribution == DistributionPlatform.UbisoftConnect)
             {
                 if (!int.TryParse(ProductId, out int parsedValue))
                     return;
                 var game = SessionState.AllGamesList.FirstOrDefault(t => t.Ubisoftid == parsedValue);
                 TitleId = game is null ? null : game.Titleid;
             }
-            else if (Distribution == DistributionPlatforms.GamePass)
+            else if (Distribution == DistributionPlatform.XboxGamePass)
             {
                 var game = SessionState.AllGamesList.FirstOrDefault(t => t.GamepassID == ProductId);
                 TitleId = game is null ? null : game.Titleid;
             }
-            else if (Distribution == DistributionPlatforms.EPIC)
+            else if (Distribution == DistributionPlatform.Epic)
             {
                 var game = SessionState.AllGamesList.FirstOrDefault(t => t.Epicid == ProductId);
                 TitleId = game is null ? null : game.Titleid;

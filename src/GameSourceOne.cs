@@ -71,7 +71,7 @@ static class GameSourceOne
                 {
                     // TrimEnd removes a trailing separator first, because GetFileName would
                     // otherwise return an empty name; C:\Games\Foo\ gives Foo.
-                    foundGames.Add(new GameItem() { ProductId = k, Distribution = Distributions.UbisoftConnect, GameName = System.IO.Path.GetFileName(val.TrimEnd(System.IO.Path.DirectorySeparatorChar)) });
+                    foundGames.Add(new GameItem() { ProductId = k, Distribution = DistributionPlatform.UbisoftConnect, GameName = System.IO.Path.GetFileName(val.TrimEnd(System.IO.Path.DirectorySeparatorChar)) });
                 }
             }
         }

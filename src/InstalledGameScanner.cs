@@ -50,7 +50,7 @@ internal static partial class InstalledGameScanner
 				{
 					GameName = new FileInfo(text2).Directory.Name,
 					ProductId = text3,
-					Distribution = GameDistribution.EAPlay
+					Distribution = DistributionPlatform.EAPlay
 				};
 				list.Add(item);
 			}
@@ -105,7 +105,7 @@ internal static partial class InstalledGameScanner
 									{
 										GameName = text5,
 										ProductId = text7,
-										Distribution = GameDistribution.EAPlay
+										Distribution = DistributionPlatform.EAPlay
 									};
 									list.Add(item4);
 								}

@@ -24,7 +24,7 @@ namespace App;
 public sealed class RequestDialogViewModel : ViewModelBase, IDialog<bool>
 {
     private string gameTitle;
-    private dje_zL2MSEJTNE4GY5CT7ZN5TWSS8S6SNVJAPS857W4KZ386KX3Q_ejd? selectedDistribution;
+    private DistributionPlatform? selectedDistribution;
     private bool penaltyAccepted;
     private bool isRequesting;
     private bool result;
@@ -50,17 +50,17 @@ public sealed class RequestDialogViewModel : ViewModelBase, IDialog<bool>
     /// Built fresh on every read from the enum's values minus ChChoice, so the offered list never
     /// contains that option.
     /// </summary>
-    public List<dje_zL2MSEJTNE4GY5CT7ZN5TWSS8S6SNVJAPS857W4KZ386KX3Q_ejd> Distributions
+    public List<DistributionPlatform> Distributions
     {
         get
         {
-            List<dje_zL2MSEJTNE4GY5CT7ZN5TWSS8S6SNVJAPS857W4KZ386KX3Q_ejd> distributions = new List<dje_zL2MSEJTNE4GY5CT7ZN5TWSS8S6SNVJAPS857W4KZ386KX3Q_ejd>(Enum.GetValues<dje_zL2MSEJTNE4GY5CT7ZN5TWSS8S6SNVJAPS857W4KZ386KX3Q_ejd>());
-            distributions.Remove(dje_zL2MSEJTNE4GY5CT7ZN5TWSS8S6SNVJAPS857W4KZ386KX3Q_ejd.ChChoice);
+            List<DistributionPlatform> distributions = new List<DistributionPlatform>(Enum.GetValues<DistributionPlatform>());
+            distributions.Remove(DistributionPlatform.ChChoice);
             return distributions;
         }
     }
 
-    public dje_zL2MSEJTNE4GY5CT7ZN5TWSS8S6SNVJAPS857W4KZ386KX3Q_ejd? SelectedDistribution
+    public DistributionPlatform? SelectedDistribution
     {
         get
         {
@@ -68,8 +68,8 @@ public sealed class RequestDialogViewModel : ViewModelBase, IDialog<bool>
         }
         set
         {
-            dje_zL2MSEJTNE4GY5CT7ZN5TWSS8S6SNVJAPS857W4KZ386KX3Q_ejd? newValue = value;
-            dje_zL2MSEJTNE4GY5CT7ZN5TWSS8S6SNVJAPS857W4KZ386KX3Q_ejd? oldValue = selectedDistribution;
+            DistributionPlatform? newValue = value;
+            DistributionPlatform? oldValue = selectedDistribution;
             // Treats the two values as equal only when both are null or both hold the same member;
             // comparing GetValueOrDefault alone would treat null as equal to the enum's default
             // member.

@@ -19,8 +19,8 @@ public sealed class TrainerRequestViewModel : ViewModelBase, IDialog<bool>
     /// </summary>
     internal int targetId;
 
-    private List<dje_zL2MSEJTNE4GY5CT7ZN5TWSS8S6SNVJAPS857W4KZ386KX3Q_ejd> distributions;
-    public List<dje_zL2MSEJTNE4GY5CT7ZN5TWSS8S6SNVJAPS857W4KZ386KX3Q_ejd> Distributions
+    private List<DistributionPlatform> distributions;
+    public List<DistributionPlatform> Distributions
     {
         get { return distributions; }
         // Like every setter here, it returns early on an equal value, so yjn runs only when the
@@ -35,12 +35,12 @@ public sealed class TrainerRequestViewModel : ViewModelBase, IDialog<bool>
         }
     }
 
-    private dje_zL2MSEJTNE4GY5CT7ZN5TWSS8S6SNVJAPS857W4KZ386KX3Q_ejd? selectedDistribution;
+    private DistributionPlatform? selectedDistribution;
     /// <summary>
     /// Null means nothing is chosen. CloseCmd's can-execute check keeps the send from reading
     /// .Value while this is null.
     /// </summary>
-    public dje_zL2MSEJTNE4GY5CT7ZN5TWSS8S6SNVJAPS857W4KZ386KX3Q_ejd? SelectedDistribution
+    public DistributionPlatform? SelectedDistribution
     {
         get { return selectedDistribution; }
         set

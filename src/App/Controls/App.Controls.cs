@@ -115,7 +115,7 @@ namespace App.Controls {
         private System.Collections.ObjectModel.ObservableCollection<TrainerEntry> favoriteTrainers = new System.Collections.ObjectModel.ObservableCollection<TrainerEntry>();
         private System.Collections.Generic.List<int> processWatcherIgnoreList = new System.Collections.Generic.List<int>();
         private System.Collections.ObjectModel.ObservableCollection<RecentGame> recentGames = new System.Collections.ObjectModel.ObservableCollection<RecentGame>();
-        private System.Collections.Generic.Dictionary<int, TrainerListEntry> trainerListDistributionChoice = new System.Collections.Generic.Dictionary<int, TrainerListEntry>();
+        private System.Collections.Generic.Dictionary<int, DistributionPlatform> trainerListDistributionChoice = new System.Collections.Generic.Dictionary<int, DistributionPlatform>();
         private System.Collections.ObjectModel.ObservableCollection<string> standaloneTrainerDirectories = new System.Collections.ObjectModel.ObservableCollection<string>();
         private System.Collections.Generic.HashSet<System.Guid> ignoredMessages = new System.Collections.Generic.HashSet<System.Guid>();
         /// <summary>
@@ -625,7 +625,7 @@ namespace App.Controls {
         /// Integer keys are written as JSON property-name strings and parsed back to int on load.
         /// </summary>
         [System.Text.Json.Serialization.JsonPropertyName("TrainerListDistributionChoice")]
-        public System.Collections.Generic.Dictionary<int, TrainerListEntry> TrainerListDistributionChoice {
+        public System.Collections.Generic.Dictionary<int, DistributionPlatform> TrainerListDistributionChoice {
             get {
                 return trainerListDistributionChoice;
             }

@@ -16,7 +16,7 @@ namespace App.Controls
     {
         private string gameTitle;
 
-        private GameDistribution? selectedDistribution;
+        private DistributionPlatform? selectedDistribution;
 
         private bool penaltyAccepted;
 
@@ -46,17 +46,17 @@ namespace App.Controls
         /// A new list is built on every read from all the enum values in declaration order, with
         /// ChChoice removed, so that value can never be offered for selection.
         /// </summary>
-        public List<GameDistribution> Distributions
+        public List<DistributionPlatform> Distributions
         {
             get
             {
-                List<GameDistribution> obj = new List<GameDistribution>(Enum.GetValues<GameDistribution>());
-                obj.Remove(GameDistribution.ChChoice);
+                List<DistributionPlatform> obj = new List<DistributionPlatform>(Enum.GetValues<DistributionPlatform>());
+                obj.Remove(DistributionPlatform.ChChoice);
                 return obj;
             }
         }
 
-        public GameDistribution? SelectedDistribution
+        public DistributionPlatform? SelectedDistribution
         {
             get
             {
@@ -142,7 +142,7 @@ namespace App.Controls
             string title = GameTitle;
             // Reading Value throws if no channel is selected; CanClose requires a channel before
             // the Close command can run.
-            GameDistribution value = SelectedDistribution.Value;
+            DistributionPlatform value = SelectedDistribution.Value;
             // The remote call receives the arguments in this order: the title first, then the
             // channel.
             object[] args = new object[2] { title, value };
