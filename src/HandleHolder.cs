@@ -31,7 +31,7 @@ public struct HandleHolder
 	public static HandleHolder FromSource(IBinaryStream source)
 	{
 		var desc = default(HandleHolder);
-		desc.HandleSetter(Descriptor.ysf(source));
+		desc.HandleSetter(Descriptor.Read(source));
 		desc.SizeSetter(source.ReadUInt32());
 		return desc;
 	}

@@ -1,6 +1,6 @@
 /*
  * Thin helpers that pass a factory delegate, plus an optional class-typed context for it, straight
- * to the ThreadSafeLazy, Lazy2 or LazyValue constructor.
+ * to the ThreadSafeLazy, Lazy or LazyValue constructor.
  */
 using System;
 
@@ -11,9 +11,9 @@ public static class LazyFactory
 		return new ThreadSafeLazy<T>(factory);
 	}
 
-	public static Lazy2<T> CreateCachedLazy<T>(Func<T> factory)
+	public static Lazy<T> CreateCachedLazy<T>(Func<T> factory)
 	{
-		return new Lazy2<T>(factory);
+		return new Lazy<T>(factory);
 	}
 
 	public static LazyValue<T, ContextType> CreateWithContext<T, ContextType>(ContextType context, Func<ContextType, T> factory) where ContextType : class
