@@ -26,7 +26,7 @@ using Microsoft.Win32;
 
 #endregion
 
-public sealed partial class ProfileViewModel : ViewModelBase, IDialogResult<bool>
+public sealed partial class ProfileViewModel : ViewModelBase, IDialog<bool>
 {
     /// <summary>
     /// Wraps specialThanksListInternal so the UI binds to a filterable view instead of the raw
@@ -179,7 +179,7 @@ public sealed partial class ProfileViewModel : ViewModelBase, IDialogResult<bool
     /// <summary>
     /// Opens EditorPage through GameLauncher with an empty string argument.
     /// </summary>
-    public RelayCommand ShowAuroraFeaturesDialogCommand => new(_ => GameLauncher.ShowPage<EditorPage>(string.Empty), null);
+    public RelayCommand ShowAuroraFeaturesDialogCommand => new(_ => GameLauncher.Navigate<EditorPage>(string.Empty), null);
 
     public RelayCommand AddStandaloneDirectoryCommand => new(OpenStandaloneDirectory, null);
 
