@@ -1,9 +1,7 @@
 /*
  * Color arithmetic on ArgbColor. Channel bytes are scaled to 0–1 fractions, blended with the
  * Porter-Duff over rule, converted to hue, saturation and brightness, and built from HSV, always
- * returning to bytes through ToByte. The fraction helpers read GetRed as the alpha byte, and
- * GetGreen, GetBlue and GetAlpha as the three color bytes. The HSV methods use those same three
- * bytes.
+ * returning to bytes through ToByte. The HSV methods use the red, green and blue bytes.
  */
 using System;
 
@@ -11,22 +9,22 @@ public static class ColorExtensions
 {
 	public static float AlphaFraction(this ArgbColor color)
 	{
-		return (float)(int)color.GetRed() / 255f;
+		return (float)(int)color.GetAlpha() / 255f;
 	}
 
 	public static float RedFraction(this ArgbColor color)
 	{
-		return (float)(int)color.GetGreen() / 255f;
+		return (float)(int)color.GetRed() / 255f;
 	}
 
 	public static float GreenFraction(this ArgbColor color)
 	{
-		return (float)(int)color.GetBlue() / 255f;
+		return (float)(int)color.GetGreen() / 255f;
 	}
 
 	public static float BlueFraction(this ArgbColor color)
 	{
-		return (float)(int)color.GetAlpha() / 255f;
+		return (float)(int)color.GetBlue() / 255f;
 	}
 
 	public static ArgbColor FromFractions(float a, float r, float g, float b)
@@ -46,11 +44,11 @@ public static class ColorExtensions
 	{
 		// A fully opaque source replaces dest, and a fully transparent source leaves dest
 		// unchanged. After these exits the source alpha is above 0, so num below is positive.
-		if (source.GetRed() == byte.MaxValue)
+		if (source.GetAlpha() == byte.MaxValue)
 		{
 			return source;
 		}
-		if (source.GetRed() == 0)
+		if (source.GetAlpha() == 0)
 		{
 			return dest;
 		}
@@ -68,16 +66,16 @@ public static class ColorExtensions
 	{
 		// Three equal color bytes are gray and get hue 0. This also avoids dividing by a zero
 		// range below.
-		if (color.GetGreen() == color.GetBlue() && color.GetBlue() == color.GetAlpha())
+		if (color.GetRed() == color.GetGreen() && color.GetGreen() == color.GetBlue())
 		{
 			return 0f;
 		}
-		float num = Math.Min(Math.Min(color.GetGreen(), color.GetBlue()), color.GetAlpha());
-		float num2 = Math.Max(Math.Max(color.GetGreen(), color.GetBlue()), color.GetAlpha());
+		float num = Math.Min(Math.Min(color.GetRed(), color.GetGreen()), color.GetBlue());
+		float num2 = Math.Max(Math.Max(color.GetRed(), color.GetGreen()), color.GetBlue());
 		// The formula depends on which byte is largest. If the first is largest, it uses
 		// (second−third)/range; if the second, it adds 2; otherwise it adds 4. For bytes 255, 0,
 		// 128 this gives −128/255 ≈ −0.502, which becomes −30.1° and wraps to 329.9°.
-		float num3 = ((num2 == (float)(int)color.GetGreen()) ? ((float)((int)color.GetBlue() - (int)color.GetAlpha()) / (num2 - num)) : ((!(num2 == (float)(int)color.GetBlue())) ? (4f + (float)((int)color.GetGreen() - (int)color.GetBlue()) / (num2 - num)) : (2f + (float)((int)color.GetAlpha() - (int)color.GetGreen()) / (num2 - num))));
+		float num3 = ((num2 == (float)(int)color.GetRed()) ? ((float)((int)color.GetGreen() - (int)color.GetBlue()) / (num2 - num)) : ((!(num2 == (float)(int)color.GetGreen())) ? (4f + (float)((int)color.GetRed() - (int)color.GetGreen()) / (num2 - num)) : (2f + (float)((int)color.GetBlue() - (int)color.GetRed()) / (num2 - num))));
 		num3 *= 60f;
 		if (num3 < 0f)
 		{
@@ -88,8 +86,8 @@ public static class ColorExtensions
 
 	public static float GetSaturation(this ArgbColor color)
 	{
-		int num = Math.Max(color.GetGreen(), Math.Max(color.GetBlue(), (int)color.GetAlpha()));
-		int num2 = Math.Min(color.GetGreen(), Math.Min(color.GetBlue(), (int)color.GetAlpha()));
+		int num = Math.Max(color.GetRed(), Math.Max(color.GetGreen(), (int)color.GetBlue()));
+		int num2 = Math.Min(color.GetRed(), Math.Min(color.GetGreen(), (int)color.GetBlue()));
 		// All three bytes being zero returns 0, avoiding a division by zero. Otherwise, for
 		// example, 200, 100, 50 gives 1 − 50/200 = 0.75.
 		if (num == 0)
@@ -101,7 +99,7 @@ public static class ColorExtensions
 
 	public static float GetBrightness(this ArgbColor color)
 	{
-		return (float)Math.Max(color.GetGreen(), Math.Max(color.GetBlue(), (int)color.GetAlpha())) / 255f;
+		return (float)Math.Max(color.GetRed(), Math.Max(color.GetGreen(), (int)color.GetBlue())) / 255f;
 	}
 
 	public static ArgbColor FromHsv(float h, float s, float v, byte a)

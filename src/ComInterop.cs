@@ -55,14 +55,13 @@ internal static class ComInterop
         }
 
         nativeLib = NativeMethods2.LoadLibrary(DllPath);
-        // Each field is bound to the export named on its own line, and the field names differ from
-        // the export names; for example, start calls CSharpUninitialize and query calls
-        // CSharpCreateApiHandle.
+        // Each field is bound to the export whose signature it matches; start is the library's
+        // CSharpUninitialize, which UnloadLibrary calls.
         initialize = Marshal.GetDelegateForFunctionPointer<InitializeNative>(NativeMethods2.GetFunctionAddress(nativeLib, "CSharpInitialize"));
         start = Marshal.GetDelegateForFunctionPointer<StartNative>(NativeMethods2.GetFunctionAddress(nativeLib, "CSharpUninitialize"));
-        query = Marshal.GetDelegateForFunctionPointer<QueryNative>(NativeMethods2.GetFunctionAddress(nativeLib, "CSharpCreateApiHandle"));
-        createInstance = Marshal.GetDelegateForFunctionPointer<CreateInstanceNative>(NativeMethods2.GetFunctionAddress(nativeLib, "CSharpCloseApiHandle"));
-        unregister = Marshal.GetDelegateForFunctionPointer<UnregisterNative>(NativeMethods2.GetFunctionAddress(nativeLib, "CSharpGetResult"));
+        query = Marshal.GetDelegateForFunctionPointer<QueryNative>(NativeMethods2.GetFunctionAddress(nativeLib, "CSharpGetResult"));
+        createInstance = Marshal.GetDelegateForFunctionPointer<CreateInstanceNative>(NativeMethods2.GetFunctionAddress(nativeLib, "CSharpCreateApiHandle"));
+        unregister = Marshal.GetDelegateForFunctionPointer<UnregisterNative>(NativeMethods2.GetFunctionAddress(nativeLib, "CSharpCloseApiHandle"));
         register = Marshal.GetDelegateForFunctionPointer<RegisterNative>(NativeMethods2.GetFunctionAddress(nativeLib, "CSharpCloseResultHandle"));
     }
 

@@ -131,13 +131,6 @@ internal sealed class TransformBounds
     internal double MaxY;
 }
 
-public struct IndexedItem
-{
-    public int Index;
-
-    public EntryItem Item;
-}
-
 /// <summary>
 /// Fields follow the Win32 RECT order; as a class it is passed to native code by reference without
 /// a ref keyword.
@@ -152,19 +145,6 @@ internal sealed class NativeRect
     internal int Right;
 
     internal int Bottom;
-}
-
-public struct CompositeRecord
-{
-    public RecordHeader Header;
-
-    public RecordBody Body;
-
-    public RecordFooter Footer;
-
-    public EntryItem Trailer;
-
-    public UShortPair Tail;
 }
 
 /// <summary>
@@ -295,13 +275,6 @@ public unsafe struct ExtendedDataBlock
     public fixed ushort Large[10];
 
     public uint Checksum;
-}
-
-public struct UShortPair
-{
-    public ushort Low;
-
-    public ushort High;
 }
 
 /// <summary>

@@ -83,4 +83,27 @@ public class ReadersTests
         Assert.Equal(0x01, word.GetHighByte());
         Assert.True(word.HasHighBit());
     }
+
+    [Fact]
+    public void OverBlendWeighsChannelsByAlphaAndHsvBuildsTheSectorColour()
+    {
+        var blended = new ArgbColor(0, 0, 0, 0).OverBlend(new ArgbColor(128, 255, 0, 0));
+        Assert.Equal(128, blended.GetAlpha());
+        Assert.Equal(255, blended.GetRed());
+        Assert.Equal(0, blended.GetGreen());
+        var half = new ArgbColor(128, 0, 0, 0).OverBlend(new ArgbColor(128, 255, 0, 0));
+        Assert.Equal(192, half.GetAlpha());
+        Assert.Equal(170, half.GetRed());
+        var green = ColorExtensions.FromHsv(90, 1, 1, 255);
+        Assert.Equal((128, 255, 0), (green.GetRed(), green.GetGreen(), green.GetBlue()));
+        Assert.Equal(329.9f, new ArgbColor(255, 255, 0, 128).GetHue(), 1);
+    }
+
+    [Fact]
+    public void XInputRecordsHaveTheNativeSizes()
+    {
+        Assert.Equal(20, System.Runtime.InteropServices.Marshal.SizeOf<CompositeRecord>());
+        Assert.Equal(16, System.Runtime.InteropServices.Marshal.SizeOf<IndexedItem>());
+        Assert.Equal(8, System.Runtime.InteropServices.Marshal.SizeOf<KeystrokeData>());
+    }
 }
