@@ -58,3 +58,17 @@ internal sealed class AccumulatorEncoder : Encoder
         writer.SetOp1Register((Register2)(state.Reg + state.ExtraRegisterBase + state.ExtraRegisterBaseEvex + (uint)Register2.XMM0));
     }
 }
+
+internal sealed class AccumulatorEncoder5 : TableEntry
+{
+    private readonly Operand operand;
+    public AccumulatorEncoder5(Operand operand) { this.operand = operand; }
+    public override void Encode(Instruction instruction, ref CodeWriter2 writer)
+    {
+        // The operands are fixed whatever the instruction holds: DX goes in slot 0 and AL in slot
+        // 1.
+        writer.SetOperand(operand);
+        writer.SetRegister0(Register2.DX);
+        writer.SetRegister1(Register2.AL);
+    }
+}

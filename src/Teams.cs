@@ -1,7 +1,7 @@
 /*
  * Maps a game's boost record from JSON and adds computed display and eligibility properties. The
  * cover image is fetched in the background the first time it is needed and cached. A generic
- * response wraps success plus data, and a small encoder sets fixed register operands.
+ * response wraps success plus data.
  */
 using System.Text.Json.Serialization;
 using System.Windows.Media.Imaging;
@@ -52,18 +52,4 @@ public sealed class ApiResponse
     public bool Success { get; set; }
     [JsonPropertyName("data")]
     public AppDetails Data { get; set; }
-}
-
-internal sealed class AccumulatorEncoder5 : TableEntry
-{
-    private readonly Operand operand;
-    public AccumulatorEncoder5(Operand operand) { this.operand = operand; }
-    public override void Encode(Instruction instruction, ref CodeWriter2 writer)
-    {
-        // The operands are fixed whatever the instruction holds: DX goes in slot 0 and AL in slot
-        // 1.
-        writer.SetOperand(operand);
-        writer.SetRegister0(Register2.DX);
-        writer.SetRegister1(Register2.AL);
-    }
 }

@@ -20,5 +20,11 @@ namespace App
         {
             return MainWindow?.DataContext as ShellViewModel;
         }
+
+        /// <summary>The view model that holds the catalogue's collection views: the main view model.</summary>
+        public static ShellViewModel GetContentContext()
+        {
+            return GetViewDataContext();
+        }
     }
 }

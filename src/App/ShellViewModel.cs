@@ -13,7 +13,7 @@ namespace App
         Requests
     }
 
-    public sealed class ShellViewModel : ViewModelBase
+    public sealed partial class ShellViewModel : ViewModelBase
     {
         private readonly Stack<object> history = new Stack<object>();
         private AppPage selectedPage;

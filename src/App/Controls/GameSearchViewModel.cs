@@ -6,19 +6,18 @@
  */
 using System;
 using System.Text.RegularExpressions;
-using HandyControl.Collections;
 
 namespace App.Controls;
 
 public sealed class GameSearchViewModel : ViewModelBase
 {
-    private readonly ManualObservableCollection<GameInfo> _allGamesList = new();
+    private readonly ManualObservableCollection<GameTitle> _allGamesList = new();
     private int _distributionChoice;
     private bool _gameIsNotSupported;
     private string _gameName = string.Empty;
     private bool _isSubmitting;
 
-    public ManualObservableCollection<GameInfo> AllGamesList => _allGamesList;
+    public ManualObservableCollection<GameTitle> AllGamesList => _allGamesList;
 
     public int DistributionChoice
     {
