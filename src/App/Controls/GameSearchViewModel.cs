@@ -111,10 +111,10 @@ public sealed class GameSearchViewModel : ViewModelBase
     protected override string GetValidationError(string columnName)
     {
         if (columnName != nameof(GameName)) return string.Empty;
-        if (!GameNameRegex.Match(GameName).Success) return Resources.Localization.Resources.submitNewGameWindow_InvalidProcessName;
+        if (!GameNameRegex.Match(GameName).Success) return Localization.Resources.submitNewGameWindow_InvalidProcessName;
         // This runs after the pattern because $ also matches before a final newline, so "a.exe\n"
         // passes the pattern and is caught here.
-        if (GameName.Contains('\n') || GameName.Contains('\r')) return Resources.Localization.Resources.submitNewGameWindow_InvalidProcessName_NewLineCharacter;
+        if (GameName.Contains('\n') || GameName.Contains('\r')) return Localization.Resources.submitNewGameWindow_InvalidProcessName_NewLineCharacter;
         return string.Empty;
     }
 
@@ -142,7 +142,7 @@ public sealed class GameSearchViewModel : ViewModelBase
             case 11:
                 break;
             default:
-                Logger.Log(DistributionChoice);
+                Logger.Log(DistributionChoice.ToString(), LogLevel.Info);
                 break;
         }
 
@@ -150,12 +150,12 @@ public sealed class GameSearchViewModel : ViewModelBase
 
         if (success)
         {
-            ErrorReporter.ShowSuccess(Resources.Localization.Resources.submitNewGameWindow_SubmissionSucceeded, string.Empty);
-            CommandHost.CloseCommands.Execute(null, null);
+            ErrorReporter.ShowSuccess(Localization.Resources.submitNewGameWindow_SubmissionSucceeded, string.Empty);
+            ShellCommands.ShellCommand12.Execute(null, null);
         }
         else
         {
-            ErrorReporter.ShowError(Resources.Localization.Resources.submitNewGameWindow_SubmissionFailed, string.Empty);
+            ErrorReporter.ShowError(Localization.Resources.submitNewGameWindow_SubmissionFailed, string.Empty);
         }
 
         IsSubmitting = false;
