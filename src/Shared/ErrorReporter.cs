@@ -1,10 +1,13 @@
 /*
  * Tells the user about errors, warnings and successes (also called MessageService in parts of the
- * program). Each call shows its message box on the UI thread without waiting for it; the token
- * names the panel a notification belongs to, and every panel shows the same way here.
+ * program). Each call shows on the UI thread without waiting for it: errors and questions in a
+ * message box, information and successes as a toast (ToastWindow2) that closes by itself; the
+ * token names the panel a notification belongs to, and every panel shows the same way here.
  */
 using System;
 using System.Windows;
+using System.Windows.Controls;
+using App;
 
 public static class ErrorReporter
 {
@@ -12,11 +15,11 @@ public static class ErrorReporter
 
     public static void ShowWarning(string message, string token) => Post(message, "Warning", MessageBoxImage.Warning);
 
-    public static void ShowInfo(string message, string token) => Post(message, "Information", MessageBoxImage.Information);
+    public static void ShowInfo(string message, string token) => Toast(message);
 
-    public static void ShowSuccess(string message, string token) => Post(message, "Success", MessageBoxImage.Information);
+    public static void ShowSuccess(string message, string token) => Toast(message);
 
-    public static void ShowNotification(string message, string token) => Post(message, "Information", MessageBoxImage.Information);
+    public static void ShowNotification(string message, string token) => Toast(message);
 
     public static void Notify(string message, string token) => ShowSuccess(message, token);
 
@@ -46,5 +49,22 @@ public static class ErrorReporter
     private static void Post(string message, string caption, MessageBoxImage image)
     {
         Application.Current.Dispatcher.BeginInvoke(new Action(() => MessageBox.Show(message, caption, MessageBoxButton.OK, image)));
+    }
+
+    private static void Toast(string message)
+    {
+        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+        {
+            var content = new Border
+            {
+                Background = SystemColors.InfoBrush,
+                BorderBrush = SystemColors.ActiveBorderBrush,
+                BorderThickness = new Thickness(1),
+                Padding = new Thickness(12),
+                MaxWidth = 360,
+                Child = new TextBlock { Text = message, TextWrapping = TextWrapping.Wrap, Foreground = SystemColors.InfoTextBrush }
+            };
+            ToastWindow2.ShowToast(content, ToastAnimation.Fade, false);
+        }));
     }
 }
