@@ -1,6 +1,6 @@
 /*
  * ConfirmDialog as the options of a message box (MessageWindow.ShowWithOptions): the buttons, the
- * caption and the message. SetButtons also sets the buttons the dialog itself shows.
+ * caption and the message. SetButtons also sets the buttons the dialog itself shows and binds them.
  */
 using System.Windows;
 
@@ -28,6 +28,7 @@ namespace App
 
         public void SetButtons(MessageBoxButton value)
         {
+            DataContext = this;
             buttons = value;
             choices = value switch
             {

@@ -49,4 +49,16 @@ public class SettingsTests
             File.Delete(path);
         }
     }
+
+    [Fact]
+    public void AFavouriteTrainerSurvivesTheSettingsFileAndMatchesAnEntryBuiltAfresh()
+    {
+        var saved = new TrainerEntry(42, new[] { DistributionPlatform.Steam }, "Game", false, null, 1700000000);
+        var loaded = JsonSerializer.Deserialize<TrainerEntry>(JsonSerializer.SerializeToUtf8Bytes(saved));
+
+        Assert.Equal("Game", loaded.GameName);
+        Assert.Equal(1700000000, loaded.LastAccessed);
+        Assert.Equal(new TrainerEntry(42, new[] { DistributionPlatform.Steam }, string.Empty, false, null, -1), loaded);
+        Assert.NotEqual(new TrainerEntry(42, Array.Empty<DistributionPlatform>(), string.Empty, true, "a.exe", -1), loaded);
+    }
 }
