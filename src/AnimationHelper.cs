@@ -101,4 +101,17 @@ public sealed class AnimationHelper
 
         return interpolated;
     }
+
+    /// <summary>
+    /// Reads every number of a path markup string in order: "M0,0 L10,-5.5Z" gives [0, 0, 10, -5.5].
+    /// </summary>
+    internal static void ExtractNumbers(string text, out double[] numbers)
+    {
+        var matches = System.Text.RegularExpressions.Regex.Matches(text, @"[+-]?(?:\d+\.?\d*|\.\d+)(?:[eE][+-]?\d+)?");
+        numbers = new double[matches.Count];
+        for (int i = 0; i < matches.Count; i++)
+        {
+            numbers[i] = double.Parse(matches[i].Value, System.Globalization.CultureInfo.InvariantCulture);
+        }
+    }
 }

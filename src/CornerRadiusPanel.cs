@@ -11,13 +11,17 @@ using System.Windows;
 using System.Windows.Controls;
 using App;
 
-public sealed class CornerRadiusPanel : CustomControlBase
+public sealed class CornerRadiusPanel : StackPanel
 {
     /// <summary>
     /// Keyed by orientation, then by position. All four positions are looked up, so each inner
     /// dictionary must contain all of them, or the indexer throws KeyNotFoundException.
     /// </summary>
-    private static readonly Dictionary<Orientation, Dictionary<CornerPosition, CornerRadius>> radiusMap;
+    private static readonly Dictionary<Orientation, Dictionary<CornerPosition, CornerRadius>> radiusMap = new Dictionary<Orientation, Dictionary<CornerPosition, CornerRadius>>
+    {
+        [Orientation.Horizontal] = new Dictionary<CornerPosition, CornerRadius> { [CornerPosition.Single] = new CornerRadius(4.0), [CornerPosition.First] = new CornerRadius(4.0, 0.0, 0.0, 4.0), [CornerPosition.Middle] = new CornerRadius(0.0), [CornerPosition.Last] = new CornerRadius(0.0, 4.0, 4.0, 0.0) },
+        [Orientation.Vertical] = new Dictionary<CornerPosition, CornerRadius> { [CornerPosition.Single] = new CornerRadius(4.0), [CornerPosition.First] = new CornerRadius(4.0, 4.0, 0.0, 0.0), [CornerPosition.Middle] = new CornerRadius(0.0), [CornerPosition.Last] = new CornerRadius(0.0, 0.0, 4.0, 4.0) }
+    };
 
     /// <summary>
     /// Handlers are attached when a child is added and detached when it is removed, so a removed

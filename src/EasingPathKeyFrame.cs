@@ -4,6 +4,10 @@ using System.Windows.Media.Animation;
 
 public sealed partial class EasingPathKeyFrame : GeometryKeyFrame
 {
+    public EasingPathKeyFrame()
+    {
+    }
+
     public EasingPathKeyFrame(Geometry geometry, KeyTime keyTime, IEasingFunction easingFunction) : base(geometry, keyTime)
     {
         EasingFunction = easingFunction;

@@ -48,9 +48,13 @@ public abstract class GeometryKeyFrame : Freezable, IKeyFrame
 		}
 	}
 
+	protected GeometryKeyFrame()
+	{
+	}
+
 	protected GeometryKeyFrame(Geometry value)
 	{
-		AnimationHelper.xzs(value.ToString(CultureInfo.InvariantCulture), out double[] array);
+		AnimationHelper.ExtractNumbers(value.ToString(CultureInfo.InvariantCulture), out double[] array);
 		PathValues = array;
 		Value = value;
 	}
@@ -64,17 +68,17 @@ public abstract class GeometryKeyFrame : Freezable, IKeyFrame
 	private static void OnValueChanged(DependencyObject sender, DependencyPropertyChangedEventArgs eventArgs)
 	{
 		GeometryKeyFrame keyFrame = (GeometryKeyFrame)sender;
-		AnimationHelper.xzs(((Geometry)eventArgs.NewValue).ToString(CultureInfo.InvariantCulture), out double[] array);
+		AnimationHelper.ExtractNumbers(((Geometry)eventArgs.NewValue).ToString(CultureInfo.InvariantCulture), out double[] array);
 		keyFrame.PathValues = array;
 	}
 
-	protected abstract double[] __n554e0c1a323ef7144957adba(double[] points, double progress);
+	protected abstract double[] InterpolateValueCore(double[] points, double progress);
 
 	public double[] Interpolate(double[] points, double progress)
 	{
 		if (!(progress < 0.0) && !(progress > 1.0))
 		{
-			return __n554e0c1a323ef7144957adba(points, progress);
+			return InterpolateValueCore(points, progress);
 		}
 		throw new ArgumentOutOfRangeException(ResourceStringTable.GetString(105074877));
 	}

@@ -4,7 +4,7 @@
  */
 using System.Windows;
 
-public class HeaderedItem : App.HeaderedControlBase
+public class HeaderedItem : System.Windows.Controls.ContentControl
 {
     public static readonly DependencyProperty HeaderProperty = DependencyProperty.Register(ResourceStringTable.GetString(105009413), typeof(object), typeof(HeaderedItem), new PropertyMetadata(null));
 

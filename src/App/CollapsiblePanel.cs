@@ -29,8 +29,8 @@ namespace App
     private int pendingCount;
     private double pendingItemWidth;
     private bool isOpen;
-    internal static readonly DependencyProperty ManualHeightProperty = DependencyProperty.Register(ResourceStringTable.GetString(105073414), typeof (double), typeof (CollapsiblePanel), new PropertyMetadata(DefaultValues.ngt), new ValidateValueCallback(ValueValidators.rgo));
-    public static readonly DependencyProperty ContentHeightProperty = DependencyProperty.Register(ResourceStringTable.GetString(105073429), typeof (double), typeof (CollapsiblePanel), new PropertyMetadata(DefaultValues.nha), new ValidateValueCallback(ValueValidators.rgo));
+    internal static readonly DependencyProperty ManualHeightProperty = DependencyProperty.Register(ResourceStringTable.GetString(105073414), typeof (double), typeof (CollapsiblePanel), new PropertyMetadata(DefaultValues.ngt), new ValidateValueCallback(ValueValidators.IsValidLength));
+    public static readonly DependencyProperty ContentHeightProperty = DependencyProperty.Register(ResourceStringTable.GetString(105073429), typeof (double), typeof (CollapsiblePanel), new PropertyMetadata(DefaultValues.nha), new ValidateValueCallback(ValueValidators.IsValidLength));
 
     public CollapsiblePanel()
     {

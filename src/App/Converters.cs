@@ -23,6 +23,11 @@ namespace App
             // string "Edit".
             return value.ToString() == parameter.ToString() ? Visibility.Visible : Visibility.Collapsed;
         }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
     }
 
     public sealed class GridPanel : Panel

@@ -16,5 +16,10 @@ namespace App
             string? stringValue = value as string;
             return string.IsNullOrEmpty(stringValue) ? Visibility.Hidden : Visibility.Visible;
         }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

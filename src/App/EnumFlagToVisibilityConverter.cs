@@ -30,5 +30,10 @@ namespace App
             // Any value that is not an array is cast directly, so a value of another type throws.
             return (DistributionPlatform)value == enumValue ? Visibility.Visible : Visibility.Collapsed;
         }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

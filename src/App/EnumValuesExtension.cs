@@ -60,6 +60,26 @@ public sealed partial class EnumValuesExtension : MarkupExtension
 		};
 	}
 
+	/// <summary>
+	/// A value is left out of the list when its field carries [Browsable(false)].
+	/// </summary>
+	private bool IsVisible(object value)
+	{
+		System.Reflection.FieldInfo field = value.GetType().GetField(value.ToString());
+		System.ComponentModel.BrowsableAttribute browsable = (System.ComponentModel.BrowsableAttribute)field?.GetCustomAttributes(typeof(System.ComponentModel.BrowsableAttribute), false).FirstOrDefault();
+		return browsable == null || browsable.Browsable;
+	}
+
+	/// <summary>
+	/// The text of the field's [Description], or the value's name when it has none.
+	/// </summary>
+	private string GetDescription(object value)
+	{
+		System.Reflection.FieldInfo field = value.GetType().GetField(value.ToString());
+		System.ComponentModel.DescriptionAttribute description = (System.ComponentModel.DescriptionAttribute)field?.GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false).FirstOrDefault();
+		return description?.Description ?? value.ToString();
+	}
+
 	public sealed class EnumItem
 	{
 		public string Description { get; set; }

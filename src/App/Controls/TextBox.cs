@@ -6,7 +6,7 @@ using System.Windows;
 
 namespace App.Controls;
 
-public sealed class TextBox : BaseTextBox
+public sealed class TextBox : System.Windows.Controls.TextBox
 {
     public static readonly DependencyProperty WatermarkProperty = DependencyProperty.Register(
         nameof(Watermark), typeof(object), typeof(TextBox), new PropertyMetadata(null));
