@@ -132,6 +132,51 @@ namespace App
 			// the transition as soon as the template exists.
 			PlayTransition();
 		}
+
+		/// <summary>
+		/// Picks the built-in slide for the mode and, once loaded, plays it at once. Right2Left is
+		/// the default mode and uses the storyboard shared by all instances.
+		/// </summary>
+		private void ApplyTransitionMode(TransitionMode mode)
+		{
+			activeStoryboard = mode == TransitionMode.Right2Left ? (sharedStoryboard ??= CreateSlide(1.0)) : CreateSlide(-1.0);
+			if (IsLoaded)
+			{
+				PlayTransition();
+			}
+		}
+
+		/// <summary>
+		/// Plays TransitionStoryboard when one is set, otherwise the slide of the current mode, on
+		/// the templated content.
+		/// </summary>
+		private void PlayTransition()
+		{
+			if (contentElement == null)
+			{
+				return;
+			}
+			Storyboard storyboard = TransitionStoryboard ?? activeStoryboard ?? (sharedStoryboard ??= CreateSlide(1.0));
+			storyboard.Begin(contentElement);
+		}
+
+		/// <summary>
+		/// The content fades in while sliding 100 units from the right (direction 1) or from the
+		/// left (-1) into place, through the TranslateTransform at index 3 of its transform group.
+		/// </summary>
+		private static Storyboard CreateSlide(double direction)
+		{
+			Duration duration = new Duration(TimeSpan.FromMilliseconds(300));
+			DoubleAnimation slide = new DoubleAnimation(100.0 * direction, 0.0, duration) { EasingFunction = new CubicEase { EasingMode = EasingMode.EaseOut } };
+			Storyboard.SetTargetProperty(slide, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[3].(TranslateTransform.X)"));
+			DoubleAnimation fade = new DoubleAnimation(0.0, 1.0, duration);
+			Storyboard.SetTargetProperty(fade, new PropertyPath(UIElement.OpacityProperty));
+			Storyboard storyboard = new Storyboard();
+			storyboard.Children.Add(slide);
+			storyboard.Children.Add(fade);
+			storyboard.Freeze();
+			return storyboard;
+		}
 	}
 
 	/// <summary>
