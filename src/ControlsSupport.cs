@@ -256,6 +256,14 @@ internal static class ValueValidators
     }
 }
 
+internal static class BooleanExtensions
+{
+    public static Visibility BooleanToVisibility(this bool value)
+    {
+        return value ? Visibility.Visible : Visibility.Collapsed;
+    }
+}
+
 internal static class VectorMath
 {
     /// <summary>

@@ -76,7 +76,7 @@ namespace App
     /// A combo box with a search text box in its template.
     /// </summary>
     [TemplatePart(Name = "PART_SearchTextBox", Type = typeof(TextBox))]
-    public sealed class SearchableComboBox : SearchComboBoxBase
+    public sealed class SearchableComboBox : ComboBox
     {
         /// <summary>
         /// Set to true just before the code changes the text box itself, so that the next
@@ -108,7 +108,7 @@ namespace App
         private static void OnTextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var comboSearchBox = ((SearchableComboBox)d);
-            comboSearchBox.UpdateTextBoxAndText(comboSearchBox.SearchText);
+            comboSearchBox.UpdateTextBoxAndText(comboSearchBox.CustomSearchText);
             
         }
 
@@ -190,14 +190,14 @@ namespace App
 
         protected override bool IsItemItsOwnContainerOverride(object item)
         {
-            // Every item gets wrapped in a SearchComboBoxItem. SelectedOnKeyDown checks for this
+            // Every item gets wrapped in a ComboBoxItem. SelectedOnKeyDown checks for this
             // container type before it selects an index.
-            return item is SearchComboBoxItem;
+            return item is ComboBoxItem;
         }
 
         protected override DependencyObject GetContainerForItemOverride()
         {
-            return new SearchComboBoxItem();
+            return new ComboBoxItem();
         }
 
         #region Event Handling
@@ -308,7 +308,7 @@ namespace App
             _validateCustomTextValue = true;
             // ContainerFromIndex gives null for an index without a generated container, for
             // example in an empty list, so nothing is selected then.
-            if (this.ItemContainerGenerator.ContainerFromIndex(index) is SearchComboBoxItem)
+            if (this.ItemContainerGenerator.ContainerFromIndex(index) is ComboBoxItem)
             {
                 SelectedIndex = index;
             }

@@ -210,6 +210,22 @@ namespace App
             popup.Opened -= OnPopupOpened;
         }
 
+        /// <summary>
+        /// Sizes the TopLine element to the width of the MenuItem that opened the popup, so the
+        /// line covers just the part of the popup's top edge that meets the item.
+        /// </summary>
+        private static void OnPopupOpened(object sender, System.EventArgs e)
+        {
+            System.Windows.Controls.Primitives.Popup popup = (System.Windows.Controls.Primitives.Popup)sender;
+            System.Windows.Controls.MenuItem menuItem = popup.TemplatedParent as System.Windows.Controls.MenuItem;
+            if (menuItem == null)
+                return;
+            System.Windows.FrameworkElement topLine = PopupMenuBehavior.GetTopLine(menuItem);
+            if (topLine == null)
+                return;
+            topLine.Width = menuItem.ActualWidth;
+        }
+
         public static void SetPopup(System.Windows.DependencyObject element, System.Windows.Controls.Primitives.Popup value)
         {
             element.SetValue(PopupMenuBehavior.PopupProperty, value);
