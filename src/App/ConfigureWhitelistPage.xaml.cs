@@ -132,6 +132,11 @@ namespace App
 
             return Visibility.Collapsed;
         }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
     }
 
     public sealed class CornerRadiusGeometryConverter : IMultiValueConverter
