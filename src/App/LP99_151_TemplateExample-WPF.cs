@@ -76,7 +76,7 @@ namespace App
     /// A combo box with a search text box in its template.
     /// </summary>
     [TemplatePart(Name = "PART_SearchTextBox", Type = typeof(TextBox))]
-    public sealed class SearchableComboBox : SearchComboBoxBase
+    public sealed class SearchableComboBox : ComboBox
     {
         /// <summary>
         /// Set to true just before the code changes the text box itself, so that the next
@@ -108,7 +108,7 @@ namespace App
         private static void OnTextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var comboSearchBox = ((SearchableComboBox)d);
-            comboSearchBox.UpdateTextBoxAndText(comboSearchBox.SearchText);
+            comboSearchBox.UpdateTextBoxAndText(comboSearchBox.CustomSearchText);
             
         }
 
@@ -190,14 +190,14 @@ namespace App
 
         protected override bool IsItemItsOwnContainerOverride(object item)
         {
-            // Every item gets wrapped in a SearchComboBoxItem. SelectedOnKeyDown checks for this
+            // Every item gets wrapped in a ComboBoxItem. SelectedOnKeyDown checks for this
             // container type before it selects an index.
-            return item is SearchComboBoxItem;
+            return item is ComboBoxItem;
         }
 
         protected override DependencyObject GetContainerForItemOverride()
         {
-            return new SearchComboBoxItem();
+            return new ComboBoxItem();
         }
 
         #region Event Handling
@@ -308,7 +308,7 @@ namespace App
             _validateCustomTextValue = true;
             // ContainerFromIndex gives null for an index without a generated container, for
             // example in an empty list, so nothing is selected then.
-            if (this.ItemContainerGenerator.ContainerFromIndex(index) is SearchComboBoxItem)
+            if (this.ItemContainerGenerator.ContainerFromIndex(index) is ComboBoxItem)
             {
                 SelectedIndex = index;
             }
@@ -365,44 +365,6 @@ namespace App
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
         {
             throw new NotSupportedException();
-        }
-    }
-    /// <summary>
-    /// A borderless, transparent <see cref="Window"/> that shows the given content.
-    /// </summary>
-    public sealed class ToastWindow : Window
-    {
-        /// <summary>
-        /// Initializes a new <see cref="ToastWindow"/> instance.
-        /// </summary>
-        private ToastWindow()
-        {
-            // The constructor is private, so windows are made only through CreateToast.
-            WindowStyle = WindowStyle.None;
-            AllowsTransparency = true;
-        }
-
-        /// <summary>
-        /// Shows a transparent window near the top right corner of the work area.
-        /// </summary>
-        /// <param name="viewModel">The ViewModel.</param>
-        /// <returns>A <see cref="ToastWindow"/> window fully shown.</returns>
-        public static ToastWindow CreateToast(object viewModel)
-        {
-            var window = new ToastWindow
-            {
-                Content = viewModel
-            };
-
-            // Show comes first because ActualWidth has no value until the window has been laid
-            // out. For example, a 1920-wide work area and a 300-wide window give Left = 1920 - 300
-            // - 50 = 1570.
-            window.Show();
-            var workarea = SystemParameters.WorkArea;
-            window.Left = workarea.Width - window.ActualWidth - 50d;
-            // The top edge is placed 50 units down, minus the window's top padding.
-            window.Top = 50d - window.Padding.Top;
-            return window;
         }
     }
 }

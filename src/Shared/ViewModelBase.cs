@@ -1,6 +1,6 @@
 /*
  * The one base of the program's view models: it raises PropertyChanged and answers WPF's
- * IDataErrorInfo through GetValidationError. Base2, ObservableBase and ObservableItem are the same
+ * IDataErrorInfo through GetValidationError. Base2 and ObservableBase are the same
  * base under other names in parts of the program.
  */
 using System.ComponentModel;
