@@ -13,6 +13,8 @@ namespace App
         {
             base.OnStartup(e);
             UsageStatistics.Instance.Start2 = DateTime.UtcNow;
+            // Loads the saved achievement progress; the achievement handlers wait for it.
+            ProgressTracker.SyncProgressAsync();
             MainWindow = new MainWindow { DataContext = new ShellViewModel() };
             MainWindow.Show();
         }
@@ -20,6 +22,8 @@ namespace App
         protected override void OnExit(ExitEventArgs e)
         {
             UsageStatistics.RecordUsage();
+            // Ends the achievement handlers still waiting for the progress sync.
+            ProgressTracker.Cancellation.Cancel();
             base.OnExit(e);
         }
     }

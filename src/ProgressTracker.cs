@@ -208,7 +208,7 @@ internal static class ProgressTracker
     {
         if (!await PollUntilReadyAsync())
             return;
-        if (System.DateTime.UtcNow.Subtract(App.UsageStatistics.TimeInfo.Start2.ToUniversalTime()).TotalHours < 24d)
+        if (System.DateTime.UtcNow.Subtract(App.UsageStatistics.Instance.Start2.ToUniversalTime()).TotalHours < 24d)
             return;
         var entry = GetEntries().Single(e => e.ID == 22);
         if (entry.IsCompleted)

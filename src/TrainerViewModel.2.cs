@@ -84,7 +84,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
 			}
 		}
 		// Reached both when the launch preconditions fail and when polling times out.
-		EventNotifier.ngc(EventNotifier.NativeHandle.TrainerCannotFindGame, false);
+		EventNotifier.SystemNotification(EventNotifier.NativeHandle.TrainerCannotFindGame, false);
 		this.OnPropertyChanged(ResourceStringTable.GetString(104993448));
 	}
 

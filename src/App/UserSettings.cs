@@ -437,7 +437,7 @@ namespace App
                 catch { }
             }
 
-            EventNotifier.Notify(EventNotifier.NativeHandle.TrainerActivated, false);
+            EventNotifier.SystemNotification(EventNotifier.NativeHandle.TrainerActivated, false);
         }
 
         [JsonPropertyName("MainWindowHeight")]

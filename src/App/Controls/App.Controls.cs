@@ -331,7 +331,7 @@ namespace App.Controls {
         /// <summary>
         /// Acts only when AppPaths.ahtb is set. It is called on every load path once the instance
         /// is final, so these values override the stored ones on each start. The Volume assignment
-        /// also reaches ItemRepository.zen through that setter.
+        /// also reaches ProgressTracker.CompleteByValueAsync through that setter.
         /// </summary>
         private static void ApplyRestrictedModeDefaults() {
             if (AppPaths.ahtb) {
@@ -658,9 +658,9 @@ namespace App.Controls {
         }
 
         /// <summary>
-        /// A change is passed to ItemRepository.zen before yyb is called twice. This setter does
+        /// A change is passed to ProgressTracker.CompleteByValueAsync before yyb is called twice. This setter does
         /// not check settingsLoaded, so a stored Volume other than 0.5 also reaches
-        /// ItemRepository.zen while the file is being read.
+        /// ProgressTracker.CompleteByValueAsync while the file is being read.
         /// </summary>
         [System.Text.Json.Serialization.JsonPropertyName("Volume")]
         public double Volume {
@@ -672,7 +672,7 @@ namespace App.Controls {
                     return;
                 }
                 volume = value;
-                ItemRepository.zen(value);
+                ProgressTracker.CompleteByValueAsync(value);
                 yyb(ResourceStringTable.GetString(1685332519));
                 yyb(ResourceStringTable.GetString(1685332528));
             }
@@ -1014,7 +1014,7 @@ namespace App.Controls {
         /// <summary>
         /// Compared by reference, so a new array with the same bytes still counts as a change.
         /// Non-empty bytes are decoded with ImageDecoder.aclp into avatarImageBitmap, and
-        /// ItemRepository.zee is called only once loading has finished. Null or empty input stores
+        /// ProgressTracker.CompleteEntryZeroAsync is called only once loading has finished. Null or empty input stores
         /// the array but leaves avatarImageBitmap as it was.
         /// </summary>
         [System.Text.Json.Serialization.JsonPropertyName("AvatarImage")]
@@ -1030,7 +1030,7 @@ namespace App.Controls {
                 if (value != null && value.Length != 0) {
                     avatarImageBitmap = ImageDecoder.aclp(value);
                     if (settingsLoaded) {
-                        ItemRepository.zee();
+                        ProgressTracker.CompleteEntryZeroAsync();
                     }
                     yyb(ResourceStringTable.GetString(1685335317));
                 }
@@ -1659,7 +1659,7 @@ namespace App.Controls {
         }
 
         /// <summary>
-        /// Switching this off after loading calls ItemRepository.zek(true) before yyb; switching it
+        /// Switching this off after loading calls ProgressTracker.CompleteFlaggedAsync(true) before yyb; switching it
         /// on, or any change made while the file is being read, only stores the value.
         /// </summary>
         [System.Text.Json.Serialization.JsonPropertyName("EnableTimedEvents")]
@@ -1673,7 +1673,7 @@ namespace App.Controls {
                 }
                 enableTimedEvents = value;
                 if (settingsLoaded && !value) {
-                    ItemRepository.zek(true);
+                    ProgressTracker.CompleteFlaggedAsync(true);
                 }
                 yyb(ResourceStringTable.GetString(1685334148));
             }

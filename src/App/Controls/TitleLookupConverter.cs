@@ -15,7 +15,7 @@ namespace App.Controls
         {
             // The value must be a boxed int, and SingleOrDefault throws when two items share the
             // ID.
-            object title = Enumerable.SingleOrDefault<LookupItem>(ItemRepository.zec(), (LookupItem item) => item.ID == (int)value)?.Title;
+            object title = Enumerable.SingleOrDefault<LookupItem>(ProgressTracker.GetEntries(), (LookupItem item) => item.ID == (int)value)?.Title;
             // A null Title counts as no match.
             return title ?? Binding.DoNothing;
         }
