@@ -16,6 +16,13 @@ static class GameSourceOne
     /// </summary>
     internal static string? ubisoftInstallLocation;
 
+    /// <summary>
+    /// The folder of the launcher's external game UI, whose SavedSettings hold the profiles that
+    /// StartBackupFromGameSaves watches. The program's value for it is not in the repository, so
+    /// it stays empty and that backup reports the folder as missing.
+    /// </summary>
+    internal static string EsoCodeExternalUiDirectory = string.Empty;
+
     //Reads the registry to find Ubisoft Connect games that are installed
     public static List<GameItem> GetUbisoftInstalledGameLocationsOnDisk()
     {
@@ -40,7 +47,7 @@ static class GameSourceOne
         if (registeryKey == null)
         {
             //If the X64 isn't found in the registery, just try this.
-            Microsoft.Win32.Registry.LocalMachine.OpenSubKey(ResourceStringTable.GetString(105050448));
+            registeryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(ResourceStringTable.GetString(105050448));
         }
 
         if (registeryKey == null)
