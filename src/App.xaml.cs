@@ -13,6 +13,7 @@ namespace App
         {
             base.OnStartup(e);
             UsageStatistics.Instance.Start2 = DateTime.UtcNow;
+            FileAssociation.RegisterFileAssociation();
             MainWindow = new MainWindow { DataContext = new ShellViewModel() };
             MainWindow.Show();
         }

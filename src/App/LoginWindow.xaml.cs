@@ -147,7 +147,7 @@ public sealed partial class LoginWindow : AppWindowBase, INotifyPropertyChanged
         LoginFailureMessage = isLoginRejected
             ? SessionState.IsBusy ? LocalizationCatalog.LoginRejectedBusyMessage.GetValue() : LocalizationCatalog.LoginRejectedMessage.GetValue()
             : string.Format(LocalizationCatalog.LoginErrorMessage.GetValue(), Array.Empty<object>());
-        TryLoggingIn = true;
+        TryLoggingIn = false;
     }
 
     public bool RememberLogin

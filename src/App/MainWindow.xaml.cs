@@ -10,7 +10,11 @@ namespace App
         public MainWindow()
         {
             InitializeComponent();
+            ContentRendered += (_, _) => IsReady = true;
         }
+
+        /// <summary>True once the window has been drawn; the command-line options wait for it.</summary>
+        public bool IsReady { get; private set; }
 
         public App.Controls.ShellWindow ShellWindow => Shell.HostWindow;
     }
