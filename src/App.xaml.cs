@@ -15,6 +15,7 @@ namespace App
             UsageStatistics.Instance.Start2 = DateTime.UtcNow;
             // Loads the saved achievement progress; the achievement handlers wait for it.
             ProgressTracker.SyncProgressAsync();
+            FileAssociation.RegisterFileAssociation();
             MainWindow = new MainWindow { DataContext = new ShellViewModel() };
             MainWindow.Show();
         }
