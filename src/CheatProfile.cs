@@ -7,11 +7,11 @@ using System.Collections.Generic;
 public sealed class CheatProfile {
     private List<NameRef> _cheats;
     private string _author;
-    private EntryKind? _platform;
+    private DistributionPlatform? _platform;
     private string _name;
     private List<string> _tags;
     private string _description;
-    public CheatProfile(string name, string description, string author, EntryKind? platform, string[] tags, NameRef[] cheats)
+    public CheatProfile(string name, string description, string author, DistributionPlatform? platform, string[] tags, NameRef[] cheats)
     {
         SetName(name);
         SetDescription(description);
@@ -43,11 +43,11 @@ public sealed class CheatProfile {
         _author = author;
     }
     
-    public EntryKind? GetPlatform() {
+    public DistributionPlatform? GetPlatform() {
         return _platform;
     }
     
-    public void SetPlatform(EntryKind? platform) {
+    public void SetPlatform(DistributionPlatform? platform) {
         _platform = platform;
     }
     

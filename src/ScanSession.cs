@@ -1,0 +1,20 @@
+/*
+ * A keyboard watch for one trainer: once started, every key-down that the global keyboard hook
+ * (InputHub) sees is raised as StateChanged, also while the game window has the focus.
+ */
+using System;
+
+internal sealed class ScanSession
+{
+	public event EventHandler<KeyEventInfo> StateChanged;
+
+	private bool started;
+
+	public void Start()
+	{
+		if (started) return;
+		started = true;
+		InputHub.htp((sender, e) => StateChanged?.Invoke(this, e));
+		InputHub.htt();
+	}
+}
