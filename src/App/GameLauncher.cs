@@ -9,7 +9,7 @@ using System.Windows.Input;
 
 namespace App
 {
-    public sealed class GameLauncher : ContentControl
+    public sealed partial class GameLauncher : ContentControl
     {
         private static readonly Dictionary<string, FrameworkElement> hosts = new Dictionary<string, FrameworkElement>();
 
