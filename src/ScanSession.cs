@@ -4,7 +4,7 @@
  */
 using System;
 
-internal sealed class ScanSession
+public sealed class ScanSession
 {
 	public event EventHandler<KeyEventInfo> StateChanged;
 

@@ -66,6 +66,9 @@ public sealed class ToggleItem : ViewModelBase
 
 	public string Name { get; set; }
 
+	/// <summary>The hotkey the trainer came with; resetting hotkeys puts it back.</summary>
+	public KeyGesture DefaultHotkey { get; set; }
+
 	public KeyGesture Hotkey
 	{
 		get => hotkey;

@@ -7,8 +7,17 @@
  * match the shapes of its checks on visibility, availability, store platform and text prefixes.
  */
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
 using System.Threading.Tasks;
+using System.Timers;
 using System.Windows;
+using System.Windows.Input;
 using App;
 
 public sealed partial class TrainerViewModel : ViewModelBase
@@ -315,6 +324,492 @@ public sealed partial class TrainerViewModel : ViewModelBase
 		internal bool IsTextboxOptionAvailable(FormField field)
 		{
 			return field.IsVisible && field.IsAvailable && field.DisplayType == dje_z45GDSRACPA7Y3ALRHCT2UE8QZ6KUT4C5EA966CSBUGAT7SNB2QTC2_ejd.Textbox;
+		}
+	}
+}
+
+/*
+ * The trainer's state half: loading a trainer of the profile, activation, the game process and its
+ * window, hotkeys from the keyboard hook and from a controller, the timers, and the commands.
+ */
+public sealed partial class TrainerViewModel
+{
+	private const uint EVENT_SYSTEM_FOREGROUND = 3;
+	private const uint WINEVENT_OUTOFCONTEXT = 0;
+
+	/// <summary>The window in front, as the foreground WinEvent hook last reported it.</summary>
+	private static nint foregroundWindow;
+
+	public Visibility CanNotifyOnTrainerUpdate
+	{
+		get => canNotifyVisibility;
+		set
+		{
+			if (value == canNotifyVisibility) return;
+			canNotifyVisibility = value;
+			OnPropertyChanged(nameof(CanNotifyOnTrainerUpdate));
+		}
+	}
+
+	public TrainerSettings TrainerSettings => settings;
+
+	public bool IsBusy
+	{
+		get => isBusy;
+		private set
+		{
+			if (value == isBusy) return;
+			isBusy = value;
+			OnPropertyChanged(nameof(IsBusy));
+		}
+	}
+
+	public RelayCommand LaunchGameCommand => new(StartGameProcess, _ => !string.IsNullOrEmpty(TrainerSettings.GamePath));
+	public RelayCommand ResetHotkeys => new(ResetHotkeysToDefault, null);
+	public RelayCommand ResetHotkeysCommand => new(ConfirmResetHotkeys, null);
+
+	/// <summary>
+	/// Makes the profile's trainer at index the selected one. With several trainers the choice is
+	/// remembered for the profile's seed, so the next start picks the same store's trainer.
+	/// </summary>
+	public void LoadTrainerAt(int index)
+	{
+		Trainer = Context.Trainers[index];
+		if (Context.Trainers.Count > 1 && Trainer.Distributions.Length > 0)
+		{
+			UserSettings.AppSettings.TrainerListDistributionChoice[Context.Seed] = Trainer.Distributions[0];
+		}
+
+		HasSpecialInstructions = !string.IsNullOrEmpty(options?.Instructions);
+		OnPropertyChanged(nameof(Trainer));
+		OnPropertyChanged(nameof(TrainerIsFavorite));
+		OnPropertyChanged(nameof(IsAvailable));
+		RaiseTrainerPropertiesChanged();
+		if (!isInitialized)
+		{
+			isInitialized = true;
+			BeginScanning();
+			hotkeyTimer.Start();
+			syncTimer.Start();
+		}
+
+		UpdatePage();
+	}
+
+	private void RaiseTrainerPropertiesChanged()
+	{
+		OnPropertyChanged(nameof(XxsColums));
+		OnPropertyChanged(nameof(XxsColumsEditor));
+	}
+
+	private void RefreshViewModeAsync()
+	{
+		UpdatePage();
+	}
+
+	private void AddFavoriteAsync()
+	{
+		UserSettings.AppSettings.FavoriteTrainers.Add(new TrainerEntry(Trainer.GetSeed(), Trainer.Distributions, Trainer.Name, false, null, -1));
+		OnPropertyChanged(nameof(TrainerIsFavorite));
+		UserSettings.SaveSettings();
+	}
+
+	private async Task LoadBoardsAsync()
+	{
+		List<ForumTopic> posts = await TrainerServer.GetLatestBoardPostsAsync(Trainer.GetGameId());
+		boardPostItems.Clear();
+		foreach (ForumTopic post in posts)
+		{
+			boardPostItems.Add(post);
+		}
+	}
+
+	/// <summary>
+	/// Waits until a process named by one of the trainer's tags runs, then keeps its handle and main
+	/// window, and watches which window is in front. Ends early when the view model shuts down.
+	/// </summary>
+	private async Task AttachGameAsync()
+	{
+		IsBusy = true;
+		Process game = null;
+		while (game == null && !isShuttingDown)
+		{
+			game = FindGameProcess();
+			if (game == null)
+			{
+				await Task.Delay(1000);
+			}
+		}
+		IsBusy = false;
+		if (game == null) return;
+
+		processHandle = game.Handle;
+		gameWindowHandle = game.MainWindowHandle;
+		if (!isHookInstalled)
+		{
+			isHookInstalled = true;
+			HookRegistry.SetWinEventHook(EVENT_SYSTEM_FOREGROUND, EVENT_SYSTEM_FOREGROUND, IntPtr.Zero, inputHook, 0, 0, WINEVENT_OUTOFCONTEXT);
+		}
+	}
+
+	private Process FindGameProcess()
+	{
+		foreach (string tag in Trainer.GetTags())
+		{
+			Process process = Process.GetProcessesByName(Path.GetFileNameWithoutExtension(tag)).FirstOrDefault();
+			if (process != null) return process;
+		}
+		return null;
+	}
+
+	private static void HandleGameWindowEvent(IntPtr hWinEventHook, uint eventType, IntPtr hwnd, int idObject, int idChild, uint dwEventThread, uint dwmsEventTime)
+	{
+		if (eventType == EVENT_SYSTEM_FOREGROUND)
+		{
+			foregroundWindow = hwnd;
+		}
+	}
+
+	/// <summary>
+	/// Activation when the game already runs. A nonzero mode activates quietly, without the
+	/// activated notification.
+	/// </summary>
+	private async Task HandleKeyUpAsync(uint mode)
+	{
+		TrainerIsActivating = true;
+		await AttachGameAsync();
+		activeKey = Trainer.GetSeed().ToString();
+		TrainerIsActivated = processHandle != IntPtr.Zero;
+		TrainerIsActivating = false;
+		if (TrainerIsActivated && mode == 0)
+		{
+			EventNotifier.ngc(EventNotifier.NativeHandle.TrainerActivated, false);
+		}
+	}
+
+	/// <summary>Activation after this program launched the game: once its window is up.</summary>
+	private async Task HandleKeyDownAsync(uint mode)
+	{
+		await AttachGameAsync();
+		while (gameWindowHandle == IntPtr.Zero && IsGameRunning)
+		{
+			await Task.Delay(500);
+			gameWindowHandle = FindGameProcess()?.MainWindowHandle ?? IntPtr.Zero;
+		}
+		await HandleKeyUpAsync(mode);
+	}
+
+	/// <summary>
+	/// A key from the hook switches the visible, available cheats whose hotkey it is, while the
+	/// trainer is active, hotkeys are not muted, and the game or this program is in front.
+	/// </summary>
+	private void HandleKeyboardHotkeys(object sender, KeyEventInfo e)
+	{
+		if (Trainer == null || HotkeysMuted || !TrainerIsActivated) return;
+		Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+		{
+			if (gameWindowHandle != IntPtr.Zero && foregroundWindow != gameWindowHandle && !Application.Current.MainWindow.IsActive) return;
+			InputMode = InputModeKind.Keyboard;
+			foreach (ToggleItem cheat in Trainer.Cheats.Where(CheatFilter2.Instance.IsActionItemAvailable))
+			{
+				if (cheat.Hotkey != null && cheat.Hotkey.Key == e.Key && cheat.Hotkey.Modifiers == Keyboard.Modifiers)
+				{
+					cheat.IsActive = !cheat.IsActive;
+					selectedCheat = cheat;
+				}
+			}
+		}));
+	}
+
+	/// <summary>A button held on the controller switches the screen to controller input.</summary>
+	private void HandleControllerHotkeys(object sender, ElapsedEventArgs e)
+	{
+		if (controllerInput.GetButtons() == 0) return;
+		Application.Current?.Dispatcher.BeginInvoke(new Action(() => InputMode = InputModeKind.Controller));
+	}
+
+	/// <summary>Keeps the game's window handle once the game shows its main window.</summary>
+	private void OnHotkeyTimerElapsed(object sender, ElapsedEventArgs e)
+	{
+		if (gameWindowHandle != IntPtr.Zero || !IsGameRunning) return;
+		gameWindowHandle = FindGameProcess()?.MainWindowHandle ?? IntPtr.Zero;
+	}
+
+	/// <summary>Lets the commands read their can-execute state again as the game state changes.</summary>
+	private void OnPollTimerElapsed(object sender, ElapsedEventArgs e)
+	{
+		Application.Current?.Dispatcher.BeginInvoke(new Action(CommandManager.InvalidateRequerySuggested));
+	}
+
+	/// <summary>While the game runs, takes its path for launching when none is set.</summary>
+	private void OnUpdateTimerElapsed(object sender, ElapsedEventArgs e)
+	{
+		if (Trainer == null || !IsGameRunning || !string.IsNullOrEmpty(TrainerSettings.GamePath)) return;
+		try
+		{
+			TrainerSettings.GamePath = FindGameProcess()?.MainModule?.FileName;
+		}
+		catch (Win32Exception)
+		{
+		}
+	}
+
+	/// <summary>Lets the user pick the game's executable among files named by the trainer's tags.</summary>
+	private bool TrySetGamePathFromEntries()
+	{
+		string[] tags = Trainer.GetTags();
+		if (tags.Length == 0) return false;
+		var dialog = new Microsoft.Win32.OpenFileDialog { Filter = string.Join(";", tags) + "|" + string.Join(";", tags) };
+		if (dialog.ShowDialog() != true) return false;
+		TrainerSettings.GamePath = dialog.FileName;
+		return true;
+	}
+
+	private void StartGameProcess(object parameter)
+	{
+		try
+		{
+			Process.Start(new ProcessStartInfo(TrainerSettings.GamePath)
+			{
+				UseShellExecute = true,
+				WorkingDirectory = Path.GetDirectoryName(TrainerSettings.GamePath)
+			});
+		}
+		catch (Win32Exception ex)
+		{
+			ErrorReporter.ShowError(ex.Message, string.Empty);
+		}
+	}
+
+	/// <summary>
+	/// The activate button: runs the launch. When the script entry will be moved aside for pending
+	/// changes, it is put back when the game exits.
+	/// </summary>
+	private void ClearPendingState(object parameter)
+	{
+		restoreLorOnExit = Trainer.hasPendingChanges;
+		LaunchGame(0);
+	}
+
+	private bool CanActivateTrainer(object parameter)
+	{
+		return Trainer != null && !TrainerIsActivating && !TrainerIsActivated;
+	}
+
+	private async void ShowReadme(object parameter)
+	{
+		await ConverterLoaders.TryGetValueAsync(options?.Instructions ?? string.Empty, DialogChoice.Ok, null);
+	}
+
+	private void ShowEditor(object parameter)
+	{
+		SelectedTrainerPage = TrainerPage.Editor;
+	}
+
+	private void ToggleAttachmentsNotice(object parameter)
+	{
+		HasAttachmentsOrSpecialInstructions = !HasAttachmentsOrSpecialInstructions;
+	}
+
+	private void ResetHotkeysToDefault(object parameter)
+	{
+		foreach (ToggleItem cheat in Trainer.Cheats)
+		{
+			cheat.Hotkey = cheat.DefaultHotkey;
+		}
+	}
+}
+
+/// <summary>
+/// The trainers of one game title: one per catalogue entry, each for its stores. Seed is the title
+/// id, under which the user's store choice is saved.
+/// </summary>
+public sealed class TrainerProfile
+{
+	private readonly List<GameInfo> entries;
+
+	public TrainerProfile(int seed, List<GameInfo> entries)
+	{
+		Seed = seed;
+		this.entries = entries;
+	}
+
+	public int Seed { get; }
+
+	public List<TrainerViewModel2> Trainers { get; } = new();
+
+	/// <summary>Builds the trainers once; later calls keep them.</summary>
+	public void BuildTrainers()
+	{
+		if (Trainers.Count > 0) return;
+		foreach (GameInfo entry in entries)
+		{
+			Trainers.Add(new TrainerViewModel2(entry));
+		}
+	}
+
+	/// <summary>The stores a catalogue entry's dist* flags name.</summary>
+	internal static DistributionPlatform[] GetDistributions(GameInfo game)
+	{
+		var platforms = new List<DistributionPlatform>();
+		if (game.DistSteam == true) platforms.Add(DistributionPlatform.Steam);
+		if (game.DistGog == true) platforms.Add(DistributionPlatform.Gog);
+		if (game.DistOrigin == true) platforms.Add(DistributionPlatform.EAPlay);
+		if (game.DistUplay == true) platforms.Add(DistributionPlatform.UbisoftConnect);
+		if (game.DistUplayPlus == true) platforms.Add(DistributionPlatform.UbisoftPlus);
+		if (game.DistGamepass == true) platforms.Add(DistributionPlatform.XboxGamePass);
+		if (game.DistEpic > 0) platforms.Add(DistributionPlatform.Epic);
+		if (game.DistRockstar == true) platforms.Add(DistributionPlatform.RockstarLauncher);
+		if (game.DistBethesda == true) platforms.Add(DistributionPlatform.Bethesda);
+		if (game.DistWindows == true) platforms.Add(DistributionPlatform.WindowsStore);
+		if (game.DistOculus == true) platforms.Add(DistributionPlatform.Oculus);
+		return platforms.ToArray();
+	}
+}
+
+/// <summary>
+/// One trainer: a catalogue entry and the script entries of its trainer file, a JSON list of
+/// ConfigData in the trainers folder under the entry's AioFileName. The first entry holds the
+/// launch script; each entry is shown as a cheat.
+/// </summary>
+public sealed class TrainerViewModel2
+{
+	private readonly GameInfo game;
+	private readonly string[] tags;
+
+	public ConfigData primaryEntry;
+	public ConfigData secondaryEntry;
+	public bool hasPendingChanges;
+
+	public TrainerViewModel2(GameInfo game)
+	{
+		this.game = game;
+		Distributions = TrainerProfile.GetDistributions(game);
+		tags = (game.VersionFileName ?? string.Empty).Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+		List<ConfigData> entries = ReadEntries(game.AioFileName);
+		primaryEntry = entries.FirstOrDefault();
+		foreach (ConfigData entry in entries)
+		{
+			Cheats.Add(new ToggleItem { Name = entry.Description, IsActive = entry.IsEnabled, IsVisible = !entry.IsHidden, IsAvailable = !entry.IsLocked });
+		}
+	}
+
+	public string Name => game.Title;
+
+	public DistributionPlatform[] Distributions { get; }
+
+	public ObservableCollection<ToggleItem> Cheats { get; } = new();
+
+	public ObservableCollection<FormField> EditorItems { get; } = new();
+
+	/// <summary>The trainer's id.</summary>
+	public int GetSeed() => game.ID;
+
+	/// <summary>The game title's id.</summary>
+	public int GetGameId() => game.TitleID;
+
+	/// <summary>The executable names of the game's processes.</summary>
+	public string[] GetTags() => tags;
+
+	/// <summary>A trainer that runs outside the trainer manager, watched by its own key session.</summary>
+	public bool IsHidden() => game.TmException == true;
+
+	/// <summary>A trainer without listed options.</summary>
+	public bool IsCompact() => (game.OptionCount ?? 0) == 0;
+
+	private static List<ConfigData> ReadEntries(string fileName)
+	{
+		if (string.IsNullOrEmpty(fileName)) return new List<ConfigData>();
+		string path = Path.Combine(SessionState.TertiaryEntry.GetPath(), fileName);
+		if (!File.Exists(path)) return new List<ConfigData>();
+		try
+		{
+			return JsonSerializer.Deserialize<List<ConfigData>>(File.ReadAllText(path)) ?? new List<ConfigData>();
+		}
+		catch (JsonException ex)
+		{
+			Logger.LogWarning(ex.Message);
+			return new List<ConfigData>();
+		}
+	}
+}
+
+namespace App
+{
+	/// <summary>The main view model's trainer part: opening a trainer and its page.</summary>
+	public sealed partial class ShellViewModel
+	{
+		private TrainerViewModel activeTrainer;
+		private ScanSession processMonitor;
+
+		/// <summary>The trainer opened last.</summary>
+		public TrainerViewModel ActiveTrainer
+		{
+			get => activeTrainer;
+			private set
+			{
+				activeTrainer = value;
+				OnPropertyChanged();
+			}
+		}
+
+		/// <summary>The key watch shared by the trainers; started on first use.</summary>
+		public ScanSession ProcessMonitor
+		{
+			get
+			{
+				if (processMonitor == null)
+				{
+					processMonitor = new ScanSession();
+					processMonitor.Start();
+				}
+				return processMonitor;
+			}
+		}
+
+		public RelayCommand SearchForTrainerByIdCommand => new RelayCommand(id => _ = StartTrainerAsync(Convert.ToInt32(id), null, null, true), null);
+
+		public RelayCommand DownloadFavoriteTrainerCommand => new RelayCommand(entry => _ = StartTrainerAsync(((TrainerEntry)entry).GameID, null, null, true), null);
+
+		/// <summary>
+		/// Opens the trainer page for a game title: the catalogue entry given, else the title's
+		/// trainers from the server, kept to the stores given. Nothing is opened when no trainer is
+		/// left; when the user asked for it, that is reported.
+		/// </summary>
+		public async Task StartTrainerAsync(int titleId, GameInfo info, DistributionPlatform[] platforms, bool userStarted)
+		{
+			List<GameInfo> trainers = info != null ? new List<GameInfo> { info } : await TrainerServer.GetTrainersAsync(titleId);
+			if (platforms != null)
+			{
+				trainers = trainers.Where(trainer => TrainerProfile.GetDistributions(trainer).Intersect(platforms).Any()).ToList();
+			}
+			if (trainers.Count == 0)
+			{
+				Logger.LogWarning("No trainer found for title " + titleId);
+				if (userStarted)
+				{
+					ErrorReporter.ShowError("No trainer found for title " + titleId, string.Empty);
+				}
+				return;
+			}
+
+			var profile = new TrainerProfile(titleId > 0 ? titleId : trainers[0].TitleID, trainers);
+			var trainer = new TrainerViewModel(profile, info);
+			ActiveTrainer = trainer;
+			int index = trainer.Trainer == null ? 0 : profile.Trainers.IndexOf(trainer.Trainer);
+			Navigate(new TrainerPage2(trainer, index));
+		}
+
+		/// <summary>Opens the title's trainer and activates it.</summary>
+		public async Task LaunchTrainerAsync(int titleId, GameInfo info, bool userStarted)
+		{
+			TrainerViewModel before = ActiveTrainer;
+			await StartTrainerAsync(titleId, info, null, userStarted);
+			RelayCommand activate = ActiveTrainer?.ActivateTrainerCommand;
+			if (ActiveTrainer != before && activate.CanExecute(null))
+			{
+				activate.Execute(null);
+			}
 		}
 	}
 }
