@@ -93,7 +93,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
 			}
 		}
 		// Reached both when the launch preconditions fail and when polling times out.
-		EventNotifier.ngc(EventNotifier.NativeHandle.TrainerCannotFindGame, false);
+		EventNotifier.SystemNotification(EventNotifier.NativeHandle.TrainerCannotFindGame, false);
 		this.OnPropertyChanged(ResourceStringTable.GetString(104993448));
 	}
 
@@ -155,7 +155,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
 		internal bool MatchesName(string name)
 		{
 			// Ordinal, case-insensitive equality, so culture settings do not change the result.
-			return this.Game.dje_z89FEJND7VJUJARQ_ejd.Equals(name, StringComparison.OrdinalIgnoreCase);
+			return this.Game.ExeFile.Equals(name, StringComparison.OrdinalIgnoreCase);
 		}
 	}
 
