@@ -1,6 +1,6 @@
 /*
- * The program's start: starts the usage clock, shows the main window with its view model, and
- * records the usage time at exit.
+ * The program's start: loads the user's settings, starts the usage clock, shows the main window with its view model, and
+ * records the usage time and saves the settings at exit.
  */
 using System;
 using System.Windows;
@@ -12,6 +12,7 @@ namespace App
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
+            UserSettings.LoadSettings();
             UsageStatistics.Instance.Start2 = DateTime.UtcNow;
             // Loads the saved achievement progress; the achievement handlers wait for it.
             ProgressTracker.SyncProgressAsync();
@@ -23,6 +24,7 @@ namespace App
         protected override void OnExit(ExitEventArgs e)
         {
             UsageStatistics.RecordUsage();
+            UserSettings.SaveSettings();
             // Ends the achievement handlers still waiting for the progress sync.
             ProgressTracker.Cancellation.Cancel();
             base.OnExit(e);
