@@ -1,5 +1,5 @@
 /*
- * Lets string values convert to BitsParser through BitsParser.ile, while other source types go to
+ * Lets string values convert to BitsParser through BitsParser.Parse, while other source types go to
  * the base TypeConverter, which throws NotSupportedException for them.
  */
 using System;
@@ -25,7 +25,7 @@ public sealed class ValueTypeConverter : TypeConverter
 		}
 		try
 		{
-			BitsParser result = BitsParser.ile(text);
+			BitsParser result = BitsParser.Parse(text);
 			return result;
 		}
 		catch (FormatException innerException)

@@ -1,8 +1,9 @@
 /*
- * The kernel32 calls that reserve, describe and free memory in another process.
+ * The kernel32 calls that reserve, describe and free memory in another process, and read its times.
  */
 using System;
 using System.Runtime.InteropServices;
+using Microsoft.Win32.SafeHandles;
 
 internal static unsafe partial class NativeMethods2
 {
@@ -47,4 +48,8 @@ internal static unsafe partial class NativeMethods2
 
     [DllImport("kernel32.dll", SetLastError = true)]
     internal static extern nint VirtualQueryEx(nint process, nint address, out MemoryRegionInfo info, nint length);
+
+    [DllImport("kernel32.dll", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    internal static extern bool GetProcessTimes(SafeProcessHandle process, out long creationTime, out long exitTime, out long kernelTime, out long userTime);
 }

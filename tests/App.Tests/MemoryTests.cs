@@ -19,4 +19,38 @@ public class MemoryTests
         Assert.Equal(IntPtr.Size == 8 ? 48 : 28, Marshal.SizeOf<NativeMethods2.MemoryRegionInfo>());
         Assert.Equal(IntPtr.Size == 8 ? 24 : 12, (int)Marshal.OffsetOf<NativeMethods2.MemoryRegionInfo>(nameof(NativeMethods2.MemoryRegionInfo.RegionSize)));
     }
+
+    [Fact]
+    public void ChunkBufferEndsLengthBytesAfterItsOffset()
+    {
+        var chunk = new ChunkBuffer(0x7FFF_0000_0000, 0x1000, ValueKind.Int32);
+        Assert.Equal(0x7FFF_0000_1000, chunk.End);
+        Assert.Equal(0x1000, chunk.Buffer.Length);
+    }
+
+    [Fact]
+    public void RefListFindsOnlyLiveEntries()
+    {
+        var nop = Iced.Intel.Instruction.Create(Iced.Intel.Code.Nopd);
+        var int3 = Iced.Intel.Instruction.Create(Iced.Intel.Code.Int3);
+        var list = new RefList();
+        list.Append(in int3);
+        list.Append(in nop);
+        list.Append(in int3);
+        Assert.True(list.RemoveItem(in int3));
+        Assert.Equal(new[] { nop, int3 }, list.ToArray());
+        // The removed last slot still holds a copy of int3 in the array; it is not live.
+        list.RemoveAtIndex(1);
+        Assert.Equal(-1, list.IndexOfItem(in int3));
+        Assert.Equal(0, list.IndexOfItem(in nop));
+    }
+
+    [Fact]
+    public void BitsAreReadAsBinaryDigitsAndBadTextNamesTheValue()
+    {
+        var converter = new ValueTypeConverter();
+        Assert.Equal(11, ((BitsParser)converter.ConvertFrom(null, null, "1011")).Value);
+        var error = Assert.Throws<FormatException>(() => converter.ConvertFrom(null, null, "102"));
+        Assert.IsType<FormatException>(error.InnerException);
+    }
 }
