@@ -61,6 +61,9 @@ internal sealed class PriceService
     public static string GetServerUrl() => string.Empty;
 
     public HiddenCallResult akjb(Stream data, string token, object[] arguments) => HiddenCallResult.Default;
+
+    /// <summary>The membership prices: nothing to buy here, so no list.</summary>
+    public Task<List<PriceOption>> GetPricesAsync(string serverUrl, string key, object arguments) => Task.FromResult<List<PriceOption>>(null);
 }
 
 internal static class RemoteServices

@@ -1,5 +1,5 @@
 /*
- * Hosts a WebView2 above mode and filter controls, routing events to the RightPanelModel that
+ * Hosts a WebView2 above mode and filter controls, routing events to the TrainersView that
  * markup creates as data context. The constructor hands that model the page; selection handlers
  * run a search command only when it can execute, and unloading reloads the view before detaching
  * filters.
@@ -15,10 +15,10 @@ public sealed partial class BrowserPage : Page
   public BrowserPage()
   {
     InitializeComponent();
-    ((RightPanelModel) DataContext).libraryView = this;
+    ((TrainersView) DataContext).libraryView = this;
   }
-  private void OnSelectionChanged(object sender, ValueEventArgs<string> e) { if (((RightPanelModel) DataContext).StartSearchCommand.CanExecute(null)) ((RightPanelModel) DataContext).StartSearchCommand.Execute(null); }
-  private void OnDataGridQueueSelectionChanged(object sender, ValueEventArgs<string> e) { if (((RightPanelModel) DataContext).StartTrainerQueueSearchCommand.CanExecute(null)) ((RightPanelModel) DataContext).StartTrainerQueueSearchCommand.Execute(null); }
+  private void OnSelectionChanged(object sender, ValueEventArgs<string> e) { if (((TrainersView) DataContext).StartSearchCommand.CanExecute(null)) ((TrainersView) DataContext).StartSearchCommand.Execute(null); }
+  private void OnDataGridQueueSelectionChanged(object sender, ValueEventArgs<string> e) { if (((TrainersView) DataContext).StartTrainerQueueSearchCommand.CanExecute(null)) ((TrainersView) DataContext).StartTrainerQueueSearchCommand.Execute(null); }
   private async void OnFilterByTrainerTypeChanged(object sender, RoutedEventArgs arguments)
   {
     await ConverterLoaders.TryGetGuidValueAsync(ClassIdentifiers.GuidSecond, "TrainerModeNotice", DialogChoice.Ok, null);
@@ -38,7 +38,7 @@ public sealed partial class BrowserPage : Page
   private void OnUnloaded(object sender, RoutedEventArgs e)
   {
     Reload();
-    ((RightPanelModel) DataContext).DetachFilters();
+    ((TrainersView) DataContext).DetachFilters();
   }
   private void OnWebViewInitialized(object sender, Microsoft.Web.WebView2.Core.CoreWebView2InitializationCompletedEventArgs e)
   {

@@ -18,7 +18,6 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using Microsoft.Web.WebView2.Core;
 
 namespace App;
 
@@ -36,8 +35,8 @@ public sealed class TrainersView : ViewModelBase
     /// <summary>
     /// Kept so the Unloaded handler can unsubscribe from the same dialog it was attached to.
     /// </summary>
-    private DialogService? _newGameView;
-    private DialogService? _trainerOptionView;
+    private NewGameView? _newGameView;
+    private TrainerOptionView? _trainerOptionView;
 
     private ObservableCollection<GameFundingEntry> _titleIdRequests = new();
 
@@ -425,7 +424,7 @@ public sealed class TrainersView : ViewModelBase
                     // Started without awaiting, so the message below can show before the lists are
                     // reloaded.
                     LoadDataAsync();
-                    ErrorReporter.Create($"Get Back HTTP 200 for{Environment.NewLine}{item.Name}", message: string.Empty);
+                    ErrorReporter.Create($"Get Back HTTP 200 for{Environment.NewLine}{item.Name}", string.Empty);
                     break;
                 default:
                     ErrorReporter.Create($"Got Back HTTP 401 Unauthorized{Environment.NewLine}{item.Name}{Environment.NewLine}HTTP Status Code: {statusCode}", string.Empty);

@@ -1,6 +1,6 @@
 /*
  * Provides a pricing dialog panel and several WPF helpers. PricingPanel creates its
- * PricingViewModel, loads its XAML and can hide the details area. It then starts an asynchronous
+ * PaymentViewModel, loads its XAML and can hide the details area. It then starts an asynchronous
  * fetch that copies three named prices into the view model, and its hyperlink handler passes the
  * link address to the shell. ShapeAttachedProperties and TriStateContentControl only register
  * dependency properties with typed accessors. PopupMenuBehavior chains attached properties:
@@ -25,7 +25,7 @@ namespace App
         /// </summary>
         public PricingPanel(bool showDetails = false)
         {
-            base.DataContext = new PricingViewModel(this);
+            base.DataContext = new PaymentViewModel(this);
             InitializeComponent();
             // With the default false, the area holding the learn-more hyperlink is collapsed, so
             // the link can only be reached when showDetails is true.
@@ -49,9 +49,9 @@ namespace App
             // of the monthly name gives the first one's Value.
             if (prices != null)
             {
-                ((PricingViewModel)this.DataContext).MonthlyPrice = System.Linq.Enumerable.First(prices, option => option.Name == ResourceStringTable.GetString(105002660)).Value;
-                ((PricingViewModel)this.DataContext).YearlyPrice = System.Linq.Enumerable.First(prices, option => option.Name == ResourceStringTable.GetString(105002686)).Value;
-                ((PricingViewModel)this.DataContext).LifetimePrice = System.Linq.Enumerable.First(prices, option => option.Name == ResourceStringTable.GetString(105002707)).Value;
+                ((PaymentViewModel)this.DataContext).MonthlyPrice = System.Linq.Enumerable.First(prices, option => option.Name == ResourceStringTable.GetString(105002660)).Value;
+                ((PaymentViewModel)this.DataContext).YearlyPrice = System.Linq.Enumerable.First(prices, option => option.Name == ResourceStringTable.GetString(105002686)).Value;
+                ((PaymentViewModel)this.DataContext).LifetimePrice = System.Linq.Enumerable.First(prices, option => option.Name == ResourceStringTable.GetString(105002707)).Value;
             }
         }
 
@@ -210,6 +210,21 @@ namespace App
             popup.Opened -= OnPopupOpened;
         }
 
+        /// <summary>
+        /// The top line is the element of the menu item's template that carries Popup; while the
+        /// popup is open it takes the menu item's width, so the dropdown joins the item's header.
+        /// </summary>
+        private static void OnPopupOpened(object sender, System.EventArgs e)
+        {
+            System.Windows.Controls.MenuItem menuItem = ((System.Windows.Controls.Primitives.Popup)sender).TemplatedParent as System.Windows.Controls.MenuItem;
+            if (menuItem == null)
+                return;
+            System.Windows.FrameworkElement topLine = PopupMenuBehavior.GetTopLine(menuItem);
+            if (topLine == null)
+                return;
+            topLine.Width = menuItem.ActualWidth;
+        }
+
         public static void SetPopup(System.Windows.DependencyObject element, System.Windows.Controls.Primitives.Popup value)
         {
             element.SetValue(PopupMenuBehavior.PopupProperty, value);
@@ -241,7 +256,7 @@ namespace App
         /// Journal keeps the value in navigation history, and BindsTwoWayByDefault makes bindings
         /// to IsChecked two-way unless a Mode is given.
         /// </summary>
-        public static readonly System.Windows.DependencyProperty IsCheckedProperty = System.Windows.DependencyProperty.Register(ResourceStringTable.GetString(105036989), typeof(bool?), typeof(TriStateContentControl), new System.Windows.FrameworkPropertyMetadata(NullableBoxes.DefaultValue, System.Windows.FrameworkPropertyMetadataOptions.Journal | System.Windows.FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+        public static readonly System.Windows.DependencyProperty IsCheckedProperty = System.Windows.DependencyProperty.Register(ResourceStringTable.GetString(105036989), typeof(bool?), typeof(TriStateContentControl), new System.Windows.FrameworkPropertyMetadata(DefaultValues.DefaultValue, System.Windows.FrameworkPropertyMetadataOptions.Journal | System.Windows.FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
         public static readonly System.Windows.DependencyProperty CheckedContentProperty = System.Windows.DependencyProperty.Register(ResourceStringTable.GetString(105081271), typeof(object), typeof(TriStateContentControl), new System.Windows.PropertyMetadata(null));
 
@@ -264,9 +279,9 @@ namespace App
 
                 return null;
             }
-            // Null is stored as null, while true and false go through NullableBoxes.Box before
+            // Null is stored as null, while true and false go through DefaultValues.Box before
             // they are stored.
-            set => this.SetValue(TriStateContentControl.IsCheckedProperty, value.HasValue ? NullableBoxes.Box(value.Value) : null);
+            set => this.SetValue(TriStateContentControl.IsCheckedProperty, value.HasValue ? DefaultValues.Box(value.Value) : null);
         }
 
         public object CheckedContent
