@@ -217,7 +217,7 @@ namespace App
             {
                 ErrorReporter.ShowSuccess(ResourceStringTable.GetString(105016696), string.Empty);
                 // Runs only after a successful submission.
-                AppCommands.ShellCommand12.Execute(null, null);
+                ShellCommands.ShellCommand12.Execute(null, null);
             }
             else ErrorReporter.ShowError(ResourceStringTable.GetString(105016646), string.Empty);
 

@@ -1,45 +1,15 @@
-using System;
-using System.CodeDom.Compiler;
-using System.ComponentModel;
-using System.Diagnostics;
-using System.Windows;
+/*
+ * The lists of the requests page (Controls/RequestView.xaml); the page's TrainersView is its data
+ * context. The XAML compiler generates its InitializeComponent.
+ */
 using System.Windows.Controls;
-using System.Windows.Markup;
 namespace App.Controls
 {
-    public sealed class RequestView : UserControl, IComponentConnector
+    public sealed partial class RequestView : UserControl
     {
-        private bool contentLoaded;
-
         public RequestView()
         {
             InitializeComponent();
-        }
-
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "8.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (!contentLoaded)
-            {
-                contentLoaded = true;
-                Application.LoadComponent(this, new Uri(ResourceStringTable.GetString(1685362674), UriKind.Relative));
-            }
-        }
-
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "8.0.0.0")]
-        internal Delegate CreateEventDelegate(Type delegateType, string handler)
-        {
-            return Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "8.0.0.0")]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            contentLoaded = true;
         }
     }
 }
