@@ -211,12 +211,13 @@ namespace App
         }
 
         /// <summary>
-        /// The top line is the element of the menu item's template that carries Popup; while the
-        /// popup is open it takes the menu item's width, so the dropdown joins the item's header.
+        /// Sizes the TopLine element to the width of the MenuItem that opened the popup, so the
+        /// line covers just the part of the popup's top edge that meets the item.
         /// </summary>
         private static void OnPopupOpened(object sender, System.EventArgs e)
         {
-            System.Windows.Controls.MenuItem menuItem = ((System.Windows.Controls.Primitives.Popup)sender).TemplatedParent as System.Windows.Controls.MenuItem;
+            System.Windows.Controls.Primitives.Popup popup = (System.Windows.Controls.Primitives.Popup)sender;
+            System.Windows.Controls.MenuItem menuItem = popup.TemplatedParent as System.Windows.Controls.MenuItem;
             if (menuItem == null)
                 return;
             System.Windows.FrameworkElement topLine = PopupMenuBehavior.GetTopLine(menuItem);
