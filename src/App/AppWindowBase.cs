@@ -4,9 +4,12 @@
  * while ShowTitle is true) that drags the window. BlowOffClusterFailures switches a window's
  * system backdrop off while it is moved or resized and back on when that ends.
  */
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Interop;
+using HandyControl.Tools.Interop;
 
 namespace App
 {
@@ -34,6 +37,18 @@ namespace App
 
             if (_titleBlock != null)
                 _titleBlock.MouseLeftButtonDown += OnTitleMouseLeftButtonDown;
+        }
+
+        /// <summary>
+        /// Backdrop off (none) while a move or resize runs, the main-window backdrop when on; a
+        /// window without a native handle yet is left alone.
+        /// </summary>
+        protected static void BlowOffClusterFailures(Window window, bool enable)
+        {
+            IntPtr hwnd = new WindowInteropHelper(window).Handle;
+
+            if (hwnd != IntPtr.Zero)
+                NativeMethods.DwmSetWindowAttribute(hwnd, InteropValues.DwmAttribute.DWMWA_SYSTEMBACKDROP_TYPE, enable ? 2 : 1);
         }
 
         private void OnTitleMouseLeftButtonDown(object sender, MouseButtonEventArgs e)

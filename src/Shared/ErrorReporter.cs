@@ -1,7 +1,7 @@
 /*
  * Tells the user about errors, warnings and successes (also called MessageService in parts of the
  * program). Each call shows on the UI thread without waiting for it: errors and questions in a
- * message box, information and successes as a toast (ToastWindow2) that closes by itself; the
+ * MessageWindow, information and successes as a toast (ToastWindow2) that closes by itself; the
  * token names the panel a notification belongs to, and every panel shows the same way here.
  */
 using System;
@@ -41,14 +41,14 @@ public static class ErrorReporter
     {
         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
         {
-            var answer = MessageBox.Show(message, "Question", MessageBoxButton.YesNo, MessageBoxImage.Question);
+            var answer = MessageWindow.ShowSilentMessage(message, "Question");
             onAnswer(answer == MessageBoxResult.Yes);
         }));
     }
 
     private static void Post(string message, string caption, MessageBoxImage image)
     {
-        Application.Current.Dispatcher.BeginInvoke(new Action(() => MessageBox.Show(message, caption, MessageBoxButton.OK, image)));
+        Application.Current.Dispatcher.BeginInvoke(new Action(() => MessageWindow.ShowWithButtons(message, caption, MessageBoxButton.OK, image, MessageBoxResult.OK)));
     }
 
     private static void Toast(string message)

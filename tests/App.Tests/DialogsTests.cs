@@ -30,6 +30,13 @@ public class DialogsTests
     }
 
     [Fact]
+    public void ButtonsForAChoiceStandInOkYesNoCancelOrder()
+    {
+        Assert.Equal(new[] { DialogChoice.Yes, DialogChoice.No, DialogChoice.Cancel }, DialogChoiceButtons.InOrder(DialogChoice.Cancel | DialogChoice.No | DialogChoice.Yes));
+        Assert.Equal(new[] { DialogChoice.Ok }, DialogChoiceButtons.InOrder(DialogChoice.Ok));
+    }
+
+    [Fact]
     public async Task DownloadCopiesTheBodyAndReportsRisingPercentagesEndingAt100()
     {
         var body = new byte[200_000];
