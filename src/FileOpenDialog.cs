@@ -10,6 +10,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Interop;
+using App;
 using DialogFlags = ShellNativeMethods2.DialogFlags;
 
 public sealed class FileOpenDialog
@@ -208,7 +209,7 @@ public sealed class FileOpenDialog
         }
     }
 
-    private void ConfigDlg(DataObject dialog)
+    private void ConfigDlg(IFileOpenDialog dialog)
     {
         dialog.SetTitle(Title);
         DialogFlags options = GetOptions();

@@ -1,6 +1,6 @@
 /*
  * Declares memory layouts that mirror native records, P/Invoke entry points for shell stock icons,
- * shell change notification and system firmware tables, and a COM interface imported by GUID.
+ * shell change notification and system firmware tables (the COM shell item is in IComObjectHost.cs).
  * Explicit-layout structs name only the fields read at fixed byte offsets and leave the gaps
  * between them unnamed. Sequential classes are marshaled by reference, while structs are copied by
  * value. None of these types has behavior, so correctness rests on offsets, sizes and field order
@@ -209,27 +209,6 @@ public static partial class ShellNativeMethods
 
     [DllImport("shell32.dll", EntryPoint = "SHChangeNotify")]
     internal static extern int SHChangeNotify(int eventId, int flags, nint item1, nint item2);
-}
-
-/// <summary>
-/// Methods bind by vtable slot in declaration order after IUnknown, so reordering, adding or
-/// removing members sends later calls to the wrong native method.
-/// </summary>
-[ComImport]
-[Guid("43826D1E-E718-42EE-BC55-A1E261C37BFE")]
-[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-internal interface IComObjectHost
-{
-    [MethodImpl(MethodImplOptions.InternalCall)]
-    void CreateInstance([In][MarshalAs(UnmanagedType.Interface)] nint outer, [In] ref Guid classId, [In] ref Guid interfaceId, out nint instance);
-    [MethodImpl(MethodImplOptions.InternalCall)]
-    void GetHost([MarshalAs(UnmanagedType.Interface)] out IComObjectHost host);
-    [MethodImpl(MethodImplOptions.InternalCall)]
-    void GetDisplayName([In] ShellNativeMethods2.ClipFormat format, [MarshalAs(UnmanagedType.LPWStr)] out string name);
-    [MethodImpl(MethodImplOptions.InternalCall)]
-    void GetFlags([In] uint mask, out uint flags);
-    [MethodImpl(MethodImplOptions.InternalCall)]
-    void Register([In][MarshalAs(UnmanagedType.Interface)] IComObjectHost host, [In] uint flags, out int cookie);
 }
 
 /// <summary>
