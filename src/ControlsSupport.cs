@@ -349,6 +349,17 @@ namespace App
         }
     }
 
+    internal static class VisualHelper
+    {
+        /// <summary>
+        /// Shows the element, or collapses it so it takes no room in the layout.
+        /// </summary>
+        public static void SetVisible(UIElement element, bool visible)
+        {
+            element.Visibility = visible ? Visibility.Visible : Visibility.Collapsed;
+        }
+    }
+
     public enum Placement
     {
         LeftTop,

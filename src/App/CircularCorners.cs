@@ -15,10 +15,10 @@ namespace App
     public sealed class CircularCorners
     {
         /// <summary>
-        /// The default value comes from DefaultValues.ngs, and the callback fires only when the
+        /// The default value comes from DefaultValues.BoxedFalse, and the callback fires only when the
         /// value actually changes.
         /// </summary>
-        public static readonly DependencyProperty CircularProperty = DependencyProperty.RegisterAttached(ResourceStringTable.GetString(105075283), typeof(bool), typeof(CircularCorners), new PropertyMetadata(DefaultValues.ngs, new PropertyChangedCallback(OnCircularChanged)));
+        public static readonly DependencyProperty CircularProperty = DependencyProperty.RegisterAttached(ResourceStringTable.GetString(105075283), typeof(bool), typeof(CircularCorners), new PropertyMetadata(DefaultValues.BoxedFalse, new PropertyChangedCallback(OnCircularChanged)));
 
         private static void OnCircularChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -53,7 +53,7 @@ namespace App
 
         public static void SetCircular(DependencyObject element, bool value)
         {
-            element.SetValue(CircularProperty, DefaultValues.nhh(value));
+            element.SetValue(CircularProperty, DefaultValues.Box(value));
         }
 
         public static bool GetCircular(DependencyObject element)

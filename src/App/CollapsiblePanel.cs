@@ -29,8 +29,8 @@ namespace App
     private int pendingCount;
     private double pendingItemWidth;
     private bool isOpen;
-    internal static readonly DependencyProperty ManualHeightProperty = DependencyProperty.Register(ResourceStringTable.GetString(105073414), typeof (double), typeof (CollapsiblePanel), new PropertyMetadata(DefaultValues.ngt), new ValidateValueCallback(ValueValidators.IsValidLength));
-    public static readonly DependencyProperty ContentHeightProperty = DependencyProperty.Register(ResourceStringTable.GetString(105073429), typeof (double), typeof (CollapsiblePanel), new PropertyMetadata(DefaultValues.nha), new ValidateValueCallback(ValueValidators.IsValidLength));
+    internal static readonly DependencyProperty ManualHeightProperty = DependencyProperty.Register(ResourceStringTable.GetString(105073414), typeof (double), typeof (CollapsiblePanel), new PropertyMetadata(DefaultValues.DoubleDefault), new ValidateValueCallback(ValueValidators.IsValidLength));
+    public static readonly DependencyProperty ContentHeightProperty = DependencyProperty.Register(ResourceStringTable.GetString(105073429), typeof (double), typeof (CollapsiblePanel), new PropertyMetadata(DefaultValues.DoubleDefault), new ValidateValueCallback(ValueValidators.IsValidLength));
 
     public CollapsiblePanel()
     {
@@ -113,8 +113,8 @@ namespace App
       if (this.content == null)
         return;
       DoubleAnimation animation = AnimationHelper.CreateDoubleAnimation(open ? (this.ManualHeight > 0.0 ? this.ManualHeight : this.ContentHeight) : 0.0, 200.0);
-      VisualHelper.rdo((UIElement) this.triangle, false);
-      VisualHelper.rdo((UIElement) this, true);
+      VisualHelper.SetVisible((UIElement) this.triangle, false);
+      VisualHelper.SetVisible((UIElement) this, true);
       ((Timeline) animation).Completed += new EventHandler(this.OnContentAnimationCompleted);
       // Cleared for the whole animation and set again only in the Completed handler.
       this.SetContentVisible(false);
@@ -125,11 +125,11 @@ namespace App
     {
       this.SetContentVisible(true);
       // Reads the open state at completion, so a toggle during the animation decides the outcome;
-      // the triangle is passed to VisualHelper.rdo with true only when open.
-      VisualHelper.rdo((UIElement) this, this.GetIsOpen());
+      // the triangle is shown again only when open.
+      VisualHelper.SetVisible((UIElement) this, this.GetIsOpen());
       if (!this.GetIsOpen())
         return;
-      VisualHelper.rdo((UIElement) this.triangle, true);
+      VisualHelper.SetVisible((UIElement) this.triangle, true);
     }
   }
 }

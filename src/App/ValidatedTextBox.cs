@@ -22,7 +22,7 @@ public class ValidatedTextBox : TextBox, IValidatable
     /// </summary>
     public static readonly DependencyProperty IsErrorProperty =
         DependencyProperty.Register(ResourceStringTable.GetString(105074030), typeof(bool), typeof(ValidatedTextBox),
-            new PropertyMetadata(NullableBoxes.FalseBox));
+            new PropertyMetadata(DefaultValues.FalseBox));
 
     /// <summary>
     /// 获取或设定是否出错
@@ -30,7 +30,7 @@ public class ValidatedTextBox : TextBox, IValidatable
     public bool IsError
     {
         get => (bool)GetValue(IsErrorProperty);
-        set => SetValue(IsErrorProperty, NullableBoxes.Box(value));
+        set => SetValue(IsErrorProperty, DefaultValues.Box(value));
     }
 
     /// <summary>
@@ -100,7 +100,7 @@ public class ValidatedTextBox : TextBox, IValidatable
 
     public static readonly DependencyProperty ShowClearButtonProperty =
         DependencyProperty.Register(ResourceStringTable.GetString(105073818), typeof(bool), typeof(ValidatedTextBox),
-            new PropertyMetadata(NullableBoxes.FalseBox));
+            new PropertyMetadata(DefaultValues.FalseBox));
 
     /// <summary>
     /// 获取或设定是否显示清除按钮
@@ -108,7 +108,7 @@ public class ValidatedTextBox : TextBox, IValidatable
     public bool ShowClearButton
     {
         get => (bool)GetValue(ShowClearButtonProperty);
-        set => SetValue(ShowClearButtonProperty, NullableBoxes.Box(value));
+        set => SetValue(ShowClearButtonProperty, DefaultValues.Box(value));
     }
 
     /// <summary>
@@ -176,7 +176,7 @@ public class ValidatedTextBox : TextBox, IValidatable
 
         hasError = !result.GetValue();
         if (hasError) {
-            SetCurrentValue(IsErrorProperty, NullableBoxes.TrueBox);
+            SetCurrentValue(IsErrorProperty, DefaultValues.TrueBox);
             SetCurrentValue(ErrorMessageProperty, result.Message);
         }
         else {
@@ -187,7 +187,7 @@ public class ValidatedTextBox : TextBox, IValidatable
                 SetCurrentValue(ErrorMessageProperty, Validation.GetErrors(this)[0].ErrorContent?.ToString());
             }
             else {
-                SetCurrentValue(IsErrorProperty, NullableBoxes.FalseBox);
+                SetCurrentValue(IsErrorProperty, DefaultValues.FalseBox);
                 SetCurrentValue(ErrorMessageProperty, null);
             }
         }

@@ -12,13 +12,13 @@ namespace App
 		/// <summary>
 		/// The Inherits option is what carries a value set on an ancestor down to its descendants.
 		/// </summary>
-		public static readonly DependencyProperty ConsistentWidthProperty = DependencyProperty.RegisterAttached(ResourceStringTable.GetString(105072613), typeof(bool), typeof(WidthBehavior), new FrameworkPropertyMetadata(NullableBoxes.ConsistentWidthDefault, FrameworkPropertyMetadataOptions.Inherits));
+		public static readonly DependencyProperty ConsistentWidthProperty = DependencyProperty.RegisterAttached(ResourceStringTable.GetString(105072613), typeof(bool), typeof(WidthBehavior), new FrameworkPropertyMetadata(DefaultValues.ConsistentWidthDefault, FrameworkPropertyMetadataOptions.Inherits));
 
-		public static readonly DependencyProperty AutoWidthProperty = DependencyProperty.RegisterAttached(ResourceStringTable.GetString(105072639), typeof(bool), typeof(WidthBehavior), new FrameworkPropertyMetadata(NullableBoxes.AutoWidthDefault, FrameworkPropertyMetadataOptions.Inherits));
+		public static readonly DependencyProperty AutoWidthProperty = DependencyProperty.RegisterAttached(ResourceStringTable.GetString(105072639), typeof(bool), typeof(WidthBehavior), new FrameworkPropertyMetadata(DefaultValues.AutoWidthDefault, FrameworkPropertyMetadataOptions.Inherits));
 
 		public static void SetConsistentWidth(DependencyObject element, bool value)
 		{
-			element.SetValue(ConsistentWidthProperty, NullableBoxes.Box(value));
+			element.SetValue(ConsistentWidthProperty, DefaultValues.Box(value));
 		}
 
 		public static bool GetConsistentWidth(DependencyObject element)
@@ -28,7 +28,7 @@ namespace App
 
 		public static void SetAutoWidth(DependencyObject element, bool value)
 		{
-			element.SetValue(AutoWidthProperty, NullableBoxes.Box(value));
+			element.SetValue(AutoWidthProperty, DefaultValues.Box(value));
 		}
 
 		public static bool GetAutoWidth(DependencyObject element)

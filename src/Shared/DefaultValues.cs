@@ -35,8 +35,6 @@ public static class DefaultValues
 
     public static readonly object IsPlaying = BoxedTrue;
 
-    public static readonly object ngs = BoxedFalse;
-
     /// <summary>An int one: the least group count a panel accepts.</summary>
     public static readonly object IntDefault = 1;
 
@@ -48,11 +46,8 @@ public static class DefaultValues
 
     public static readonly object StrokeThickness = 1.0;
 
-    public static readonly object ngt = 0.0;
-
-    public static readonly object nha = 0.0;
+    /// <summary>An int 99: the largest count a badge shows before it writes 99+.</summary>
+    public static readonly object MaximumDefaultBox = 99;
 
     public static object Box(bool value) => value ? BoxedTrue : BoxedFalse;
-
-    public static object nhh(bool value) => Box(value);
 }

@@ -29,11 +29,11 @@ namespace App.Controls
         /// WPF calls OnValueChanged only when the effective value really changes, so assigning the
         /// same number twice raises no event.
         /// </summary>
-        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(int), typeof(Badge), new PropertyMetadata(BoxedValues.ZeroBox, OnValueChanged));
+        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(int), typeof(Badge), new PropertyMetadata(DefaultValues.BoxedZero, OnValueChanged));
         public static readonly DependencyProperty StatusProperty = DependencyProperty.Register("Status", typeof(StatusKind), typeof(Badge), new PropertyMetadata(StatusKind.Text));
-        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("Maximum", typeof(int), typeof(Badge), new PropertyMetadata(BoxedValues.MaximumDefaultBox, OnMaximumChanged));
+        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("Maximum", typeof(int), typeof(Badge), new PropertyMetadata(DefaultValues.MaximumDefaultBox, OnMaximumChanged));
         public static readonly DependencyProperty BadgeMarginProperty = DependencyProperty.Register("BadgeMargin", typeof(Thickness), typeof(Badge), new PropertyMetadata(default(Thickness)));
-        public static readonly DependencyProperty ShowBadgeProperty = DependencyProperty.Register("ShowBadge", typeof(bool), typeof(Badge), new PropertyMetadata(BoxedValues.FalseBox));
+        public static readonly DependencyProperty ShowBadgeProperty = DependencyProperty.Register("ShowBadge", typeof(bool), typeof(Badge), new PropertyMetadata(DefaultValues.FalseBox));
         
         public event EventHandler<ValueEventArgs<int>> ValueChanged
         {
