@@ -9,8 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 
-[ByteTag(1)]
-[Bytes(0)]
 internal static class BezierFlattener
 {
 	/// <summary>
@@ -334,7 +332,6 @@ internal static class BezierFlattener
 	/// running from 0 to 1 over the current step. It rescales the coefficients to halve or double
 	/// the step, and remainingSteps counts steps of that size left.
 	/// </summary>
-	[ByteTag(0)]
 	private sealed class FlattenCursor
 	{
 		internal FlattenCursor(Point[] points, double tolerance, double threshold, bool trackParameter)

@@ -278,6 +278,27 @@ internal static class VectorMath
     }
 }
 
+/// <summary>
+/// Point and vector arithmetic of the curve helpers.
+/// </summary>
+internal static class PointMath
+{
+    public static Vector Subtract(Point a, Point b) => new Vector(a.X - b.X, a.Y - b.Y);
+
+    public static double Dot(Vector a, Vector b) => a.X * b.X + a.Y * b.Y;
+
+    public static double DistanceSquared(Point a, Point b) => (a.X - b.X) * (a.X - b.X) + (a.Y - b.Y) * (a.Y - b.Y);
+
+    public static double Distance(Point a, Point b) => Math.Sqrt(DistanceSquared(a, b));
+
+    public static Point Midpoint(Point a, Point b) => new Point((a.X + b.X) * 0.5, (a.Y + b.Y) * 0.5);
+
+    /// <summary>
+    /// The point a fraction t of the way from a to b.
+    /// </summary>
+    public static Point Lerp(Point a, Point b, double t) => new Point(a.X + (b.X - a.X) * t, a.Y + (b.Y - a.Y) * t);
+}
+
 namespace App
 {
     /// <summary>

@@ -1,21 +1,20 @@
 /*
  * Declares a panel with three dependency properties for item width, height and margin, so bindings
  * and styles can set them. Each CLR wrapper reads and writes through GetValue and SetValue, and
- * width and height share the default BoxedValues.tlp.
+ * width and height share the default DefaultValues.DoubleDefault.
  */
 using System.Windows;
+using System.Windows.Controls;
 
 namespace App.Controls
 {
-    [ByteFlag((byte)1)]
-    [MemberOrder((byte)0)]
-    public class ItemLayoutPanel : ItemLayoutBase
+    public class ItemLayoutPanel : Panel
     {
         public static readonly DependencyProperty ItemWidthProperty =
-            DependencyProperty.Register(ResourceStringTable.GetString(1685446587), typeof(double), typeof(ItemLayoutPanel), new PropertyMetadata(BoxedValues.tlp));
+            DependencyProperty.Register(ResourceStringTable.GetString(1685446587), typeof(double), typeof(ItemLayoutPanel), new PropertyMetadata(DefaultValues.DoubleDefault));
 
         public static readonly DependencyProperty ItemHeightProperty =
-            DependencyProperty.Register(ResourceStringTable.GetString(1685446603), typeof(double), typeof(ItemLayoutPanel), new PropertyMetadata(BoxedValues.tlp));
+            DependencyProperty.Register(ResourceStringTable.GetString(1685446603), typeof(double), typeof(ItemLayoutPanel), new PropertyMetadata(DefaultValues.DoubleDefault));
 
         public static readonly DependencyProperty ItemMarginProperty =
            DependencyProperty.Register(ResourceStringTable.GetString(1685446570), typeof(Thickness), typeof(ItemLayoutPanel), new PropertyMetadata(default(Thickness)));

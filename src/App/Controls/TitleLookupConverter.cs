@@ -1,5 +1,5 @@
 /*
- * Maps a bound integer ID to the matching LookupItem's Title for one-way bindings.
+ * Maps a bound integer ID to the matching AchievementProgress's Title for one-way bindings.
  */
 using System;
 using System.Globalization;
@@ -10,17 +10,15 @@ namespace App.Controls
 {
     public sealed class TitleLookupConverter : IValueConverter
     {
-        [ByteFlag(1)]
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // The value must be a boxed int, and SingleOrDefault throws when two items share the
             // ID.
-            object title = Enumerable.SingleOrDefault<LookupItem>(ItemRepository.zec(), (LookupItem item) => item.ID == (int)value)?.Title;
+            object title = Enumerable.SingleOrDefault<AchievementProgress>(ProgressTracker.GetEntries(), (AchievementProgress item) => item.ID == (int)value)?.Title;
             // A null Title counts as no match.
             return title ?? Binding.DoNothing;
         }
 
-        [ByteFlag(1)]
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             throw new NotSupportedException();
