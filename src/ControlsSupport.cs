@@ -381,6 +381,20 @@ namespace App
         }
     }
 
+    /// <summary>
+    /// The kind VisibilityConverter2 compares with its parameter; no caller names a value.
+    /// </summary>
+    public enum RepositoryType
+    {
+    }
+
+    /// <summary>
+    /// The kind HighlightBrushConverter compares with its parameter; no caller names a value.
+    /// </summary>
+    internal enum ItemKind
+    {
+    }
+
     public enum Placement
     {
         LeftTop,
