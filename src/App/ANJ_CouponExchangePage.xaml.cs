@@ -19,8 +19,6 @@ using System.Windows.Data;
 
 namespace App;
 
-[Marker(1)]
-[Flag(0)]
 public sealed class RequestDialogViewModel : ViewModelBase, IDialog<bool>
 {
     private string gameTitle;
@@ -215,7 +213,6 @@ public sealed class RequestDialogViewModel : ViewModelBase, IDialog<bool>
 
 public sealed class BoolToDoubleConverter : IValueConverter
 {
-    [Marker(1)]
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
         // Casts directly, so a non-bool value throws; false yields NaN, which WPF treats as
@@ -229,7 +226,6 @@ public sealed class BoolToDoubleConverter : IValueConverter
         return double.Parse((string)parameter);
     }
 
-    [Marker(1)]
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
     {
         // One-way only: every attempt to convert back throws.

@@ -257,7 +257,7 @@ namespace App
         /// Journal keeps the value in navigation history, and BindsTwoWayByDefault makes bindings
         /// to IsChecked two-way unless a Mode is given.
         /// </summary>
-        public static readonly System.Windows.DependencyProperty IsCheckedProperty = System.Windows.DependencyProperty.Register(ResourceStringTable.GetString(105036989), typeof(bool?), typeof(TriStateContentControl), new System.Windows.FrameworkPropertyMetadata(NullableBoxes.DefaultValue, System.Windows.FrameworkPropertyMetadataOptions.Journal | System.Windows.FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+        public static readonly System.Windows.DependencyProperty IsCheckedProperty = System.Windows.DependencyProperty.Register(ResourceStringTable.GetString(105036989), typeof(bool?), typeof(TriStateContentControl), new System.Windows.FrameworkPropertyMetadata(DefaultValues.DefaultValue, System.Windows.FrameworkPropertyMetadataOptions.Journal | System.Windows.FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
         public static readonly System.Windows.DependencyProperty CheckedContentProperty = System.Windows.DependencyProperty.Register(ResourceStringTable.GetString(105081271), typeof(object), typeof(TriStateContentControl), new System.Windows.PropertyMetadata(null));
 
@@ -280,9 +280,9 @@ namespace App
 
                 return null;
             }
-            // Null is stored as null, while true and false go through NullableBoxes.Box before
+            // Null is stored as null, while true and false go through DefaultValues.Box before
             // they are stored.
-            set => this.SetValue(TriStateContentControl.IsCheckedProperty, value.HasValue ? NullableBoxes.Box(value.Value) : null);
+            set => this.SetValue(TriStateContentControl.IsCheckedProperty, value.HasValue ? DefaultValues.Box(value.Value) : null);
         }
 
         public object CheckedContent
