@@ -298,7 +298,7 @@ namespace App
 		}
 
 		/// <summary>
-		/// Reachable only through the explicit IDialogResult&lt;bool&gt; implementation; starts
+		/// Reachable only through the explicit IDialog&lt;bool&gt; implementation; starts
 		/// false.
 		/// </summary>
 		private bool _Result = false;

@@ -22,14 +22,14 @@ public sealed class TabButtonList : ItemsControl
     /// タグボタンに表示する閉じるボタンを表示するかどうか
     /// </summary>
     public static readonly DependencyProperty ShowCloseButtonProperty = DependencyProperty.RegisterAttached(
-        "ShowCloseButton", typeof(bool), typeof(TabButtonList), new FrameworkPropertyMetadata(NullableBoxes.True, FrameworkPropertyMetadataOptions.Inherits));
+        "ShowCloseButton", typeof(bool), typeof(TabButtonList), new FrameworkPropertyMetadata(DefaultValues.True, FrameworkPropertyMetadataOptions.Inherits));
 
     /// <summary>
     /// タグボタンに表示する閉じるボタンを表示するかどうか
     /// </summary>
     public static void SetShowCloseButton(DependencyObject element, bool value)
     {
-        element.SetValue(ShowCloseButtonProperty, NullableBoxes.Box(value));
+        element.SetValue(ShowCloseButtonProperty, DefaultValues.Box(value));
     }
 
     /// <summary>
