@@ -1,7 +1,7 @@
 /*
  * Tells the user about errors, warnings and successes (also called MessageService in parts of the
- * program). Each call shows on the UI thread without waiting for it: errors and questions in a
- * MessageWindow, information and successes as a toast (ToastWindow2) that closes by itself; the
+ * program). Each call shows on the UI thread without waiting for it: errors in a MessageWindow,
+ * questions in the system message box, information and successes as a toast (ToastWindow2) that closes by itself; the
  * token names the panel a notification belongs to, and every panel shows the same way here.
  */
 using System;
@@ -41,7 +41,9 @@ public static class ErrorReporter
     {
         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
         {
-            var answer = MessageWindow.ShowSilentMessage(message, "Question");
+            // MessageWindow finds its answer buttons by hidden part names, so a question goes
+            // through the system message box, which always offers Yes and No.
+            var answer = MessageBox.Show(message, "Question", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
             onAnswer(answer == MessageBoxResult.Yes);
         }));
     }
