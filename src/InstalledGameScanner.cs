@@ -3,13 +3,15 @@
  * application data folder, and subkeys of a local-machine registry key that point to an XML file.
  * Both sources produce GameItem entries marked EAPlay. The file source turns each file name into a
  * product ID, while the registry source joins IDs read from XML nodes. A registry entry that
- * throws is skipped and does not end the scan.
+ * throws is skipped and does not end the scan. The launcher folder (InstalledGameScanner2) and the
+ * cache that both scanners feed (PollingCache) stand at the end.
  */
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using System.Xml;
 using App;
 using Microsoft.Win32;
@@ -22,39 +24,7 @@ internal static partial class InstalledGameScanner
 	{
 		List<GameItem> list = new List<GameItem>();
 		string text = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ResourceStringTable.GetString(105052681), ResourceStringTable.GetString(105052698)));
-		if (Directory.Exists(text))
-		{
-			string[] files = Directory.GetFiles(text, ResourceStringTable.GetString(105052713), SearchOption.AllDirectories);
-			foreach (string text2 in files)
-			{
-				string text3 = Path.GetFileNameWithoutExtension(text2);
-				if (text3.StartsWith(ResourceStringTable.GetString(105052681)))
-				{
-					continue;
-				}
-				// The lazy prefix is followed by trailing digits, so "game123" splits into "game"
-				// and "123". A name without trailing digits is skipped.
-				Match match = trailingNumberRegex.Match(text3);
-				if (!match.Success || match.Groups.Count < 3)
-				{
-					continue;
-				}
-				// The product ID is the prefix, then a separator string, then the digits. This
-				// same ID is the key checked against the ignore list.
-				text3 = match.Groups[1].Value + ResourceStringTable.GetString(105039753) + match.Groups[2].Value;
-				if (UserSettings.AppSettings.IgnoredInstalledGames.Contains(text3))
-				{
-					continue;
-				}
-				GameItem item = new GameItem
-				{
-					GameName = new FileInfo(text2).Directory.Name,
-					ProductId = text3,
-					Distribution = DistributionPlatform.EAPlay
-				};
-				list.Add(item);
-			}
-		}
+		ScanManifestFiles(text, UserSettings.AppSettings.IgnoredInstalledGames, list);
 		using (RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(ResourceStringTable.GetString(105052730)))
 		{
 			if (registryKey != null)
@@ -121,6 +91,47 @@ internal static partial class InstalledGameScanner
 		return list;
 	}
 
+	/// <summary>
+	/// The manifest-file source: every manifest under the folder whose name ends in digits becomes
+	/// an EAPlay game named after its folder, unless its product ID is in the ignored list.
+	/// </summary>
+	internal static void ScanManifestFiles(string text, List<string> ignored, List<GameItem> list)
+	{
+		if (Directory.Exists(text))
+		{
+			string[] files = Directory.GetFiles(text, ResourceStringTable.GetString(105052713), SearchOption.AllDirectories);
+			foreach (string text2 in files)
+			{
+				string text3 = Path.GetFileNameWithoutExtension(text2);
+				if (text3.StartsWith(ResourceStringTable.GetString(105052681)))
+				{
+					continue;
+				}
+				// The lazy prefix is followed by trailing digits, so "game123" splits into "game"
+				// and "123". A name without trailing digits is skipped.
+				Match match = trailingNumberRegex.Match(text3);
+				if (!match.Success || match.Groups.Count < 3)
+				{
+					continue;
+				}
+				// The product ID is the prefix, then a separator string, then the digits. This
+				// same ID is the key checked against the ignore list.
+				text3 = match.Groups[1].Value + ResourceStringTable.GetString(105039753) + match.Groups[2].Value;
+				if (ignored.Contains(text3))
+				{
+					continue;
+				}
+				GameItem item = new GameItem
+				{
+					GameName = new FileInfo(text2).Directory.Name,
+					ProductId = text3,
+					Distribution = DistributionPlatform.EAPlay
+				};
+				list.Add(item);
+			}
+		}
+	}
+
 	[GeneratedRegex("^(.*?)(\\d+)$", RegexOptions.Compiled | RegexOptions.Singleline)]
 	private static partial Regex TrailingNumberRegex();
 
@@ -145,6 +156,65 @@ internal static partial class InstalledGameScanner
 		public override XmlNode Item(int index)
 		{
 			return null;
+		}
+	}
+}
+
+/// <summary>
+/// The launcher's install folder, as GameSourceOne reads it from the registry; the savegame backup
+/// looks for the game's settings under it. Null while the launcher is not installed.
+/// </summary>
+internal static class InstalledGameScanner2
+{
+	public static DirectoryInfo InstallDirectory
+	{
+		get
+		{
+			// GameSourceOne fills the location on its first call and retries while it is empty.
+			if (string.IsNullOrEmpty(GameSourceOne.ubisoftInstallLocation))
+			{
+				GameSourceOne.GetUbisoftInstalledGameLocationsOnDisk();
+			}
+			return string.IsNullOrEmpty(GameSourceOne.ubisoftInstallLocation) ? null : new DirectoryInfo(GameSourceOne.ubisoftInstallLocation);
+		}
+	}
+}
+
+/// <summary>
+/// The installed games found by the two scanners, polled in the background while the
+/// ScanInstalledGames setting is on. Readers and writers lock syncRoot.
+/// </summary>
+internal static class PollingCache
+{
+	internal static readonly object syncRoot = new object();
+
+	internal static readonly List<GameItem> KnownGames = new List<GameItem>();
+
+	private static readonly TimeSpan pollInterval = TimeSpan.FromMinutes(5);
+
+	public static async void StartPolling()
+	{
+		while (UserSettings.AppSettings.ScanInstalledGames)
+		{
+			try
+			{
+				List<GameItem> found = await Task.Run(() =>
+				{
+					List<GameItem> games = InstalledGameScanner.ScanInstalledGames();
+					games.AddRange(GameSourceOne.GetUbisoftInstalledGameLocationsOnDisk());
+					return games;
+				});
+				lock (syncRoot)
+				{
+					KnownGames.Clear();
+					KnownGames.AddRange(found);
+				}
+			}
+			catch (Exception ex)
+			{
+				SessionState.LogError(ex.Message);
+			}
+			await Task.Delay(pollInterval);
 		}
 	}
 }

@@ -1053,9 +1053,7 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
         System.Windows.Application.Current.Dispatcher.Invoke(() => { LastErrorMessage = "Creating savegame backup."; });
 
         var now         = DateTime.Now;
-        // The name uses local date and time parts without zero padding, joined by a table string,
-        // so the hour 9 is written as "9".
-        var filename    = $"{now.Year}_{now.Month}_{now.Day}{ResourceStringTable.GetString(105024618)}{now.Hour}_{now.Minute}_{now.Second}.zip";
+        var filename    = GetBackupFileName(now);
         var backupPath  = Path.Combine(pmz, filename);
 
         try
@@ -1082,48 +1080,7 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
                                                                      }
                                                                  });
 
-            // Removes the oldest zips by last write time until no more than
-            // KeepLastAmountOfSavegameBackups remain; the first delete failure is logged and ends
-            // this pass.
-            var fileInfos = new DirectoryInfo(pmz).GetFiles("*.zip").OrderBy(p => p.LastWriteTimeUtc).ToList();
-
-            var amountSavegames = fileInfos.Count;
-
-            while (amountSavegames > UserSettings.AppSettings.KeepLastAmountOfSavegameBackups)
-            {
-                try
-                {
-                    File.Delete(fileInfos[0].FullName);
-                    fileInfos.RemoveAt(0);
-                    amountSavegames = fileInfos.Count;
-                }
-                catch (Exception e2)
-                {
-                    SessionState.LogInfo("Could not delete " + (pna ?? pmn.ToString()) + "backup file. " + e2.Message);
-                    break;
-                }
-            }
-
-            // Re-lists the folder on each pass and deletes the oldest zip while the total size is
-            // at or above the limit. For example, 120 MB against a 100 MB limit deletes the oldest
-            // until the total falls below 100. A limit of 0 removes every zip, including the new
-            // one.
-            while (true)
-            {
-                fileInfos = new DirectoryInfo(pmz).GetFiles("*.zip").OrderBy(p => p.LastWriteTimeUtc).ToList();
-
-                if (fileInfos.Count <= 0)
-                {
-                    break;
-                }
-
-                if (!(CalculateHasGreattSizeOfFolder(fileInfos.Sum(p => p.Length)) >= UserSettings.AppSettings.MaxMbOfSavegameBackupsPerGame))
-                {
-                    break;
-                }
-
-                File.Delete(fileInfos[0].FullName);
-            }
+            PruneBackups(pmz, pna ?? pmn.ToString(), UserSettings.AppSettings.KeepLastAmountOfSavegameBackups, UserSettings.AppSettings.MaxMbOfSavegameBackupsPerGame);
         }
         catch (Exception ex)
         {
@@ -1133,6 +1090,66 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
 
         // This status is set after both success and failure.
         System.Windows.Application.Current.Dispatcher.Invoke(() => { LastErrorMessage = "Savegame protected."; });
+    }
+
+    /// <summary>
+    /// The name uses local date and time parts without zero padding, joined by a table string,
+    /// so the hour 9 is written as "9".
+    /// </summary>
+    internal static string GetBackupFileName(DateTime now)
+    {
+        return $"{now.Year}_{now.Month}_{now.Day}{ResourceStringTable.GetString(105024618)}{now.Hour}_{now.Minute}_{now.Second}.zip";
+    }
+
+    /// <summary>
+    /// Prunes one game's backup folder by count and then by total size (the settings
+    /// KeepLastAmountOfSavegameBackups and MaxMbOfSavegameBackupsPerGame); gameName is only for
+    /// the log.
+    /// </summary>
+    internal static void PruneBackups(string backupFolder, string gameName, int keepLastAmount, int maxMb)
+    {
+        // Removes the oldest zips by last write time until no more than
+        // keepLastAmount remain; the first delete failure is logged and ends
+        // this pass.
+        var fileInfos = new DirectoryInfo(backupFolder).GetFiles("*.zip").OrderBy(p => p.LastWriteTimeUtc).ToList();
+
+        var amountSavegames = fileInfos.Count;
+
+        while (amountSavegames > keepLastAmount)
+        {
+            try
+            {
+                File.Delete(fileInfos[0].FullName);
+                fileInfos.RemoveAt(0);
+                amountSavegames = fileInfos.Count;
+            }
+            catch (Exception e2)
+            {
+                SessionState.LogInfo("Could not delete " + gameName + "backup file. " + e2.Message);
+                break;
+            }
+        }
+
+        // Re-lists the folder on each pass and deletes the oldest zip while the total size is
+        // at or above the limit. For example, 120 MB against a 100 MB limit deletes the oldest
+        // until the total falls below 100. A limit of 0 removes every zip, including the new
+        // one.
+        while (true)
+        {
+            fileInfos = new DirectoryInfo(backupFolder).GetFiles("*.zip").OrderBy(p => p.LastWriteTimeUtc).ToList();
+
+            if (fileInfos.Count <= 0)
+            {
+                break;
+            }
+
+            if (!(CalculateHasGreattSizeOfFolder(fileInfos.Sum(p => p.Length)) >= maxMb))
+            {
+                break;
+            }
+
+            File.Delete(fileInfos[0].FullName);
+        }
     }
 
     /// <summary>
