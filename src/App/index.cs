@@ -1,7 +1,7 @@
 /*
  * Captures a key combination typed into a text box and stores it as a KeyGesture on the
  * HotkeyPromptArgs data context. Enter confirms and Escape cancels through that object's commands.
- * OverlayPanel stacks every child over the same full area. CornerClipConverter builds a rounded
+ * CornerClipConverter builds a rounded
  * clip rectangle from a bound width, height and corner radius. CheckableValueItem mirrors a value
  * at a process memory address as a checked or unchecked state: Commit reads memory and updates the
  * item on the UI dispatcher, while setting Value writes back to memory unless the item is
@@ -18,47 +18,6 @@ using System.Text.Json.Serialization;
 
 namespace App
 {
-	public sealed class OverlayPanel : Panel
-	{
-		/// <summary>
-		/// The desired size is the largest width and largest height over all children. Children of
-		/// 100x20 and 40x60 give 100x60.
-		/// </summary>
-		protected override Size MeasureOverride(Size availableSize)
-		{
-			Size result = default(Size);
-			foreach (UIElement item in InternalChildren)
-			{
-				UIElement uIElement = item;
-				if (uIElement == null)
-				{
-					continue;
-				}
-				uIElement.Measure(availableSize);
-				result.Width = Math.Max(result.Width, uIElement.DesiredSize.Width);
-				result.Height = Math.Max(result.Height, uIElement.DesiredSize.Height);
-			}
-			return result;
-		}
-
-		protected override Size ArrangeOverride(Size finalSize)
-		{
-			foreach (UIElement item in InternalChildren)
-			{
-				UIElement uIElement = item;
-				if (uIElement == null)
-				{
-					continue;
-				}
-				// Every child gets the whole final rectangle, so children overlap, and later
-				// children in the collection draw over earlier ones.
-				Rect finalRect = new Rect(finalSize);
-				uIElement.Arrange(finalRect);
-			}
-			return finalSize;
-		}
-	}
-
 	public sealed class CheckableValueItem : ValueEditor
 	{
 		public int Ordinal;
