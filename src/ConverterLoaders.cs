@@ -3,7 +3,8 @@
  * for it. CreateConverter returns a function that parses text with the invariant culture.
  * CreateValidator returns a function that gives an empty string for valid text and a resource
  * message otherwise. Each delegate is bound to its own holder object, which carries the converter.
- * TryGetValueAsync shows a message in a ConfirmDialog and completes with the button pressed.
+ * TryGetValueAsync shows a message in a ConfirmDialog and completes with the button pressed;
+ * TryGetGuidValueAsync does so only until the user has let it go on once (UserSettings.IgnoredMessages).
  */
 using System;
 using System.ComponentModel;
@@ -20,6 +21,26 @@ public static class ConverterLoaders
     public static Task<DialogChoice?> TryGetValueAsync(string message, DialogChoice buttons, object owner)
     {
         return Application.Current.Dispatcher.Invoke(() => ShowAsync(new App.ConfirmDialog(message, buttons), owner));
+    }
+
+    /// <summary>
+    /// The "don't show again" form of TryGetValueAsync: a message whose id is in the user's
+    /// IgnoredMessages is not shown and completes with null at once (callers go on). Answering Ok or
+    /// Yes puts the id there and saves the settings; No, Cancel or closing it shows it again next time.
+    /// </summary>
+    public static async Task<DialogChoice?> TryGetGuidValueAsync(Guid? id, string message, DialogChoice buttons, object owner)
+    {
+        if (id.HasValue && App.UserSettings.AppSettings.IgnoredMessages.Contains(id.Value))
+        {
+            return null;
+        }
+        DialogChoice? choice = await TryGetValueAsync(message, buttons, owner);
+        if (id.HasValue && (choice == DialogChoice.Ok || choice == DialogChoice.Yes))
+        {
+            App.UserSettings.AppSettings.IgnoredMessages.Add(id.Value);
+            App.UserSettings.SaveSettings();
+        }
+        return choice;
     }
 
     private static Task<DialogChoice?> ShowAsync(IDialog<DialogChoice> dialog, object owner)
