@@ -50,6 +50,15 @@ namespace App
             CurrentView = view;
         }
 
+        /// <summary>Downloads the key for playing offline; when none comes, the user is told so.</summary>
+        public async void DownloadOfflineKey()
+        {
+            if (!await LicenseServer.DownloadOfflineKeyAsync())
+            {
+                await ConverterLoaders.TryGetValueAsync("The offline key could not be downloaded.", DialogChoice.Ok, null);
+            }
+        }
+
         private static object CreatePage(AppPage page)
         {
             return page switch
