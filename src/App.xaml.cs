@@ -1,5 +1,5 @@
 /*
- * The program's start: loads the user's settings, starts the usage clock, shows the main window with its view model, and
+ * The program's start: loads the user's settings, starts the usage clock, shows the login, then the main window with its view model, and
  * records the usage time and saves the settings at exit.
  */
 using System;
@@ -18,6 +18,12 @@ namespace App
             ProgressTracker.SyncProgressAsync();
             FileAssociation.RegisterFileAssociation();
             MainWindow = new MainWindow { DataContext = new ShellViewModel() };
+            // The login comes before the main window is shown; the program ends when it is not accepted.
+            if (new LoginWindow().ShowDialog() != true)
+            {
+                Shutdown();
+                return;
+            }
             MainWindow.Show();
         }
 
