@@ -12,6 +12,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Media.Imaging;
 
 public sealed partial class TrainerDialogViewModel : ViewModelBase
@@ -344,6 +346,22 @@ public sealed partial class TrainerDialogViewModel : ViewModelBase
         viewModel.GameTitle = GameTitle;
     }
 
+    /// <summary>Opens the request dialog for this game, to ask for a trainer on another store.</summary>
+    private void RequestNewPlatform(object parameter)
+    {
+        var request = new RequestDialogViewModel();
+        SetDialogGameTitle(request);
+        GameLauncher.ShowView(request, string.Empty);
+    }
+
+    /// <summary>Opens the request dialog for this game, to ask for an updated trainer.</summary>
+    private void RequestTrainerUpdate(object parameter)
+    {
+        var request = new RequestDialogViewModel();
+        SetDialogGameTitle(request);
+        GameLauncher.ShowView(request, string.Empty);
+    }
+
     /// <summary>
     /// This method is async void, so callers cannot await it; when the load returns null the
     /// default icon stays.
@@ -358,5 +376,34 @@ public sealed partial class TrainerDialogViewModel : ViewModelBase
             // Raised by hand because the GameCover setter raises no notification.
             OnPropertyChanged(ResourceStringTable.GetString(105038874));
         }
+    }
+}
+
+/// <summary>
+/// The more-options popup: the game's name and how often its trainer was used, a button that opens
+/// the game's page on the website, where more options are requested, and one that closes the popup.
+/// </summary>
+public sealed class WebModelPopularityViewModel : Border
+{
+    public WebModelPopularityViewModel(GameTitle game)
+    {
+        var open = new Button { Content = game.Name };
+        open.Click += (_, _) =>
+        {
+            try
+            {
+                Process.Start(new ProcessStartInfo(ResourceStringTable.GetString(104996318) + game.Titleid.ToString()) { UseShellExecute = true });
+            }
+            catch (System.Exception e)
+            {
+                ErrorReporter.Report(e.Message, string.Empty);
+            }
+        };
+        var panel = new StackPanel();
+        panel.Children.Add(new TextBlock { Text = game.Name });
+        panel.Children.Add(new TextBlock { Text = game.TotalHits.ToString() });
+        panel.Children.Add(open);
+        panel.Children.Add(new Button { Content = "\u2715", Command = ApplicationCommands.Close });
+        Child = panel;
     }
 }
