@@ -483,7 +483,7 @@ public sealed partial class TrainerViewModel
 		TrainerIsActivating = false;
 		if (TrainerIsActivated && mode == 0)
 		{
-			EventNotifier.ngc(EventNotifier.NativeHandle.TrainerActivated, false);
+			EventNotifier.SystemNotification(EventNotifier.NativeHandle.TrainerActivated, false);
 		}
 	}
 

@@ -1,6 +1,7 @@
 /*
- * Stand-in for the program's trainer server: the trainer list of a game title and the latest board
- * posts about it. No server can be reached here, so both answer nothing found.
+ * Stand-in for the program's trainer server: the trainer list of a game title, the latest board
+ * posts about it, a trainer's offline file and the offline key. No server can be reached here, so
+ * each answers nothing found; without a key nothing runs offline.
  */
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -12,4 +13,10 @@ internal static class TrainerServer
 
     /// <summary>The latest board posts about a title; none here.</summary>
     public static Task<List<ForumTopic>> GetLatestBoardPostsAsync(int titleId) => Task.FromResult(new List<ForumTopic>());
+
+    /// <summary>A trainer's offline file; none here.</summary>
+    public static Task<byte[]> DownloadOfflineTrainerAsync(int trainerId) => Task.FromResult<byte[]>(null);
+
+    /// <summary>The key for running trainers offline; none here.</summary>
+    public static Task<byte[]> DownloadOfflineKeyAsync() => Task.FromResult<byte[]>(null);
 }
