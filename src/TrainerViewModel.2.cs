@@ -369,17 +369,12 @@ public sealed partial class TrainerViewModel
 	public RelayCommand ResetHotkeysCommand => new(ConfirmResetHotkeys, null);
 
 	/// <summary>
-	/// Makes the profile's trainer at index the selected one. With several trainers the choice is
-	/// remembered for the profile's seed, so the next start picks the same store's trainer.
+	/// Makes the profile's trainer at index the selected one; the first load also starts the key
+	/// watch and the timers.
 	/// </summary>
 	public void LoadTrainerAt(int index)
 	{
 		Trainer = Context.Trainers[index];
-		if (Context.Trainers.Count > 1 && Trainer.Distributions.Length > 0)
-		{
-			UserSettings.AppSettings.TrainerListDistributionChoice[Context.Seed] = Trainer.Distributions[0];
-		}
-
 		HasSpecialInstructions = !string.IsNullOrEmpty(options?.Instructions);
 		OnPropertyChanged(nameof(Trainer));
 		OnPropertyChanged(nameof(TrainerIsFavorite));
@@ -443,7 +438,15 @@ public sealed partial class TrainerViewModel
 		IsBusy = false;
 		if (game == null) return;
 
-		processHandle = game.Handle;
+		try
+		{
+			processHandle = game.Handle;
+		}
+		catch (Win32Exception ex)
+		{
+			// A game that runs elevated refuses the handle; the trainer then stays inactive.
+			Logger.LogWarning(ex.Message);
+		}
 		gameWindowHandle = game.MainWindowHandle;
 		if (!isHookInstalled)
 		{
