@@ -8,12 +8,10 @@
  */
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Text.Json;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Windows;
@@ -420,8 +418,9 @@ public sealed partial class TrainerViewModel
 	}
 
 	/// <summary>
-	/// Waits until a process named by one of the trainer's tags runs, then keeps its handle and main
-	/// window, and watches which window is in front. Ends early when the view model shuts down.
+	/// Waits until a process named by one of the trainer's tags runs, then attaches the process
+	/// analyzer to it, keeps its handle and main window, and watches which window is in front. Ends
+	/// early when the view model shuts down.
 	/// </summary>
 	private async Task AttachGameAsync()
 	{
@@ -438,6 +437,7 @@ public sealed partial class TrainerViewModel
 		IsBusy = false;
 		if (game == null) return;
 
+		ProcessAnalyzer.Instance.Attach(game);
 		try
 		{
 			processHandle = game.Handle;
@@ -619,120 +619,6 @@ public sealed partial class TrainerViewModel
 		foreach (ToggleItem cheat in Trainer.Cheats)
 		{
 			cheat.Hotkey = cheat.DefaultHotkey;
-		}
-	}
-}
-
-/// <summary>
-/// The trainers of one game title: one per catalogue entry, each for its stores. Seed is the title
-/// id, under which the user's store choice is saved.
-/// </summary>
-public sealed class TrainerProfile
-{
-	private readonly List<GameInfo> entries;
-
-	public TrainerProfile(int seed, List<GameInfo> entries)
-	{
-		Seed = seed;
-		this.entries = entries;
-	}
-
-	public int Seed { get; }
-
-	public List<TrainerViewModel2> Trainers { get; } = new();
-
-	/// <summary>Builds the trainers once; later calls keep them.</summary>
-	public void BuildTrainers()
-	{
-		if (Trainers.Count > 0) return;
-		foreach (GameInfo entry in entries)
-		{
-			Trainers.Add(new TrainerViewModel2(entry));
-		}
-	}
-
-	/// <summary>The stores a catalogue entry's dist* flags name.</summary>
-	internal static DistributionPlatform[] GetDistributions(GameInfo game)
-	{
-		var platforms = new List<DistributionPlatform>();
-		if (game.DistSteam == true) platforms.Add(DistributionPlatform.Steam);
-		if (game.DistGog == true) platforms.Add(DistributionPlatform.Gog);
-		if (game.DistOrigin == true) platforms.Add(DistributionPlatform.EAPlay);
-		if (game.DistUplay == true) platforms.Add(DistributionPlatform.UbisoftConnect);
-		if (game.DistUplayPlus == true) platforms.Add(DistributionPlatform.UbisoftPlus);
-		if (game.DistGamepass == true) platforms.Add(DistributionPlatform.XboxGamePass);
-		if (game.DistEpic > 0) platforms.Add(DistributionPlatform.Epic);
-		if (game.DistRockstar == true) platforms.Add(DistributionPlatform.RockstarLauncher);
-		if (game.DistBethesda == true) platforms.Add(DistributionPlatform.Bethesda);
-		if (game.DistWindows == true) platforms.Add(DistributionPlatform.WindowsStore);
-		if (game.DistOculus == true) platforms.Add(DistributionPlatform.Oculus);
-		return platforms.ToArray();
-	}
-}
-
-/// <summary>
-/// One trainer: a catalogue entry and the script entries of its trainer file, a JSON list of
-/// ConfigData in the trainers folder under the entry's AioFileName. The first entry holds the
-/// launch script; each entry is shown as a cheat.
-/// </summary>
-public sealed class TrainerViewModel2
-{
-	private readonly GameInfo game;
-	private readonly string[] tags;
-
-	public ConfigData primaryEntry;
-	public ConfigData secondaryEntry;
-	public bool hasPendingChanges;
-
-	public TrainerViewModel2(GameInfo game)
-	{
-		this.game = game;
-		Distributions = TrainerProfile.GetDistributions(game);
-		tags = (game.VersionFileName ?? string.Empty).Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
-		List<ConfigData> entries = ReadEntries(game.AioFileName);
-		primaryEntry = entries.FirstOrDefault();
-		foreach (ConfigData entry in entries)
-		{
-			Cheats.Add(new ToggleItem { Name = entry.Description, IsActive = entry.IsEnabled, IsVisible = !entry.IsHidden, IsAvailable = !entry.IsLocked });
-		}
-	}
-
-	public string Name => game.Title;
-
-	public DistributionPlatform[] Distributions { get; }
-
-	public ObservableCollection<ToggleItem> Cheats { get; } = new();
-
-	public ObservableCollection<FormField> EditorItems { get; } = new();
-
-	/// <summary>The trainer's id.</summary>
-	public int GetSeed() => game.ID;
-
-	/// <summary>The game title's id.</summary>
-	public int GetGameId() => game.TitleID;
-
-	/// <summary>The executable names of the game's processes.</summary>
-	public string[] GetTags() => tags;
-
-	/// <summary>A trainer that runs outside the trainer manager, watched by its own key session.</summary>
-	public bool IsHidden() => game.TmException == true;
-
-	/// <summary>A trainer without listed options.</summary>
-	public bool IsCompact() => (game.OptionCount ?? 0) == 0;
-
-	private static List<ConfigData> ReadEntries(string fileName)
-	{
-		if (string.IsNullOrEmpty(fileName)) return new List<ConfigData>();
-		string path = Path.Combine(SessionState.TertiaryEntry.GetPath(), fileName);
-		if (!File.Exists(path)) return new List<ConfigData>();
-		try
-		{
-			return JsonSerializer.Deserialize<List<ConfigData>>(File.ReadAllText(path)) ?? new List<ConfigData>();
-		}
-		catch (JsonException ex)
-		{
-			Logger.LogWarning(ex.Message);
-			return new List<ConfigData>();
 		}
 	}
 }
