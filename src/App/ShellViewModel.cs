@@ -2,6 +2,8 @@
  * The main window's view model: the selected page and the page history.
  */
 using System.Collections.Generic;
+using System.Windows.Controls;
+using System.Windows.Navigation;
 
 namespace App
 {
@@ -63,6 +65,8 @@ namespace App
         {
             return page switch
             {
+                // A page is shown in a frame of its own.
+                AppPage.Requests => new Frame { Content = new BrowserPage(), NavigationUIVisibility = NavigationUIVisibility.Hidden },
                 _ => null,
             };
         }
