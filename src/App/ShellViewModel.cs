@@ -2,6 +2,8 @@
  * The main window's view model: the selected page and the page history.
  */
 using System.Collections.Generic;
+using System.Windows.Controls;
+using System.Windows.Navigation;
 
 namespace App
 {
@@ -50,10 +52,21 @@ namespace App
             CurrentView = view;
         }
 
+        /// <summary>Downloads the key for playing offline; when none comes, the user is told so.</summary>
+        public async void DownloadOfflineKey()
+        {
+            if (!await LicenseServer.DownloadOfflineKeyAsync())
+            {
+                await ConverterLoaders.TryGetValueAsync("The offline key could not be downloaded.", DialogChoice.Ok, null);
+            }
+        }
+
         private static object CreatePage(AppPage page)
         {
             return page switch
             {
+                // A page is shown in a frame of its own.
+                AppPage.Requests => new Frame { Content = new BrowserPage(), NavigationUIVisibility = NavigationUIVisibility.Hidden },
                 _ => null,
             };
         }
