@@ -1,7 +1,7 @@
 /*
  * Stand-in for the program's trainer server: the trainer list of a game title, the latest board
- * posts about it, a trainer's offline file and the offline key. No server can be reached here, so
- * each answers nothing found; without a key nothing runs offline.
+ * posts about it and a trainer's offline file. No server can be reached here, so each answers
+ * nothing found.
  */
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -16,7 +16,4 @@ internal static class TrainerServer
 
     /// <summary>A trainer's offline file; none here.</summary>
     public static Task<byte[]> DownloadOfflineTrainerAsync(int trainerId) => Task.FromResult<byte[]>(null);
-
-    /// <summary>The key for running trainers offline; none here.</summary>
-    public static Task<byte[]> DownloadOfflineKeyAsync() => Task.FromResult<byte[]>(null);
 }

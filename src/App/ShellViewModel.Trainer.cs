@@ -1,6 +1,6 @@
 /*
- * The main view model's trainer-file part: showing a trainer file in its folder, and the offline
- * downloads (a trainer's offline file, the offline key), which go to the trainer server.
+ * The main view model's trainer-file part: showing a trainer file in its folder, and downloading a
+ * trainer's offline file from the trainer server.
  */
 using System.Diagnostics;
 using System.IO;
@@ -34,19 +34,6 @@ namespace App
             await File.WriteAllBytesAsync(Path.Combine(directory, trainerId + "_" + titleId + ResourceStringTable.GetString(105019128)), file);
             UserSettings.AppSettings.OfflineTrainersIndex[trainerId.ToString()] = title;
             UserSettings.SaveSettings();
-        }
-
-        /// <summary>Downloads the key that lets trainers run offline; a failed download is reported.</summary>
-        public async void DownloadOfflineKey()
-        {
-            byte[] key = await TrainerServer.DownloadOfflineKeyAsync();
-            if (key == null)
-            {
-                ErrorReporter.ShowError("The offline key could not be downloaded.", string.Empty);
-                return;
-            }
-            Directory.CreateDirectory(SessionState.TertiaryEntry.GetPath());
-            await File.WriteAllBytesAsync(Path.Combine(SessionState.TertiaryEntry.GetPath(), "offline.key"), key);
         }
     }
 }
