@@ -5,7 +5,7 @@
  * sent on to the server through the encrypted-call dispatcher, in the form the id 7 handler uses:
  * id, value, achieved.
  */
-internal sealed class AchievementProgress : ViewModelBase
+public sealed class AchievementProgress : ViewModelBase
 {
     private readonly int id;
     private readonly string name;

@@ -17,6 +17,8 @@ namespace App
             // Loads the saved achievement progress; the achievement handlers wait for it.
             ProgressTracker.SyncProgressAsync();
             FileAssociation.RegisterFileAssociation();
+            // Lists the trainer files on disk and keeps the list in step with them.
+            TrainerWatcher.StartScanAsync();
             MainWindow = new MainWindow { DataContext = new ShellViewModel() };
             // The login comes before the main window is shown; the program ends when it is not accepted.
             if (new LoginWindow().ShowDialog() != true)

@@ -284,15 +284,38 @@ public sealed partial class ProfileViewModel : ViewModelBase, IDialog<bool>
     }
 
     /// <summary>
-    /// Shows the view model as a dialog over the main window; completes when the dialog is closed,
-    /// through its CloseAction or the Close command.
+    /// The hotkey is typed into a KeyCaptureBorder; Result is the typed gesture, or null when the
+    /// dialog was cancelled.
     /// </summary>
-    private static Task ShowSelectionDialogAsync<T>(IDialog<T> viewModel)
+    private static async Task ShowSelectionDialogAsync(HotkeySelectionOptionsViewModel viewModel)
+    {
+        var prompt = new HotkeyPromptArgs(viewModel.BackupResult);
+        await ShowDialogAsync(prompt, new KeyCaptureBorder { DataContext = prompt });
+        viewModel.Result = prompt.Result;
+    }
+
+    /// <summary>The controller button is picked from a list; picking one closes the dialog.</summary>
+    private static Task ShowSelectionDialogAsync(KeyBindingViewModel viewModel)
+    {
+        var buttons = new System.Windows.Controls.ComboBox { ItemsSource = Enum.GetValues<ControllerButton>(), SelectedItem = viewModel.Result };
+        buttons.SelectionChanged += (_, _) =>
+        {
+            viewModel.Result = (ControllerButton)buttons.SelectedItem;
+            viewModel.CloseAction?.Invoke();
+        };
+        return ShowDialogAsync(viewModel, buttons);
+    }
+
+    /// <summary>
+    /// Shows the view as a dialog over the main window; completes when the dialog is closed,
+    /// through the model's CloseAction or the Close command.
+    /// </summary>
+    private static Task ShowDialogAsync<T>(IDialog<T> model, object view)
     {
         var closed = new TaskCompletionSource();
         GameLauncher? dialog = null;
-        viewModel.CloseAction = () => dialog?.Close();
-        dialog = GameLauncher.ShowView(viewModel, string.Empty);
+        model.CloseAction = () => dialog?.Close();
+        dialog = GameLauncher.ShowView(view, string.Empty);
         dialog.Unloaded += (_, _) => closed.TrySetResult();
         return closed.Task;
     }

@@ -21,6 +21,9 @@ namespace App
         private AppPage selectedPage;
         private object currentView;
 
+        /// <summary>The link to the mobile companion app.</summary>
+        public MobileVM2 MobileVM2 { get; } = new MobileVM2();
+
         public AppPage SelectedPage
         {
             get => selectedPage;
@@ -42,6 +45,9 @@ namespace App
                 OnPropertyChanged();
             }
         }
+
+        /// <summary>Shows the settings page.</summary>
+        public RelayCommand ShowSettingsDialogCommand => new RelayCommand(_ => Navigate(new SettingsView()), null);
 
         public RelayCommand NavigateBackCommand => new RelayCommand(_ => CurrentView = history.Pop(), _ => history.Count > 0);
 

@@ -5,6 +5,7 @@
  * trainers. Also called AppPaths in parts of the program.
  */
 using System;
+using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.IO;
 using System.Windows;
@@ -27,6 +28,11 @@ namespace App
 
         /// <summary>Text handed over on the command line, shown or sent on later.</summary>
         public static string Message { get; set; }
+
+        private static readonly ObservableCollection<OfflineTrainer> groups = new ObservableCollection<OfflineTrainer>();
+
+        /// <summary>The trainer files found on disk, kept in step by TrainerWatcher.</summary>
+        public static ObservableCollection<OfflineTrainer> GetGroups() => groups;
 
         /// <summary>The session log file: in the program's folder when portable, else in the user's data folder.</summary>
         public static string LogPath => Path.Combine(IsBusy ? AppDirectory : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Aurora"), "session.log");
