@@ -2,6 +2,8 @@
  * The main window's view model: the selected page and the page history.
  */
 using System.Collections.Generic;
+using System.Windows.Controls;
+using System.Windows.Navigation;
 
 namespace App
 {
@@ -18,6 +20,9 @@ namespace App
         private readonly Stack<object> history = new Stack<object>();
         private AppPage selectedPage;
         private object currentView;
+
+        /// <summary>The link to the mobile companion app.</summary>
+        public MobileVM2 MobileVM2 { get; } = new MobileVM2();
 
         public AppPage SelectedPage
         {
@@ -41,6 +46,9 @@ namespace App
             }
         }
 
+        /// <summary>Shows the settings page.</summary>
+        public RelayCommand ShowSettingsDialogCommand => new RelayCommand(_ => Navigate(new SettingsView()), null);
+
         public RelayCommand NavigateBackCommand => new RelayCommand(_ => CurrentView = history.Pop(), _ => history.Count > 0);
 
         /// <summary>Shows view over the dashboard; the view shown before it is kept for going back.</summary>
@@ -63,6 +71,8 @@ namespace App
         {
             return page switch
             {
+                // A page is shown in a frame of its own.
+                AppPage.Requests => new Frame { Content = new BrowserPage(), NavigationUIVisibility = NavigationUIVisibility.Hidden },
                 _ => null,
             };
         }
