@@ -2,12 +2,14 @@
  * The state of the running program that every area shares: where it runs from, whether it runs
  * portable (IsBusy: its data then lives beside the executable), the message handed over on the
  * command line, the session log and a restart; the placeholder images and the folder of downloaded
- * trainers. Also called AppPaths in parts of the program.
+ * trainers; the catalogue of game titles and the dashboard's data. Also called AppPaths in parts
+ * of the program.
  */
 using System;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.IO;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
@@ -75,6 +77,43 @@ namespace App
             var image = BitmapSource.Create(16, 16, 96, 96, PixelFormats.Bgra32, null, pixels, 16 * 4);
             image.Freeze();
             return image;
+        }
+
+        /// <summary>The catalogue's game titles; RefreshGamesAsync fills it from the server.</summary>
+        public static ObservableCollection<GameTitle> AllGamesList { get; } = new ObservableCollection<GameTitle>();
+
+        /// <summary>
+        /// Replaces AllGamesList with the server's title list. When the server gives no list the
+        /// titles held so far stay; reportFailure then tells the user.
+        /// </summary>
+        public static async Task RefreshGamesAsync(bool reportFailure)
+        {
+            TitleListResponse response = await CatalogServer.GetTitlesAsync();
+            if (response?.Titles == null)
+            {
+                LogError("The game list could not be loaded.");
+                if (reportFailure)
+                    ErrorReporter.ShowError("The game list could not be loaded.", string.Empty);
+                return;
+            }
+            AllGamesList.Clear();
+            foreach (GameTitle title in response.Titles)
+                AllGamesList.Add(title);
+        }
+
+        /// <summary>
+        /// The dashboard's data from the server, with whether its latest trainers come oldest
+        /// first; null when the server gives nothing.
+        /// </summary>
+        public static async Task<(DashboardData, bool)?> FetchTrainerAsync()
+        {
+            DashboardData data = await CatalogServer.GetDashboardAsync();
+            if (data == null)
+            {
+                LogError("The dashboard could not be loaded.");
+                return null;
+            }
+            return (data, CatalogServer.LatestTrainersOldestFirst);
         }
 
         /// <summary>True when another program holds the file open so that it cannot be opened alone.</summary>

@@ -1,0 +1,47 @@
+using App.Controls;
+using Xunit;
+
+public class CatalogTests
+{
+    [Fact]
+    public void TitleAgeCountsDaysThenWholeYears()
+    {
+        var tenDays = new GameTitle { AddedDate = DateTime.Now.AddDays(-10) };
+        Assert.Equal("10" + ResourceStringTable.GetString(105038890), tenDays.LastAddedString);
+
+        var future = new GameTitle { AddedDate = DateTime.Now.AddDays(5) };
+        Assert.Equal(ResourceStringTable.GetString(105038902), future.LastAddedString);
+
+        var old = new GameTitle { AddedDate = DateTime.Now.AddDays(-400) };
+        Assert.Equal(ResourceStringTable.GetString(105038914) + "1" + ResourceStringTable.GetString(105038922), old.LastAddedString);
+    }
+
+    [Fact]
+    public void TitlePlatformsFollowTheFixedOrder()
+    {
+        var title = new GameTitle { DistGog = true, DistSteam = true, DistEpic = 0, DistOculus = true };
+        Assert.Equal(new[] { DistributionPlatform.Steam, DistributionPlatform.Gog, DistributionPlatform.Oculus }, title.Distributions);
+    }
+
+    [Fact]
+    public void SearchKeepsTitlesHoldingEveryWordAndFlagsALoneInactiveMatch()
+    {
+        App.SessionState.AllGamesList.Add(new GameTitle { Name = "Dark Souls III", ActiveStatus = 1 });
+        App.SessionState.AllGamesList.Add(new GameTitle { Name = "Dark Sector", ActiveStatus = 0 });
+        var search = new GameSearchViewModel { GameName = "dark" };
+        Assert.Equal(2, search.AllGamesList.Count);
+        search.GameName = "sector DARK";
+        Assert.Equal("Dark Sector", Assert.Single(search.AllGamesList).Name);
+        Assert.True(search.GameIsNotSupported);
+        search.GameName = "souls  dark";
+        Assert.False(search.GameIsNotSupported);
+    }
+
+    [Fact]
+    public void ExecutableNameCheck()
+    {
+        // Only accepted names: a rejected name reads its message from the resources, which need WPF.
+        Assert.False(new GameSearchViewModel { GameName = "my game.exe" }.HasError);
+        Assert.False(new GameSearchViewModel { GameName = "Game_x64-Shipping.bin" }.HasError);
+    }
+}
