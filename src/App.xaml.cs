@@ -27,6 +27,9 @@ namespace App
                 return;
             }
             MainWindow.Show();
+            // Scans the installed games while the setting is on.
+            PollingCache.StartPolling();
+            CommandLineRunner.RunCommandAsync(string.Join(" ", e.Args));
         }
 
         protected override void OnExit(ExitEventArgs e)

@@ -441,6 +441,11 @@ public sealed partial class TrainerViewModel
 		try
 		{
 			processHandle = game.Handle;
+			// With savegame protection on, the game's saves are backed up while it runs.
+			if (UserSettings.AppSettings.EnableSavegameProtection)
+			{
+				Savegame.StartBackupForGame(Trainer.GetGameId(), null, Path.GetDirectoryName(game.MainModule.FileName));
+			}
 		}
 		catch (Win32Exception ex)
 		{

@@ -310,6 +310,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
     private void ResetTrainerState()
     {
         ProcessAnalyzer.Instance.DisposeComponents();
+        Savegame.StopBackup();
         if (restoreLorOnExit)
         {
             // When restoreLorOnExit is set, the secondary entry is copied back into the primary

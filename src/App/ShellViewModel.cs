@@ -2,8 +2,6 @@
  * The main window's view model: the selected page and the page history.
  */
 using System.Collections.Generic;
-using System.Windows.Controls;
-using System.Windows.Navigation;
 
 namespace App
 {
@@ -71,8 +69,7 @@ namespace App
         {
             return page switch
             {
-                // A page is shown in a frame of its own.
-                AppPage.Requests => new Frame { Content = new BrowserPage(), NavigationUIVisibility = NavigationUIVisibility.Hidden },
+                AppPage.Requests => new BrowserPage(),
                 _ => null,
             };
         }

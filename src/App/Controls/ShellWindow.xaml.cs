@@ -2,7 +2,12 @@
  * The shell's content: the dashboard, the loading indicator, the page host, and the grid in which
  * GameLauncher shows its dialogs.
  */
+using System;
+using System.Globalization;
+using System.Runtime.CompilerServices;
 using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Navigation;
 
 namespace App.Controls
 {
@@ -11,6 +16,25 @@ namespace App.Controls
         public ShellWindow()
         {
             InitializeComponent();
+        }
+    }
+
+    /// <summary>
+    /// Hosts a Page in a frame of its own, since only a window or a frame can hold a Page; each page
+    /// keeps its one frame, so going back to it shows it again.
+    /// </summary>
+    public sealed class PageInFrameConverter : IValueConverter
+    {
+        private static readonly ConditionalWeakTable<Page, Frame> frames = new ConditionalWeakTable<Page, Frame>();
+
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is Page page ? frames.GetValue(page, p => new Frame { Content = p, NavigationUIVisibility = NavigationUIVisibility.Hidden }) : value;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
         }
     }
 }
