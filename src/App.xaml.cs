@@ -1,5 +1,5 @@
 /*
- * The program's start: loads the user's settings, starts the usage clock, shows the login, then the main window with its view model, and
+ * The program's start: loads the user's settings, starts the usage clock, shows the login, then the main window with its view model, starts the process watcher, and
  * records the usage time and saves the settings at exit.
  */
 using System;
@@ -29,12 +29,18 @@ namespace App
             MainWindow.Show();
             // Scans the installed games while the setting is on.
             PollingCache.StartPolling();
+            // Offers the trainer of a game a launcher starts, while the setting is on.
+            if (UserSettings.AppSettings.UseProcessWatcher)
+            {
+                ProcessMonitor2.Start2();
+            }
             CommandLineRunner.RunCommandAsync(string.Join(" ", e.Args));
         }
 
         protected override void OnExit(ExitEventArgs e)
         {
             UsageStatistics.RecordUsage();
+            ProcessMonitor2.Stop();
             UserSettings.SaveSettings();
             // Ends the achievement handlers still waiting for the progress sync.
             ProgressTracker.Cancellation.Cancel();
