@@ -24,6 +24,9 @@ public sealed class AchievementProgress : ViewModelBase
 
     public int ID => id;
 
+    /// <summary>The title from the string table, as the constructor's name.</summary>
+    public string Title => name;
+
     public int CurrentValue
     {
         get => currentValue;
