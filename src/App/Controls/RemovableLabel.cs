@@ -18,7 +18,7 @@ namespace App.Controls
         {
             // If no host is found the click does nothing, so a label placed elsewhere stays put.
             if (TreeHelper.FindPanelHost(this) is not { } host) return;
-            host.ContentPanel.Children.Remove(this);
+            host.GetContentPanel().Children.Remove(this);
         }
     }
 }
