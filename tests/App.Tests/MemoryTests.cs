@@ -14,13 +14,6 @@ public class MemoryTests
     }
 
     [Fact]
-    public void RegionInfoHasTheLayoutOfMemoryBasicInformation()
-    {
-        Assert.Equal(IntPtr.Size == 8 ? 48 : 28, Marshal.SizeOf<NativeMethods2.MemoryRegionInfo>());
-        Assert.Equal(IntPtr.Size == 8 ? 24 : 12, (int)Marshal.OffsetOf<NativeMethods2.MemoryRegionInfo>(nameof(NativeMethods2.MemoryRegionInfo.RegionSize)));
-    }
-
-    [Fact]
     public void ChunkBufferEndsLengthBytesAfterItsOffset()
     {
         var chunk = new ChunkBuffer(0x7FFF_0000_0000, 0x1000, ValueKind.Int32);

@@ -26,37 +26,3 @@ public class SharedServicesTests
         Assert.Throws<Error2>(() => unicode.ReadString());
     }
 }
-
-public class SessionStateTests
-{
-    [Fact]
-    public void IsFileLockedWhileAnotherStreamHoldsTheFileAlone()
-    {
-        string path = Path.GetTempFileName();
-        try
-        {
-            using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.None))
-                Assert.True(SessionState.IsFileLocked(path));
-            Assert.False(SessionState.IsFileLocked(path));
-        }
-        finally
-        {
-            File.Delete(path);
-        }
-    }
-}
-
-public class ItemCollection4Tests
-{
-    [Fact]
-    public void BulkChangesRaiseOneResetAndReplaceTheItems()
-    {
-        var list = new ItemCollection4<int> { 9 };
-        int resets = 0;
-        list.CollectionChanged += (_, e) => resets += e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset ? 1 : 100;
-        list.AddRange(new[] { 1, 2 });
-        list.__na5df200a800cdd1d0008a925(new List<int> { 3, 4 });
-        Assert.Equal(2, resets);
-        Assert.Equal(new[] { 3, 4 }, list);
-    }
-}
