@@ -24,6 +24,8 @@ public sealed class AchievementProgress : ViewModelBase
 
     public int ID => id;
 
+    public string Title => name;
+
     public int CurrentValue
     {
         get => currentValue;
