@@ -1,12 +1,11 @@
 /*
- * The loading spinner of the about page: an indeterminate progress bar, as the shell's own
- * loading indicator is.
+ * A busy indicator: a progress bar that runs without end.
  */
 using System.Windows.Controls;
 
 namespace App
 {
-    public sealed class LoadingAnimation : ProgressBar
+    public class LoadingAnimation : ProgressBar
     {
         public LoadingAnimation()
         {
