@@ -59,45 +59,6 @@ internal sealed class CacheWritebackEmitter : TableEntry
         writer.aeez(Operand.Wbnoinvd);
     }
 }
-internal static class VisualTreeHelpers
-{
-    /// <summary>
-    /// Walks up the visual tree one GetParent call at a time and returns the first ancestor that is
-    /// a TrainerPage2. The element itself is never tested, and null is returned once the root is
-    /// passed. The recursion is as deep as the distance to the match or to the root.
-    /// </summary>
-    internal static TrainerPage2? FindVisualAncestor(DependencyObject element) {
-        DependencyObject parent = VisualTreeHelper.GetParent(element);
-        if (parent == null)
-        {
-            return null;
-        }
-
-        TrainerPage2 page = parent as TrainerPage2;
-        if (page != null)
-        {
-            return page;
-        }
-
-        return FindVisualAncestor(parent);
-    }
-}
-internal sealed class IndexState
-{
-    public int Offset;
-
-    public int Length;
-
-    /// <summary>
-    /// Starts at -1 rather than the default 0 that the other fields get.
-    /// </summary>
-    public int CurrentIndex = -1;
-
-    public int Depth;
-
-    public IndexState() {
-    }
-}
 internal sealed class MemoryOperandEncoder8 : TableEntry
 {
     private readonly Operand code;
