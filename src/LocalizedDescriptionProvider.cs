@@ -5,5 +5,5 @@ using App;
 
 public sealed partial class LocalizedDescriptionProvider : ValueHolder<SmbiosTables.MemoryControllerInfo>
 {
-    public string Description => Localize(GetValue().SlotCount);
+    public string Description => GetNameAt(GetValue().SlotCount);
 }

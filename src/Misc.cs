@@ -6,12 +6,12 @@ using App;
 
 public sealed class LocalizedTextProvider : ValueHolder<SmbiosTables.LabelSource>
 {
-    public string GetPrimaryLabel() => GetNameAt(GetValue().PrimaryIndex);
+    public string GetPrimaryLabel() => GetNameAt(GetValue().InternalDesignation);
 
-    public string GetSecondaryLabel() => GetNameAt(GetValue().SecondaryIndex);
+    public string GetSecondaryLabel() => GetNameAt(GetValue().ExternalDesignation);
 }
 
-public sealed class GameItemProvider : ValueHolder<SmbiosTables.ItemSource>
+public sealed class GameItemProvider : ValueHolder<SmbiosTables.FirmwareInventory>
 {
 }
 

@@ -3,7 +3,7 @@
  */
 using App;
 
-public sealed class OptionNameProvider : ValueHolder<SmbiosTables.Entry>
+public sealed class OptionNameProvider : ValueHolder<SmbiosTables.SystemConfigurationOptions>
 {
     public string[] GetOptionNames()
     {

@@ -9,7 +9,7 @@ public sealed class TextSettingProvider : ValueHolder<SmbiosTables.ConfigSection
 {
 	public string ReadString()
 	{
-		string text = GetNameAt(GetValue().aiic);
+		string text = GetNameAt(GetValue().Trailer);
 		// A missing name becomes empty text, so callers never get null.
 		if (text == null)
 		{

@@ -1418,7 +1418,7 @@ namespace App {
 			/// Type is an enum whose width decides where Length falls. Handle is signed, so handles
 			/// of 0x8000 and above read as negative numbers.
 			/// </summary>
-			public StructureType Type;
+			public TableType Type;
 
 			/// <summary>
 			/// Total byte length of the record as reported by the firmware. The getters compare it
