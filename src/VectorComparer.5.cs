@@ -15,7 +15,7 @@ using static App.ComparisonOperator;
 /// Holds only stateless static helpers. The Avx2 intrinsics throw PlatformNotSupportedException on
 /// processors without AVX2, so callers must check Avx2.IsSupported before using them.
 /// </summary>
-static class VectorComparer
+static partial class VectorComparer
 {
     /// <summary>
     /// Works on sixteen 16-bit lanes. A matching lane sets two adjacent mask bits, so a match in

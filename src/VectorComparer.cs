@@ -119,7 +119,7 @@ internal static partial class VectorComparer
                 {
                     if (Matches((float)filter.Value, floatSpan[i], oldfloatSpan[i], filter.Kind, (float)filter.MaxValue))
                     {
-                        if (!filter.IsEnabled || floatSpan[i].ToString(CultureInfo.InvariantCulture).AsSpan().IndexOf('E') >= 0)
+                        if (!filter.IsEnabled || floatSpan[i].ToString(CultureInfo.InvariantCulture).AsSpan().IndexOf('E') < 0)
                         {
                             results.Enqueue(new Match2 { Address = address + (i * 4), Value = floatSpan[i], Type = filter.DataType, State = 0 });
                         }
@@ -132,7 +132,7 @@ internal static partial class VectorComparer
                 {
                     if (Matches((double)filter.Value, doubleSpan[i], oldDoubleSpan[i], filter.Kind, (double)filter.MaxValue))
                     {
-                        if (!filter.IsEnabled || doubleSpan[i].ToString(CultureInfo.InvariantCulture).AsSpan().IndexOf('E') >= 0)
+                        if (!filter.IsEnabled || doubleSpan[i].ToString(CultureInfo.InvariantCulture).AsSpan().IndexOf('E') < 0)
                         {
                             results.Enqueue(new Match2 { Address = address + (i * 8), Value = doubleSpan[i], Type = filter.DataType, State = 0 });
                         }

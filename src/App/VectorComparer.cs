@@ -9,9 +9,8 @@
 using static App.ComparisonOperator;
 using System.Runtime.Intrinsics;
 using System.Runtime.Intrinsics.X86;
+using App;
 
-namespace App
-{
     static partial class VectorComparer
     {
         /// <summary>
@@ -203,4 +202,3 @@ namespace App
             }
         }
     }
-}
