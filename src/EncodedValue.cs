@@ -2,7 +2,7 @@
 /// Turns the byte-pattern text in EncodedData into bytes: the parsed nullable bytes are trimmed
 /// into AlignmentBytes when encoding.
 /// </summary>
-internal sealed class EncodedValue : MemoryRegion2
+internal sealed class EncodedValue : ScanOptionsBase
 {
     public string EncodedData;
 
@@ -14,9 +14,9 @@ internal sealed class EncodedValue : MemoryRegion2
         set { valueType = value; }
     }
 
-    public override void EncodeOperand()
+    public override void ApplyValues()
     {
         byte?[] pattern = BytePatternUtilities.ParseBytePattern(EncodedData);
-        AlignmentBytes = ArrayTrimExtensions.TrimNullableBytes(pattern);
+        Pattern = ArrayTrimExtensions.TrimNullableBytes(pattern);
     }
 }

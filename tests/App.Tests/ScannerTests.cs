@@ -31,4 +31,16 @@ public class ScannerTests
         VectorComparer.CompareScalar(0, MemoryMarshal.AsBytes(current.AsSpan()), MemoryMarshal.AsBytes(previous.AsSpan()), results, filter);
         Assert.Equal(new object[] { 0.5f }, results.ToArray().Select(m => m.Value).ToArray());
     }
+
+    [Fact]
+    public void WildcardPatternScanKeepsTheMatchedBytesOfEachHitInRange()
+    {
+        var memory = new byte[] { 0x50, 0x01, 0xEC, 0x00, 0x50, 0x02, 0xEC, 0x50, 0x03, 0xED };
+        var settings = new ScanSettings { ValueType = ValueKind.ByteArray, Pattern = new byte?[] { 0x50, null, 0xEC } };
+        var results = new SegmentedConcurrentQueue<Match2>();
+        PatternScanner.ScanWildcardPatternWithResults(memory, 0x400000, results, settings, 0x400001, 0x400010);
+        var hit = Assert.Single(results.ToArray());
+        Assert.Equal(0x400004, hit.Address);
+        Assert.Equal(new byte[] { 0x50, 0x02, 0xEC }, hit.Bytes);
+    }
 }
