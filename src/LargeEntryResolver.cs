@@ -17,10 +17,10 @@ internal sealed class LargeEntryResolver : Resolver
             // 0x10000 test after truncation. For example, 0x1_0000_0005 truncates to 5 and is
             // rejected.
             if ((int)target < 0x10000) return false;
-            addr = new Entry(target, App.ProcessAnalyzer.Instance.DescribeAddress((int)target, true, true), (App.ProcessAnalyzer.Instance.Modules?.FindModule((int)target, false) != null) ? Flag.Module : Flag.Dynamic);
+            addr = new Entry(target, App.ProcessAnalyzer.Instance.DescribeAddress((int)target, true, true), (App.ProcessAnalyzer.Instance.Modules?.FindModule((int)target, false) != null ? Flag.Module : Flag.Dynamic).ToTextKind());
             return true;
         }
-        addr = new Entry(target, App.ProcessAnalyzer.Instance.DescribeAddress((long)target, true, true), (App.ProcessAnalyzer.Instance.Modules?.FindModule((long)target, false) != null) ? Flag.Module : Flag.Dynamic);
+        addr = new Entry(target, App.ProcessAnalyzer.Instance.DescribeAddress((long)target, true, true), (App.ProcessAnalyzer.Instance.Modules?.FindModule((long)target, false) != null ? Flag.Module : Flag.Dynamic).ToTextKind());
         return true;
     }
 

@@ -8,7 +8,7 @@ using System.Diagnostics;
 
 namespace App
 {
-    internal sealed class ProcessAnalyzer
+    internal sealed partial class ProcessAnalyzer
     {
         public static ProcessAnalyzer Instance { get; } = new ProcessAnalyzer();
 
@@ -48,7 +48,7 @@ namespace App
     /// <summary>
     /// Reserves, describes and frees memory in one process through the handle its Process holds.
     /// </summary>
-    internal sealed class ProcessMemoryManager
+    internal sealed partial class ProcessMemoryManager
     {
         private readonly Process process;
 

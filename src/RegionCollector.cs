@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using App;
-using PageProtection = NativeMethods2.dje_zFHHHW47KXM4DQKT5BKXB7XJB7YAQ_ejd;
-using RegionType = NativeMethods2.dje_z2DFZMTR96ZE7SZQ_ejd;
+using PageProtection = NativeMethods2.PageProtection;
+using RegionType = NativeMethods2.RegionType;
 
 internal static class RegionCollector
 {
@@ -19,12 +19,12 @@ internal static class RegionCollector
 
 	private const PageProtection CopyOnWriteMask = (PageProtection)0x88u;
 
-	private const RegionType MappedRegion = (RegionType)0x10000u;
+	private const RegionType MappedRegion = (RegionType)0x40000u;
 
-	public static void CollectRegions(MemoryRegion2 memoryRegion, out List<ChunkBuffer> chunks)
+	public static void CollectRegions(ScanOptionsBase memoryRegion, out List<ChunkBuffer> chunks)
 	{
 		chunks = new List<ChunkBuffer>();
-		foreach (MemoryRegionView view in ProcessAnalyzer.Instance.Modules.aclp())
+		foreach (MemoryRegionView view in ProcessAnalyzer.Instance.Modules.GetRegions())
 		{
 			if (view.GetEndAddress() < memoryRegion.StartAddressRaw || view.GetBaseAddress() >= memoryRegion.EndAddressRaw)
 			{
