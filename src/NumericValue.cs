@@ -1,12 +1,12 @@
 /*
- * Keeps a whole number with an editable text form. StringValue takes new text, and ResolveValue,
+ * Keeps a whole number with an editable text form. StringValue takes new text, and GetValidationError,
  * asked for the key the setter raises, parses it over the full long range. Unless parsing yields a
  * message, the handlers may reject the number, and only a null or empty answer stores it.
  */
 using System;
 using System.Threading;
 
-internal sealed class NumericValue : Base2
+internal sealed class NumericValue : ViewModelBase
 {
 	private FallbackHandler fallbackHandler;
 
@@ -17,7 +17,7 @@ internal sealed class NumericValue : Base2
 	public NumericValue (long num)
 	{
 		ObjectValue = num;
-		stringValue = NumberParser.hxg(num, true);
+		stringValue = NumberParser.Format(num, true);
 	}
 
 	public void AddFallback (FallbackHandler obj)
@@ -72,21 +72,21 @@ internal sealed class NumericValue : Base2
 			{
 				throw new ArgumentNullException(ResourceStringTable.GetString(105091948));
 			}
-			// Assigning equal text does nothing, so zmg runs only on a real change.
+			// Assigning equal text does nothing, so the change is raised only on a real change.
 			if (stringValue != value)
 			{
 				stringValue = value;
-				zmg(ResourceStringTable.GetString(105091888));
+				OnPropertyChanged(ResourceStringTable.GetString(105091888));
 			}
 		}
 	}
 
-	protected override string ResolveValue (string str)
+	protected override string GetValidationError (string str)
 	{
 		if (str == ResourceStringTable.GetString(105091888))
 		{
 			string result;
-			long num = NumberParser.hyj(stringValue, long.MinValue, long.MaxValue, out result);
+			long num = NumberParser.ParseInt64(stringValue, long.MinValue, long.MaxValue, out result);
 			if (result == null)
 			{
 				if (fallbackHandler != null)
@@ -100,7 +100,7 @@ internal sealed class NumericValue : Base2
 					ObjectValue = num;
 				}
 			}
-			zmh();
+			UpdateErrors();
 			return result;
 		}
 		return string.Empty;
