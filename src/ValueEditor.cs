@@ -7,7 +7,7 @@
 [global::System.Xml.Serialization.XmlInclude(typeof(App.AddressEntryField))]
 [global::System.Xml.Serialization.XmlInclude(typeof(App.CheckableValueItem))]
 [global::System.Xml.Serialization.XmlInclude(typeof(App.NumericField))]
-[global::System.Xml.Serialization.XmlInclude(typeof(App.FloatOption))]
+[global::System.Xml.Serialization.XmlInclude(typeof(App.Controls.NumberSetting))]
 [global::System.Xml.Serialization.XmlInclude(typeof(App.MemoryEntry))]
 public abstract class ValueEditor : ViewModelBase
 {

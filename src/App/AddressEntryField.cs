@@ -52,7 +52,7 @@ namespace App
                 if (value == _uid)
                     return;
                 _uid = value;
-                OnPropertyChanged(_.Guid);
+                OnPropertyChanged(nameof(Guid));
             }
         }
 
@@ -85,7 +85,7 @@ namespace App
                 if (value == _description)
                     return;
                 _description = value;
-                OnPropertyChanged(_.Description);
+                OnPropertyChanged(nameof(Description));
             }
         }
 
@@ -101,7 +101,7 @@ namespace App
                 if (value == _address)
                     return;
                 _address = value;
-                OnPropertyChanged(_.Address);
+                OnPropertyChanged(nameof(Address));
             }
         }
 
@@ -117,7 +117,7 @@ namespace App
                 if (value == _comboBoxValues)
                     return;
                 _comboBoxValues = value;
-                OnPropertyChanged(_.ComboBoxValues);
+                OnPropertyChanged(nameof(ComboBoxValues));
             }
         }
 
@@ -133,7 +133,7 @@ namespace App
                 if (value == _displayMode)
                     return;
                 _displayMode = value;
-                OnPropertyChanged(_.Type);
+                OnPropertyChanged(nameof(Type));
             }
         }
 
@@ -149,7 +149,7 @@ namespace App
                 if (value == _readOnly)
                     return;
                 _readOnly = value;
-                OnPropertyChanged(_.ReadOnly);
+                OnPropertyChanged(nameof(ReadOnly));
             }
         }
 
@@ -165,7 +165,7 @@ namespace App
                 if (value == _isPromo)
                     return;
                 _isPromo = value;
-                OnPropertyChanged(_.IsPromo);
+                OnPropertyChanged(nameof(IsPromo));
             }
         }
 
@@ -187,7 +187,7 @@ namespace App
             // Each call builds a new dictionary and a new default view, and then adds an ascending
             // sort description to that view.
             CollectionView = CollectionViewSource.GetDefaultView(ComboBoxValuesDictionary);
-            CollectionView.SortDescriptions.Add(new SortDescription(_.Value, ListSortDirection.Ascending));
+            CollectionView.SortDescriptions.Add(new SortDescription(nameof(Value), ListSortDirection.Ascending));
         }
 
         [JsonIgnore()]
@@ -229,7 +229,7 @@ namespace App
 
             // The address text is parsed as hexadecimal and the current memory content is read
             // back as text for the configured kind.
-            string newValue = ProcessMemory.ReadAsString(Type, ProcessAnalyzer.ParseHexAddress(Address), 16);
+            string newValue = ProcessMemory.ReadValue(Type, ProcessAnalyzer.ParseHexAddress(Address), 16);
 
             if (newValue.Equals(_value))
                 return;
@@ -239,7 +239,7 @@ namespace App
             _value = newValue;
             // The notification is queued on the application dispatcher instead of being raised
             // inline, so bindings see the new text once that queued call runs.
-            Application.Current.Dispatcher?.BeginInvoke(() => OnPropertyChanged(_.Value));
+            Application.Current.Dispatcher?.BeginInvoke(() => OnPropertyChanged(nameof(Value)));
         }
 
         [JsonIgnore()]
@@ -263,11 +263,11 @@ namespace App
                 // the local value and notification still update either way.
                 if (!string.IsNullOrEmpty(Address) && !ReadOnly)
                 {
-                    ProcessMemory.WriteBytes(Type, ProcessAnalyzer.ParseHexAddress(Address), string.Empty, _value, ProcessMemory.OperationMode.None);
+                    ProcessMemory.WriteValue(Type, ProcessAnalyzer.ParseHexAddress(Address), string.Empty, value, ProcessMemory.OperationMode.None);
                 }
 
                 _value = value;
-                OnPropertyChanged(_.Value);
+                OnPropertyChanged(nameof(Value));
             }
         }
     }

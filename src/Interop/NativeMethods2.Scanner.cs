@@ -1,6 +1,6 @@
 /*
  * The kernel32 calls and constants the memory scanner uses: reading and writing another process's
- * memory, its bitness, and the page protection and region type values of MEMORY_BASIC_INFORMATION.
+ * memory, its bitness, changing a page's protection, and the page protection and region type values of MEMORY_BASIC_INFORMATION.
  */
 using System;
 using System.Runtime.InteropServices;
@@ -18,6 +18,10 @@ internal static unsafe partial class NativeMethods2
     [DllImport("kernel32.dll", SetLastError = true)]
     [return: MarshalAs(UnmanagedType.Bool)]
     internal static extern bool WriteProcessMemory(nint process, nint address, byte* buffer, nint size, out nint bytesWritten);
+
+    [DllImport("kernel32.dll", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    internal static extern bool VirtualProtectEx(nint process, nint address, nint size, uint newProtect, out uint oldProtect);
 
     /// <summary>The Protect values of MEMORY_BASIC_INFORMATION (PAGE_*).</summary>
     [Flags]

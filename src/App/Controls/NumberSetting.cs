@@ -12,7 +12,7 @@ using System.Text.Json.Serialization;
 
 namespace App.Controls
 {
-    public sealed partial class NumberSetting : ObservableItem
+    public sealed partial class NumberSetting : ValueEditor
     {
         public int Rank = 3;
 
@@ -33,7 +33,7 @@ namespace App.Controls
             {
                 if (value == guid) return;
                 guid = value;
-                Notify(ResourceStringTable.GetString(1685471612));
+                OnPropertyChanged(ResourceStringTable.GetString(1685471612));
             }
         }
 
@@ -52,7 +52,7 @@ namespace App.Controls
             {
                 if (value == description) return;
                 description = value;
-                Notify(ResourceStringTable.GetString(1685378704));
+                OnPropertyChanged(ResourceStringTable.GetString(1685378704));
             }
         }
 
@@ -66,7 +66,7 @@ namespace App.Controls
             {
                 if (value == minimum) return;
                 minimum = value;
-                Notify(ResourceStringTable.GetString(1685445822));
+                OnPropertyChanged(ResourceStringTable.GetString(1685445822));
             }
         }
 
@@ -84,7 +84,7 @@ namespace App.Controls
             {
                 if (value == currentValue) return;
                 currentValue = value;
-                Notify(ResourceStringTable.GetString(1685329298));
+                OnPropertyChanged(ResourceStringTable.GetString(1685329298));
             }
         }
 
@@ -98,11 +98,11 @@ namespace App.Controls
             {
                 if (value == maximum) return;
                 maximum = value;
-                Notify(ResourceStringTable.GetString(1685448179));
+                OnPropertyChanged(ResourceStringTable.GetString(1685448179));
             }
         }
         
-        public override void Reset() {
+        public override void Commit() {
         }
 
         private string? address;
@@ -117,7 +117,7 @@ namespace App.Controls
         public override object? ObjectValue => Value;
         
         [JsonIgnore]
-        public RelayCommand2 ChangeValueCommand => new RelayCommand2(ChangeValue, null);
+        public RelayCommand ChangeValueCommand => new RelayCommand(ChangeValue, null);
         
         /// <summary>
         /// Returns null when the text is acceptable, otherwise a message. A parser error wins. With
