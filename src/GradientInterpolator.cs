@@ -10,7 +10,7 @@ using System.Linq;
 /// </summary>
 public sealed class GradientInterpolator : ConstrainedSeries
 {
-    public override ArgbColor Evaluate(float position)
+    public override ArgbColor GetColorAt(float position)
     {
         if (GetItems().Count == 0)
         {
@@ -63,9 +63,9 @@ public sealed class GradientInterpolator : ConstrainedSeries
         // Each channel is truncated to a byte, so a red of 200 moving toward 100 at ratio 0.25
         // gives 175.
         return new ArgbColor
-                    ((byte) ((a.GetRed() - b.GetRed()) * ratio + b.GetRed()),
+                    ((byte) ((a.GetAlpha() - b.GetAlpha()) * ratio + b.GetAlpha()),
+                    (byte) ((a.GetRed() - b.GetRed()) * ratio + b.GetRed()),
                     (byte) ((a.GetGreen() - b.GetGreen()) * ratio + b.GetGreen()),
-                    (byte) ((a.GetBlue() - b.GetBlue()) * ratio + b.GetBlue()),
-                    (byte) ((a.GetAlpha() - b.GetAlpha()) * ratio + b.GetAlpha()));
+                    (byte) ((a.GetBlue() - b.GetBlue()) * ratio + b.GetBlue()));
     }
 }

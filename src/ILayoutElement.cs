@@ -13,7 +13,7 @@ public interface ILayoutElement : IItemSource2<ILayoutElement>
     void SetZoom(float zoom);
     float GetRotation();
     void SetRotation(float rotation);
-    IList<LayoutChild> GetChildren();
+    IList<ColorModifier> GetChildren();
     RectangleF GetBounds();
     System.Collections.Generic.Dictionary<ElementLayout, ArgbColor> GetCellMap();
     void ArrangeItems(System.Drawing.RectangleF bounds, System.Collections.Generic.IEnumerable<ElementLayout> items);

@@ -40,12 +40,12 @@ public sealed class RegionCollection : ShapeContainer
         // RegionRecord structures. Each structure is copied out and added with its transform, and
         // the pointer then advances by the marshaled record size.
         var pair = (PointerPairRecord)Marshal.PtrToStructure(NativeBridge2.GetCurrentHandle(), typeof(PointerPairRecord));
-        int recordSize = Marshal.SizeOf(typeof(RegionRecord));
+        int recordSize = Marshal.SizeOf(typeof(TransformBounds));
         nint pointer = pair.Pointer;
         for (int i = 0; i < pair.Count; i++)
         {
-            var region = (RegionRecord)Marshal.PtrToStructure(pointer, typeof(RegionRecord));
-            AddRegion(region.Transform, new RectangleF((float)region.MinY, (float)region.MinX, (float)region.MaxY, (float)region.MaxX));
+            var region = (TransformBounds)Marshal.PtrToStructure(pointer, typeof(TransformBounds));
+            CreateSession(region.Transform, new RectangleF((float)region.MinY, (float)region.MinX, (float)region.MaxY, (float)region.MaxX));
             pointer = new IntPtr(pointer.ToInt64() + recordSize);
         }
         // Base processing runs only after all native regions have been added.

@@ -20,7 +20,7 @@ public abstract class RenderableItem : TimerCollection<ILayoutElement>, ILayoutE
 
     /// <summary>
     /// Both defaults are 1, the top of the clamp range used in AdjustColor, so they leave
-    /// brightness and the red-based alpha unscaled.
+    /// brightness and alpha unscaled.
     /// </summary>
     protected RenderableItem(float zoom = 1f, float rotation = 1f)
     {
@@ -115,10 +115,10 @@ public abstract class RenderableItem : TimerCollection<ILayoutElement>, ILayoutE
         // Zoom is clamped to 0 through 1 and scales brightness, so a zoom of 2 leaves brightness
         // unchanged and 0.5 halves it.
         float brightness = ColorExtensions.GetBrightness(color) * Math.Clamp(GetZoom(), 0f, 1f);
-        float red = color.GetRed();
-        // Alpha comes from the red channel scaled by clamped rotation, so red 200 with rotation
+        float opacity = color.GetAlpha();
+        // Alpha is the colour's alpha scaled by clamped rotation, so alpha 200 with rotation
         // 0.5 gives alpha 100.
-        byte alpha = (byte)(red * Math.Clamp(GetRotation(), 0f, 1f));
+        byte alpha = (byte)(opacity * Math.Clamp(GetRotation(), 0f, 1f));
         return ColorExtensions.FromHsv(ColorExtensions.GetHue(color), ColorExtensions.GetSaturation(color), brightness, alpha);
     }
 }

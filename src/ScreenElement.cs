@@ -31,7 +31,7 @@ public abstract class ScreenElement : TimerCollection<Layer>, Layer, IItemSource
     }
 
 
-    public ILayoutElement GetLayer() {
+    public ILayoutElement GetLayoutElement() {
         return layer;
     }
 

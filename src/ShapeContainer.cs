@@ -11,11 +11,12 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using App;
 
-public abstract class ShapeContainer : ContainerBase, Layer, IItemSource2<Layer>, IEnumerable<EditSession>
+public abstract partial class ShapeContainer : ContainerBase, Layer, IItemSource2<Layer>, IEnumerable<EditSession>
 {
     public ContainerLayout GetLayout() { return layout; }
     public RectangleF GetBounds() { return bounds; }
@@ -124,7 +125,7 @@ public abstract class ShapeContainer : ContainerBase, Layer, IItemSource2<Layer>
         if (!skipLayout)
         {
             foreach (var layer in this.GetLayers())
-                layer.Clear();
+                layer.Tick();
 
             if (this.GetLayoutElement() != null)
                 this.ApplyLayout(this);
@@ -181,7 +182,7 @@ public abstract class ShapeContainer : ContainerBase, Layer, IItemSource2<Layer>
                     throw new ArgumentException();
             }
 
-            element.Clear();
+            element.Tick();
             element.Invalidate();
             // A cell key that names no session makes the indexer return null; that exception, like
             // any other here, goes to OnError instead of stopping Update.
@@ -212,9 +213,9 @@ public abstract class ShapeContainer : ContainerBase, Layer, IItemSource2<Layer>
                 Marshal.StructureToPtr(new NativeRect
                 {
                     Left = (int)state.GetFragment(),
-                    Top = state.GetColor().GetGreen(),
-                    Right = state.GetColor().GetBlue(),
-                    Bottom = state.GetColor().GetAlpha()
+                    Top = state.GetColor().GetRed(),
+                    Right = state.GetColor().GetGreen(),
+                    Bottom = state.GetColor().GetBlue()
                 }, cursor, false);
                 cursor = new System.IntPtr(cursor.ToInt64() + size);
             }
@@ -324,7 +325,7 @@ public abstract class ShapeContainer : ContainerBase, Layer, IItemSource2<Layer>
 
     public IList<ComponentBase<Layer>> GetComponents() => (null);
 
-    public void Clear()
+    public void Tick()
     {
         throw (new NotSupportedException(ResourceStringTable.GetString(105042676)));
     }

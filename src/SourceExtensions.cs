@@ -15,8 +15,8 @@ public static class SourceExtensions
 			// The new builder copies the element's owner, name and layer, and takes the legacy
 			// containment check as its bound flag.
 			bool isBound = IsBoundLegacy(element);
-			ItemSet2 created = new ItemSet2(element.GetOwner(), isBound, element.GetName());
-			created.SetLayer(element.GetLayer());
+			ItemSet2 created = new ItemSet2(element.GetOwner(), isBound, element.GetEditSessions());
+			created.SetLayer(element.GetLayoutElement());
 			builder = created;
 		}
 		return builder;

@@ -1,7 +1,7 @@
 /*
  * Holds components attached to a host, each paired with the time of its last tick, and advances
- * them by the elapsed seconds on every Tick. Add2 checks and attaches a component before storing
- * it, Remove2 detaches it before dropping it, and Tick drops components once they report they are
+ * them by the elapsed seconds on every Tick. AddComponent checks and attaches a component before
+ * storing it, RemoveComponent detaches it before dropping it, and Tick drops components once they report they are
  * finished.
  */
 using System;
@@ -23,11 +23,11 @@ public abstract class TimerCollection<T0> : IItemSource2<T0> where T0 : IItemSou
     /// <summary>
     /// Returns a new list on each call, so changing that list does not affect the entries.
     /// </summary>
-    public IList<ComponentBase<T0>> GetItems() => GetEntries().Select(m => m.GetComponent()).Cast<ComponentBase<T0>>().ToList();
+    public IList<ComponentBase<T0>> GetComponents() => GetEntries().Select(m => m.GetComponent()).Cast<ComponentBase<T0>>().ToList();
 
     public virtual void Tick()
     {
-        var items = GetItems();
+        var items = GetComponents();
         lock (items)
         {
             // Walks backward so that RemoveAt does not shift entries not yet visited.
@@ -60,7 +60,7 @@ public abstract class TimerCollection<T0> : IItemSource2<T0> where T0 : IItemSou
         }
     }
 
-    public virtual void Add2(ComponentBase<T0> obj)
+    public virtual void AddComponent(ComponentBase<T0> obj)
     {
         // A component already present, compared by reference, is ignored.
         if (GetEntries().Any(m => ReferenceEquals(m.GetComponent(), obj)))
@@ -79,7 +79,7 @@ public abstract class TimerCollection<T0> : IItemSource2<T0> where T0 : IItemSou
         GetEntries().Add(new TimerEntry(obj, -1));
     }
 
-    public virtual void Remove2(ComponentBase<T0> obj)
+    public virtual void RemoveComponent(ComponentBase<T0> obj)
     {
         // An object that is not present is ignored, and a present one is detached before it is
         // removed.

@@ -1,14 +1,14 @@
 /// <summary>
-/// Base for components that act on one kind of layout element. IsCompatible checks the type, Attach
-/// stores the element as the target, and Reset clears it. Attach casts directly, so an incompatible
-/// element throws unless IsCompatible was checked first.
+/// Base for components that act on one kind of layout element. CanAttach checks the type, Attach
+/// stores the element as the target, and Detach clears it. Attach casts directly, so an incompatible
+/// element throws unless CanAttach was checked first.
 /// </summary>
 public abstract class TypedComponent<TTarget> : ComponentBase<ILayoutElement>, IComponent where TTarget : ILayoutElement
 {
     private bool active;
     private TTarget target;
     public abstract void Update(float elapsed);
-    public bool GetActive()
+    public bool IsFinished()
     {
         return active;
     }
@@ -24,7 +24,7 @@ public abstract class TypedComponent<TTarget> : ComponentBase<ILayoutElement>, I
     {
         target = value;
     }
-    public virtual bool IsCompatible(ILayoutElement element)
+    public virtual bool CanAttach(ILayoutElement element)
     {
         return element is TTarget;
     }
@@ -32,7 +32,7 @@ public abstract class TypedComponent<TTarget> : ComponentBase<ILayoutElement>, I
     {
         SetTarget((TTarget)element);
     }
-    public virtual void Reset(ILayoutElement element)
+    public virtual void Detach(ILayoutElement element)
     {
         SetTarget(default(TTarget));
     }

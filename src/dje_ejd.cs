@@ -117,36 +117,6 @@ internal struct ValueBlock
     internal readonly int Value5;
 }
 
-[StructLayout(LayoutKind.Sequential)]
-internal sealed class TransformBounds
-{
-    internal App.Fragment Transform;
-
-    internal double MinX;
-
-    internal double MinY;
-
-    internal double MaxX;
-
-    internal double MaxY;
-}
-
-/// <summary>
-/// Fields follow the Win32 RECT order; as a class it is passed to native code by reference without
-/// a ref keyword.
-/// </summary>
-[StructLayout(LayoutKind.Sequential)]
-internal sealed class NativeRect
-{
-    internal int Left;
-
-    internal int Top;
-
-    internal int Right;
-
-    internal int Bottom;
-}
-
 /// <summary>
 /// LongPoint slots sit 16 bytes apart; Reserved at offset 200 extends the struct beyond Last so its
 /// size covers the whole native record.
@@ -401,18 +371,6 @@ public struct MixedHeader
     public ushort Flags;
 
     public ushort Extra;
-}
-
-/// <summary>
-/// In a 64-bit process, four padding bytes follow Count, placing Pointer at offset 8 for 16 bytes
-/// total.
-/// </summary>
-[StructLayout(LayoutKind.Sequential)]
-internal sealed class PointerPairRecord
-{
-    internal int Count;
-
-    internal nint Pointer;
 }
 
 public struct UIntPair

@@ -1,7 +1,7 @@
 /// <summary>
 /// A lighting colour as four bytes: alpha, red, green and blue.
 /// </summary>
-public struct ArgbColor
+public partial struct ArgbColor
 {
     private byte alpha;
 
