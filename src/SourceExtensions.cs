@@ -12,7 +12,7 @@ public static class SourceExtensions
 		ItemSet2 builder = element as ItemSet2;
 		if (builder == null)
 		{
-			// The new builder copies the element's owner, name and layer, and takes the legacy
+			// The new builder copies the element's owner, edit sessions and layer, and takes the legacy
 			// containment check as its bound flag.
 			bool isBound = IsBoundLegacy(element);
 			ItemSet2 created = new ItemSet2(element.GetOwner(), isBound, element.GetEditSessions());

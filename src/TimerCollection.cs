@@ -1,8 +1,8 @@
 /*
  * Holds components attached to a host, each paired with the time of its last tick, and advances
  * them by the elapsed seconds on every Tick. AddComponent checks and attaches a component before
- * storing it, RemoveComponent detaches it before dropping it, and Tick drops components once they report they are
- * finished.
+ * storing it, RemoveComponent detaches it before dropping it, and Tick drops components once they
+ * report they are finished.
  */
 using System;
 using System.Collections.Generic;

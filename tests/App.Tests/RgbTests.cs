@@ -27,4 +27,24 @@ public class RgbTests
         mapper.ArrangeItems(new RectangleF(0, 0, 100, 100), new[] { right });
         Assert.Equal(50, mapper.GetCellMap()[right].GetRed());
     }
+
+    private sealed class OneShot<T> : TypedComponent<T> where T : ILayoutElement
+    {
+        public override void Update(float elapsed) => SetActive(GetTarget() != null);
+    }
+
+    [Fact]
+    public void TimerCollectionRefusesAForeignComponentAndDropsFinishedOnes()
+    {
+        var mapper = new AngleSweepMapper();
+        Assert.Throws<TrainerException>(() => mapper.AddComponent(new OneShot<GradientTarget>()));
+        mapper.AddComponent(new OneShot<AngleSweepMapper>());
+        Assert.Single(mapper.GetComponents());
+        mapper.Tick();
+        Assert.Empty(mapper.GetComponents());
+    }
+
+    private interface GradientTarget : ILayoutElement
+    {
+    }
 }
