@@ -78,13 +78,6 @@ internal struct IntPair
     internal readonly int Second;
 }
 
-internal struct NestedPair
-{
-    internal PairOrigin Origin;
-
-    internal int Tag;
-}
-
 [StructLayout(LayoutKind.Explicit)]
 internal struct OffsetRecord
 {
@@ -115,36 +108,6 @@ internal struct ValueBlock
 
     [FieldOffset(36)]
     internal readonly int Value5;
-}
-
-[StructLayout(LayoutKind.Sequential)]
-internal sealed class TransformBounds
-{
-    internal App.Fragment Transform;
-
-    internal double MinX;
-
-    internal double MinY;
-
-    internal double MaxX;
-
-    internal double MaxY;
-}
-
-/// <summary>
-/// Fields follow the Win32 RECT order; as a class it is passed to native code by reference without
-/// a ref keyword.
-/// </summary>
-[StructLayout(LayoutKind.Sequential)]
-internal sealed class NativeRect
-{
-    internal int Left;
-
-    internal int Top;
-
-    internal int Right;
-
-    internal int Bottom;
 }
 
 /// <summary>
@@ -374,18 +337,6 @@ public struct MixedHeader
     public ushort Flags;
 
     public ushort Extra;
-}
-
-/// <summary>
-/// In a 64-bit process, four padding bytes follow Count, placing Pointer at offset 8 for 16 bytes
-/// total.
-/// </summary>
-[StructLayout(LayoutKind.Sequential)]
-internal sealed class PointerPairRecord
-{
-    internal int Count;
-
-    internal nint Pointer;
 }
 
 public struct UIntPair
