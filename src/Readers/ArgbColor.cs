@@ -1,7 +1,7 @@
 /// <summary>
-/// A lighting colour as four bytes: alpha, red, green and blue.
+/// A lighting colour as four bytes: alpha, red, green and blue. Colour corrections change it in place.
 /// </summary>
-public partial struct ArgbColor
+public sealed partial class ArgbColor
 {
     private byte alpha;
 
@@ -19,11 +19,17 @@ public partial struct ArgbColor
         blue = b;
     }
 
-    public readonly byte GetAlpha() => alpha;
+    public byte GetAlpha() => alpha;
 
-    public readonly byte GetRed() => red;
+    public byte GetRed() => red;
 
-    public readonly byte GetGreen() => green;
+    public byte GetGreen() => green;
 
-    public readonly byte GetBlue() => blue;
+    public byte GetBlue() => blue;
+
+    public void SetRed(byte value) => red = value;
+
+    public void SetGreen(byte value) => green = value;
+
+    public void SetBlue(byte value) => blue = value;
 }

@@ -28,6 +28,20 @@ public class RgbTests
         Assert.Equal(50, mapper.GetCellMap()[right].GetRed());
     }
 
+    [Fact]
+    public void GammaCorrectionChangesTheCellsColourInPlace()
+    {
+        var gradient = new GradientInterpolator();
+        gradient.GetItems().Add(new ScaledCurve(0f, new ArgbColor(255, 64, 0, 0)));
+        gradient.GetItems().Add(new ScaledCurve(1f, new ArgbColor(255, 64, 0, 0)));
+        var mapper = new AngleSweepMapper(gradient);
+        var cell = new ElementLayout(App.Fragment.Invalid, new RectangleF(99, 49, 2, 2));
+        mapper.ArrangeItems(new RectangleF(0, 0, 100, 100), new[] { cell });
+        mapper.GetChildren().Add(new GammaCorrection(2f, 1f, 1f));
+        mapper.Invalidate();
+        Assert.Equal(128, mapper.GetCellMap()[cell].GetRed());
+    }
+
     private sealed class OneShot<T> : TypedComponent<T> where T : ILayoutElement
     {
         public override void Update(float elapsed) => SetActive(GetTarget() != null);
