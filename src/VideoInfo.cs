@@ -13,7 +13,7 @@ public sealed class VideoInfo
 
   private string thumbnail;
 
-  private Dimensions webm;
+  private ThumbnailOptions webm;
 
   private ThumbnailOptions mp4;
 
@@ -59,7 +59,7 @@ public sealed class VideoInfo
   }
 
   [JsonPropertyName("webm")]
-  public Dimensions Webm
+  public ThumbnailOptions Webm
   {
     get
     {

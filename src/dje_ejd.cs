@@ -78,13 +78,6 @@ internal struct IntPair
     internal readonly int Second;
 }
 
-internal struct NestedPair
-{
-    internal PairOrigin Origin;
-
-    internal int Tag;
-}
-
 [StructLayout(LayoutKind.Explicit)]
 internal struct OffsetRecord
 {

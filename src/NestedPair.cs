@@ -1,0 +1,6 @@
+internal struct NestedPair
+{
+    internal PairOrigin Origin;
+
+    internal int Tag;
+}
