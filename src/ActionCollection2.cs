@@ -5,7 +5,7 @@
 using System.Windows;
 using App;
 
-public sealed class ActionCollection2 : AttachableCollection<AttachableBehavior>
+public sealed class ActionCollection2 : AttachableCollection<TriggerActionBase>
 {
     protected override void OnAttached() { foreach (var item in this) item.Attach(AssociatedObject); }
     protected override void OnDetaching() { foreach (var item in this) item.Detach(); }
@@ -13,7 +13,7 @@ public sealed class ActionCollection2 : AttachableCollection<AttachableBehavior>
     /// Items added before the collection has a host are skipped here, and OnAttached attaches them
     /// later.
     /// </summary>
-    internal override void AttachItem(AttachableBehavior item) { if (AssociatedObject is not { } targetObject) return; item.Attach(targetObject); }
-    internal override void DetachItem(AttachableBehavior item) { if (((AttachedHost)item).AssociatedObject is not { }) return; item.Detach(); }
+    internal override void AttachItem(TriggerActionBase item) { if (AssociatedObject is not { } targetObject) return; item.Attach(targetObject); }
+    internal override void DetachItem(TriggerActionBase item) { if (((AttachedHost)item).GetAssociatedObject() is not { }) return; item.Detach(); }
     protected override System.Windows.Freezable CreateInstanceCore() { return new ActionCollection2(); }
 }

@@ -39,7 +39,7 @@ public sealed class AttachedBehaviors : AttachableCollection<ParentHolder>
   /// </summary>
   internal override void DetachItem(ParentHolder item)
   {
-    if (item != null && ((AttachedHost)item).GetParent() != null)
+    if (item != null && ((AttachedHost)item).GetAssociatedObject() != null)
     {
       item.ClearParent();
     }

@@ -68,7 +68,7 @@ public abstract class ParentHolder : Animatable, AttachedHost
         RaiseChanged();
     }
 
-    DependencyObject AttachedHost.GetHost()
+    DependencyObject AttachedHost.GetAssociatedObject()
     {
         return GetParent();
     }
