@@ -33,7 +33,7 @@ internal sealed class BitmapHandle : DisposableEventSource
 		bitmapInfo.biCompression = 0;
 		bitmapInfo.biXPelsPerMeter = 0;
 		bitmapInfo.biYPelsPerMeter = 0;
-		bitmapInfo.biBitCount = 0;
+		bitmapInfo.biSizeImage = 0;
 		bitmapInfo.biWidth = width;
 		// A negative height makes the DIB top-down, so byte offsets match the row order of
 		// CopyPixels.
