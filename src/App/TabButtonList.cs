@@ -42,12 +42,12 @@ public sealed class TabButtonList : ItemsControl
 
     private void OnCloseButtonClick(object sender, RoutedEventArgs routedEventArgs)
     {
-        // Only clicks whose original source is a TabButton are handled. The button is reset
+        // Only clicks whose original source is a TabButton are handled. The button is collapsed
         // through VisualHelper before it is removed.
         if (routedEventArgs.OriginalSource is not TabButton tabButtonElement) 
             return;
         
-        VisualHelper.ResetPadding(tabButtonElement);
+        VisualHelper.SetVisible(tabButtonElement, false);
 
         if (ItemsSource != null)
         {
