@@ -281,7 +281,7 @@ internal static class VectorMath
 /// <summary>
 /// Point and vector arithmetic of the curve helpers.
 /// </summary>
-internal static class PointMath
+internal static partial class PointMath
 {
     public static Vector Subtract(Point a, Point b) => new Vector(a.X - b.X, a.Y - b.Y);
 

@@ -52,7 +52,7 @@ public abstract class GeometryShape : Shape, Element, IEffectHost {
     {
         get
         {
-            var geometry = this.GetGeometrySource().GetGeometry();
+            var geometry = this.GetGeometrySource().RenderedGeometry;
             return geometry ?? System.Windows.Media.Geometry.Empty;
         }
     }
@@ -135,7 +135,7 @@ public abstract class GeometryShape : Shape, Element, IEffectHost {
     {
         if (this
                 .GetGeometrySource()
-                .InvalidateGeometry
+                .MarkDirty
                     (
                     /* flags = */ flags
                     )
@@ -155,7 +155,7 @@ public abstract class GeometryShape : Shape, Element, IEffectHost {
         Thickness layoutClipMargin =
             PointMath.ComputeMargin
                 (
-                    geometry.GetLayoutBounds(),
+                    geometry.LayoutBounds,
                     this.RenderedGeometry.Bounds
                 );
         return layoutClipMargin;
@@ -210,7 +210,7 @@ public abstract class GeometryShape : Shape, Element, IEffectHost {
         // The arranged size reaches the source first, and GeometryChanged is raised only if the
         // source reports a change. Returning the whole offered size lets the shape always fill its
         // slot.
-        if (this.GetGeometrySource().UpdateRenderSize
+        if (this.GetGeometrySource().Update
             (
             /* shape = */ this,
             /* newRenderSize = */ PointMath.FromSize(size)
