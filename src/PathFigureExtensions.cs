@@ -1,7 +1,7 @@
 /*
  * Walks, transforms, flattens and rebuilds WPF PathFigure objects in place. GetSegmentEntries
  * pairs each segment with the point it starts from, and FlattenFigure relies on that pairing when
- * it hands each segment to PathSegmentHelper.yal. SetEllipseSegments and SetPolyFigure rewrite a
+ * it hands each segment to PathSegmentHelper.Flatten. SetEllipseSegments and SetPolyFigure rewrite a
  * figure through SetIfChanged and TruncateTo, OR-ing every step's flag so the result is true if
  * any property or segment changed.
  */
@@ -12,7 +12,7 @@ internal static class PathFigureExtensions
 {
 	/// <summary>
 	/// Lazily yields nothing for a null or empty figure. Otherwise the first segment starts at
-	/// StartPoint, and each later one starts at the point PathSegmentHelper.yam returned for the
+	/// StartPoint, and each later one starts at the point PathSegmentHelper.GetLastPoint returned for the
 	/// previous segment.
 	/// </summary>
 	public static IEnumerable<StartedSegment> GetSegmentEntries(this PathFigure figure)
@@ -22,7 +22,7 @@ internal static class PathFigureExtensions
 			Point startPoint = figure.StartPoint;
 			foreach (PathSegment segment in figure.Segments)
 			{
-				Point lastPoint = PathSegmentHelper.yam(segment);
+				Point lastPoint = PathSegmentHelper.GetLastPoint(segment);
 				yield return new StartedSegment(startPoint, segment);
 				startPoint = lastPoint;
 			}
@@ -36,8 +36,8 @@ internal static class PathFigureExtensions
 		{
 			// Every segment is given the figure's StartPoint after that point has already been
 			// transformed.
-			PathSegment pathSegment = PathSegmentHelper.yac(figure.Segments[i], figure.StartPoint, transform);
-			// Only a segment that yac returned as a different object is written back, so unchanged
+			PathSegment pathSegment = PathSegmentHelper.Transform(figure.Segments[i], figure.StartPoint, transform);
+			// Only a segment that Transform returned as a different object is written back, so unchanged
 			// entries are left untouched in the collection.
 			if (!object.Equals(figure.Segments[i], pathSegment))
 			{
@@ -66,7 +66,7 @@ internal static class PathFigureExtensions
 		list.Add(from.StartPoint);
 		foreach (StartedSegment item in from.GetSegmentEntries())
 		{
-			PathSegmentHelper.yal(item.GetSegment(), list, item.GetStartPoint(), tolerance);
+			PathSegmentHelper.Flatten(item.GetSegment(), list, item.GetStartPoint(), tolerance);
 		}
 		// A closed figure gets its start point again, so the flattened outline ends where it
 		// began.
@@ -74,14 +74,14 @@ internal static class PathFigureExtensions
 		{
 			list.Add(from.StartPoint);
 		}
-		// The first point is always copied. Each later point is added only when PointMath.aaar of
+		// The first point is always copied. Each later point is added only when PointMath.Distance of
 		// it and the last point already in the list is not near zero.
 		if (mustSkipFirstPoints && list.Count > 0)
 		{
 			to.Add(list[0]);
 			for (int i = 1; i < list.Count; i++)
 			{
-				if (!DoubleMath.IsNearZero(PointMath.aaar(System.Linq.Enumerable.Last(to), list[i])))
+				if (!DoubleMath.IsNearZero(PointMath.Distance(System.Linq.Enumerable.Last(to), list[i])))
 				{
 					to.Add(list[i]);
 				}
@@ -94,9 +94,9 @@ internal static class PathFigureExtensions
 		Point start = rect.TopLeft;
 		Point end = rect.BottomRight;
 		Size size = new Size(rect.Width / 2.0, rect.Height / 2.0);
-		Point rotationAngle = PointMath.aaaj(rect);
+		Point rotationAngle = PointMath.GetCenter(rect);
 		// On a wide rectangle the two arc endpoints lie on the left and right edges at the Y of
-		// aaaj's point. Otherwise they lie on the top and bottom edges at its X.
+		// the centre. Otherwise they lie on the top and bottom edges at its X.
 		if (size.Width > size.Height)
 		{
 			start.X = rect.Left;
@@ -116,12 +116,12 @@ internal static class PathFigureExtensions
 		// Forces exactly two segments. The first arc runs from start to end and the second runs
 		// back to start, both with the same radii, small-arc flag and sweep.
 		result |= CollectionExtensions.TruncateTo<PathSegment>(pathFigure.Segments, 2, () => new ArcSegment());
-		result |= PointMath.aabb<ArcSegment>(out var newInstanceValue, pathFigure.Segments, 0, () => new ArcSegment());
+		result |= PointMath.Ensure<ArcSegment>(out var newInstanceValue, pathFigure.Segments, 0, () => new ArcSegment());
 		result |= CollectionExtensions.SetIfChanged(newInstanceValue, ArcSegment.PointProperty, end);
 		result |= CollectionExtensions.SetIfChanged(newInstanceValue, ArcSegment.SizeProperty, size);
 		result |= CollectionExtensions.SetIfChanged(newInstanceValue, ArcSegment.IsLargeArcProperty, false);
 		result |= CollectionExtensions.SetIfChanged(newInstanceValue, ArcSegment.SweepDirectionProperty, sweepDirection);
-		result |= PointMath.aabb<ArcSegment>(out newInstanceValue, pathFigure.Segments, 1, () => new ArcSegment());
+		result |= PointMath.Ensure<ArcSegment>(out newInstanceValue, pathFigure.Segments, 1, () => new ArcSegment());
 		result |= CollectionExtensions.SetIfChanged(newInstanceValue, ArcSegment.PointProperty, start);
 		result |= CollectionExtensions.SetIfChanged(newInstanceValue, ArcSegment.SizeProperty, size);
 		result |= CollectionExtensions.SetIfChanged(newInstanceValue, ArcSegment.IsLargeArcProperty, false);
@@ -145,10 +145,10 @@ internal static class PathFigureExtensions
 		else
 		{
 			result |= CollectionExtensions.SetIfChanged(pathFigure, PathFigure.StartPointProperty, segments[0]);
-			// Keeps exactly one segment, which yat fills from the remaining Count - 1 points
+			// Keeps exactly one segment, which SetPolyline fills from the remaining Count - 1 points
 			// beginning at index 1.
 			result |= CollectionExtensions.TruncateTo<PathSegment>(pathFigure.Segments, 1, () => new PolyLineSegment());
-			result |= PathSegmentHelper.yat(pathFigure.Segments, 0, segments, 1, segments.Count - 1);
+			result |= PathSegmentHelper.SetPolyline(pathFigure.Segments, 0, segments, 1, segments.Count - 1);
 		}
 		result |= CollectionExtensions.SetIfChanged(pathFigure, PathFigure.IsClosedProperty, isClosed);
 		return result | CollectionExtensions.SetIfChanged(pathFigure, PathFigure.IsFilledProperty, isFilled);
