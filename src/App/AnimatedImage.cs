@@ -9,6 +9,7 @@
  */
 using System;
 using System.ComponentModel;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -231,8 +232,8 @@ namespace App
             bool isAnimated = false;
             // Counts as animated only when a time dimension exists and it has more than one frame;
             // a single-frame image in an accepted format takes the static branch below.
-            if (image.GetFrameDimensions().Select(guid => new FrameDimension(guid)).Contains(FrameDimension.GetTime()))
-                isAnimated = image.GetFrameCount(FrameDimension.GetTime()) > 1;
+            if (image.GetFrameDimensions().Select(guid => new FrameDimension(guid)).Contains(FrameDimension.Time))
+                isAnimated = image.GetFrameCount(FrameDimension.Time) > 1;
 
             if (!isAnimated)
             {
@@ -375,7 +376,7 @@ namespace App
         {
             // The one-element array receives the count written by the native call.
             int[] count = new int[1];
-            Guid dimensionId = dimension.GetGuid();
+            Guid dimensionId = dimension.Guid;
             int status = NativeMethods.Gdip.GetFrameCount(new HandleRef(this, NativeHandle), ref dimensionId, count);
             if (status != 0)
                 throw NativeMethods.Gdip.StatusException(status);
@@ -416,7 +417,7 @@ namespace App
         internal int GetFrameProperty(FrameDimension dimension, int frameIndex)
         {
             int[] result = new int[1];
-            Guid dimensionId = dimension.GetGuid();
+            Guid dimensionId = dimension.Guid;
             // Selecting the frame makes it the active one, so a later CreateHBitmap draws that
             // frame.
             int status = NativeMethods.Gdip.SelectActiveFrame(new HandleRef(this, NativeHandle), ref dimensionId, frameIndex);

@@ -5,7 +5,7 @@ using System;
 using System.Runtime.InteropServices;
 using HandyControl.Tools.Interop;
 
-internal static class NativeMethods
+internal static partial class NativeMethods
 {
     [DllImport("user32.dll", SetLastError = true)]
     [return: MarshalAs(UnmanagedType.Bool)]
