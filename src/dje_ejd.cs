@@ -78,6 +78,13 @@ internal struct IntPair
     internal readonly int Second;
 }
 
+internal struct NestedPair
+{
+    internal PairOrigin Origin;
+
+    internal int Tag;
+}
+
 [StructLayout(LayoutKind.Explicit)]
 internal struct OffsetRecord
 {

@@ -1,6 +1,0 @@
-internal struct NestedPair
-{
-    internal PairOrigin Origin;
-
-    internal int Tag;
-}
