@@ -13,7 +13,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 
-public class ReflectiveBinaryReader : EndianAwareReader
+public partial class ReflectiveBinaryReader : EndianAwareReader
 {
     private SpinLock syncLock;
     /// <summary>

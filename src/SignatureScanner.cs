@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-public sealed class SignatureScanner
+public sealed partial class SignatureScanner
 {
     private readonly MetadataReader3 reader;
     private readonly byte[] data;
@@ -96,7 +96,7 @@ public sealed class SignatureScanner
     {
         foreach (uint offset in offsets)
         {
-            if (reader.TryOffsetToAddress(offset, out var address))
+            if (reader.TryToAddress(offset, out var address))
             {
                 yield return address;
             }

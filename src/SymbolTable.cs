@@ -18,7 +18,7 @@ public sealed partial class SymbolTable : MetadataReader3
 
 	private readonly PeOptionalHeader _optionalHeader;
 
-	private readonly ModuleHeader _moduleHeader;
+	private readonly MixedHeader _moduleHeader;
 
 	private uint[] _functionAddresses;
 
@@ -65,7 +65,7 @@ public sealed partial class SymbolTable : MetadataReader3
 		return Base + segment.VirtualAddress + fileOffset - segment.RawDataPointer;
 	}
 
-	public override ulong GetExportAddress(string name)
+	public override ulong GetSymbolAddress(string name)
 	{
 		// Loading happens on the first call only, gated on _functionAddresses being null.
 		if (_functionAddresses == null)
@@ -113,7 +113,7 @@ public sealed partial class SymbolTable : MetadataReader3
 		return Bytes[offset];
 	}
 
-	public override long Length => Bytes.Length;
+	public override long Length() => Bytes.Length;
 
 	public override byte[] GetData()
 	{

@@ -1,5 +1,5 @@
 /*
- * Yields Count archive entries from SymbolLoader.Layout.qsx, starting at StartIndex and tagging
+ * Yields Count archive entries from SymbolLoader.Layout.constants, starting at StartIndex and tagging
  * each with its index; yields nothing when Count is zero.
  */
 using System.Collections;
@@ -24,7 +24,7 @@ public sealed class TileRange
 		int end = StartIndex + Count;
 		for (int index = StartIndex; index < end; index++)
 		{
-			ArchiveEntry entry = SymbolLoader.Layout.qsx[index];
+			ArchiveEntry entry = SymbolLoader.Layout.constants[index];
 			entry.SetTag(index);
 			yield return entry;
 		}

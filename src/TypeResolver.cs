@@ -130,7 +130,7 @@ public static class TypeResolver
     /// </summary>
     public static bool SignatureMatches(TypeSignature signature, Mono.Cecil.TypeReference type)
     {
-        if (!signature.IsNamedType && !signature.IsArray && !signature.HasArgumentList)
+        if (!signature.HasBaseType && !signature.IsModified && !signature.HasArgumentList)
         {
             return false;
         }
@@ -142,7 +142,7 @@ public static class TypeResolver
 
         // A plain named signature is compared with the open definition of a generic instance, so
         // it can match a constructed type through its element type.
-        if (signature.IsNamedType && !signature.HasArgumentList)
+        if (signature.HasBaseType && !signature.HasArgumentList)
         {
             if (type.IsGenericInstance)
             {
@@ -154,7 +154,7 @@ public static class TypeResolver
 
         // An array signature that is not also a named type with an argument list passes the first
         // check but always gets false here.
-        if (!signature.IsNamedType || !signature.HasArgumentList)
+        if (!signature.HasBaseType || !signature.HasArgumentList)
         {
             return false;
         }
@@ -450,7 +450,7 @@ public static class TypeResolver
         }
 
         Mono.Cecil.TypeReference typeReference;
-        if (!signature.IsArray && signature.IsNamedType && !signature.HasArgumentList)
+        if (!signature.IsModified && signature.HasBaseType && !signature.HasArgumentList)
         {
             // A plain named type is looked up in MetadataCaches.BlpToType by its base type.
             typeReference = MetadataCaches.BlpToType[signature.BaseType];
@@ -464,11 +464,11 @@ public static class TypeResolver
                 return typeReference2;
             }).ToArray());
         }
-        else if (signature.IsArray)
+        else if (signature.IsModified)
         {
             // The element is resolved with an empty provider chain, and ModifierKind sets how many
             // array levels wrap it, so 2 gives T[][].
-            typeReference = ResolveSignature(signature.ElementSignature, provider, Array.Empty<Mono.Cecil.IGenericParameterProvider>());
+            typeReference = ResolveSignature(signature.InnerType, provider, Array.Empty<Mono.Cecil.IGenericParameterProvider>());
             for (int i = 0; i < signature.ModifierKind; i++)
             {
                 typeReference = typeReference.MakeArrayType();

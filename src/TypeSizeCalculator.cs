@@ -11,7 +11,7 @@ using System.Linq;
 using System.Reflection;
 using App;
 
-public static class TypeSizeCalculator
+public static partial class TypeSizeCalculator
 {
 	private static readonly Dictionary<int, string> elementTypeNames = new Dictionary<int, string>
 	{
@@ -160,7 +160,7 @@ public static class TypeSizeCalculator
 		{
 			BaseType = node,
 			Arguments = new TypeSignature[0],
-			IsDefinition = true,
+			HasBaseType = true,
 			HasArgumentList = false
 		};
 	}
