@@ -2,7 +2,7 @@
  * Builds one Mono.Cecil assembly per block of a parsed ModuleImage and fills its module with type
  * definitions made from the block's member nodes. LoadAssemblies runs BuildAssembly on each block.
  * BuildAssembly calls DefineType for each item and then records the block in AssemblyMap.
- * DefineType keys every type by vhx() in shared MetadataCaches maps, so a type that already
+ * DefineType keys every type by GetTypeIndex() in shared MetadataCaches maps, so a type that already
  * exists, for instance as a nested entry, is reused instead of being created twice.
  */
 using System;
@@ -77,20 +77,20 @@ internal static class AssemblyConverter
 
     private static void DefineType(MemberNode node, ModuleDefinition module)
     {
-        string ns = node.vie();
+        string ns = node.GetNamespace();
         string name = node.Name;
         TypeDefinition existing = null;
-        // When vgg is not -1, the node is first looked up in TypesByKey, and a newly made type is
+        // When DeclaringTypeIndex is not -1, the node is first looked up in TypesByKey, and a newly made type is
         // not added to module.Types.
-        bool flag = node.vgg != -1L;
+        bool flag = node.DeclaringTypeIndex != -1L;
         if (flag)
         {
-            MetadataCaches.TypesByKey.TryGetValue(node.vhx(), out existing);
+            MetadataCaches.TypesByKey.TryGetValue(node.GetTypeIndex(), out existing);
         }
         TypeDefinition type = existing;
         if (type == null)
         {
-            type = new TypeDefinition(ns, name, (TypeAttributes)node.vgm);
+            type = new TypeDefinition(ns, name, (Mono.Cecil.TypeAttributes)node.Flags);
             if (ns == ResourceStringTable.GetString(105043187))
             {
                 int elementType = GetElementTypeCode(name);
@@ -104,26 +104,26 @@ internal static class AssemblyConverter
             {
                 module.Types.Add(type);
             }
-            bool flag3 = !node.vhp();
+            bool flag3 = !node.IsPackingSizeDefault();
             if (flag3)
             {
-                type.PackingSize = (short)node.vho();
+                type.PackingSize = (short)node.PackingSize;
             }
-            bool flag4 = !node.vhq();
+            bool flag4 = !node.IsClassSizeDefault();
             if (flag4)
             {
                 // Sizes above 1073741824 (2^30) throw an exception that names the node and its
-                // alpd. A vhu() of -1 is stored as ClassSize 0, and a vhu() of 16 gives ClassSize
+                // Size. A Size of -1 is stored as ClassSize 0, and a Size of 16 gives ClassSize
                 // 16.
-                bool flag5 = node.vhu() > 1073741824L;
+                bool flag5 = node.Size > 1073741824L;
                 if (flag5)
                 {
-                    throw new Exception($"{ResourceStringTable.GetString(105075875)}{node}{ResourceStringTable.GetString(105036129)}{node.alpd}");
+                    throw new Exception($"{ResourceStringTable.GetString(105075875)}{node}{ResourceStringTable.GetString(105036129)}{node.Size}");
                 }
-                bool flag6 = node.vhu() != -1L;
+                bool flag6 = node.Size != -1L;
                 if (flag6)
                 {
-                    type.ClassSize = (int)node.vhu();
+                    type.ClassSize = (int)node.Size;
                 }
                 else
                 {
@@ -131,27 +131,27 @@ internal static class AssemblyConverter
                 }
             }
             MetadataCaches.TypeList.Add(type);
-            MetadataCaches.TypesByKey[node.vhx()] = type;
+            MetadataCaches.TypesByKey[node.GetTypeIndex()] = type;
             MetadataCaches.BlpToType[node] = type;
             MetadataCaches.TypeToBlp[type] = node;
         }
-        MemberNode[] alpm = node.alpm;
+        MemberNode[] alpm = node.NestedTypes;
         for (int i = 0; i < alpm.Length; i++)
         {
             TypeDefinition typeDefinition;
             // A nested node that was already defined is reused. Otherwise a bare definition is
             // made here without packing, size or element code, and a later DefineType call for
-            // that node with vgg not -1 picks it up from the cache.
-            if (MetadataCaches.TypesByKey.TryGetValue(alpm[i].vhx(), out typeDefinition))
+            // that node with DeclaringTypeIndex not -1 picks it up from the cache.
+            if (MetadataCaches.TypesByKey.TryGetValue(alpm[i].GetTypeIndex(), out typeDefinition))
             {
                 type.NestedTypes.Add(typeDefinition);
             }
             else
             {
-                typeDefinition = new TypeDefinition(alpm[i].vie(), alpm[i].Name, (TypeAttributes)alpm[i].vgm);
+                typeDefinition = new TypeDefinition(alpm[i].GetNamespace(), alpm[i].Name, (Mono.Cecil.TypeAttributes)alpm[i].Flags);
                 type.NestedTypes.Add(typeDefinition);
                 MetadataCaches.TypeList.Add(typeDefinition);
-                MetadataCaches.TypesByKey[alpm[i].vhx()] = typeDefinition;
+                MetadataCaches.TypesByKey[alpm[i].GetTypeIndex()] = typeDefinition;
                 MetadataCaches.BlpToType[alpm[i]] = typeDefinition;
                 MetadataCaches.TypeToBlp[typeDefinition] = alpm[i];
             }

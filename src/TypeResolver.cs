@@ -13,7 +13,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Mono.Cecil.Rocks;
 
-public static class TypeResolver
+public static partial class TypeResolver
 {
     /// <summary>
     /// These well-known type fields stay null until InitializeKnownTypes runs, and any of them
@@ -70,8 +70,8 @@ public static class TypeResolver
         { ResourceStringTable.GetString(105102439), 8ul },
         { ResourceStringTable.GetString(105097198), 8ul },
         { ResourceStringTable.GetString(105087182), 8ul },
-        { ResourceStringTable.GetString(105075735), SymbolLoader.CurrentBinary.Is32Bit ? 4ul : 8ul },
-        { ResourceStringTable.GetString(105075744), SymbolLoader.CurrentBinary.Is32Bit ? 4ul : 8ul }
+        { ResourceStringTable.GetString(105075735), SymbolLoader.CurrentBinary.useSmallIntegers ? 4ul : 8ul },
+        { ResourceStringTable.GetString(105075744), SymbolLoader.CurrentBinary.useSmallIntegers ? 4ul : 8ul }
     };
 
     private static readonly System.Text.RegularExpressions.Regex namePattern = new System.Text.RegularExpressions.Regex(ResourceStringTable.GetString(105075762), System.Text.RegularExpressions.RegexOptions.Compiled);
@@ -427,9 +427,9 @@ public static class TypeResolver
         }
         else
         {
-            // A missing element type is passed to ErrorReporter2.Report and the method returns
+            // A missing element type is reported through ErrorReporter.Report and the method returns
             // null.
-            ErrorReporter2.Report(elementType);
+            ErrorReporter.Report(arrayType.FullName, null);
             typeReference = null;
         }
 
