@@ -82,22 +82,22 @@ internal sealed class PeImageReader : IDisposable
 		while (true)
 		{
 			// Get the header
-			CheckRange(absoluteAddress, Marshal.SizeOf<ImageBaseRelocation>());
-			ImageBaseRelocation relocationInfo = Marshal.PtrToStructure<ImageBaseRelocation>(ntPtr + absoluteAddress);
+			CheckRange(absoluteAddress, Marshal.SizeOf<IntPair>());
+			IntPair relocationInfo = Marshal.PtrToStructure<IntPair>(ntPtr + absoluteAddress);
 			if (relocationInfo.Second == 0)
 				break;
 			// A size smaller than the header would leave the loop unable to advance, or would make
 			// the entry count negative, so it is rejected.
-			if (relocationInfo.Second < Marshal.SizeOf<ImageBaseRelocation>())
+			if (relocationInfo.Second < Marshal.SizeOf<IntPair>())
 				throw new BadImageFormatException();
 			CheckRange(absoluteAddress, relocationInfo.Second);
 
 			// Load the entries
-			int shortCount = (relocationInfo.Second - Marshal.SizeOf<ImageBaseRelocation>()) / 2;
+			int shortCount = (relocationInfo.Second - Marshal.SizeOf<IntPair>()) / 2;
 			var entriesList = new List<RelocationEntry>();
 			for (int i = 0; i < shortCount; i++)
 			{
-				ushort shortEntry = Marshal.PtrToStructure<ushort>(ntPtr + absoluteAddress + Marshal.SizeOf<ImageBaseRelocation>() + 2 * i);
+				ushort shortEntry = Marshal.PtrToStructure<ushort>(ntPtr + absoluteAddress + Marshal.SizeOf<IntPair>() + 2 * i);
 				// The low 12 bits are the offset within the block's page and the high 4 bits are
 				// the type, so 0xA123 gives offset 0x123 and type 0xA.
 				int offset = shortEntry & 0xFFF;
@@ -148,8 +148,8 @@ internal sealed class PeImageReader : IDisposable
 			return retVal;
 
 		int exportDirectory = RvaToOffset(this.Headers.PEHeader.ExportTableDirectory.RelativeVirtualAddress);
-		CheckRange(exportDirectory, Marshal.SizeOf<ImageExportDirectory>());
-		var imageBase = Marshal.PtrToStructure<ImageExportDirectory>(ntPtr + exportDirectory);
+		CheckRange(exportDirectory, Marshal.SizeOf<ValueBlock>());
+		var imageBase = Marshal.PtrToStructure<ValueBlock>(ntPtr + exportDirectory);
 
 		// Read the table of exported functions.
 		int functionTable = RvaToOffset(imageBase.Value3);
@@ -293,7 +293,7 @@ internal sealed class PeImageReader : IDisposable
 			if (funcAddr == 0)
 				break;
 
-			retVal.Add(new TlsCallback(RvaToOffset((int)(dataAddress - (long)Headers.PEHeader.ImageBase))));
+			retVal.Add(new TlsCallback(RvaToOffset((int)((long)funcAddr - (long)Headers.PEHeader.ImageBase))));
 			entry++;
 		}
 

@@ -51,13 +51,6 @@ internal struct PairedRecord
     internal readonly int ColumnIndex;
 }
 
-[StructLayout(LayoutKind.Explicit)]
-internal struct LongRecord
-{
-    [FieldOffset(24)]
-    internal readonly long Timestamp;
-}
-
 /// <summary>
 /// Without an explicit Size, the struct ends after FrameEnd, so it spans 104 + 8 = 112 bytes.
 /// </summary>
@@ -71,50 +64,11 @@ internal struct SpanRecord
     internal readonly long FrameEnd;
 }
 
-internal struct IntPair
-{
-    internal readonly int First;
-
-    internal readonly int Second;
-}
-
 internal struct NestedPair
 {
     internal PairOrigin Origin;
 
     internal int Tag;
-}
-
-[StructLayout(LayoutKind.Explicit)]
-internal struct OffsetRecord
-{
-    [FieldOffset(20)]
-    internal readonly int Offset;
-}
-
-/// <summary>
-/// Six consecutive ints fill bytes 16–39 after 16 unnamed bytes, making the struct 40 bytes long.
-/// </summary>
-[StructLayout(LayoutKind.Explicit)]
-internal struct ValueBlock
-{
-    [FieldOffset(16)]
-    internal readonly int Value0;
-
-    [FieldOffset(20)]
-    internal readonly int Value1;
-
-    [FieldOffset(24)]
-    internal readonly int Value2;
-
-    [FieldOffset(28)]
-    internal readonly int Value3;
-
-    [FieldOffset(32)]
-    internal readonly int Value4;
-
-    [FieldOffset(36)]
-    internal readonly int Value5;
 }
 
 [StructLayout(LayoutKind.Sequential)]
@@ -365,22 +319,6 @@ internal struct IntPoint
     internal int X;
 
     internal int Y;
-}
-
-/// <summary>
-/// Size=20 ends exactly at Third; bytes 4–11 are unnamed.
-/// </summary>
-[StructLayout(LayoutKind.Explicit, Size=20)]
-internal struct SparseRecord
-{
-    [FieldOffset(0)]
-    internal readonly int First;
-
-    [FieldOffset(12)]
-    internal readonly int Second;
-
-    [FieldOffset(16)]
-    internal readonly int Third;
 }
 
 /// <summary>

@@ -1,0 +1,6 @@
+internal struct IntPair
+{
+    internal readonly int First;
+
+    internal readonly int Second;
+}
