@@ -424,7 +424,7 @@ internal static partial class CecilTypePatcher
                     if (address > 0ul)
                     {
                         var hexFormat = ResourceStringTable.GetString(105049985);
-                        ulong rva = SymbolLoader.CurrentBinary.GetRva(address);
+                        ulong rva = SymbolLoader.CurrentBinary.ToRelative(address);
                         // The symbol key is the type's full name, a separator and the method name.
                         // Overloads share one key, and only the first one seen is stored. With
                         // imageBase 0x140000000 and rva 0x1234, the stored address is 0x140001234.
@@ -438,9 +438,9 @@ internal static partial class CecilTypePatcher
                         // The file offset argument is written only when the address maps to a file
                         // offset; otherwise the address and signature are logged and that argument
                         // is left out.
-                        if (SymbolLoader.CurrentBinary.TryGetFileOffset(address, out long _))
+                        if (SymbolLoader.CurrentBinary.TryToFileOffset(address, out long _))
                         {
-                            var fileOffset = SymbolLoader.CurrentBinary.GetFileOffset(address);
+                            var fileOffset = SymbolLoader.CurrentBinary.ToFileOffset(address);
                             attribute.Fields.Add(new CustomAttributeNamedArgument(ResourceStringTable.GetString(105101132), new CustomAttributeArgument(stringType, fileOffset.ToString(hexFormat))));
                         }
                         else
