@@ -105,23 +105,27 @@ public sealed class MemberNode
 		page = value;
 	}
 
-	public bool IsValueType => (Bitfield & 1u) != 0;
-
-	public bool IsEnum => (Bitfield >> 1 & 1u) != 0;
-
 	/// <summary>
-	/// Bits 7 to 10 of the bit field.
+	/// Bits 6 to 9 of the bit field hold a packing code: 0 is no packing, and code n from 1 to 8
+	/// stands for 2^(n-1), so 4 gives 8.
 	/// </summary>
-	public int PackingSize => (int)(Bitfield >> 7 & 0xFu);
+	public int PackingSize
+	{
+		get
+		{
+			int code = (int)(Bitfield >> 6 & 0xFu);
+			return code == 0 ? 0 : 1 << (code - 1);
+		}
+	}
 
 	public bool IsPackingSizeDefault()
 	{
-		return (Bitfield >> 11 & 1u) != 0;
+		return (Bitfield >> 10 & 1u) != 0;
 	}
 
 	public bool IsClassSizeDefault()
 	{
-		return (Bitfield >> 12 & 1u) != 0;
+		return (Bitfield >> 11 & 1u) != 0;
 	}
 
 	/// <summary>
