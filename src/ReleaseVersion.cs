@@ -15,7 +15,7 @@ public sealed class ReleaseVersion
 
 	/// <summary>
 	/// Splits on '.', reads the leading digits of each part, so "2019.4.15f1" gives 2019, 4 and 15;
-	/// missing parts are 0.
+	/// missing parts, and parts without a number that fits an int, are 0.
 	/// </summary>
 	public static ReleaseVersion Parse(string text)
 	{
@@ -31,7 +31,7 @@ public sealed class ReleaseVersion
 	private static int ParseLeadingDigits(string part)
 	{
 		string digits = new string(part.Trim().TakeWhile(char.IsDigit).ToArray());
-		return digits.Length == 0 ? 0 : int.Parse(digits);
+		return int.TryParse(digits, out int value) ? value : 0;
 	}
 
 	/// <summary>

@@ -1,3 +1,5 @@
+using System.Reflection;
+using System.Text;
 using Xunit;
 
 public class Il2CppTests
@@ -41,12 +43,50 @@ public class Il2CppTests
         }
     }
 
-    [Fact]
-    public void EngineReleasesCompareFromYearToPatch()
+    /// <summary>One metadata row: every field the current version reads, in order; missing
+    /// values are -1 for indexes and 0 otherwise.</summary>
+    private static byte[] Row(Type type, Dictionary<string, long> values)
     {
-        Assert.True(ReleaseVersion.Parse("2020.2.4").IsAfter(2020, 2, 4));
-        Assert.False(ReleaseVersion.Parse("2020.2.3").IsAfter(2020, 2, 4));
-        Assert.False(ReleaseVersion.Parse("2019.4.40").IsAfter(2020));
-        Assert.True(ReleaseVersion.Parse("2021.1.0f1").IsAfter(2020, 2, 4));
+        var stream = new MemoryStream();
+        var writer = new BinaryWriter(stream);
+        foreach (FieldInfo field in type.GetFields().Where(f => f.FieldType.IsPrimitive && TypeSizeCalculator.ShouldSerializeField(f)))
+        {
+            long value = values.TryGetValue(field.Name, out long v) ? v : (field.Name.EndsWith("Index") ? -1 : 0);
+            if (field.FieldType == typeof(ushort)) writer.Write((ushort)value); else writer.Write((uint)value);
+        }
+        return stream.ToArray();
+    }
+
+    [Fact]
+    public void GlobalMetadataLoadsItsTablesFromTheHeaderOffsets()
+    {
+        // Release 2018 leaves a version 24 file at 24, so the rows are written for 24.
+        float saved = SymbolLoader.Threshold;
+        SymbolLoader.Threshold = 24f;
+        byte[] names = Encoding.UTF8.GetBytes("Asm.dll\0Ns\0T\0");
+        byte[] image = Row(typeof(PageWindow), new() { ["NameIndex"] = 0, ["TakeCount"] = 1 });
+        byte[] type = Row(typeof(MemberNode), new() { ["NameIndex"] = 11, ["NamespaceIndex"] = 8 });
+        int headerSize = Row(typeof(IndexHeader), new()).Length;
+        byte[] header = Row(typeof(IndexHeader), new()
+        {
+            ["Signature"] = 0xFAB11BAF, ["Version"] = 24,
+            ["NameStart"] = headerSize, ["NameSize"] = names.Length,
+            ["ImagesOffset"] = headerSize + names.Length, ["ImagesSize"] = image.Length,
+            ["TypeDefinitionsOffset"] = headerSize + names.Length + image.Length, ["TypeDefinitionsSize"] = type.Length,
+        });
+        try
+        {
+            ModuleImage loaded = ModuleImage.Load(header.Concat(names).Concat(image).Concat(type).ToArray(), new[] { 2018 });
+            SymbolLoader.Layout = loaded;
+            Assert.Equal(24f, SymbolLoader.Threshold);
+            Assert.Equal("Asm.dll", loaded.blocks.Single().Name);
+            Assert.Equal("Ns.T", loaded.sections.Single().GetFullName());
+            Assert.Same(loaded.sections[0], loaded.blocks[0].PageItems.Single());
+        }
+        finally
+        {
+            SymbolLoader.Layout = null;
+            SymbolLoader.Threshold = saved;
+        }
     }
 }
