@@ -5,6 +5,7 @@
  * two registration tables, and the reading of the binary tables they point to.
  */
 using System.IO;
+using System.Linq;
 
 public static class SymbolLoader
 {
@@ -39,7 +40,9 @@ public static class SymbolLoader
 		Layout = image;
 		SymbolTable binary = new SymbolTable(new MemoryStream(binaryBytes, 0, binaryBytes.Length, false, true));
 		CurrentBinary = binary;
-		(ulong codeRegistration, ulong metadataRegistration) = binary.LocateRegistrations(image.entries.Length, image.sections.Length);
+		// Before 24.2 the code registration counts the methods that have a pointer slot.
+		int methodCount = image.entries.Count(method => method.MethodIndex >= 0);
+		(ulong codeRegistration, ulong metadataRegistration) = binary.LocateRegistrations(methodCount, image.sections.Length);
 		if (codeRegistration == 0uL || metadataRegistration == 0uL)
 		{
 			return false;
