@@ -13,7 +13,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Mono.Cecil.Rocks;
 
-public static class TypeResolver
+public static partial class TypeResolver
 {
     /// <summary>
     /// These well-known type fields stay null until InitializeKnownTypes runs, and any of them
@@ -70,8 +70,8 @@ public static class TypeResolver
         { ResourceStringTable.GetString(105102439), 8ul },
         { ResourceStringTable.GetString(105097198), 8ul },
         { ResourceStringTable.GetString(105087182), 8ul },
-        { ResourceStringTable.GetString(105075735), SymbolLoader.CurrentBinary.Is32Bit ? 4ul : 8ul },
-        { ResourceStringTable.GetString(105075744), SymbolLoader.CurrentBinary.Is32Bit ? 4ul : 8ul }
+        { ResourceStringTable.GetString(105075735), SymbolLoader.CurrentBinary.useSmallIntegers ? 4ul : 8ul },
+        { ResourceStringTable.GetString(105075744), SymbolLoader.CurrentBinary.useSmallIntegers ? 4ul : 8ul }
     };
 
     private static readonly System.Text.RegularExpressions.Regex namePattern = new System.Text.RegularExpressions.Regex(ResourceStringTable.GetString(105075762), System.Text.RegularExpressions.RegexOptions.Compiled);
@@ -130,7 +130,7 @@ public static class TypeResolver
     /// </summary>
     public static bool SignatureMatches(TypeSignature signature, Mono.Cecil.TypeReference type)
     {
-        if (!signature.IsNamedType && !signature.IsArray && !signature.HasArgumentList)
+        if (!signature.HasBaseType && !signature.IsModified && !signature.HasArgumentList)
         {
             return false;
         }
@@ -142,7 +142,7 @@ public static class TypeResolver
 
         // A plain named signature is compared with the open definition of a generic instance, so
         // it can match a constructed type through its element type.
-        if (signature.IsNamedType && !signature.HasArgumentList)
+        if (signature.HasBaseType && !signature.HasArgumentList)
         {
             if (type.IsGenericInstance)
             {
@@ -154,7 +154,7 @@ public static class TypeResolver
 
         // An array signature that is not also a named type with an argument list passes the first
         // check but always gets false here.
-        if (!signature.IsNamedType || !signature.HasArgumentList)
+        if (!signature.HasBaseType || !signature.HasArgumentList)
         {
             return false;
         }
@@ -427,9 +427,9 @@ public static class TypeResolver
         }
         else
         {
-            // A missing element type is passed to ErrorReporter2.Report and the method returns
+            // A missing element type is reported through ErrorReporter.Report and the method returns
             // null.
-            ErrorReporter2.Report(elementType);
+            ErrorReporter.Report(arrayType.FullName, null);
             typeReference = null;
         }
 
@@ -450,7 +450,7 @@ public static class TypeResolver
         }
 
         Mono.Cecil.TypeReference typeReference;
-        if (!signature.IsArray && signature.IsNamedType && !signature.HasArgumentList)
+        if (!signature.IsModified && signature.HasBaseType && !signature.HasArgumentList)
         {
             // A plain named type is looked up in MetadataCaches.BlpToType by its base type.
             typeReference = MetadataCaches.BlpToType[signature.BaseType];
@@ -464,11 +464,11 @@ public static class TypeResolver
                 return typeReference2;
             }).ToArray());
         }
-        else if (signature.IsArray)
+        else if (signature.IsModified)
         {
             // The element is resolved with an empty provider chain, and ModifierKind sets how many
             // array levels wrap it, so 2 gives T[][].
-            typeReference = ResolveSignature(signature.ElementSignature, provider, Array.Empty<Mono.Cecil.IGenericParameterProvider>());
+            typeReference = ResolveSignature(signature.InnerType, provider, Array.Empty<Mono.Cecil.IGenericParameterProvider>());
             for (int i = 0; i < signature.ModifierKind; i++)
             {
                 typeReference = typeReference.MakeArrayType();
