@@ -1,6 +1,6 @@
 /// <summary>
 /// Record built by FromSource: it sets the given kind, reads two primitive-type tokens in order,
-/// then reads an optional annotation. Annotation keeps its default when that read returns null.
+/// then reads an optional annotation. Annotation keeps its default when that read is empty.
 /// </summary>
 public sealed class PairBinding : ContentOwner
 {
@@ -41,8 +41,8 @@ public sealed class PairBinding : ContentOwner
 		// stream layout.
 		note.FirstSetter(PrimitiveType.FromToken(source));
 		note.SecondSetter(PrimitiveType.FromToken(source));
-		var value = source.__nbb6aa8bc050556fcef77839b();
-		if (value != null) note.Annotation = value;
+		var value = source.ReadNativeText();
+		if (!value.IsEmpty()) note.Annotation = value;
 		return note;
 	}
 }

@@ -1,7 +1,7 @@
 /// <summary>
 /// Holds one path-segment record read from a binary stream. Create records the record kind through
 /// SetContent, then reads in order a 16-bit kind code, a segment token parsed by
-/// PrimitiveType.FromToken and a text timing value, which is stored only when it is not null.
+/// PrimitiveType.FromToken and a text timing value, which is stored only when it is not empty.
 /// </summary>
 [ByteTag(1)]
 [Bytes(0)]
@@ -34,8 +34,8 @@ public sealed class PathSegmentHost : ContentOwner
 		host.SetKindCode(stream.ReadUInt16());
 		host.SetSegmentData(PrimitiveType.FromToken(stream));
 		PathSegmentHost host2 = host;
-		NativeTextValue timing = stream.ReadNativeTextValue();
-		if (!(timing == null))
+		NativeTextValue timing = stream.ReadNativeText();
+		if (!timing.IsEmpty())
 		{
 			host2.Timing = timing;
 		}
