@@ -64,7 +64,7 @@ public sealed class ChunkRecord : SequenceNode
     record.SetOffset(stream.ReadUInt32());
     record.SetLength(stream.ReadUInt32());
     record.SetFlags(stream.ReadUInt16());
-    record.Address = stream.ReadTextValue();
+    record.Address = stream.ReadNativeText();
     return record;
   }
 }

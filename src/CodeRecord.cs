@@ -72,7 +72,7 @@ public sealed class CodeRecord : SequenceNode
 		@this.SetSource((EntryKind2)stream.ReadUInt32());
 		@this.SetLength(stream.ReadUInt32());
 		@this.SetFlags(stream.ReadUInt16());
-		@this.Metadata = stream.ReadTextValue();
+		@this.Metadata = stream.ReadNativeText();
 		return @this;
 	}
 }

@@ -14,7 +14,7 @@ public sealed class InstructionDefinition : SequenceNode
         definition.SetLayoutInfo(layout);
         definition.SetIndex(index);
         definition.SetOwner(owner);
-        definition.Reference = stream.ReadTextValue();
+        definition.Reference = stream.ReadNativeText();
         return definition;
     }
 }

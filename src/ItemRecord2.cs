@@ -68,7 +68,7 @@ public sealed class ItemRecord2 : SequenceNode
 		record.SetFlags(reader.ReadUInt32());
 		record.SetLevel(reader.ReadUInt16());
 		record.SetSource((EntryFlags)reader.ReadByte());
-		record.Name = reader.__nbb6aa8bc050556fcef77839b();
+		record.Name = reader.ReadNativeText();
 		return record;
 	}
 }

@@ -135,7 +135,7 @@ public sealed class MemoryRegion3 : SequenceNode
         return region;
     }
 
-    protected override long GetDataSize()
+    protected override long GetSpanEnd()
     {
         return GetLength();
     }

@@ -54,7 +54,7 @@ public sealed class PacketDescriptor : SequenceNode
         descriptor.SetHandle((BufferHandle)stream.ReadUInt32());
         descriptor.SetTimeoutMs(stream.ReadUInt32());
         descriptor.SetFlags(stream.ReadUInt16());
-        descriptor.Context = stream.ReadText();
+        descriptor.Context = stream.ReadNativeText();
         return descriptor;
     }
 }

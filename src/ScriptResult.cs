@@ -33,11 +33,11 @@ public sealed class ScriptResult : SequenceNode
         stream.ReadByte();
 
         System.Collections.Generic.List<string> values = new System.Collections.Generic.List<string>();
-        string value = stream.GetStringReader().ReadString();
+        string value = stream.ReadNativeText().GetText();
         while (!string.IsNullOrEmpty(value))
         {
             values.Add(value);
-            value = stream.GetStringReader().ReadString();
+            value = stream.ReadNativeText().GetText();
         }
         instance.SetStrings(values);
 

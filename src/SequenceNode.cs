@@ -21,6 +21,11 @@ public class SequenceNode
     /// </summary>
     private static readonly Func<SequenceNode, SequenceNode> nextNodeFactory = (SequenceNode node) => node.FindNextNode();
     private static readonly Func<SequenceNode, SequenceNode[]> childNodesFactory = (SequenceNode node) => node.CollectChildNodes();
+    public SequenceNode()
+    {
+        nextNode = new LazyValue<SequenceNode, SequenceNode>(this, nextNodeFactory);
+        childNodes = new LazyValue<SequenceNode[], SequenceNode>(this, childNodesFactory);
+    }
     public ResourceIndex GetLayoutInfo()
     {
         return layoutInfo;

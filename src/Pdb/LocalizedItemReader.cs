@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Where the preceding local lives in a register (S_DEFRANGE_REGISTER): register, attributes, the
+/// address range and the gaps inside it, as many 4-byte gaps as fill the rest of the record.
+/// </summary>
+public sealed class LocalizedItemReader : SequenceNode
+{
+    public static readonly OpCode[] SupportedCodes = new OpCode[] { OpCode.S_DEFRANGE_REGISTER };
+
+    private Category register;
+    private ushort attributes;
+    private PacketHeader2 range;
+    private WordPair[] gaps;
+
+    public Category GetRegister() => register;
+
+    public ushort GetAttributes() => attributes;
+
+    public PacketHeader2 GetRange() => range;
+
+    public WordPair[] GetGaps() => gaps;
+
+    public static LocalizedItemReader Read(IBinaryStream stream, ResourceIndex layout, int index, OpCode owner, uint length)
+    {
+        long start = stream.Position;
+        LocalizedItemReader result = new LocalizedItemReader();
+        result.SetLayoutInfo(layout);
+        result.SetIndex(index);
+        result.SetOwner(owner);
+        result.register = (Category)stream.ReadUInt16();
+        result.attributes = stream.ReadUInt16();
+        result.range = PacketHeader2.Read(stream);
+        long count = ((long)length - (stream.Position - start)) / 4;
+        List<WordPair> list = new List<WordPair>();
+        for (long i = 0; i < count; i++)
+        {
+            list.Add(WordPair.Read(stream));
+        }
+        result.gaps = list.ToArray();
+        return result;
+    }
+}
