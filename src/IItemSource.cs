@@ -6,6 +6,6 @@ using System.Collections.Generic;
 public interface IItemSource
 {
     int GetCount();
-    IReadOnlyList<ItemEntry> GetEntries();
-    IReadOnlyList<ItemAttribute> GetAttributes();
+    IReadOnlyList<ScopeBase> GetEntries();
+    IReadOnlyList<SequenceEntry> GetAttributes();
 }

@@ -1,0 +1,6 @@
+/// <summary>
+/// A local scope of a method's portable-PDB debug information, as an item source lists it.
+/// </summary>
+public abstract class ScopeBase
+{
+}
