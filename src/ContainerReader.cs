@@ -100,7 +100,7 @@ public sealed class ContainerReader : SymbolReaderBase, IDisposable
 	private List<IItemSource> BuildItems()
 	{
 		List<IItemSource> items = new List<IItemSource>();
-		foreach (TableView table in GetRootBox().GetDirectory().tuy())
+		foreach (TableView table in GetRootBox().GetDirectory().GetModules())
 		{
 			ResourceIndex index = table.GetBlobs();
 			OpCode[] codes = ImageItemReader.tpd;

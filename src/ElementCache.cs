@@ -170,7 +170,7 @@ public sealed class ElementCache : IDisposable {
 		var entries = new List<ArchiveEntry2>();
 		IReadOnlyList<VersionedEntry> units = GetSession().GetTypeUnits()?.adxf();
 		BinaryCursor directory = GetSession().GetDirectory();
-		EntryCollection collection = directory != null ? directory.tuy() : null;
+		EntryCollection collection = directory != null ? directory.GetModules() : null;
 		// Without both type units and a directory collection the list stays empty. Per-module hash
 		// sets are created on first use and record second values already resolved, so repeated
 		// references to one procedure add a single entry.

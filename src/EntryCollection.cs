@@ -11,6 +11,32 @@ public sealed class EntryCollection : IReadOnlyList<TableView>
     private readonly IBinaryStream _stringStream;
     private readonly uint[] _offsets;
 
+    /// <summary>
+    /// headerStream holds the module records, stringStream the source file names, and offsets
+    /// each file's name offset, module by module. Each module's first file is the sum of the file
+    /// counts before it.
+    /// </summary>
+    public EntryCollection(BinaryCursor reader, IBinaryStream headerStream, IBinaryStream dataStream, IBinaryStream stringStream, uint[] offsets)
+    {
+        _reader = reader;
+        _headerStream = headerStream;
+        _dataStream = dataStream;
+        _stringStream = stringStream;
+        _offsets = offsets;
+        _strings = new LazyCache<uint, string>(ReadStringAt);
+        _entries = new Lazy2<List<TableView>>(() =>
+        {
+            List<TableView> entries = LoadEntries();
+            int first = 0;
+            foreach (TableView entry in entries)
+            {
+                entry.SetOffset(first);
+                first += (int)entry.GetCount();
+            }
+            return entries;
+        });
+    }
+
     public int OffsetCount()
     {
         return Offsets().Length;
@@ -95,6 +121,6 @@ public sealed class EntryCollection : IReadOnlyList<TableView>
     private string ReadStringAt(uint offset)
     {
         StringStream().Position = offset;
-        return StringStream().ReadEntry().ToText();
+        return StringStream().ReadNativeText().GetText();
     }
 }

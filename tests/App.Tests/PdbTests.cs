@@ -76,4 +76,70 @@ public class PdbTests
         Assert.Equal("SMALL", constants[1].Name.GetText());
         Assert.Equal(ElementKind.Int32, constants[1].GetHeader().GetElementKind());
     }
+
+    /// <summary>An MSF 7.00 file, block size 512: superblock, two free-page-map blocks, the block
+    /// map, the directory, then each stream in whole blocks.</summary>
+    private static byte[] Msf(params byte[][] streams)
+    {
+        const int size = 512;
+        var blocks = new List<byte[]>();
+        var directory = new BinaryWriter(new MemoryStream());
+        directory.Write(streams.Length);
+        foreach (var stream in streams) directory.Write(stream.Length);
+        int next = 5;
+        foreach (var stream in streams)
+            for (int i = 0; i < (stream.Length + size - 1) / size; i++) directory.Write(next++);
+        var dir = ((MemoryStream)directory.BaseStream).ToArray();
+        var file = new byte[next * size];
+        var super = new BinaryWriter(new MemoryStream(file));
+        super.Write(Encoding.ASCII.GetBytes("Microsoft C/C++ MSF 7.00\r\n\u001aDS\0\0\0"));
+        super.Write(size); super.Write(1); super.Write(next); super.Write(dir.Length); super.Write(0); super.Write(3);
+        BitConverter.GetBytes(4).CopyTo(file, 3 * size);
+        dir.CopyTo(file, 4 * size);
+        next = 5;
+        foreach (var stream in streams)
+        {
+            stream.CopyTo(file, next * size);
+            next += (stream.Length + size - 1) / size;
+        }
+        return file;
+    }
+
+    [Fact]
+    public void PdbDirectoryListsModulesWithTheirFilesAndSymbols()
+    {
+        var symbols = new MemoryStream();
+        var writer = new BinaryWriter(symbols);
+        writer.Write(4);
+        Record(writer, OpCode.S_OBJNAME, w => { w.Write(0u); Name(w, "mod.obj"); });
+        var symbolBytes = symbols.ToArray();
+
+        var modules = new BinaryWriter(new MemoryStream());
+        modules.Write(0u); modules.Write(new byte[28]); modules.Write((ushort)0);
+        modules.Write((ushort)4); modules.Write(symbolBytes.Length); modules.Write(0); modules.Write(0);
+        modules.Write((ushort)1); modules.Write((ushort)0); modules.Write(0u); modules.Write(0u); modules.Write(0u);
+        Name(modules, "mod.obj"); Name(modules, "lib.lib");
+        while (modules.BaseStream.Length % 4 != 0) modules.Write((byte)0);
+        var moduleBytes = ((MemoryStream)modules.BaseStream).ToArray();
+
+        var files = new BinaryWriter(new MemoryStream());
+        files.Write((ushort)1); files.Write((ushort)1); files.Write((ushort)0); files.Write((ushort)1);
+        files.Write(4u); files.Write(Encoding.ASCII.GetBytes("x.h\0a.cpp\0"));
+        var fileBytes = ((MemoryStream)files.BaseStream).ToArray();
+
+        var dbi = new BinaryWriter(new MemoryStream());
+        dbi.Write(-1); dbi.Write(19990903u); dbi.Write(1u);
+        for (int i = 0; i < 6; i++) dbi.Write((ushort)0xffff);
+        dbi.Write(moduleBytes.Length); dbi.Write(0); dbi.Write(0); dbi.Write(fileBytes.Length);
+        dbi.Write(0); dbi.Write(0); dbi.Write(0); dbi.Write(0); dbi.Write((ushort)0); dbi.Write((ushort)0x8664); dbi.Write(0);
+        dbi.Write(moduleBytes); dbi.Write(fileBytes);
+
+        using var session = new DwarfReader(Msf(new byte[0], new byte[0], new byte[0], ((MemoryStream)dbi.BaseStream).ToArray(), symbolBytes));
+        var module = Assert.Single(session.GetDirectory().GetModules());
+        Assert.Equal("mod.obj", module.Primary.GetText());
+        Assert.Equal("lib.lib", module.Secondary.GetText());
+        Assert.Equal(new[] { "a.cpp" }, module.GetStrings());
+        var obj = Assert.IsType<TokenEntry>(Assert.Single(module.GetBlobs()[OpCode.S_OBJNAME]));
+        Assert.Equal("mod.obj", obj.Name.GetText());
+    }
 }
