@@ -1,6 +1,6 @@
 /*
- * The multi-stream file (MSF 7.00) that holds a PDB's streams. The superblock gives the block
- * size and the block that lists the directory's blocks; the directory gives each stream's size and
+ * The multi-stream file (MSF 7.00) that holds a PDB's streams. The superblock (ArchiveHeader)
+ * gives the block size and the block that lists the directory's blocks; the directory gives each stream's size and
  * blocks. Each stream is gathered into one array when it is first asked for.
  */
 using System;
@@ -30,21 +30,18 @@ public sealed class MsfFile
         {
             throw new InvalidDataException();
         }
-        var header = new ByteArrayStream(data) { Position = Magic.Length };
-        blockSize = header.ReadInt32();
-        header.ReadUInt32();
-        uint blockCount = header.ReadUInt32();
-        uint directoryBytes = header.ReadUInt32();
-        header.ReadUInt32();
-        uint blockMapAddress = header.ReadUInt32();
-        if (blockSize <= 0 || (long)blockCount * blockSize > data.Length)
+        ArchiveHeader header = ArchiveHeader.ReadFrom(new ByteArrayStream(data));
+        blockSize = (int)header.GetBlockSize();
+        uint directoryBytes = header.GetByteLength();
+        // The last superblock word is the block map's block number, so GetTotalSize is its offset.
+        if (!ArchiveHeader.IsValidSectorSize(header.GetBlockSize()) || header.ScaleByBlockSize(header.GetCapacity()) > (ulong)data.Length || header.GetBlockCount() >= header.GetCapacity())
         {
             throw new InvalidDataException();
         }
 
         // The block map lists the blocks of the directory; the directory is read as one stream.
-        uint directoryBlockCount = BlockCount(directoryBytes);
-        var map = new ByteArrayStream(data) { Position = (long)blockMapAddress * blockSize };
+        uint directoryBlockCount = header.GetRequiredBlocks();
+        var map = new ByteArrayStream(data) { Position = (long)header.GetTotalSize() };
         uint[] directoryBlocks = new uint[directoryBlockCount];
         for (int i = 0; i < directoryBlocks.Length; i++)
         {
