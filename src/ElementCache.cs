@@ -18,6 +18,18 @@ public sealed class ElementCache : IDisposable {
 	private Lazy2<List<ArchiveEntry2>> _entries;
 	private readonly DwarfReader _session;
 
+	/// <summary>
+	/// Opens the PDB at path; every list is built on first use.
+	/// </summary>
+	public ElementCache(string path) {
+		_session = new DwarfReader(path);
+		_elementCache = new LazyCache<PrimitiveType, ModuleExport>(CreateElement);
+		_visibleItems = new Lazy2<IReadOnlyList<ModuleExport>>(BuildVisibleItems);
+		_rows = new Lazy2<EntryView[]>(BuildRows);
+		_columns = new Lazy2<ColumnView[]>(BuildColumns);
+		_entries = new Lazy2<List<ArchiveEntry2>>(BuildEntries);
+	}
+
 	public DwarfReader GetSession() {
 		return _session;
 	}
@@ -85,9 +97,9 @@ public sealed class ElementCache : IDisposable {
 		if (matcher.Block != null && matcher.Block.HasBit128()) {
 			ControlBlock match;
 			if (GetSession().GetRanges().BucketArray() != null) {
-				match = matcher.FindNode(BloomFilter.HashString(matcher.Block.Primary.vla()));
+				match = matcher.FindNode(BloomFilter.HashString(matcher.Block.Primary.GetText()));
 				if (match == null && matcher.Block.HasBit512()) {
-					match = matcher.FindNode(BloomFilter.HashString(matcher.Block.Secondary.vla()));
+					match = matcher.FindNode(BloomFilter.HashString(matcher.Block.Secondary.GetText()));
 				}
 			} else {
 				match = ((IEnumerable)GetSession().GetRanges()[content.GetContent()]).OfType<ControlBlock>().LastOrDefault(matcher.MatchesName);
@@ -130,11 +142,11 @@ public sealed class ElementCache : IDisposable {
 	private IReadOnlyList<ModuleExport> BuildVisibleItems() {
 		var result = new List<ModuleExport>();
 		IReadOnlyList<DebugInfoReader.EntryRecord> records = GetSession().GetRanges().Entries();
-		RecordKind2[] kinds = ItemRange.RangeFlags.Concat(CachedValue.aang).Concat(ValueBinding.DefaultCodes).ToArray();
+		RecordKind2[] kinds = ItemRange.RangeFlags.Concat(CachedValue.SupportedCodes).Concat(ValueBinding.DefaultCodes).ToArray();
 		// Each record's position i becomes the PrimitiveType given to both the ranges indexer and
 		// the element cache.
 		for (int i = 0; i < records.Count; i++) {
-			if (kinds.Contains(records[i].abli)) {
+			if (kinds.Contains(records[i].Kind)) {
 				PrimitiveType type = PrimitiveType.FromIndex(i);
 				ContentOwner content = GetSession().GetRanges()[type];
 				ModuleExport element = _elementCache[type];
@@ -150,7 +162,7 @@ public sealed class ElementCache : IDisposable {
 	}
 
 	private EntryView[] BuildRows() {
-		IReadOnlyList<LinkedEntry> links = GetSession().GetLineTable().vng();
+		IReadOnlyList<LinkedEntry> links = GetSession().GetLineTable().GetDataSymbols();
 		var rows = new EntryView[links.Count];
 		for (int i = 0; i < links.Count; i++) {
 			rows[i] = new EntryView(this, links[i]);
@@ -159,16 +171,16 @@ public sealed class ElementCache : IDisposable {
 	}
 
 	private ColumnView[] BuildColumns() {
-		var columns = new ColumnView[GetSession().GetHeaderTable().kse().Count];
+		var columns = new ColumnView[GetSession().GetHeaderTable().GetPublicSymbols().Count];
 		for (int i = 0; i < columns.Length; i++) {
-			columns[i] = new ColumnView(this, GetSession().GetHeaderTable().kse()[i]);
+			columns[i] = new ColumnView(this, GetSession().GetHeaderTable().GetPublicSymbols()[i]);
 		}
 		return columns;
 	}
 
 	private List<ArchiveEntry2> BuildEntries() {
 		var entries = new List<ArchiveEntry2>();
-		IReadOnlyList<VersionedEntry> units = GetSession().GetTypeUnits()?.adxf();
+		IReadOnlyList<VersionedEntry> units = GetSession().GetTypeUnits()?.GetEntries();
 		BinaryCursor directory = GetSession().GetDirectory();
 		EntryCollection collection = directory != null ? directory.GetModules() : null;
 		// Without both type units and a directory collection the list stays empty. Per-module hash
@@ -200,7 +212,7 @@ public sealed class ElementCache : IDisposable {
 							seen[moduleIndex] = new HashSet<uint>();
 						}
 						SequenceNode node;
-						if (!seen[moduleIndex].Contains(reference.GetSecondValue()) && table.GetBlobs().adxi(reference.GetSecondValue(), out node)) {
+						if (!seen[moduleIndex].Contains(reference.GetSecondValue()) && table.GetBlobs().TryGetItemByOffset(reference.GetSecondValue(), out node)) {
 							region = (MemoryRegion3)node;
 							seen[moduleIndex].Add(reference.GetSecondValue());
 						}
@@ -225,10 +237,10 @@ public sealed class ElementCache : IDisposable {
 			// The bucket is the hash's remainder, e.g. hash 1000 with zzm 64 starts at bucket 40.
 			// The chain is followed through GetParent until a ControlBlock with the same Primary
 			// name turns up.
-			TreeNode2 first = buckets[(int)(hash % header.zzm())];
+			TreeNode2 first = buckets[(int)(hash % header.GetBucketCount())];
 			for (TreeNode2 node = first; node != null; node = node.GetParent()) {
 				ControlBlock candidate = Owner.GetSession().GetRanges()[node.GetOwner()] as ControlBlock;
-				if (candidate == null || !(Block.Primary.vla() == candidate.Primary.vla())) {
+				if (candidate == null || !(Block.Primary.GetText() == candidate.Primary.GetText())) {
 					continue;
 				}
 				return candidate;
@@ -244,7 +256,7 @@ public sealed class ElementCache : IDisposable {
 			if (candidate.HasBit128()) {
 				return false;
 			}
-			return candidate.Secondary.vla() == Block.Secondary.vla();
+			return candidate.Secondary.GetText() == Block.Secondary.GetText();
 		}
 	}
 }

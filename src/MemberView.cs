@@ -39,7 +39,7 @@ public class MemberView
 	/// </summary>
 	public ModuleExport GetSlot()
 	{
-		ElementCache elements = GetOwner().GetElements();
+		ElementCache elements = GetOwner().GetOwner();
 		return elements[GetDescriptor().GetRightOperand()];
 	}
 

@@ -2,7 +2,7 @@
  * Exposes one code node, held as a root ControlBlock, through flag queries and four lazily filled
  * lists: references, members, bindings and attributes. Each Build method walks the same chain of
  * content records, which EnumerateChain starts at the root's record and follows through the
- * owner's jpa() reader. It keeps one kind of record and wraps it in a view object. The flag
+ * owner's session. It keeps one kind of record and wraps it in a view object. The flag
  * queries test bits of the root's attribute set, and the name comes from the root's Secondary
  * text.
  */
@@ -24,6 +24,22 @@ public class NodeTreeView : ModuleExport {
     private LazyValue<List<BindingView>, NodeTreeView> bindings;
     private LazyValue<List<AttributeView>, NodeTreeView> attributes;
     private readonly ControlBlock rootModel;
+
+    /// <summary>
+    /// The view is named after the root's Primary text; its size is given by the caller.
+    /// </summary>
+    internal NodeTreeView(ElementCache owner, PrimitiveType type, ControlBlock rootModel, ElementFlags flags, ulong size)
+        : base(owner, type, flags, size, rootModel.Primary.GetText()) {
+        this.rootModel = rootModel;
+        nodesFactory = view => view.BuildNodes();
+        elementsFactory = view => view.BuildElements();
+        bindingsFactory = view => view.BuildBindings();
+        attributesFactory = view => view.BuildAttributes();
+        nodes = new LazyValue<List<SlotReference>, NodeTreeView>(this, nodesFactory);
+        elements = new LazyValue<List<MemberView>, NodeTreeView>(this, elementsFactory);
+        bindings = new LazyValue<List<BindingView>, NodeTreeView>(this, bindingsFactory);
+        attributes = new LazyValue<List<AttributeView>, NodeTreeView>(this, attributesFactory);
+    }
 
     public ControlBlock GetRootModel() {
         return rootModel;
@@ -86,7 +102,7 @@ public class NodeTreeView : ModuleExport {
     /// order.
     /// </summary>
     protected IEnumerable<ContentOwner> EnumerateChain() {
-        return EnumerateChain(GetOwner().jpa(), GetRootModel().GetRecord());
+        return EnumerateChain(GetOwner().GetSession(), GetRootModel().GetRecord());
     }
 
     /// <summary>
@@ -102,7 +118,7 @@ public class NodeTreeView : ModuleExport {
             // A record is given an OperandDescriptor only when its location is not primitive and
             // the owner's range at that location is a ChannelInfo; every other record becomes a
             // plain SlotReference.
-            if (!location.IsPrimitive() && GetOwner().jpa().GetRanges()[location] is ChannelInfo channel) {
+            if (!location.IsPrimitive() && GetOwner().GetSession().GetRanges()[location] is ChannelInfo channel) {
                 result.Add(new OperandDescriptor(this, record, channel));
                 continue;
             }
@@ -118,9 +134,9 @@ public class NodeTreeView : ModuleExport {
                 continue;
             }
             // The lookup key joins the view's Name, a separator from the string table and the
-            // node's aasp value, and entries must match this text exactly.
-            string targetName = Name + ResourceStringTable.GetString(104998020) + node.aasp.ToString();
-            MetadataReader2 reader = GetOwner().jpa().GetLineTable();
+            // node's NameValue, and entries must match this text exactly.
+            string targetName = Name + ResourceStringTable.GetString(104998020) + node.NameValue.ToString();
+            MetadataReader2 reader = GetOwner().GetSession().GetLineTable();
             ArrayItemReader field = null;
             EncodedInstruction method = null;
             LinkedEntry alias = null;
@@ -128,11 +144,11 @@ public class NodeTreeView : ModuleExport {
                 // Picks the hash bucket by taking the string hash modulo the bucket count; for
                 // example, a hash of 21 with 8 buckets selects bucket 5.
                 LookupEntry bucket = reader.GetSections()[(int)(BloomFilter.HashString(targetName) % (uint)reader.GetSections().Length)];
-                // Scans the entry range [ymw, ymx) of that bucket and stops at the first entry of
+                // Scans the entry range [Start, End) of that bucket and stops at the first entry of
                 // any of the three kinds whose name matches, so at most one result is set.
-                for (int index = bucket.ymw; index < bucket.ymx; index++) {
+                for (int index = bucket.Start; index < bucket.End; index++) {
                     SequenceNode entry = reader.GetEntries()[index];
-                    if (entry is ArrayItemReader candidateField && candidateField.ngj.GetText() == targetName) {
+                    if (entry is ArrayItemReader candidateField && candidateField.Name.GetText() == targetName) {
                         field = candidateField;
                         break;
                     }
@@ -150,7 +166,7 @@ public class NodeTreeView : ModuleExport {
                 // searches made only when earlier ones found nothing.
                 alias = reader.GetFields().FirstOrDefault(item => item.Metadata.GetText() == targetName);
                 if (alias == null) {
-                    field = reader.GetMethods().FirstOrDefault(item => item.ngj.GetText() == targetName);
+                    field = reader.GetMethods().FirstOrDefault(item => item.Name.GetText() == targetName);
                     if (field == null) {
                         method = reader.GetTypes().FirstOrDefault(item => item.Metadata.GetText() == targetName);
                     }
@@ -177,9 +193,9 @@ public class NodeTreeView : ModuleExport {
             if (!(content is ValueInstructionNode node)) {
                 continue;
             }
-            // tdc is resolved through the owner's indexer using the node's right operand, while
-            // tdd and tdb come from the node itself.
-            result.Add(new BindingView() { tdd = node.GetLeftOperand().adpt(), tdb = node.GetImmediate(), tdc = GetOwner()[node.GetRightOperand()] });
+            // Target is resolved through the owner's indexer using the node's right operand, while
+            // Access and Offset come from the node itself.
+            result.Add(new BindingView() { Access = node.GetLeftOperand().GetAccess(), Offset = node.GetImmediate(), Target = GetOwner()[node.GetRightOperand()] });
         }
         return result;
     }
@@ -190,8 +206,8 @@ public class NodeTreeView : ModuleExport {
             if (!(content is ChainLinkD link)) {
                 continue;
             }
-            // spj is true only when the link's content kind is Inline.
-            result.Add(new AttributeView() { spi = link.wvq().adpt(), spg = GetOwner()[link.wvs()], sph = GetOwner()[link.wvu()], spj = link.GetContent() == RecordKind2.Inline, spk = link.wvw(), spl = link.wvy() });
+            // IsIndirect is true only when the link's content kind is Inline.
+            result.Add(new AttributeView() { Access = link.GetHeader().GetAccess(), BaseType = GetOwner()[link.GetFirstType()], PointerType = GetOwner()[link.GetSecondType()], IsIndirect = link.GetContent() == RecordKind2.Inline, PointerOffset = link.GetFirstValue(), TableIndex = link.GetSecondValue() });
         }
         return result;
     }

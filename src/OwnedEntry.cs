@@ -22,7 +22,7 @@ public sealed class OwnedEntry : MemberView
     /// </summary>
     public ulong ComputeKey()
     {
-        DwarfReader reader = GetOwner().GetOwner().GetReader();
+        DwarfReader reader = GetOwner().GetOwner().GetSession();
         return reader.ResolveAddress(GetOwnerIndex(), GetOwnerLength(), false);
     }
 }

@@ -91,7 +91,7 @@ public sealed class ArchiveEntry2
     {
         get
         {
-            return GetHeader().Parent.vla();
+            return GetHeader().Parent.GetText();
         }
     }
 
@@ -153,8 +153,8 @@ public sealed class ArchiveEntry2
     /// <summary>
     /// Formats the same text that Name returns, so both reflect the parent's current value.
     /// </summary>
-    public string FormatName(NameFormatter.NameFormat format)
+    public string FormatName(NameFormat format)
     {
-        return NameFormatter.ygo(Name, format);
+        return NameFormatter.Format(Name, format);
     }
 }

@@ -20,4 +20,11 @@ public enum AttributeFlags : ushort
     Bit512 = 0x0200,
     Sealed = 0x0400,
     Intrinsic = 0x2000,
+
+    // The names NodeTreeView's flag queries use, on the CV_prop_t bits in order.
+    Public = Packed,
+    Visible = Constructor,
+    ReadOnly = OverloadedOperators,
+    Static = ContainsNested,
+    Abstract = OverloadedAssignment,
 }
