@@ -106,7 +106,7 @@ public class PdbTests
     }
 
     [Fact]
-    public void PdbDirectoryListsModulesWithTheirFilesAndSymbols()
+    public void PdbSessionListsModulesAndTypes()
     {
         var symbols = new MemoryStream();
         var writer = new BinaryWriter(symbols);
@@ -134,12 +134,59 @@ public class PdbTests
         dbi.Write(0); dbi.Write(0); dbi.Write(0); dbi.Write(0); dbi.Write((ushort)0); dbi.Write((ushort)0x8664); dbi.Write(0);
         dbi.Write(moduleBytes); dbi.Write(fileBytes);
 
-        using var session = new DwarfReader(Msf(new byte[0], new byte[0], new byte[0], ((MemoryStream)dbi.BaseStream).ToArray(), symbolBytes));
-        var module = Assert.Single(session.GetDirectory().GetModules());
-        Assert.Equal("mod.obj", module.Primary.GetText());
-        Assert.Equal("lib.lib", module.Secondary.GetText());
-        Assert.Equal(new[] { "a.cpp" }, module.GetStrings());
-        var obj = Assert.IsType<TokenEntry>(Assert.Single(module.GetBlobs()[OpCode.S_OBJNAME]));
-        Assert.Equal("mod.obj", obj.Name.GetText());
+        // TPI: 0x1000 a field list with int x at 0 and int y at 4, 0x1001 struct Point of 8 bytes.
+        var types = new BinaryWriter(new MemoryStream());
+        TypeRecord(types, RecordKind2.LF_FIELDLIST, w =>
+        {
+            foreach (var (name, offset) in new[] { ("x", 0), ("y", 4) })
+            {
+                w.Write((ushort)RecordKind2.LF_MEMBER); w.Write((ushort)3); w.Write(0x74u); w.Write((ushort)offset); Name(w, name);
+                while (w.BaseStream.Length % 4 != 0) w.Write((byte)(0xf0 + 4 - w.BaseStream.Length % 4));
+            }
+        });
+        TypeRecord(types, RecordKind2.LF_STRUCTURE, w =>
+        {
+            w.Write((ushort)2); w.Write((ushort)0); w.Write(0x1000u); w.Write(0u); w.Write(0u); w.Write((ushort)8); Name(w, "Point");
+        });
+        var typeBytes = ((MemoryStream)types.BaseStream).ToArray();
+        var tpi = new BinaryWriter(new MemoryStream());
+        tpi.Write(20040203u); tpi.Write(56u); tpi.Write(0x1000u); tpi.Write(0x1002u); tpi.Write(typeBytes.Length);
+        tpi.Write((ushort)0xffff); tpi.Write((ushort)0xffff); tpi.Write(4u); tpi.Write(0x3ffffu);
+        tpi.Write(new byte[24]); tpi.Write(typeBytes);
+
+        var path = Path.GetTempFileName();
+        try
+        {
+            File.WriteAllBytes(path, Msf(new byte[0], new byte[0], ((MemoryStream)tpi.BaseStream).ToArray(), ((MemoryStream)dbi.BaseStream).ToArray(), symbolBytes));
+            using var cache = new ElementCache(path);
+            var module = Assert.Single(cache.GetSession().GetDirectory().GetModules());
+            Assert.Equal("mod.obj", module.Primary.GetText());
+            Assert.Equal("lib.lib", module.Secondary.GetText());
+            Assert.Equal(new[] { "a.cpp" }, module.GetStrings());
+            var obj = Assert.IsType<TokenEntry>(Assert.Single(module.GetBlobs()[OpCode.S_OBJNAME]));
+            Assert.Equal("mod.obj", obj.Name.GetText());
+
+            var point = Assert.IsType<NamedInstruction>(Assert.Single(cache.GetVisibleItems()));
+            Assert.Equal("Point", point.Name);
+            Assert.Equal(8ul, point.GetAddress());
+            Assert.Equal(new[] { ("x", 0ul), ("y", 4ul) }, point.GetNodes().Select(n => (n.Name, n.GetOffset())));
+            Assert.Equal(4ul, point.GetNodes()[1].GetSlot().GetAddress());
+        }
+        finally
+        {
+            File.Delete(path);
+        }
+    }
+
+    /// <summary>One CodeView type record, padded to 4 bytes: 16-bit length, 16-bit leaf kind, body.</summary>
+    private static void TypeRecord(BinaryWriter writer, RecordKind2 kind, Action<BinaryWriter> body)
+    {
+        var bytes = new MemoryStream();
+        var w = new BinaryWriter(bytes);
+        body(w);
+        while ((bytes.Length + 4) % 4 != 0) w.Write((byte)(0xf0 + 4 - bytes.Length % 4));
+        writer.Write((ushort)(bytes.Length + 2));
+        writer.Write((ushort)kind);
+        writer.Write(bytes.ToArray());
     }
 }
