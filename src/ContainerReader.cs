@@ -1,7 +1,7 @@
 /*
  * Reads a package through the DwarfReader in _reader and exposes the header's file id, payload
  * size and entry count. Items are gathered by walking every table in the directory. For each op
- * code in ImageItemReader.tpd, in order, each matching entry is wrapped in a ClassView tied to
+ * code in ImageItemReader.SupportedCodes, in order, each matching entry is wrapped in a ClassView tied to
  * this reader and its table. The item list, the count-keyed lookup and the offsets are read
  * through their fields' Value, and records come from _records by key. Dispose releases the mapped
  * view and nothing else.
@@ -25,6 +25,19 @@ public sealed class ContainerReader : SymbolReaderBase, IDisposable
 	
 	private readonly DwarfReader _reader;
 	
+	/// <summary>
+	/// Maps the symbol file at path and opens it; every list is built on first use.
+	/// </summary>
+	public ContainerReader(string path)
+	{
+		_view = new MappedFileView(path);
+		_reader = new DwarfReader(_view.ReadAll());
+		_items = new Lazy2<List<IItemSource>>(BuildItems);
+		_records = new LazyCache<OperandRecord, GameRecord>(CreateRecord);
+		_itemsById = new Lazy2<Dictionary<int, IItemSource>>(BuildItemsById);
+		_offsets = new Lazy2<uint[]>(ReadOffsets);
+	}
+	
 	internal DwarfReader GetRootBox()
 	{
 		DwarfReader reader = this._reader;
@@ -33,7 +46,7 @@ public sealed class ContainerReader : SymbolReaderBase, IDisposable
 	
 	public StringTable GetInfo()
 	{
-		return GetRootBox().GetSymbols().adnb();
+		return GetRootBox().GetSymbols().GetNames();
 	}
 	
 	public FileHeader3 GetHeader()
@@ -103,7 +116,7 @@ public sealed class ContainerReader : SymbolReaderBase, IDisposable
 		foreach (TableView table in GetRootBox().GetDirectory().GetModules())
 		{
 			ResourceIndex index = table.GetBlobs();
-			OpCode[] codes = ImageItemReader.tpd;
+			OpCode[] codes = ImageItemReader.SupportedCodes;
 			for (int i = 0; i < codes.Length; i++)
 			{
 				OpCode code = codes[i];
@@ -133,7 +146,7 @@ public sealed class ContainerReader : SymbolReaderBase, IDisposable
 	
 	private uint[] ReadOffsets()
 	{
-		IBinaryStream stream = GetRootBox().GetDirectory().tvj(bez.SystemFileConfig)?.aaub();
+		IBinaryStream stream = GetRootBox().GetDirectory().GetDebugStream(DebugStreamKind.TokenRidMap)?.GetContext();
 		// With no stream there is no offset table, so GetOffsets can return null.
 		if (stream == null)
 		{
@@ -141,7 +154,7 @@ public sealed class ContainerReader : SymbolReaderBase, IDisposable
 		}
 		// Each offset takes four bytes, and the division rounds down, so a value of 10 gives 2
 		// entries and any leftover bytes are never read.
-		int count = (int)(stream.__n82e02901fabf5fc744ce69ff() / 4L);
+		int count = (int)(stream.GetLength() / 4L);
 		uint[] offsets = new uint[count];
 		for (int i = 0; i < count; i++)
 		{

@@ -15,6 +15,8 @@ public sealed class DwarfReader : IDisposable
 
     private const int TpiStream = 2;
 
+    private const int InfoStreamIndex = 1;
+
     /// <summary>
     /// The publics stream starts with a 28-byte header before its hash table.
     /// </summary>
@@ -22,6 +24,7 @@ public sealed class DwarfReader : IDisposable
 
     private MsfFile provider;
     private readonly Lazy2<BinaryCursor> directory;
+    private readonly Lazy2<InfoStream> symbols;
     private readonly Lazy2<DebugInfoReader> ranges;
     private readonly Lazy2<ResourceIndex> typeUnits;
     private readonly Lazy2<MetadataReader2> lineTable;
@@ -37,6 +40,7 @@ public sealed class DwarfReader : IDisposable
     {
         provider = new MsfFile(data);
         directory = new Lazy2<BinaryCursor>(ReadDirectory);
+        symbols = new Lazy2<InfoStream>(() => new InfoStream(this, GetProvider().GetStream(InfoStreamIndex)));
         ranges = new Lazy2<DebugInfoReader>(ReadRanges);
         typeUnits = new Lazy2<ResourceIndex>(ReadTypeUnits);
         lineTable = new Lazy2<MetadataReader2>(() => ReadHashTable(GetDirectory()?.GetGlobalStream(), 0));
@@ -55,6 +59,14 @@ public sealed class DwarfReader : IDisposable
     public BinaryCursor GetDirectory()
     {
         return directory.Value;
+    }
+
+    /// <summary>
+    /// The info stream: the PDB's GUID and age, and its named streams.
+    /// </summary>
+    public InfoStream GetSymbols()
+    {
+        return symbols.Value;
     }
 
     /// <summary>

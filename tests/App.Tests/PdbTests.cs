@@ -157,7 +157,17 @@ public class PdbTests
         var path = Path.GetTempFileName();
         try
         {
-            File.WriteAllBytes(path, Msf(new byte[0], new byte[0], ((MemoryStream)tpi.BaseStream).ToArray(), ((MemoryStream)dbi.BaseStream).ToArray(), symbolBytes));
+            var id = Guid.NewGuid();
+            var info = new BinaryWriter(new MemoryStream());
+            info.Write(20000404u); info.Write(0x5eed5eedu); info.Write(3u); info.Write(id.ToByteArray());
+            info.Write(0u); info.Write(0u); info.Write(0u); info.Write(0u); info.Write(0u);
+            File.WriteAllBytes(path, Msf(new byte[0], ((MemoryStream)info.BaseStream).ToArray(), ((MemoryStream)tpi.BaseStream).ToArray(), ((MemoryStream)dbi.BaseStream).ToArray(), symbolBytes));
+            using (var reader = new ContainerReader(path))
+            {
+                Assert.Equal(id, reader.GetFileId());
+                Assert.Equal(3, reader.GetBoxCount());
+                Assert.Empty(reader.GetItems());
+            }
             using var cache = new ElementCache(path);
             var module = Assert.Single(cache.GetSession().GetDirectory().GetModules());
             Assert.Equal("mod.obj", module.Primary.GetText());
