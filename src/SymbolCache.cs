@@ -13,7 +13,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 
-public sealed class SymbolCache : Base2, IAnalyzerComponent, IDisposable
+public sealed class SymbolCache : ViewModelBase, IAnalyzerComponent, IDisposable
 {
     public ItemCollection4<ModuleEntry> Symbols => _Symbols;
     private readonly ItemCollection4<ModuleEntry> _Symbols = new();
@@ -70,7 +70,7 @@ public sealed class SymbolCache : Base2, IAnalyzerComponent, IDisposable
             }
             else if (ProcessAnalyzer.Instance.Mono?.UsesMono == true && !ProcessAnalyzer.Instance.Mono.MonoRuntimeImageValid())
             {
-                Debugger.LogWarning("Mono runtime is not valid.");
+                Logger.LogWarning("Mono runtime is not valid.");
                 return false;
             }
         }
@@ -106,7 +106,7 @@ public sealed class SymbolCache : Base2, IAnalyzerComponent, IDisposable
         }
         catch (Exception ex)
         {
-            Debugger.LogWarning(string.Format(StringResources.GetText350(), ex.Message));
+            Logger.LogWarning(string.Format(StringResources.GetText350(), ex.Message));
         }
         finally
         {
@@ -153,7 +153,7 @@ public sealed class SymbolCache : Base2, IAnalyzerComponent, IDisposable
         }
         catch (Exception ex)
         {
-            Debugger.LogWarning(string.Format(StringResources.GetText350(), ex.Message));
+            Logger.LogWarning(string.Format(StringResources.GetText350(), ex.Message));
         }
         finally
         {
@@ -267,7 +267,7 @@ public sealed class SymbolCache : Base2, IAnalyzerComponent, IDisposable
             // A missing file is logged and the method returns before IsBusy is set.
             if (!File.Exists(scriptPath))
             {
-                Debugger.LogInfo(string.Concat("Symbol file not found: ", scriptPath, "."));
+                Logger.LogInfo(string.Concat("Symbol file not found: ", scriptPath, "."));
                 return;
             }
 
@@ -298,7 +298,7 @@ public sealed class SymbolCache : Base2, IAnalyzerComponent, IDisposable
         }
         catch (Exception ex)
         {
-            Debugger.LogWarning(string.Format(StringResources.GetText350(), ex.Message));
+            Logger.LogWarning(string.Format(StringResources.GetText350(), ex.Message));
         }
         finally
         {
