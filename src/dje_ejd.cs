@@ -15,7 +15,7 @@ using System.Runtime.InteropServices;
 /// 20–23 stay unnamed.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size=24)]
-internal struct CodeRecord
+internal struct NativeCodeRecord
 {
     [FieldOffset(4)]
     internal readonly int Code;
