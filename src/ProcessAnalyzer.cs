@@ -35,10 +35,12 @@ namespace App
             DisposeComponents();
             TargetProcess = new ProcessInfo2(process);
             Modules = new ProcessMemoryManager(process);
+            AttachComponents();
         }
 
         public void DisposeComponents()
         {
+            DetachComponents();
             Modules = null;
             TargetProcess?.NativeProcess?.Dispose();
             TargetProcess = null;
