@@ -31,7 +31,7 @@ public abstract class ByteStreamBase : NotifyingStream
     {
         // Allocates the descriptor's length, makes a single Read call and trims the array to what
         // came back. For a length of 100 and a read of 60 bytes, the result holds 60 bytes.
-        byte[] buffer = new byte[GetDescriptor().GetLength()];
+        byte[] buffer = new byte[GetDescriptor().GetMajorVersion()];
         int read = ReadInto(buffer);
         Array.Resize(ref buffer, read);
         return buffer;

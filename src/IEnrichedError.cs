@@ -1,0 +1,7 @@
+/*
+ * An error that carries the loader whose open failed.
+ */
+internal interface IEnrichedError
+{
+    TrackedLoader Context();
+}

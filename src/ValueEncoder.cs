@@ -1,0 +1,4 @@
+/*
+ * Turns a setting's value into its byte form (see SettingKey.Register).
+ */
+public delegate byte[] ValueEncoder(object value);
