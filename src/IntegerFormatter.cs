@@ -23,13 +23,19 @@ internal readonly struct IntegerFormatter
     /// Indexed by digit position; FormatDecimal takes value / divisors[position] % 10 as that digit
     /// and prints '0' for any position past the end of the array.
     /// </summary>
-    private static readonly ulong[] DecimalDivisors;
+    private static readonly ulong[] DecimalDivisors = new ulong[]
+    {
+        1UL, 10UL, 100UL, 1000UL, 10000UL, 100000UL, 1000000UL, 10000000UL, 100000000UL, 1000000000UL,
+        10000000000UL, 100000000000UL, 1000000000000UL, 10000000000000UL, 100000000000000UL,
+        1000000000000000UL, 10000000000000000UL, 100000000000000000UL, 1000000000000000000UL,
+        10000000000000000000UL,
+    };
 
     /// <summary>
     /// Indexed by a value from 0 to 9 in the compact hexadecimal path of Format, which can return
     /// an entry directly.
     /// </summary>
-    private static readonly string[] SmallValues;
+    private static readonly string[] SmallValues = new string[] { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" };
 
     /// <summary>
     /// Starts the shared builder with a capacity of 81 chars.

@@ -1,0 +1,18 @@
+using Xunit;
+
+public class DebuggerTests
+{
+    [Fact]
+    public void IntegerFormatterGroupsDigitsAndPutsTheSignBeforeThePrefix()
+    {
+        var formatter = new IntegerFormatter(true);
+        var settings = new ProfileSettings(null, null);
+        var hex = new ChunkHeader(DisplayMode.Hexadecimal, "0x", null, 4, "_", true, false, false, false);
+        Assert.Equal("-0x1A", formatter.FormatSigned(settings, in hex, -26));
+        Assert.Equal("0x1_2345", formatter.FormatUnsigned(settings, in hex, 0x12345u));
+        var dec = new ChunkHeader(DisplayMode.Decimal, null, null, 3, ",", false, false, false, false);
+        Assert.Equal("18,446,744,073,709,551,615", formatter.FormatUnsigned(settings, in dec, ulong.MaxValue));
+        var bin = new ChunkHeader(DisplayMode.Binary, null, null, 0, null, false, false, true, false);
+        Assert.Equal("00000101", formatter.FormatUnsigned(settings, in bin, (byte)5));
+    }
+}
