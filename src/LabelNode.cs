@@ -3,6 +3,11 @@
 /// </summary>
 internal sealed class LabelNode : ParameterizedCommand
 {
+	public LabelNode()
+	{
+		GetOverloads().Add(new[] { new ArgumentConverter.ParameterSpec("name", ArgumentConverter.ParameterKind.Name) });
+	}
+
 	public override RuleRegistry.Command GetDescriptor()
 	{
 		return RuleRegistry.Command.label;

@@ -4,6 +4,11 @@
 /// </summary>
 internal sealed class MemoryReadNode : ParameterizedCommand
 {
+	public MemoryReadNode()
+	{
+		GetOverloads().Add(new[] { new ArgumentConverter.ParameterSpec("address", ArgumentConverter.ParameterKind.Text), new ArgumentConverter.ParameterSpec("size", ArgumentConverter.ParameterKind.Integer) });
+	}
+
 	public override RuleRegistry.Command GetDescriptor()
 	{
 		return RuleRegistry.Command.readmem;

@@ -15,4 +15,15 @@ public class DebuggerTests
         var bin = new ChunkHeader(DisplayMode.Binary, null, null, 0, null, false, false, true, false);
         Assert.Equal("00000101", formatter.FormatUnsigned(settings, in bin, (byte)5));
     }
+
+    [Fact]
+    public void ReadmemTakesAnAddressAndAHexOrDecimalSizeAndRejectsAWrongCount()
+    {
+        var readmem = new MemoryReadNode();
+        object[] values = readmem.TryParseArguments(0, new[] { "game.exe+10", " 1C" }, out string error);
+        Assert.Equal(new object[] { "game.exe+10", 0x1CL }, values);
+        Assert.Equal(28L, readmem.TryParseArguments(0, new[] { "x", "#28" }, out error)[1]);
+        Assert.Null(readmem.TryParseArguments(0, new[] { "x" }, out error));
+        Assert.Null(error);
+    }
 }
