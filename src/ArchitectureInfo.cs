@@ -56,37 +56,37 @@ public sealed class ArchitectureInfo {
     /// bitness used is the one at that moment. Every assignment is independent of the others, so
     /// their order does not matter.
     /// </summary>
-    public ArchitectureInfo(NativeMethods2.ContextState state) {
+    internal ArchitectureInfo(NativeMethods2.ContextState state) {
         // When Is32Bit is true the format is resource 105000144, otherwise 105000138. Slots 14–36
         // all share this one format string, so they render alike for a given target.
         string format = App.ProcessAnalyzer.Instance.TargetProcess.Is32Bit ? ResourceStringTable.GetString(105000144) : ResourceStringTable.GetString(105000138);
-        slot26 = state.dje_zQGPRQTFK_ejd.ToString(format);
-        slot27 = state.dje_z3J79VN5P_ejd.ToString(format);
-        slot28 = state.dje_zZSQEYAWR_ejd.ToString(format);
-        slot29 = state.dje_zEFWGNP5P_ejd.ToString(format);
-        slot30 = state.dje_z88RK3953_ejd.ToString(format);
-        slot31 = state.dje_z9USJXEHR_ejd.ToString(format);
-        slot32 = state.dje_zRXX6NPU9_ejd.ToString(format);
-        slot33 = state.dje_zVKL4CE3P_ejd.ToString(format);
-        slot34 = state.dje_zMMZR89YP_ejd.ToString(format);
-        slot35 = state.dje_zW88BYTUC_ejd.ToString(format);
-        slot36 = state.dje_zR6LRHSDR_ejd.ToString(format);
+        slot26 = state.Rsi.ToString(format);
+        slot27 = state.Rdi.ToString(format);
+        slot28 = state.R8.ToString(format);
+        slot29 = state.R9.ToString(format);
+        slot30 = state.R10.ToString(format);
+        slot31 = state.R11.ToString(format);
+        slot32 = state.R12.ToString(format);
+        slot33 = state.R13.ToString(format);
+        slot34 = state.R14.ToString(format);
+        slot35 = state.R15.ToString(format);
+        slot36 = state.Rip.ToString(format);
         // Slots 01–06 always use resource 105000153 as their format, whatever the target's
         // bitness.
-        slot01 = state.dje_zWK2NJHEEDSW8S52_ejd.ToString(ResourceStringTable.GetString(105000153));
-        slot02 = state.dje_zUYHXBWV4NVK9NXA_ejd.ToString(ResourceStringTable.GetString(105000153));
-        slot03 = state.dje_zLQARN25EZPU7DC2_ejd.ToString(ResourceStringTable.GetString(105000153));
-        slot04 = state.dje_zPWQKQLBBMFKVYQQ_ejd.ToString(ResourceStringTable.GetString(105000153));
-        slot05 = state.dje_z3YFKKLM4NXZLWWZ_ejd.ToString(ResourceStringTable.GetString(105000153));
-        slot06 = state.dje_zEWLFFX969TCB7GA_ejd.ToString(ResourceStringTable.GetString(105000153));
+        slot01 = state.SegCs.ToString(ResourceStringTable.GetString(105000153));
+        slot02 = state.SegDs.ToString(ResourceStringTable.GetString(105000153));
+        slot03 = state.SegEs.ToString(ResourceStringTable.GetString(105000153));
+        slot04 = state.SegFs.ToString(ResourceStringTable.GetString(105000153));
+        slot05 = state.SegGs.ToString(ResourceStringTable.GetString(105000153));
+        slot06 = state.SegSs.ToString(ResourceStringTable.GetString(105000153));
         // Slot 07 always uses the format chosen for 32-bit targets, even when the target is
         // 64-bit.
-        slot07 = state.dje_zLJ5PBY34_ejd.ToString(ResourceStringTable.GetString(105000144));
+        slot07 = state.EFlags.ToString(ResourceStringTable.GetString(105000144));
         // A BitArray built from a one-element int array numbers bits from the least significant,
         // so Get(0) is the lowest bit, and the cast to int keeps at most 32 bits of the value.
         // Example: a value of 0x44 sets bits 2 and 6, so slot12 and slot10 get resource 105030255,
         // while slots 08, 09, 11 and 13 get 105050601.
-        BitArray bitArray = new BitArray(new int[1] { (int)state.dje_zLJ5PBY34_ejd });
+        BitArray bitArray = new BitArray(new int[1] { (int)state.EFlags });
         // Each marker slot is resource 105030255 when its bit is set and 105050601 when it is
         // clear. Slots 08–13 map to bits 10, 7, 6, 4, 2 and 0 in that order.
         slot08 = bitArray.Get(10) ? ResourceStringTable.GetString(105030255) : ResourceStringTable.GetString(105050601);
@@ -95,18 +95,18 @@ public sealed class ArchitectureInfo {
         slot11 = bitArray.Get(4) ? ResourceStringTable.GetString(105030255) : ResourceStringTable.GetString(105050601);
         slot12 = bitArray.Get(2) ? ResourceStringTable.GetString(105030255) : ResourceStringTable.GetString(105050601);
         slot13 = bitArray.Get(0) ? ResourceStringTable.GetString(105030255) : ResourceStringTable.GetString(105050601);
-        slot20 = state.dje_z9CET9PCV_ejd.ToString(format);
-        slot21 = state.dje_zPLYA9WH5_ejd.ToString(format);
-        slot22 = state.dje_zRWEC3NR5_ejd.ToString(format);
-        slot23 = state.dje_zXQYE7XCQ_ejd.ToString(format);
-        slot24 = state.dje_zEEJLCT5U_ejd.ToString(format);
-        slot25 = state.dje_z6PTWDWXK_ejd.ToString(format);
-        slot14 = state.dje_zEVQSMMYK_ejd.ToString(format);
-        slot15 = state.dje_zDFM6HDKR_ejd.ToString(format);
-        slot16 = state.dje_z4Z9RFHLR_ejd.ToString(format);
-        slot17 = state.dje_zX2HRHM96_ejd.ToString(format);
-        slot18 = state.dje_z9QZ5M77K_ejd.ToString(format);
-        slot19 = state.dje_z2WTFXXWV_ejd.ToString(format);
+        slot20 = state.Rax.ToString(format);
+        slot21 = state.Rcx.ToString(format);
+        slot22 = state.Rdx.ToString(format);
+        slot23 = state.Rbx.ToString(format);
+        slot24 = state.Rsp.ToString(format);
+        slot25 = state.Rbp.ToString(format);
+        slot14 = state.Dr0.ToString(format);
+        slot15 = state.Dr1.ToString(format);
+        slot16 = state.Dr2.ToString(format);
+        slot17 = state.Dr3.ToString(format);
+        slot18 = state.Dr6.ToString(format);
+        slot19 = state.Dr7.ToString(format);
     }
 
     /// <summary>
@@ -254,7 +254,7 @@ public sealed class ArchitectureInfo {
     }
 
     /// <summary>
-    /// Slot36 holds dje_zR6LRHSDR_ejd in the bitness-dependent format.
+    /// Slot36 holds Rip in the bitness-dependent format.
     /// </summary>
     public string GetSlot36() {
         return slot36;

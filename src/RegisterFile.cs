@@ -31,7 +31,7 @@ public readonly struct RegisterFile
 	/// Entry n feeds _xmmn, so entry 0 becomes Xmm0 and entry 15 becomes Xmm15; Offset is widened
 	/// to long before the addition.
 	/// </summary>
-	public RegisterFile(NativeMethods2.ContextState frame)
+	internal RegisterFile(NativeMethods2.ContextState frame)
 	{
 		var matrix = NativeMethods2.GetSectionEntries(frame);
 

@@ -33,7 +33,7 @@ public readonly struct RegisterSnapshot
     /// Copies field by field with no checks, so whatever the context holds is what the grid shows;
     /// adding a register means adding a field, a line here and a property below.
     /// </summary>
-    public RegisterSnapshot(NativeMethods2.ContextState x64Context)
+    internal RegisterSnapshot(NativeMethods2.ContextState x64Context)
     {
         _rax = x64Context.Rax;
         _rbx = x64Context.Rbx;

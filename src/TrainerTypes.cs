@@ -167,7 +167,7 @@ public sealed class dje_zVUT8AQVQH75U33LEEQXSMSSGX85U5D88S9DKKXQN9FZKMTTVGX97D_e
 }
 
 /// <summary>The game process a trainer is attached to.</summary>
-public sealed class ProcessInfo2
+public sealed partial class ProcessInfo2
 {
 	public ProcessInfo2(Process process)
 	{
