@@ -26,4 +26,16 @@ public class DebuggerTests
         Assert.Null(readmem.TryParseArguments(0, new[] { "x" }, out error));
         Assert.Null(error);
     }
+
+    [Fact]
+    public void ScriptLinesLoseCommentsAndLabelsAreReplacedOnlyAsWholeTokens()
+    {
+        var lines = new System.Collections.Generic.List<string> { "  mov eax,1 // set", "jmp lbl", "db 'a//b'" };
+        SourceProcessor.StripLineComments(lines);
+        Assert.Equal("mov eax,1 ", lines[0]);
+        Assert.Equal("db 'a//b'", lines[2]);
+        Assert.Equal("jmp 140001000", SourceProcessor.ReplaceToken("jmp lbl", "lbl", "140001000"));
+        Assert.Equal("jmp lbl", SourceProcessor.ReplaceToken("jmp lbl", "lbl2", "10"));
+        Assert.Equal(new[] { "a", " b" }, SourceProcessor.ParseArguments(0, "f(a, b)", false));
+    }
 }
