@@ -149,21 +149,6 @@ internal sealed class AccumulatorOperandEncoder : Encoder
         instruction.SetOp0Register(baseRegister + (int)(state.Reg + state.ExtraRegisterBase));
     }
 }
-internal sealed class PointerCheckOperator : ParameterizedCommand
-{
-    [System.Runtime.CompilerServices.SpecialName]
-    public override RuleRegistry.Command GetDescriptor()
-    {
-        return RuleRegistry.Command.isvalidptr;
-    }
-    public override string Name
-    {
-        get
-        {
-            return this.GetDescriptor().ToString();
-        }
-    }
-}
 
 [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 public readonly struct RegisterValue : IEquatable<RegisterValue>
