@@ -2,23 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 
-public class InstructionHolder : InstructionTrace
-{
-    private CodeWriter2 instruction;
-    [System.ComponentModel.Browsable(false)]
-    public override CodeWriter2 Instruction
-    {
-        get
-        {
-            return this.instruction;
-        }
-    }
-    public override void Assemble()
-    {
-        this.instruction = AddressResolver.CreateJump((long)this.Address);
-    }
-}
-
 internal sealed class SelectOperandEncoder : Encoder
 {
     private readonly Operand code32;

@@ -17,7 +17,7 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 
-public sealed class BreakpointEntry : Base2
+internal sealed class BreakpointEntry : ViewModelBase
 {
     /// <summary>
     /// Backing value for HitCount; only the setter changes it so that the change notification stays
@@ -100,7 +100,7 @@ public sealed class BreakpointEntry : Base2
 
         Application.Current.Dispatcher?.BeginInvoke(() =>
         {
-            NotifyPropertyChanged(ResourceStringTable.GetString(105000274));
+            OnPropertyChanged(ResourceStringTable.GetString(105000274));
         });
     }
 
@@ -197,6 +197,6 @@ public sealed class BreakpointEntry : Base2
 
     private void NotifyPropertyChanged()
     {
-        NotifyPropertyChanged(ResourceStringTable.GetString(105000259));
+        OnPropertyChanged(ResourceStringTable.GetString(105000259));
     }
 }

@@ -5,7 +5,7 @@
 /// property carries the Registers category and NumericToStringConverter, so a grid shows them in
 /// one group and formats each through that converter rather than as a plain ulong.
 /// </summary>
-public readonly struct RegisterSnapshot
+public readonly partial struct RegisterSnapshot
 {
     /// <summary>
     /// Backing values are set only in the constructor and are readonly inside a readonly struct, so
@@ -52,6 +52,7 @@ public readonly struct RegisterSnapshot
         _r14 = x64Context.R14;
         _r15 = x64Context.R15;
         _rip = x64Context.Rip;
+        _id = x64Context.Id;
     }
 
     /// <summary>

@@ -60,6 +60,11 @@ internal static unsafe partial class NativeMethods2
         public ulong LastBranchFromRip;
         public ulong LastExceptionToRip;
         public ulong LastExceptionFromRip;
+        /// <summary>
+        /// The id of the thread the context belongs to, set by whoever captured it; it follows the
+        /// CONTEXT record, so the first 1232 bytes stay as GetThreadContext fills them.
+        /// </summary>
+        public ulong Id;
     }
 
     /// <summary>
