@@ -34,6 +34,11 @@ namespace App
             {
                 ProcessMonitor2.Start2();
             }
+            // Lights the current game's hotkeys on the keyboard while the setting is on.
+            if (UserSettings.AppSettings.KeyboardRGB && TrainerHotkeys.TryInitialize())
+            {
+                TrainerHotkeys.StartPolling();
+            }
             CommandLineRunner.RunCommandAsync(string.Join(" ", e.Args));
         }
 

@@ -523,6 +523,7 @@ public sealed partial class TrainerViewModel
 				if (cheat.Hotkey != null && cheat.Hotkey.Key == e.Key && cheat.Hotkey.Modifiers == Keyboard.Modifiers)
 				{
 					cheat.IsActive = !cheat.IsActive;
+					TrainerHotkeys.ApplyCheat(cheat);
 					selectedCheat = cheat;
 				}
 			}
