@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 
-internal static class CollectionExtensions
+internal static partial class CollectionExtensions
 {
 	public static bool SetIfChanged(DependencyObject target, DependencyProperty property, object value)
 	{

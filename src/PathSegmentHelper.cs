@@ -10,7 +10,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 
-internal static class PathSegmentHelper
+internal static partial class PathSegmentHelper
 {
 	/// <summary>
 	/// The point the segment ends at. A poly segment without points has none and throws.
