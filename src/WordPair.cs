@@ -2,7 +2,7 @@
 /// Two 16-bit values read from a stream in order, low first, then high; the setters are private, so
 /// only Read fills them.
 /// </summary>
-public struct WordPair
+public partial struct WordPair
 {
     private ushort mLow;
     private ushort mHigh;

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// Where the preceding local lives in a register (S_DEFRANGE_REGISTER): register, attributes, the
 /// address range and the gaps inside it, as many 4-byte gaps as fill the rest of the record.
@@ -31,13 +29,7 @@ public sealed class LocalizedItemReader : SequenceNode
         result.register = (Category)stream.ReadUInt16();
         result.attributes = stream.ReadUInt16();
         result.range = PacketHeader2.Read(stream);
-        long count = ((long)length - (stream.Position - start)) / 4;
-        List<WordPair> list = new List<WordPair>();
-        for (long i = 0; i < count; i++)
-        {
-            list.Add(WordPair.Read(stream));
-        }
-        result.gaps = list.ToArray();
+        result.gaps = WordPair.ReadUntil(stream, start + length);
         return result;
     }
 }

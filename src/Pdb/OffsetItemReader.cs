@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// Where the preceding local lives relative to the frame pointer (S_DEFRANGE_FRAMEPOINTER_REL):
 /// offset, the address range and its gaps.
@@ -27,13 +25,7 @@ public sealed class OffsetItemReader : SequenceNode
         result.SetOwner(owner);
         result.framePointerOffset = stream.ReadInt32();
         result.range = PacketHeader2.Read(stream);
-        long count = ((long)length - (stream.Position - start)) / 4;
-        List<WordPair> list = new List<WordPair>();
-        for (long i = 0; i < count; i++)
-        {
-            list.Add(WordPair.Read(stream));
-        }
-        result.gaps = list.ToArray();
+        result.gaps = WordPair.ReadUntil(stream, start + length);
         return result;
     }
 }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// Where the preceding local lives relative to a base register (S_DEFRANGE_REGISTER_REL): base
 /// register, flags (bit 0 spilled member, bits 4-15 offset in the parent), offset from the base
@@ -36,13 +34,7 @@ public sealed class SizeItemReader : SequenceNode
         result.flags = stream.ReadUInt16();
         result.basePointerOffset = stream.ReadInt32();
         result.range = PacketHeader2.Read(stream);
-        long count = ((long)length - (stream.Position - start)) / 4;
-        List<WordPair> list = new List<WordPair>();
-        for (long i = 0; i < count; i++)
-        {
-            list.Add(WordPair.Read(stream));
-        }
-        result.gaps = list.ToArray();
+        result.gaps = WordPair.ReadUntil(stream, start + length);
         return result;
     }
 }
