@@ -253,7 +253,7 @@ public sealed partial class LoginWindow : AppWindowBase, INotifyPropertyChanged
     private void PasswordInput_PasswordChanged(object sender, RoutedEventArgs e)
     {
         // The PasswordBox is not bound, so each change replaces Password with the hex hash of the
-        // full text entered.
+        // full text entered; a cleared box leaves it empty.
         Password = SecretProtector.HashToHex(((PasswordBox)sender).Password);
     }
 
