@@ -1,7 +1,7 @@
 /*
- * Shows a ConfirmDialog in a modal window over the active window and turns the button that closed
- * it into a MessageBoxResult (MessageWindow.ShowWithOptions forwards here). Closing the window
- * without a button gives None.
+ * Shows a ConfirmDialog in a modal window titled with its caption over the active window and turns
+ * the button that closed it into a MessageBoxResult (MessageWindow.ShowWithOptions forwards here).
+ * Closing the window without a button gives None.
  */
 using System.Windows;
 
@@ -19,6 +19,7 @@ namespace App
                 var window = new AppWindowBase
                 {
                     Content = options,
+                    Title = options.Caption,
                     Owner = owner,
                     SizeToContent = SizeToContent.WidthAndHeight,
                     ResizeMode = ResizeMode.NoResize,
