@@ -15,8 +15,8 @@ public static class ConverterLoaders
 {
     /// <summary>
     /// Shows message in a ConfirmDialog with the given buttons, over owner (a window or an element
-    /// in one; null means the main window), and completes with the button pressed, or null when
-    /// the dialog was closed without one.
+    /// in one; null means the main window), and completes with the button pressed. A dialog closed
+    /// without one completes with Cancel when it offered Cancel, else with null.
     /// </summary>
     public static Task<DialogChoice?> TryGetValueAsync(string message, DialogChoice buttons, object owner)
     {
@@ -43,7 +43,7 @@ public static class ConverterLoaders
         return choice;
     }
 
-    private static Task<DialogChoice?> ShowAsync(IDialog<DialogChoice> dialog, object owner)
+    private static Task<DialogChoice?> ShowAsync(App.ConfirmDialog dialog, object owner)
     {
         var completion = new TaskCompletionSource<DialogChoice?>();
         var ownerWindow = owner as Window ?? (owner is DependencyObject element ? Window.GetWindow(element) : null) ?? Application.Current.MainWindow;
@@ -63,7 +63,7 @@ public static class ConverterLoaders
             answered = true;
             window.Close();
         };
-        window.Closed += (_, _) => completion.TrySetResult(answered ? dialog.Result : null);
+        window.Closed += (_, _) => completion.TrySetResult(answered ? dialog.Result : dialog.IsCancel ? DialogChoice.Cancel : null);
         window.Show();
         return completion.Task;
     }
