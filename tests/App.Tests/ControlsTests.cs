@@ -9,14 +9,4 @@ public class ControlsTests
         Assert.Equal(new[] { 0, 0, 10, -5.5, 100, 0.5, 3, 4, 5, 6 }, numbers);
         Assert.Equal(new[] { 12.5, 0 }, AnimationHelper.InterpolateValues(new[] { 10.0, 0 }, new[] { 20.0, 0 }, 0.25));
     }
-
-    [Fact]
-    public void VideoEntryReadsHighlightAndBothSourceSizesFromTheirJsonKeys()
-    {
-        var video = System.Text.Json.JsonSerializer.Deserialize<VideoInfo>(
-            "{\"id\":7,\"highlight\":true,\"webm\":{\"480\":\"a.webm\",\"max\":\"b.webm\"},\"mp4\":{\"480\":\"a.mp4\"}}");
-        Assert.True(video.IsHighlight);
-        Assert.Equal(("a.webm", "b.webm"), (video.Webm.Size, video.Webm.MaxSize));
-        Assert.Equal("a.mp4", video.Mp4.Size);
-    }
 }

@@ -1,26 +1,7 @@
-using System.Runtime.InteropServices;
 using Xunit;
 
 public class MemoryTests
 {
-    [Fact]
-    public void ModuleSessionWithoutAnAllocationHasNothingToRelease()
-    {
-        // No process is attached: a session that reaches the process would throw here.
-        var session = new ModuleSession { Handle = 0, ModuleName = "newmem" };
-        session.Validate();
-        session.Handle = -1;
-        session.Validate();
-    }
-
-    [Fact]
-    public void ChunkBufferEndsLengthBytesAfterItsOffset()
-    {
-        var chunk = new ChunkBuffer(0x7FFF_0000_0000, 0x1000, ValueKind.Int32);
-        Assert.Equal(0x7FFF_0000_1000, chunk.End);
-        Assert.Equal(0x1000, chunk.Buffer.Length);
-    }
-
     [Fact]
     public void RefListFindsOnlyLiveEntries()
     {

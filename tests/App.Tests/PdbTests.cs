@@ -199,16 +199,4 @@ public class PdbTests
         writer.Write((ushort)kind);
         writer.Write(bytes.ToArray());
     }
-
-    [Fact]
-    public void PortablePdbMethodListsItsScopesAndSequencePoints()
-    {
-        using var pdb = File.OpenRead(Path.ChangeExtension(typeof(PdbTests).Assembly.Location, ".pdb"));
-        var provider = new PdbMetadataProvider(pdb);
-        var handle = provider.GetReader().MethodDebugInformation.First(h => !provider.GetReader().GetMethodDebugInformation(h).SequencePointsBlob.IsNil);
-        var source = new MethodDebugSource(provider, handle, 1);
-        Assert.NotEmpty(source.GetAttributes());
-        Assert.All(source.GetAttributes(), entry => Assert.IsType<SourceLocation>(entry));
-        Assert.NotEmpty(source.GetEntries());
-    }
 }

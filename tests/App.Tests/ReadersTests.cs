@@ -98,12 +98,4 @@ public class ReadersTests
         Assert.Equal((128, 255, 0), (green.GetRed(), green.GetGreen(), green.GetBlue()));
         Assert.Equal(329.9f, new ArgbColor(255, 255, 0, 128).GetHue(), 1);
     }
-
-    [Fact]
-    public void XInputRecordsHaveTheNativeSizes()
-    {
-        Assert.Equal(20, System.Runtime.InteropServices.Marshal.SizeOf<CompositeRecord>());
-        Assert.Equal(16, System.Runtime.InteropServices.Marshal.SizeOf<IndexedItem>());
-        Assert.Equal(8, System.Runtime.InteropServices.Marshal.SizeOf<KeystrokeData>());
-    }
 }

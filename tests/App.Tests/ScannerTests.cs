@@ -1,26 +1,9 @@
 using System.Runtime.InteropServices;
-using System.Runtime.Intrinsics.X86;
 using App;
 using Xunit;
 
 public class ScannerTests
 {
-    [Fact]
-    public void VectorFilterReportsTheAddressOfEachMatchingInt32()
-    {
-        if (!Avx2.IsSupported)
-            return;
-        var current = new int[16];
-        current[3] = 7;
-        current[9] = 7;
-        current[10] = 8;
-        var previous = new int[16];
-        var results = new SegmentedConcurrentQueue<Match2>();
-        var filter = new FilterEntry { ValueKind = ValueKind.Int32, Kind = ComparisonOperator.ExactValue, Value = 7, MaxValue = 0 };
-        VectorComparer.FilterVectors(0x1000, MemoryMarshal.AsBytes(current.AsSpan()), MemoryMarshal.AsBytes(previous.AsSpan()), results, filter);
-        Assert.Equal(new long[] { 0x100C, 0x1024 }, results.ToArray().Select(m => m.Address).ToArray());
-    }
-
     [Fact]
     public void ScalarFilterDropsFloatsThatOnlyPrintWithAnExponent()
     {

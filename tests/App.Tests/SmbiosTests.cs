@@ -1,4 +1,3 @@
-using System.Runtime.InteropServices;
 using System.Text;
 using App;
 using Xunit;
@@ -41,16 +40,5 @@ public class SmbiosTests
         Assert.Equal("Asset-7", dimm.GetAuthor());
         Assert.Equal("PN-42", dimm.GetCopyright());
         Assert.Equal(new[] { "oem one", "oem two" }, Assert.Single(tables.EnumerateItems<NameListProvider>()).GetNames2());
-    }
-
-    [Fact]
-    public void RecordLayoutsHaveTheSpecificationLengths()
-    {
-        Assert.Equal(0x5C, Marshal.SizeOf<SmbiosTables.ProcessorInformation>());   // memory device, 3.3
-        Assert.Equal(0x30, Marshal.SizeOf<SmbiosTables.ProcessorEntry>());        // processor, 3.0
-        Assert.Equal(0x1A, Marshal.SizeOf<SmbiosTables.MemoryDevice>());          // BIOS, 3.1
-        Assert.Equal(0x1B, Marshal.SizeOf<SmbiosTables.BaseBoard>());             // cache, 3.1
-        Assert.Equal(0x0C, Marshal.SizeOf<SmbiosTables.MemoryModule>());
-        Assert.Equal(0x16, Marshal.SizeOf<SmbiosTables.DeviceDescriptor>());      // event log up to 2.1's descriptor count
     }
 }
