@@ -26,22 +26,51 @@ public class CatalogTests
     [Fact]
     public void SearchKeepsTitlesHoldingEveryWordAndFlagsALoneInactiveMatch()
     {
-        App.SessionState.AllGamesList.Add(new GameTitle { Name = "Dark Souls III", ActiveStatus = 1 });
-        App.SessionState.AllGamesList.Add(new GameTitle { Name = "Dark Sector", ActiveStatus = 0 });
-        var search = new GameSearchViewModel { GameName = "dark" };
-        Assert.Equal(2, search.AllGamesList.Count);
-        search.GameName = "sector DARK";
-        Assert.Equal("Dark Sector", Assert.Single(search.AllGamesList).Name);
-        Assert.True(search.GameIsNotSupported);
-        search.GameName = "souls  dark";
-        Assert.False(search.GameIsNotSupported);
+        var souls = new GameTitle { Name = "Dark Souls III", ActiveStatus = 1 };
+        var sector = new GameTitle { Name = "Dark Sector", ActiveStatus = 0 };
+        App.SessionState.AllGamesList.Add(souls);
+        App.SessionState.AllGamesList.Add(sector);
+        try
+        {
+            var search = new GameSearchViewModel { GameName = "dark" };
+            Assert.Equal(2, search.AllGamesList.Count);
+            search.GameName = "sector DARK";
+            Assert.Equal("Dark Sector", Assert.Single(search.AllGamesList).Name);
+            Assert.True(search.GameIsNotSupported);
+            search.GameName = "souls  dark";
+            Assert.False(search.GameIsNotSupported);
+        }
+        finally
+        {
+            App.SessionState.AllGamesList.Remove(souls);
+            App.SessionState.AllGamesList.Remove(sector);
+        }
+    }
+
+    /// <summary>
+    /// Gives each message its resource name: the program's resource reader needs WPF, which the
+    /// tests don't load.
+    /// </summary>
+    private sealed class ResourceNames : System.Resources.ResourceManager
+    {
+        public override string GetString(string name, System.Globalization.CultureInfo culture) => name;
     }
 
     [Fact]
     public void ExecutableNameCheck()
     {
-        // Only accepted names: a rejected name reads its message from the resources, which need WPF.
-        Assert.False(new GameSearchViewModel { GameName = "my game.exe" }.HasError);
-        Assert.False(new GameSearchViewModel { GameName = "Game_x64-Shipping.bin" }.HasError);
+        var messages = typeof(App.Localization.Resources).GetField("resourceManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        messages.SetValue(null, new ResourceNames());
+        try
+        {
+            Assert.False(new GameSearchViewModel { GameName = "my game.exe" }.HasError);
+            Assert.False(new GameSearchViewModel { GameName = "Game_x64-Shipping.bin" }.HasError);
+            Assert.True(new GameSearchViewModel { GameName = "game" }.HasError);
+            Assert.True(new GameSearchViewModel { GameName = "a.exe\n" }.HasError);
+        }
+        finally
+        {
+            messages.SetValue(null, null);
+        }
     }
 }
