@@ -24,7 +24,7 @@ namespace App
         int version;
 
         [JsonIgnore]
-        static readonly string dataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + ResourceStringTable.GetString(105025451);
+        internal static string dataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + ResourceStringTable.GetString(105025451);
 
         /// <summary>
         /// Calls Load only while no instance exists. If Load leaves instance null (no file, a read

@@ -10,6 +10,8 @@ public class SettingsTests
     [Fact]
     public void RecordUsageWritesTheXoredFileThatLoadReadsBack()
     {
+        string userFolder = UsageStatistics.dataFolder;
+        UsageStatistics.dataFolder = Directory.CreateTempSubdirectory().FullName;
         string path = UsageStatistics.GetFilePath();
         try
         {
@@ -25,15 +27,17 @@ public class SettingsTests
         }
         finally
         {
-            File.Delete(path);
+            Directory.Delete(UsageStatistics.dataFolder, true);
+            UsageStatistics.dataFolder = userFolder;
         }
     }
 
     [Fact]
     public void LoadKeepsTheTotalsOfAVersionedFileAndResetsAnUnversionedOne()
     {
+        string userFolder = UsageStatistics.dataFolder;
+        UsageStatistics.dataFolder = Directory.CreateTempSubdirectory().FullName;
         string path = UsageStatistics.GetFilePath();
-        Directory.CreateDirectory(Path.GetDirectoryName(path));
         try
         {
             File.WriteAllBytes(path, Xor(Encoding.UTF8.GetBytes("{\"TotalUpTime\":\"05:00:00\",\"Version\":1}")));
@@ -46,7 +50,8 @@ public class SettingsTests
         }
         finally
         {
-            File.Delete(path);
+            Directory.Delete(UsageStatistics.dataFolder, true);
+            UsageStatistics.dataFolder = userFolder;
         }
     }
 
