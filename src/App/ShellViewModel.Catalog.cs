@@ -28,6 +28,13 @@ namespace App
             }
         }
 
+        /// <summary>Marks the message of the day read, so it shows no more.</summary>
+        public RelayCommand DismissMessageCommand => new RelayCommand(_ =>
+        {
+            UserSettings.AppSettings.LastReadMessage = CurrentMessage?.Id;
+            UserSettings.AppSettings.HasUnreadMessage = false;
+        }, null);
+
         public ICollectionView AllCollectionView => allCollectionView ??= CreateView(_ => true);
 
         public ICollectionView TrackedCollectionView => trackedCollectionView ??= CreateView(title => title.IsTrackedBindable);

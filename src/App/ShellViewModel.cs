@@ -47,6 +47,9 @@ namespace App
         /// <summary>Shows the settings page.</summary>
         public RelayCommand ShowSettingsDialogCommand => new RelayCommand(_ => Navigate(new SettingsView()), null);
 
+        /// <summary>Shows the AppPage given, as SelectedPage does.</summary>
+        public RelayCommand ShowPageCommand => new RelayCommand(page => SelectedPage = (AppPage)page, null);
+
         public RelayCommand NavigateBackCommand => new RelayCommand(_ => CurrentView = history.Pop(), _ => history.Count > 0);
 
         /// <summary>Shows view over the dashboard; the view shown before it is kept for going back.</summary>
@@ -69,6 +72,7 @@ namespace App
         {
             return page switch
             {
+                AppPage.Trainers => new TrainersPage(),
                 AppPage.Requests => new BrowserPage(),
                 _ => null,
             };
