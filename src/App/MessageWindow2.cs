@@ -114,7 +114,7 @@ public sealed class MessageWindow2 : Window
     /// <summary>
     /// ウィンドウのメッセージ
     /// </summary>
-    public string ContentStr
+    internal string ContentStr
     {
         get => (string)GetValue(MessageTextProperty);
         set => SetValue(MessageTextProperty, value);
