@@ -26,6 +26,8 @@ public sealed class AchievementProgress : ViewModelBase
 
     public string Title => name;
 
+    public string Description => description;
+
     public int CurrentValue
     {
         get => currentValue;

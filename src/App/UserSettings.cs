@@ -547,7 +547,7 @@ namespace App
         public ControllerButton ControllerToggleKey
         {
             get => _ControllerToggleKey;
-            set => _ControllerToggleKey = value;
+            set { _ControllerToggleKey = value; OnPropertyChanged(nameof(ControllerToggleKey)); }
         }
         private ControllerButton _ControllerToggleKey = ControllerButton.LeftThumb;
 
