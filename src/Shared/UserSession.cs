@@ -4,6 +4,7 @@
  * calls to the program's own server (covers, avatars, mod info) are in stubs/UserSession.Server.cs.
  */
 using System.IO;
+using System.Net;
 using System.Net.Http;
 using System.Windows.Media.Imaging;
 
@@ -13,8 +14,33 @@ public sealed partial class UserSession
 
     private static UserAccount currentUser;
 
-    /// <summary>The client every web call of the program goes through.</summary>
-    public static HttpClient Client { get; } = new HttpClient();
+    private static HttpClient client;
+
+    /// <summary>
+    /// The client every web call of the program goes through. It is made at its first use, after the
+    /// settings have loaded, with the proxy they name; a change of them applies from the next start.
+    /// </summary>
+    public static HttpClient Client => client ??= new HttpClient(CreateHandler(App.UserSettings.AppSettings.UseProxy, App.UserSettings.AppSettings.ProxyAddress, App.UserSettings.AppSettings.ProxyUsername, App.UserSettings.AppSettings.ProxyPassword));
+
+    /// <summary>
+    /// While useProxy is on, every request goes through the proxy at address (built as the settings
+    /// page's "Check proxy" builds it), signing in with the user name and password when a user name
+    /// is set; otherwise the handler keeps the system's default proxy.
+    /// </summary>
+    internal static HttpClientHandler CreateHandler(bool useProxy, string address, string userName, string password)
+    {
+        var handler = new HttpClientHandler();
+        if (useProxy)
+        {
+            handler.Proxy = new WebProxy
+            {
+                Address = new System.Uri(address),
+                BypassProxyOnLocal = false,
+                Credentials = string.IsNullOrEmpty(userName) ? null : new NetworkCredential(userName, password),
+            };
+        }
+        return handler;
+    }
 
     public static UserSession GetInstance() => instance;
 

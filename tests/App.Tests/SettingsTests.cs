@@ -62,3 +62,17 @@ public class SettingsTests
         Assert.NotEqual(new TrainerEntry(42, Array.Empty<DistributionPlatform>(), string.Empty, true, "a.exe", -1), loaded);
     }
 }
+
+public class ProxyTests
+{
+    [Fact]
+    public void TheSessionClientGoesThroughTheProxyOnlyWhileUseProxyIsOn()
+    {
+        var target = new Uri("https://downloads.example/");
+        var handler = UserSession.CreateHandler(true, "http://proxy.example:8080", "user", "secret");
+        Assert.Equal(new Uri("http://proxy.example:8080"), handler.Proxy.GetProxy(target));
+        Assert.Equal("secret", handler.Proxy.Credentials.GetCredential(target, "Basic").Password);
+
+        Assert.Null(UserSession.CreateHandler(false, "http://proxy.example:8080", "user", "secret").Proxy);
+    }
+}
