@@ -543,4 +543,10 @@ public sealed class GameTitle : ViewModelBase
 	private BitmapSource? bigGameCover;
 
 	private int position;
+
+	/// <summary>The catalogue's title with this id; else one made from the id and the name given.</summary>
+	internal static GameTitle Find(int titleId, string name)
+	{
+		return SessionState.AllGamesList.FirstOrDefault(title => title.Titleid == titleId) ?? new GameTitle { Titleid = titleId, Name = name };
+	}
 }

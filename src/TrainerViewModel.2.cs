@@ -662,18 +662,26 @@ namespace App
 			}
 		}
 
-		public RelayCommand SearchForTrainerByIdCommand => new RelayCommand(id => _ = StartTrainerAsync(Convert.ToInt32(id), null, null, true), null);
+		public RelayCommand SearchForTrainerByIdCommand => new RelayCommand(id => _ = OpenGameAsync(Convert.ToInt32(id)), null);
 
-		public RelayCommand DownloadFavoriteTrainerCommand => new RelayCommand(entry => _ = StartTrainerAsync(((TrainerEntry)entry).GameID, null, null, true), null);
+		public RelayCommand DownloadFavoriteTrainerCommand => new RelayCommand(entry => _ = OpenGameAsync(((TrainerEntry)entry).GameID), null);
 
 		/// <summary>
 		/// Opens the trainer page for a game title: the catalogue entry given, else the title's
-		/// trainers from the server, kept to the stores given. Nothing is opened when no trainer is
-		/// left; when the user asked for it, that is reported.
+		/// trainers from the server, kept to the stores given. A bare entry (only its id, as a
+		/// command line gives) is looked up among the title's trainers first. Nothing is opened when
+		/// no trainer is left; when the user asked for it, that is reported. The opened title is
+		/// recorded as recent and its favourite as accessed now.
 		/// </summary>
 		public async Task StartTrainerAsync(int titleId, GameInfo info, DistributionPlatform[] platforms, bool userStarted)
 		{
-			List<GameInfo> trainers = info != null ? new List<GameInfo> { info } : await TrainerServer.GetTrainersAsync(titleId);
+			List<GameInfo> trainers = info != null && info.Title != null ? new List<GameInfo> { info } : await TrainerServer.GetTrainersAsync(titleId);
+			if (info != null && info.Title == null)
+			{
+				int id = info.ID;
+				info = trainers.FirstOrDefault(trainer => trainer.ID == id);
+				trainers = info != null ? new List<GameInfo> { info } : trainers;
+			}
 			if (platforms != null)
 			{
 				trainers = trainers.Where(trainer => TrainerProfile.GetDistributions(trainer).Intersect(platforms).Any()).ToList();
@@ -690,9 +698,12 @@ namespace App
 
 			var profile = new TrainerProfile(titleId > 0 ? titleId : trainers[0].TitleID, trainers);
 			var trainer = new TrainerViewModel(profile, info);
+			// The game's Steam app id, which the trainer page's Steam info reads.
+			trainer.pendingCount = SessionState.AllGamesList.FirstOrDefault(title => title.Titleid == profile.Seed)?.SteamID ?? 0;
 			ActiveTrainer = trainer;
 			int index = trainer.Trainer == null ? 0 : profile.Trainers.IndexOf(trainer.Trainer);
 			Navigate(new TrainerPage2(trainer, index));
+			RecordOpened(profile.Seed);
 		}
 
 		/// <summary>Opens the title's trainer and activates it.</summary>

@@ -44,4 +44,16 @@ public class CatalogTests
         Assert.False(new GameSearchViewModel { GameName = "my game.exe" }.HasError);
         Assert.False(new GameSearchViewModel { GameName = "Game_x64-Shipping.bin" }.HasError);
     }
+
+    [Fact]
+    public void AnOpenedGameIsItsCatalogueTitleElseOneMadeFromTheIdAndTheTrainersTitle()
+    {
+        var listed = new GameTitle { Titleid = 90417, Name = "Hollow Knight" };
+        App.SessionState.AllGamesList.Add(listed);
+        Assert.Same(listed, GameTitle.Find(90417, "Hollow Knight v1.5"));
+
+        GameTitle made = GameTitle.Find(90418, "Celeste v1.4");
+        Assert.Equal(90418, made.Titleid);
+        Assert.Equal("Celeste v1.4", made.Name);
+    }
 }
