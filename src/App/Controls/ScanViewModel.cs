@@ -38,7 +38,8 @@ public sealed class ScanViewModel : ViewModelBase, IDisposable
 
     public RelayCommand RefreshCommand => new(_ => ProcessScanner.RefreshProcessesAsync(Processes), null);
 
-    public RelayCommand SelectProcessCommand => new(_ => Search.GameName = ExecutableName(SelectedProcess), _ => SelectedProcess != null);
+    /// <summary>Puts the executable name of the process given (the one clicked) into the form.</summary>
+    public RelayCommand SelectProcessCommand => new(process => Search.GameName = ExecutableName((ProcessInfo)process), process => process is ProcessInfo);
 
     /// <summary>The file name of the process's executable; its process name plus ".exe" when the path could not be read.</summary>
     private static string ExecutableName(ProcessInfo process)
