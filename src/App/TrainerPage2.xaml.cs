@@ -22,6 +22,15 @@ namespace App
             viewModel.LoadTrainerAt(page);
             DataContext = viewModel;
             InitializeComponent();
+            // The game's latest Steam build beside the trainer's date, for a game with a Steam id.
+            if (viewModel.pendingCount > 0)
+            {
+                var steamInfo = new SteamInfoViewModel { CloseAction = () => SteamInfoPanel.Visibility = Visibility.Collapsed };
+                ApplySteamInfo(steamInfo);
+                SteamInfoPanel.DataContext = steamInfo;
+                SteamInfoPanel.Visibility = Visibility.Visible;
+                steamInfo.FetchSteamInfoAsync();
+            }
         }
 
         public TrainerPage2()
