@@ -7,7 +7,7 @@
  * 10-second timer pmv, so a burst of writes produces one backup when the timer fires.
  * OnBackupTimerElapsed zips the queued files relative to pmx and prunes pmz by count and total
  * size. pmy is the stop flag that every wait loop and handler checks; StopBackup sets it and
- * detaches the handlers.
+ * detaches the handlers, and StartBackupForGame lifts it again once for each run of the game.
  */
 using System;
 using System.Collections.Concurrent;
@@ -57,7 +57,7 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
     private          bool                pmr;
     /// <summary>
     /// Static, so it is shared by all instances; once any identifier event has started the backup
-    /// system, later identifier events return at once.
+    /// system, later identifier events return at once, until StartBackupForGame arms a new wait.
     /// </summary>
     private static   bool                pmu;
     /// <summary>
@@ -101,6 +101,11 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
     private          bool                pnf;
     private          string?             png;
     private          bool                pnh;
+    /// <summary>
+    /// Set by StartBackupForGame for the game run it serves; StopBackup, called when the game
+    /// exits, clears it, so every further attach in the same run starts nothing.
+    /// </summary>
+    private          bool                pnj;
     /// <summary>
     /// Watches the library publisher tree for *.save changes; it is only armed when no .lua file
     /// was found in the app data folder.
@@ -552,11 +557,15 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
     /// </summary>
     public void StartBackupForGame(int hostGameIdentifier, string backupId, string hostGameIdentifierAsString)
     {
-        if (hostGameIdentifier <= 0)
+        if (hostGameIdentifier <= 0 || pnj)
         {
             return;
         }
 
+        // A fresh run: the stop flag of the last run is lifted, and its save folder is found anew.
+        pnj = true;
+        pmy = false;
+        pmx = null;
         pmn = hostGameIdentifier;
         SetHelperValuesForProcessVariants(hostGameIdentifier.ToString(), backupId, hostGameIdentifierAsString);
 
@@ -598,8 +607,9 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
         {
             var content = PairParser.ParseObject(File.ReadAllText(backupIdentifierPath));
 
-            if (content?.GetChildren() == null)
+            if (content == null || content.GetChildren().Count == 0)
             {
+                pmu                       =  false;
                 pmq.Path                  =  pnb;
                 pmq.Changed               += HandleIdentifierFileFound;
                 pmq.EnableRaisingEvents   =  true;
@@ -861,7 +871,7 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
             {
                 var serverKnowledge = PairParser.ParseObject(File.ReadAllText(e.FullPath));
 
-                if (serverKnowledge?.GetChildren() == null)
+                if (serverKnowledge == null || serverKnowledge.GetChildren().Count == 0)
                 {
                     return;
                 }
@@ -1205,6 +1215,7 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
                 pmo.EnableRaisingEvents =  false;
                 pmo.Changed             -= HandleRelevantFileChangeEvent;
                 pmo.Created             -= HandleRelevantFileChangeEvent;
+                pmo.Renamed             -= HandleRelevantFileChangeEvent;
             }
         }
 
@@ -1224,6 +1235,7 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
         }
 
         pnf           = false;
+        pnj           = false;
         IsEnabled     = false;
         LastErrorMessage = string.Empty;
     }
