@@ -441,10 +441,12 @@ public sealed partial class TrainerViewModel
 		try
 		{
 			processHandle = game.Handle;
-			// With savegame protection on, the game's saves are backed up while it runs.
-			if (UserSettings.AppSettings.EnableSavegameProtection)
+			// With savegame protection on, the game's saves are backed up while it runs, unless the
+			// title is on the ignore list; the backup follows the launcher's id of the title.
+			int titleId = Trainer.GetGameId();
+			if (UserSettings.AppSettings.EnableSavegameProtection && !UserSettings.AppSettings.SavegameProtectionIgnoreList.Contains(titleId))
 			{
-				Savegame.StartBackupForGame(Trainer.GetGameId(), null, Path.GetDirectoryName(game.MainModule.FileName));
+				Savegame.StartBackupForGame(SessionState.AllGamesList.FirstOrDefault(t => t.Titleid == titleId)?.Ubisoftid ?? 0, null, Path.GetDirectoryName(game.MainModule.FileName));
 			}
 		}
 		catch (Win32Exception ex)
