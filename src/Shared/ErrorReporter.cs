@@ -23,7 +23,7 @@ public static class ErrorReporter
 
     public static void Notify(string message, string token) => ShowSuccess(message, token);
 
-    public static void Report(string message, string token) => ShowError(message, token);
+    public static void Report(string message, string token) => ShowNotification(message, token);
 
     public static void Create(string message, string token) => ShowError(message, token);
 
