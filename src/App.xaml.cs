@@ -14,8 +14,6 @@ namespace App
             base.OnStartup(e);
             UserSettings.LoadSettings();
             UsageStatistics.Instance.Start2 = DateTime.UtcNow;
-            // Loads the saved achievement progress; the achievement handlers wait for it.
-            ProgressTracker.SyncProgressAsync();
             FileAssociation.RegisterFileAssociation();
             // Lists the trainer files on disk and keeps the list in step with them.
             TrainerWatcher.StartScanAsync();
@@ -29,6 +27,9 @@ namespace App
             MainWindow.Show();
             // Scans the installed games while the setting is on.
             PollingCache.StartPolling();
+            // Loads the saved achievement progress once the login is accepted; the achievement
+            // handlers wait for it.
+            ProgressTracker.SyncProgressAsync();
             // Offers the trainer of a game a launcher starts, while the setting is on.
             if (UserSettings.AppSettings.UseProcessWatcher)
             {
