@@ -74,7 +74,8 @@ namespace App
 
         private void OpenPricing_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            GameLauncher.Navigate(new PricingPanel(false), string.Empty);
+            // Cancel on the panel goes back to the page shown before it.
+            GameLauncher.Navigate(new PricingPanel(false) { CloseAction = () => ActiveViewLocator.GetViewDataContext()?.NavigateBackCommand.Execute(null) }, string.Empty);
         }
 
         private void Editor_RequestNavigate(object sender, System.Windows.Navigation.RequestNavigateEventArgs e)
