@@ -9,6 +9,9 @@ using App;
 
 public sealed class GameFundingEntry : ViewModelBase
 {
+    /// <summary>The request's id on the server; funding it with credits names it.</summary>
+    public int RequestId { get; set; }
+
     public string Name { get; set; } = string.Empty;
 
     /// <summary>Credits funded so far; the list sorts on it.</summary>

@@ -372,6 +372,28 @@ public sealed class TrainersView : ViewModelBase
         _trainerOptionView!.Unloaded -= TrainerOptionView_Unloaded;
     }
 
+    /// <summary>Opens the credit dialog for a request row; it funds that request.</summary>
+    public RelayCommand2<GameFundingEntry> FundRequestCommand => new(entry =>
+    {
+        if (entry is null)
+            return;
+
+        ShowDialog(new CreditRequestView { DataContext = new CreditRequestViewModel { requestId = entry.RequestId, fundingEntry = entry } }, entry.Name);
+    });
+
+    public RelayCommand NewSavegameRequestCommand => new(_ => ShowDialog(new SavegameSubmissionView { DataContext = new SavegameSubmissionViewModel() }, "Submit a savegame"));
+
+    /// <summary>
+    /// Shows a view in a MessageWindow2 over the main window: its Cancel (ShellCommand13) and a
+    /// successful submission (ShellCommand12) close it.
+    /// </summary>
+    private static void ShowDialog(FrameworkElement view, string title)
+    {
+        var window = new MessageWindow2 { Title = title, WindowStartupLocation = WindowStartupLocation.CenterOwner };
+        window.SetContentElement(view);
+        window.ShowDialog();
+    }
+
     public RelayCommand DownloadCosmosCommand => new(_ =>
     {
         try
