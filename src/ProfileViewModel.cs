@@ -287,7 +287,7 @@ public sealed partial class ProfileViewModel : ViewModelBase, IDialog<bool>
     /// The hotkey is typed into a KeyCaptureBorder; Result is the typed gesture, or null when the
     /// dialog was cancelled.
     /// </summary>
-    private static async Task ShowSelectionDialogAsync(HotkeySelectionOptionsViewModel viewModel)
+    internal static async Task ShowSelectionDialogAsync(HotkeySelectionOptionsViewModel viewModel)
     {
         var prompt = new HotkeyPromptArgs(viewModel.BackupResult);
         await ShowDialogAsync(prompt, new KeyCaptureBorder { DataContext = prompt });

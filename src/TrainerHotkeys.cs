@@ -4,7 +4,8 @@
  * starts the lighting link and shows a delayed message if it fails. Every other entry point
  * returns early unless Bootstrap.IsLoaded is true, so nothing is painted before a successful
  * start. StartPolling paints every toggle of the current game once the view's data context exists,
- * and ApplyCheat repaints one toggle on the UI dispatcher.
+ * and ApplyCheat repaints one toggle on the UI dispatcher; Refresh sends the painted colours to
+ * the keyboard.
  */
 using System;
 using System.Linq;
@@ -258,6 +259,7 @@ internal static class TrainerHotkeys
                 {
                     ApplyCheat(cheat);
                 }
+                Refresh();
             }
             catch (Exception ex)
             {

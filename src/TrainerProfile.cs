@@ -1,13 +1,16 @@
 /*
  * The trainers of a game title and each trainer's data: its catalogue entry (name, ids, stores,
- * process names) and the script entries of its trainer file, shown as its cheats.
+ * process names) and the script entries of its trainer file, shown as its cheats, each with a
+ * default hotkey counted up from the user's starting hotkey.
  */
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Windows.Input;
 using App;
 
 /// <summary>
@@ -80,7 +83,25 @@ public sealed class TrainerViewModel2
 		primaryEntry = entries.FirstOrDefault();
 		foreach (ConfigData entry in entries)
 		{
-			Cheats.Add(new ToggleItem { Name = entry.Description, IsActive = entry.IsEnabled, IsVisible = !entry.IsHidden, IsAvailable = !entry.IsLocked });
+			KeyGesture hotkey = GetDefaultHotkey(UserSettings.AppSettings.DefaultStartingHotkey, Cheats.Count);
+			Cheats.Add(new ToggleItem { Name = entry.Description, IsActive = entry.IsEnabled, IsVisible = !entry.IsHidden, IsAvailable = !entry.IsLocked, DefaultHotkey = hotkey, Hotkey = hotkey });
+		}
+	}
+
+	/// <summary>
+	/// The default hotkey of the cheat at index: the starting hotkey's key counted up by index, with
+	/// its modifiers (NumPad1, NumPad2, ...). None once the count reaches a key that can't be a
+	/// hotkey with those modifiers.
+	/// </summary>
+	internal static KeyGesture GetDefaultHotkey(KeyGesture start, int index)
+	{
+		try
+		{
+			return new KeyGesture(start.Key + index, start.Modifiers);
+		}
+		catch (Exception ex) when (ex is NotSupportedException or InvalidEnumArgumentException)
+		{
+			return null;
 		}
 	}
 
@@ -92,8 +113,8 @@ public sealed class TrainerViewModel2
 
 	public ObservableCollection<FormField> EditorItems { get; } = new();
 
-	/// <summary>The trainer's id.</summary>
-	public int GetSeed() => game.ID;
+	/// <summary>The game title's id, under which a favourite trainer is kept.</summary>
+	public int GetSeed() => game.TitleID;
 
 	/// <summary>The game title's id.</summary>
 	public int GetGameId() => game.TitleID;

@@ -386,6 +386,12 @@ public sealed partial class TrainerViewModel
 			syncTimer.Start();
 		}
 
+		// Lights this trainer's hotkeys on an RGB keyboard in the KeyboardRGB colours.
+		foreach (ToggleItem cheat in Trainer.Cheats)
+		{
+			TrainerHotkeys.ApplyCheat(cheat);
+		}
+		TrainerHotkeys.Refresh();
 		UpdatePage();
 	}
 
@@ -508,22 +514,38 @@ public sealed partial class TrainerViewModel
 	}
 
 	/// <summary>
-	/// A key from the hook switches the visible, available cheats whose hotkey it is, while the
-	/// trainer is active, hotkeys are not muted, and the game or this program is in front.
+	/// A key from the hook, unless trainer hotkeys are disabled in the settings and, with the focus
+	/// setting on, only while the game or this program is in front: the mute hotkey mutes or
+	/// unmutes; while not muted, the activate hotkey activates the trainer, and once it is active
+	/// a key switches the visible, available cheats whose hotkey it is.
 	/// </summary>
 	private void HandleKeyboardHotkeys(object sender, KeyEventInfo e)
 	{
-		if (Trainer == null || HotkeysMuted || !TrainerIsActivated) return;
+		UserSettings settings = UserSettings.AppSettings;
+		if (Trainer == null || settings.DisableAllTrainerHotkeys || settings.TrainerHotkeysAreDisabled) return;
 		Application.Current.Dispatcher.BeginInvoke(new Action(() =>
 		{
-			if (gameWindowHandle != IntPtr.Zero && foregroundWindow != gameWindowHandle && !Application.Current.MainWindow.IsActive) return;
+			if (settings.DisableTrainerHotkeysWhenGameIsntFocused && gameWindowHandle != IntPtr.Zero && foregroundWindow != gameWindowHandle && !Application.Current.MainWindow.IsActive) return;
+			if (IsHotkey(settings.MuteTrainerHotkey, e.Key))
+			{
+				HotkeysMuted = !HotkeysMuted;
+				return;
+			}
+			if (HotkeysMuted) return;
+			if (!TrainerIsActivated)
+			{
+				RelayCommand activate = ActivateTrainerCommand;
+				if (IsHotkey(settings.ActivateTrainerHotkey, e.Key) && activate.CanExecute(null)) activate.Execute(null);
+				return;
+			}
 			InputMode = InputModeKind.Keyboard;
 			foreach (ToggleItem cheat in Trainer.Cheats.Where(CheatFilter2.Instance.IsActionItemAvailable))
 			{
-				if (cheat.Hotkey != null && cheat.Hotkey.Key == e.Key && cheat.Hotkey.Modifiers == Keyboard.Modifiers)
+				if (IsHotkey(cheat.Hotkey, e.Key))
 				{
 					cheat.IsActive = !cheat.IsActive;
 					TrainerHotkeys.ApplyCheat(cheat);
+					TrainerHotkeys.Refresh();
 					selectedCheat = cheat;
 				}
 			}
@@ -643,6 +665,8 @@ namespace App
 			get => activeTrainer;
 			private set
 			{
+				// The trainer opened before stops listening to keys, polling and waiting for its game.
+				if (activeTrainer != value) activeTrainer?.Shutdown();
 				activeTrainer = value;
 				OnPropertyChanged();
 			}

@@ -175,6 +175,8 @@ public sealed partial class TrainerViewModel : ViewModelBase
         // XxsColums and XxsColumsEditor depend on the window size, so resizing has to re-raise
         // trainer-related property notifications.
         ActiveViewLocator.MainWindow.SizeChanged += OnMainWindowSizeChanged;
+        // The page opens on the tab the user had open last.
+        SelectedTrainerPage = (TrainerPage)UserSettings.AppSettings.TrainerPageTabSelectedIndex;
     }
 
     private static readonly HookRegistry.InputHook inputHook = new HookRegistry.InputHook(HandleGameWindowEvent);
@@ -376,7 +378,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
     }
 
     /// <summary>
-    /// The currently selected <see cref="TrainerPage"/>.
+    /// The currently selected <see cref="TrainerPage"/>, kept in the settings for the next page.
     /// </summary>
     public TrainerPage SelectedTrainerPage
     {
@@ -389,6 +391,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
 
             isPageChanging = true;
             selectedPage = value;
+            UserSettings.AppSettings.TrainerPageTabSelectedIndex = (int)value;
             if (value == TrainerPage.Boards)
             {
                 // The boards load is started without awaiting, so the page switches before posts

@@ -1,6 +1,6 @@
 /*
  * Turns an enumeration value into a boolean by comparing its text with the parameter's text.
- * Converting back parses the parameter into the target enumeration type.
+ * Converting back a true value parses the parameter into the target enumeration type.
  */
 using System;
 using System.Globalization;
@@ -19,6 +19,9 @@ internal sealed class EnumToBooleanConverter : IValueConverter
 
 	public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
 	{
+		// A radio button that is unchecked because another of its group was checked leaves the
+		// source to the checked one.
+		if (value is not true) return Binding.DoNothing;
 		object result = null;
 		string text = parameter.ToString();
 		try

@@ -22,6 +22,19 @@ namespace App
             viewModel.LoadTrainerAt(page);
             DataContext = viewModel;
             InitializeComponent();
+            RestoreSort();
+        }
+
+        /// <summary>The sort starts from the one chosen last, and the user's choice is kept.</summary>
+        private void RestoreSort()
+        {
+            RadioButton[] sorts = { SortNameRadio, SortDateRadio, SortRatingRadio, SortLevelRadio };
+            int index = UserSettings.AppSettings.TrainerPageSortBySelectedIndex;
+            if (index >= 0 && index < sorts.Length) sorts[index].IsChecked = true;
+            foreach (RadioButton sort in sorts)
+            {
+                sort.Checked += (_, _) => UserSettings.AppSettings.TrainerPageSortBySelectedIndex = System.Array.IndexOf(sorts, sort);
+            }
         }
 
         public TrainerPage2()

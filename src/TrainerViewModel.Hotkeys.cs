@@ -1,0 +1,54 @@
+/*
+ * The trainer's hotkey jobs beside the key watch: changing one cheat's hotkey in the same key
+ * capture the settings page uses, and ending a trainer's key watch, timers and waiting attach
+ * when another trainer opens.
+ */
+using System.Windows.Input;
+using App;
+
+public sealed partial class TrainerViewModel
+{
+	/// <summary>The change button of a cheat in the list; the parameter is the cheat.</summary>
+	public RelayCommand ChangeHotkeyCommand => new(ChangeHotkeyAsync, null);
+
+	/// <summary>
+	/// Copies the cheat's hotkey into the hotkey editor's target, lets the user type a new one and
+	/// keeps it unless the capture was cancelled; the key is repainted on an RGB keyboard.
+	/// </summary>
+	private async void ChangeHotkeyAsync(object parameter)
+	{
+		var binder = new HotkeyBinder { SourceItem = (ToggleItem)parameter };
+		var target = new dje_zVUT8AQVQH75U33LEEQXSMSSGX85U5D88S9DKKXQN9FZKMTTVGX97D_ejd();
+		binder.CopyHotkey(target);
+		var selection = new HotkeySelectionOptionsViewModel { Result = target.Result, BackupResult = target.ajqb };
+		await ProfileViewModel.ShowSelectionDialogAsync(selection);
+		target.Result = selection.Result;
+		if (target.Result == null || Equals(target.Result, target.ajqb)) return;
+		binder.SourceItem.Hotkey = target.Result;
+		TrainerHotkeys.ApplyCheat(binder.SourceItem);
+		TrainerHotkeys.Refresh();
+	}
+
+	/// <summary>Whether a key from the hook, with the modifiers held now, is the given hotkey.</summary>
+	private static bool IsHotkey(KeyGesture hotkey, Key key)
+	{
+		return hotkey != null && hotkey.Key == key && hotkey.Modifiers == Keyboard.Modifiers;
+	}
+
+	/// <summary>
+	/// Stops this trainer when another one replaces it: its timers stop, its key-watch handlers are
+	/// removed and a waiting attach ends, so its cheats no longer react to keys.
+	/// </summary>
+	internal void Shutdown()
+	{
+		isShuttingDown = true;
+		tickTimer.Stop();
+		statusTimer.Stop();
+		hotkeyTimer.Stop();
+		controllerTimer.Stop();
+		syncTimer.Elapsed -= OnUpdateTimerElapsed;
+		if (activeScan != null) activeScan.StateChanged -= HandleKeyboardHotkeys;
+		ActiveViewLocator.GetViewDataContext().ProcessMonitor.StateChanged -= HandleKeyboardHotkeys;
+		ActiveViewLocator.MainWindow.SizeChanged -= OnMainWindowSizeChanged;
+	}
+}
