@@ -4,8 +4,8 @@
  * starts the lighting link and shows a delayed message if it fails. Every other entry point
  * returns early unless Bootstrap.IsLoaded is true, so nothing is painted before a successful
  * start. StartPolling paints every toggle of the current game once the view's data context exists,
- * and ApplyCheat repaints one toggle on the UI dispatcher; Refresh sends the painted colours to
- * the keyboard.
+ * and ApplyCheat repaints one toggle on the UI dispatcher, ClearKey a key no cheat uses any more;
+ * Refresh sends the painted colours to the keyboard.
  */
 using System;
 using System.Linq;
@@ -228,6 +228,21 @@ internal static class TrainerHotkeys
                 cheat.IsActive
                     ? new KeyAction(App.UserSettings.AppSettings._KeyboardRGBActivateColorInternal)
                     : new KeyAction(App.UserSettings.AppSettings.DeactivateColor);
+        });
+    }
+
+    /// <summary>Paints a key that no cheat uses any more in the unused colour.</summary>
+    public static void ClearKey(KeyGesture hotkey)
+    {
+        Application.Current.Dispatcher.Invoke(() =>
+        {
+            var referenceKey = hotkey == null ? (ReferenceKey)0xFFFF : ConvertWpfKeyToReferenceKey(hotkey.Key);
+            if (!Bootstrap.IsLoaded() || referenceKey == (ReferenceKey)0xFFFF)
+            {
+                return;
+            }
+
+            Bootstrap.GetSession()[referenceKey] = new KeyAction(App.UserSettings.AppSettings._KeyboardRGBUnusedColorInternal);
         });
     }
 

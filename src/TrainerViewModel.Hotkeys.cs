@@ -24,6 +24,7 @@ public sealed partial class TrainerViewModel
 		await ProfileViewModel.ShowSelectionDialogAsync(selection);
 		target.Result = selection.Result;
 		if (target.Result == null || Equals(target.Result, target.ajqb)) return;
+		TrainerHotkeys.ClearKey(target.ajqb);
 		binder.SourceItem.Hotkey = target.Result;
 		TrainerHotkeys.ApplyCheat(binder.SourceItem);
 		TrainerHotkeys.Refresh();
@@ -37,7 +38,7 @@ public sealed partial class TrainerViewModel
 
 	/// <summary>
 	/// Stops this trainer when another one replaces it: its timers stop, its key-watch handlers are
-	/// removed and a waiting attach ends, so its cheats no longer react to keys.
+	/// removed and a waiting attach ends, so its cheats no longer react to keys; its keys are unlit.
 	/// </summary>
 	internal void Shutdown()
 	{
@@ -50,5 +51,11 @@ public sealed partial class TrainerViewModel
 		if (activeScan != null) activeScan.StateChanged -= HandleKeyboardHotkeys;
 		ActiveViewLocator.GetViewDataContext().ProcessMonitor.StateChanged -= HandleKeyboardHotkeys;
 		ActiveViewLocator.MainWindow.SizeChanged -= OnMainWindowSizeChanged;
+		// Its keys go back to the unused colour until the new trainer paints its own.
+		foreach (ToggleItem cheat in Trainer?.Cheats ?? new())
+		{
+			TrainerHotkeys.ClearKey(cheat.Hotkey);
+		}
+		TrainerHotkeys.Refresh();
 	}
 }
