@@ -4,7 +4,8 @@
  * starts the lighting link and shows a delayed message if it fails. Every other entry point
  * returns early unless Bootstrap.IsLoaded is true, so nothing is painted before a successful
  * start. StartPolling paints every toggle of the current game once the view's data context exists,
- * and ApplyCheat repaints one toggle on the UI dispatcher.
+ * and ApplyCheat repaints one toggle on the UI dispatcher, ClearKey a key no cheat uses any more;
+ * Refresh sends the painted colours to the keyboard.
  */
 using System;
 using System.Linq;
@@ -230,6 +231,21 @@ internal static class TrainerHotkeys
         });
     }
 
+    /// <summary>Paints a key that no cheat uses any more in the unused colour.</summary>
+    public static void ClearKey(KeyGesture hotkey)
+    {
+        Application.Current.Dispatcher.Invoke(() =>
+        {
+            var referenceKey = hotkey == null ? (ReferenceKey)0xFFFF : ConvertWpfKeyToReferenceKey(hotkey.Key);
+            if (!Bootstrap.IsLoaded() || referenceKey == (ReferenceKey)0xFFFF)
+            {
+                return;
+            }
+
+            Bootstrap.GetSession()[referenceKey] = new KeyAction(App.UserSettings.AppSettings._KeyboardRGBUnusedColorInternal);
+        });
+    }
+
     // execute once the Main window has been initialized
     public static void StartPolling()
     {
@@ -258,6 +274,7 @@ internal static class TrainerHotkeys
                 {
                     ApplyCheat(cheat);
                 }
+                Refresh();
             }
             catch (Exception ex)
             {
