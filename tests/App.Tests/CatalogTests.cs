@@ -79,10 +79,17 @@ public class CatalogTests
     {
         var listed = new GameTitle { Titleid = 90417, Name = "Hollow Knight" };
         App.SessionState.AllGamesList.Add(listed);
-        Assert.Same(listed, GameTitle.Find(90417, "Hollow Knight v1.5"));
+        try
+        {
+            Assert.Same(listed, GameTitle.Find(90417, "Hollow Knight v1.5"));
 
-        GameTitle made = GameTitle.Find(90418, "Celeste v1.4");
-        Assert.Equal(90418, made.Titleid);
-        Assert.Equal("Celeste v1.4", made.Name);
+            GameTitle made = GameTitle.Find(90418, "Celeste v1.4");
+            Assert.Equal(90418, made.Titleid);
+            Assert.Equal("Celeste v1.4", made.Name);
+        }
+        finally
+        {
+            App.SessionState.AllGamesList.Remove(listed);
+        }
     }
 }
