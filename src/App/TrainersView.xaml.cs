@@ -385,12 +385,12 @@ public sealed class TrainersView : ViewModelBase
 
     /// <summary>
     /// Shows a view in a MessageWindow2 over the main window: its Cancel (ShellCommand13) and a
-    /// successful submission (ShellCommand12) close it.
+    /// successful submission (ShellCommand12) close it. The view is the window's own content, as
+    /// MessageWindow2 has no template here with the PART_MainBorder that SetContentElement needs.
     /// </summary>
     private static void ShowDialog(FrameworkElement view, string title)
     {
-        var window = new MessageWindow2 { Title = title, WindowStartupLocation = WindowStartupLocation.CenterOwner };
-        window.SetContentElement(view);
+        var window = new MessageWindow2 { Title = title, Content = view, SizeToContent = SizeToContent.WidthAndHeight, WindowStartupLocation = WindowStartupLocation.CenterOwner };
         window.ShowDialog();
     }
 
