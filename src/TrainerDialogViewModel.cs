@@ -349,17 +349,17 @@ public sealed partial class TrainerDialogViewModel : ViewModelBase
     /// <summary>Opens the request dialog for this game, to ask for a trainer on another store.</summary>
     private void RequestNewPlatform(object parameter)
     {
-        var view = new NewGameView();
-        SetDialogGameTitle((RequestDialogViewModel)view.DataContext);
-        GameLauncher.ShowView(view, string.Empty);
+        var request = new RequestDialogViewModel();
+        SetDialogGameTitle(request);
+        GameLauncher.ShowView(new NewGameView(request), string.Empty);
     }
 
     /// <summary>Opens the request dialog for this game, to ask for an updated trainer.</summary>
     private void RequestTrainerUpdate(object parameter)
     {
-        var view = new NewGameView();
-        SetDialogGameTitle((RequestDialogViewModel)view.DataContext);
-        GameLauncher.ShowView(view, string.Empty);
+        var request = new RequestDialogViewModel();
+        SetDialogGameTitle(request);
+        GameLauncher.ShowView(new NewGameView(request), string.Empty);
     }
 
     /// <summary>

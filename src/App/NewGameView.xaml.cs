@@ -8,9 +8,15 @@ namespace App
 {
     public sealed partial class NewGameView : UserControl
     {
-        public NewGameView()
+        public NewGameView() : this(new RequestDialogViewModel())
         {
-            DataContext = new RequestDialogViewModel { CloseAction = () => (Parent as GameLauncher)?.Close() };
+        }
+
+        /// <summary>The dialog on a request its opener made (with the game set before the bindings read it).</summary>
+        public NewGameView(RequestDialogViewModel request)
+        {
+            request.CloseAction = () => (Parent as GameLauncher)?.Close();
+            DataContext = request;
             InitializeComponent();
         }
     }
