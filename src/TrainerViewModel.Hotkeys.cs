@@ -38,11 +38,13 @@ public sealed partial class TrainerViewModel
 
 	/// <summary>
 	/// Stops this trainer when another one replaces it: its timers stop, its key-watch handlers are
-	/// removed and a waiting attach ends, so its cheats no longer react to keys; its keys are unlit.
+	/// removed and a waiting attach ends, so its cheats no longer react to keys; its keys are unlit;
+	/// its savegame backup stops, as its timer no longer sees the game exit.
 	/// </summary>
 	internal void Shutdown()
 	{
 		isShuttingDown = true;
+		Savegame.StopBackup();
 		tickTimer.Stop();
 		statusTimer.Stop();
 		hotkeyTimer.Stop();
