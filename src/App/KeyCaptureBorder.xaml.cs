@@ -57,15 +57,24 @@ namespace App
 				}
 				else
 				{
-					((HotkeyPromptArgs)DataContext).Result = new KeyGesture(key, modifierKeys);
+					// A key that can't be a gesture with these modifiers (a letter or digit without
+					// Ctrl, Alt or Windows) is not taken.
+					try
+					{
+						((HotkeyPromptArgs)DataContext).Result = new KeyGesture(key, modifierKeys);
+					}
+					catch (System.NotSupportedException)
+					{
+						return;
+					}
 				}
 				TextBox textBox = KeyTextBox;
 				// If the stored gesture gives no text, the box falls back to the original gesture,
 				// or to an empty string when that is also null.
-				string text = ((HotkeyPromptArgs)DataContext).Result?.ToString();
+				string text = ((HotkeyPromptArgs)DataContext).Result?.GetDisplayStringForCulture(System.Globalization.CultureInfo.CurrentCulture);
 				if (text == null)
 				{
-					text = ((HotkeyPromptArgs)DataContext).Original?.ToString() ?? string.Empty;
+					text = ((HotkeyPromptArgs)DataContext).Original?.GetDisplayStringForCulture(System.Globalization.CultureInfo.CurrentCulture) ?? string.Empty;
 				}
 				textBox.Text = text;
 			}
@@ -103,7 +112,7 @@ namespace App
 		/// </summary>
 		private void OnLoaded(object sender, RoutedEventArgs e)
 		{
-			KeyTextBox.Text = ((HotkeyPromptArgs)DataContext).Original?.ToString() ?? string.Empty;
+			KeyTextBox.Text = ((HotkeyPromptArgs)DataContext).Original?.GetDisplayStringForCulture(System.Globalization.CultureInfo.CurrentCulture) ?? string.Empty;
 			KeyTextBox.Focus();
 		}
 	}
