@@ -294,7 +294,10 @@ public sealed partial class ProfileViewModel : ViewModelBase, IDialog<bool>
         viewModel.Result = prompt.Result;
     }
 
-    /// <summary>The controller button is picked from a list; picking one closes the dialog.</summary>
+    /// <summary>
+    /// The controller button is picked from a list; picking one closes the dialog, and Close leaves
+    /// the button as it was.
+    /// </summary>
     private static Task ShowSelectionDialogAsync(KeyBindingViewModel viewModel)
     {
         var buttons = new System.Windows.Controls.ComboBox { ItemsSource = Enum.GetValues<ControllerButton>(), SelectedItem = viewModel.Result };
@@ -303,7 +306,8 @@ public sealed partial class ProfileViewModel : ViewModelBase, IDialog<bool>
             viewModel.Result = (ControllerButton)buttons.SelectedItem;
             viewModel.CloseAction?.Invoke();
         };
-        return ShowDialogAsync(viewModel, buttons);
+        var view = new System.Windows.Controls.StackPanel { Children = { buttons, new System.Windows.Controls.Button { Content = "Close", Command = System.Windows.Input.ApplicationCommands.Close } } };
+        return ShowDialogAsync(viewModel, view);
     }
 
     /// <summary>
