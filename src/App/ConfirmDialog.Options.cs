@@ -28,7 +28,6 @@ namespace App
 
         public void SetButtons(MessageBoxButton value)
         {
-            DataContext = this;
             buttons = value;
             choices = value switch
             {
@@ -37,6 +36,8 @@ namespace App
                 MessageBoxButton.YesNoCancel => DialogChoice.Yes | DialogChoice.No | DialogChoice.Cancel,
                 _ => DialogChoice.Ok,
             };
+            // After the choices: the buttons' visibility bindings read them when the context is set.
+            DataContext = this;
         }
 
         public void SetCaption(string value)
