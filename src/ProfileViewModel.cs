@@ -306,7 +306,7 @@ public sealed partial class ProfileViewModel : ViewModelBase, IDialog<bool>
             viewModel.Result = (ControllerButton)buttons.SelectedItem;
             viewModel.CloseAction?.Invoke();
         };
-        var view = new System.Windows.Controls.StackPanel { Children = { buttons, new System.Windows.Controls.Button { Content = "Close", Command = System.Windows.Input.ApplicationCommands.Close } } };
+        var view = new System.Windows.Controls.StackPanel { Background = System.Windows.SystemColors.WindowBrush, Children = { buttons, new System.Windows.Controls.Button { Content = "Close", Command = System.Windows.Input.ApplicationCommands.Close } } };
         return ShowDialogAsync(viewModel, view);
     }
 
