@@ -13,8 +13,8 @@ namespace App
         /// <summary>The shell content of the main window: dashboard, loading indicator, page host.</summary>
         public static App.Controls.ShellWindow CurrentWindow => MainWindow?.ShellWindow;
 
-        /// <summary>The window that has the focus, else the main window.</summary>
-        public static Window ActiveWindow => Application.Current?.Windows.OfType<Window>().FirstOrDefault(window => window.IsActive) ?? MainWindow;
+        /// <summary>The window that has the focus, else the main window once it has been shown (a window can't own another before).</summary>
+        public static Window ActiveWindow => Application.Current?.Windows.OfType<Window>().FirstOrDefault(window => window.IsActive) ?? (MainWindow?.IsLoaded == true ? MainWindow : null);
 
         public static ShellViewModel GetViewDataContext()
         {
