@@ -25,16 +25,17 @@ public sealed partial class UserSession
     /// <summary>
     /// While useProxy is on, every request goes through the proxy at address (built as the settings
     /// page's "Check proxy" builds it), signing in with the user name and password when a user name
-    /// is set; otherwise the handler keeps the system's default proxy.
+    /// is set; otherwise, or while the address is no absolute address (which "Check proxy" reports),
+    /// the handler keeps the system's default proxy.
     /// </summary>
     internal static HttpClientHandler CreateHandler(bool useProxy, string address, string userName, string password)
     {
         var handler = new HttpClientHandler();
-        if (useProxy)
+        if (useProxy && System.Uri.TryCreate(address, System.UriKind.Absolute, out System.Uri proxyAddress))
         {
             handler.Proxy = new WebProxy
             {
-                Address = new System.Uri(address),
+                Address = proxyAddress,
                 BypassProxyOnLocal = false,
                 Credentials = string.IsNullOrEmpty(userName) ? null : new NetworkCredential(userName, password),
             };

@@ -79,5 +79,7 @@ public class ProxyTests
         Assert.Equal("secret", handler.Proxy.Credentials.GetCredential(target, "Basic").Password);
 
         Assert.Null(UserSession.CreateHandler(false, "http://proxy.example:8080", "user", "secret").Proxy);
+        // An address that is none (empty, as a new settings file has it) leaves the system's proxy.
+        Assert.Null(UserSession.CreateHandler(true, "", "user", "secret").Proxy);
     }
 }
