@@ -91,10 +91,12 @@ public sealed class TrainerViewModel2
 	/// <summary>
 	/// The default hotkey of the cheat at index: the starting hotkey's key counted up by index, with
 	/// its modifiers (NumPad1, NumPad2, ...). None once the count reaches a key that can't be a
-	/// hotkey with those modifiers.
+	/// hotkey with those modifiers. A starting hotkey cleared in the key capture (Backspace stores
+	/// Key.None) gives the cheats none, rather than Cancel, Back, Tab, Enter, ...
 	/// </summary>
 	internal static KeyGesture GetDefaultHotkey(KeyGesture start, int index)
 	{
+		if (start.Key == Key.None) return null;
 		try
 		{
 			return new KeyGesture(start.Key + index, start.Modifiers);
