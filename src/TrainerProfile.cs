@@ -90,7 +90,7 @@ public sealed class TrainerViewModel2
 
 	/// <summary>
 	/// The default hotkey of the cheat at index: the starting hotkey's key counted up by index, with
-	/// its modifiers (NumPad1, NumPad2, ...). None once the count reaches a key that can't be a
+	/// its modifiers (NumPad1, NumPad2, ...). None where the count lands on a key that can't be a
 	/// hotkey with those modifiers. A starting hotkey cleared in the key capture (Backspace stores
 	/// Key.None) gives the cheats none, rather than Cancel, Back, Tab, Enter, ...
 	/// </summary>
