@@ -1,5 +1,6 @@
 /*
- * The trainer page's cheat pane: the visible cheats with their switches and hotkeys.
+ * The trainer page's cheat-filter slot. The cheats themselves show in the view mode's list beside it
+ * (TrainerPage2.ahqp); the code gives this control no content of its own.
  */
 using System.Windows.Controls;
 
