@@ -525,10 +525,13 @@ public sealed partial class TrainerViewModel
 	{
 		UserSettings settings = UserSettings.AppSettings;
 		if (Trainer == null || settings.DisableAllTrainerHotkeys || settings.TrainerHotkeysAreDisabled) return;
+		// The modifiers held with the key, read now: while the game has the focus, this program's own
+		// keyboard state (Keyboard.Modifiers) is not kept up to date.
+		ModifierKeys held = HeldModifiers();
 		Application.Current.Dispatcher.BeginInvoke(new Action(() =>
 		{
 			if (settings.DisableTrainerHotkeysWhenGameIsntFocused && gameWindowHandle != IntPtr.Zero && foregroundWindow != gameWindowHandle && !Application.Current.MainWindow.IsActive) return;
-			if (IsHotkey(settings.MuteTrainerHotkey, e.Key))
+			if (IsHotkey(settings.MuteTrainerHotkey, e.Key, held))
 			{
 				HotkeysMuted = !HotkeysMuted;
 				return;
@@ -537,13 +540,13 @@ public sealed partial class TrainerViewModel
 			if (!TrainerIsActivated)
 			{
 				RelayCommand activate = ActivateTrainerCommand;
-				if (IsHotkey(settings.ActivateTrainerHotkey, e.Key) && activate.CanExecute(null)) activate.Execute(null);
+				if (IsHotkey(settings.ActivateTrainerHotkey, e.Key, held) && activate.CanExecute(null)) activate.Execute(null);
 				return;
 			}
 			InputMode = InputModeKind.Keyboard;
 			foreach (ToggleItem cheat in Trainer.Cheats.Where(CheatFilter2.Instance.IsActionItemAvailable))
 			{
-				if (IsHotkey(cheat.Hotkey, e.Key))
+				if (IsHotkey(cheat.Hotkey, e.Key, held))
 				{
 					cheat.IsActive = !cheat.IsActive;
 					TrainerHotkeys.ApplyCheat(cheat);

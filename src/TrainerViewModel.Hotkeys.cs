@@ -3,6 +3,7 @@
  * capture the settings page uses, and ending a trainer's key watch, timers and waiting attach
  * when another trainer opens.
  */
+using System.Runtime.InteropServices;
 using System.Windows.Input;
 using App;
 
@@ -30,10 +31,23 @@ public sealed partial class TrainerViewModel
 		TrainerHotkeys.Refresh();
 	}
 
-	/// <summary>Whether a key from the hook, with the modifiers held now, is the given hotkey.</summary>
-	private static bool IsHotkey(KeyGesture hotkey, Key key)
+	/// <summary>Whether a key from the hook, with the modifiers held, is the given hotkey.</summary>
+	private static bool IsHotkey(KeyGesture hotkey, Key key, ModifierKeys held)
 	{
-		return hotkey != null && hotkey.Key == key && hotkey.Modifiers == Keyboard.Modifiers;
+		return hotkey != null && hotkey.Key == key && hotkey.Modifiers == held;
+	}
+
+	[DllImport("user32.dll")]
+	private static extern short GetAsyncKeyState(int virtualKey);
+
+	/// <summary>The modifier keys held down now, whichever program has the focus.</summary>
+	private static ModifierKeys HeldModifiers()
+	{
+		static bool Down(int virtualKey) => GetAsyncKeyState(virtualKey) < 0;
+		return (Down(0x11) ? ModifierKeys.Control : ModifierKeys.None)
+			| (Down(0x10) ? ModifierKeys.Shift : ModifierKeys.None)
+			| (Down(0x12) ? ModifierKeys.Alt : ModifierKeys.None)
+			| (Down(0x5B) || Down(0x5C) ? ModifierKeys.Windows : ModifierKeys.None);
 	}
 
 	/// <summary>
