@@ -5,6 +5,7 @@
 using System;
 using System.Globalization;
 using System.Runtime.CompilerServices;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Navigation;
@@ -29,7 +30,13 @@ namespace App.Controls
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value is Page page ? frames.GetValue(page, p => new Frame { Content = p, NavigationUIVisibility = NavigationUIVisibility.Hidden }) : value;
+            return value is Page page ? frames.GetValue(page, p =>
+            {
+                // A page in a frame doesn't inherit from the window, so it follows the main window's
+                // font size, which ApplyFontSize sets at start and on each change of the setting.
+                p.SetBinding(Page.FontSizeProperty, new Binding(nameof(Window.FontSize)) { Source = Application.Current.MainWindow });
+                return new Frame { Content = p, NavigationUIVisibility = NavigationUIVisibility.Hidden };
+            }) : value;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
