@@ -743,6 +743,8 @@ namespace App
 			RelayCommand activate = ActiveTrainer?.ActivateTrainerCommand;
 			if (ActiveTrainer != before && activate.CanExecute(null))
 			{
+				// The poll tick's game check first, so a game already running is not launched again.
+				ActiveTrainer.OnPollTick(null, EventArgs.Empty);
 				activate.Execute(null);
 			}
 		}

@@ -224,7 +224,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
         ActiveViewLocator.GetViewDataContext().ProcessMonitor.StateChanged += HandleKeyboardHotkeys;
     }
 
-    private void OnPollTick(object? sender, EventArgs e)
+    internal void OnPollTick(object? sender, EventArgs e)
     {
         NumLockStatus = Keyboard.IsKeyToggled(Key.NumLock);
 
