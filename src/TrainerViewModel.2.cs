@@ -335,7 +335,7 @@ public sealed partial class TrainerViewModel
 	private const uint EVENT_SYSTEM_FOREGROUND = 3;
 	private const uint WINEVENT_OUTOFCONTEXT = 0;
 
-	/// <summary>The window in front, as the foreground WinEvent hook last reported it.</summary>
+	/// <summary>The window in front when the foreground WinEvent hook was set, then as the hook last reported it.</summary>
 	private static nint foregroundWindow;
 
 	public Visibility CanNotifyOnTrainerUpdate
@@ -465,6 +465,7 @@ public sealed partial class TrainerViewModel
 		{
 			isHookInstalled = true;
 			HookRegistry.SetWinEventHook(EVENT_SYSTEM_FOREGROUND, EVENT_SYSTEM_FOREGROUND, IntPtr.Zero, inputHook, 0, 0, WINEVENT_OUTOFCONTEXT);
+			foregroundWindow = NativeMethods.GetForegroundWindow();
 		}
 	}
 
