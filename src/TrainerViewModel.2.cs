@@ -386,13 +386,23 @@ public sealed partial class TrainerViewModel
 			syncTimer.Start();
 		}
 
-		// Lights this trainer's hotkeys on an RGB keyboard in the KeyboardRGB colours.
+		// Lights this trainer's hotkeys on an RGB keyboard in the KeyboardRGB colours, and each key
+		// again when its cheat is switched or its hotkey changes.
 		foreach (ToggleItem cheat in Trainer.Cheats)
 		{
 			TrainerHotkeys.ApplyCheat(cheat);
+			cheat.PropertyChanged -= RepaintCheat;
+			cheat.PropertyChanged += RepaintCheat;
 		}
 		TrainerHotkeys.Refresh();
 		UpdatePage();
+	}
+
+	private void RepaintCheat(object sender, PropertyChangedEventArgs e)
+	{
+		if (e.PropertyName != nameof(ToggleItem.IsActive) && e.PropertyName != nameof(ToggleItem.Hotkey)) return;
+		TrainerHotkeys.ApplyCheat((ToggleItem)sender);
+		TrainerHotkeys.Refresh();
 	}
 
 	private void RaiseTrainerPropertiesChanged()
@@ -550,8 +560,6 @@ public sealed partial class TrainerViewModel
 				if (IsHotkey(cheat.Hotkey, e.Key, held))
 				{
 					cheat.IsActive = !cheat.IsActive;
-					TrainerHotkeys.ApplyCheat(cheat);
-					TrainerHotkeys.Refresh();
 					selectedCheat = cheat;
 				}
 			}

@@ -27,8 +27,6 @@ public sealed partial class TrainerViewModel
 		if (target.Result == null || Equals(target.Result, target.ajqb)) return;
 		TrainerHotkeys.ClearKey(target.ajqb);
 		binder.SourceItem.Hotkey = target.Result;
-		TrainerHotkeys.ApplyCheat(binder.SourceItem);
-		TrainerHotkeys.Refresh();
 	}
 
 	/// <summary>Whether a key from the hook, with the modifiers held, is the given hotkey.</summary>
