@@ -30,6 +30,9 @@ internal static class HookRegistry
 	internal static extern bool GetKeyboardState(byte[] lpKeyState);
 
 	[DllImport("user32.dll")]
+	internal static extern short GetAsyncKeyState(int virtualKey);
+
+	[DllImport("user32.dll")]
 	internal static extern uint MapVirtualKey(uint uCode, MapType uMapType);
 
 	[DllImport("user32.dll")]

@@ -3,7 +3,6 @@
  * capture the settings page uses, and ending a trainer's key watch, timers and waiting attach
  * when another trainer opens.
  */
-using System.Runtime.InteropServices;
 using System.Windows.Input;
 using App;
 
@@ -35,13 +34,10 @@ public sealed partial class TrainerViewModel
 		return hotkey != null && hotkey.Key == key && hotkey.Modifiers == held;
 	}
 
-	[DllImport("user32.dll")]
-	private static extern short GetAsyncKeyState(int virtualKey);
-
 	/// <summary>The modifier keys held down now, whichever program has the focus.</summary>
 	private static ModifierKeys HeldModifiers()
 	{
-		static bool Down(int virtualKey) => GetAsyncKeyState(virtualKey) < 0;
+		static bool Down(int virtualKey) => HookRegistry.GetAsyncKeyState(virtualKey) < 0;
 		return (Down(0x11) ? ModifierKeys.Control : ModifierKeys.None)
 			| (Down(0x10) ? ModifierKeys.Shift : ModifierKeys.None)
 			| (Down(0x12) ? ModifierKeys.Alt : ModifierKeys.None)
