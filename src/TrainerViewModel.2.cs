@@ -658,6 +658,11 @@ public sealed partial class TrainerViewModel
 
 	private void ResetHotkeysToDefault(object parameter)
 	{
+		// The keys given up go back to the unused colour before the defaults are painted.
+		foreach (ToggleItem cheat in Trainer.Cheats)
+		{
+			TrainerHotkeys.ClearKey(cheat.Hotkey);
+		}
 		foreach (ToggleItem cheat in Trainer.Cheats)
 		{
 			cheat.Hotkey = cheat.DefaultHotkey;
