@@ -36,8 +36,11 @@ namespace App
         /// <summary>The trainer files found on disk, kept in step by TrainerWatcher.</summary>
         public static ObservableCollection<OfflineTrainer> GetGroups() => groups;
 
+        /// <summary>The user's data folder that holds the session log when not portable; tests point it at a temporary one.</summary>
+        internal static string logFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Aurora");
+
         /// <summary>The session log file: in the program's folder when portable, else in the user's data folder.</summary>
-        public static string LogPath => Path.Combine(IsBusy ? AppDirectory : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Aurora"), "session.log");
+        public static string LogPath => Path.Combine(IsBusy ? AppDirectory : logFolder, "session.log");
 
         /// <summary>The line breaks that split multi-line settings text into lines.</summary>
         public static readonly string[] LineSeparators = { "\r\n", "\r", "\n" };

@@ -5,11 +5,23 @@ public class TrainerTests
     [Fact]
     public void ScriptHostRunsAScriptAndReportsAFailingOne()
     {
-        using var host = new LuaScriptHost();
-        Assert.True(host.RunScript("x = 40 + 2", SymbolMode.Default));
-        Assert.True(host.RunScript("assert(x == 42)", SymbolMode.Default));
-        Assert.False(host.RunScript("error('no game')", SymbolMode.Default));
-        Assert.False(host.RunScript("if then", SymbolMode.Default));
+        // A failing script is logged to the session log: in a temporary folder, not the user's.
+        string userFolder = App.SessionState.logFolder;
+        App.SessionState.logFolder = Directory.CreateTempSubdirectory().FullName;
+        try
+        {
+            using var host = new LuaScriptHost();
+            Assert.True(host.RunScript("x = 40 + 2", SymbolMode.Default));
+            Assert.True(host.RunScript("assert(x == 42)", SymbolMode.Default));
+            Assert.False(host.RunScript("error('no game')", SymbolMode.Default));
+            Assert.False(host.RunScript("if then", SymbolMode.Default));
+            Assert.Contains("no game", File.ReadAllText(App.SessionState.LogPath));
+        }
+        finally
+        {
+            Directory.Delete(App.SessionState.logFolder, true);
+            App.SessionState.logFolder = userFolder;
+        }
     }
 }
 
