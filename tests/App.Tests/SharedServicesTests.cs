@@ -6,15 +6,14 @@ public class SharedServicesTests
     [Fact]
     public void LoggerAddsEachEntryWithItsLevelAndMessageInOrder()
     {
-        int before = Logger.Entries.Count;
-        Logger.LogVerbose("first");
-        Logger.Log("second", LogLevel.Warning);
-        Logger.LogNone("dropped");
-        Assert.Equal(before + 2, Logger.Entries.Count);
-        Assert.Equal(LogLevel.Verbose, Logger.Entries[before].Level);
-        Assert.Equal("first", Logger.Entries[before].Message);
-        Assert.Equal(LogLevel.Warning, Logger.Entries[before + 1].Level);
-        Assert.Equal("second", Logger.Entries[before + 1].Message);
+        // Other tests log to the same list meanwhile, so only the entries with this test's tag count.
+        string tag = Guid.NewGuid().ToString("N");
+        Logger.LogVerbose(tag + "first");
+        Logger.Log(tag + "second", LogLevel.Warning);
+        Logger.LogNone(tag + "dropped");
+        var entries = Logger.Entries;
+        var added = Enumerable.Range(0, entries.Count).Select(i => entries[i]).Where(entry => entry.Message?.StartsWith(tag) == true);
+        Assert.Equal(new[] { (LogLevel.Verbose, tag + "first"), (LogLevel.Warning, tag + "second") }, added.Select(entry => (entry.Level, entry.Message)));
     }
 
     [Fact]
