@@ -83,3 +83,30 @@ public class ProxyTests
         Assert.Null(UserSession.CreateHandler(true, "", "user", "secret").Proxy);
     }
 }
+
+public class AchievementTests
+{
+    [Fact]
+    public void HandlersCompleteAchievementsByCountByValueAndByFlag()
+    {
+        // As a successful sync of the saved progress leaves it. Offline, every handler returns before it changes anything.
+        ProgressTracker.IsLoaded = true;
+        bool online = !LicenseManager.Connectivity.NoInternetConnection();
+        bool Completed(int id) => ProgressTracker.GetEntries().Single(entry => entry.ID == id).IsCompleted;
+
+        ProgressTracker.CompleteByCountAsync(150000);
+        Assert.Equal((online, false), (Completed(5), Completed(6)));
+        ProgressTracker.CompleteByCountAsync(1000000);
+        Assert.Equal(online, Completed(6));
+
+        ProgressTracker.CompleteByValueAsync(1);
+        Assert.Equal((false, online), (Completed(14), Completed(15)));
+
+        // The second flag completes only after the first.
+        ProgressTracker.CompleteFlaggedAsync(true);
+        Assert.False(Completed(25));
+        ProgressTracker.CompleteFlaggedAsync(false);
+        ProgressTracker.CompleteFlaggedAsync(true);
+        Assert.Equal((online, online), (Completed(24), Completed(25)));
+    }
+}
