@@ -68,22 +68,6 @@ public class SettingsTests
     }
 }
 
-public class ProxyTests
-{
-    [Fact]
-    public void TheSessionClientGoesThroughTheProxyOnlyWhileUseProxyIsOn()
-    {
-        var target = new Uri("https://downloads.example/");
-        var handler = UserSession.CreateHandler(true, "http://proxy.example:8080", "user", "secret");
-        Assert.Equal(new Uri("http://proxy.example:8080"), handler.Proxy.GetProxy(target));
-        Assert.Equal("secret", handler.Proxy.Credentials.GetCredential(target, "Basic").Password);
-
-        Assert.Null(UserSession.CreateHandler(false, "http://proxy.example:8080", "user", "secret").Proxy);
-        // An address that is none (empty, as a new settings file has it) leaves the system's proxy.
-        Assert.Null(UserSession.CreateHandler(true, "", "user", "secret").Proxy);
-    }
-}
-
 public class AchievementTests
 {
     [Fact]

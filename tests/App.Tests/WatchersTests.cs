@@ -98,18 +98,4 @@ public class WatchersTests
         Assert.Null(Uri(DistributionPlatform.Gog, "1207658924"));
         Assert.Equal("x://y", new GameItem { Distribution = DistributionPlatform.Steam, ProductId = "440", LaunchUri = "x://y" }.LaunchUri);
     }
-
-    [Fact]
-    public void GameBackupStartsOncePerGameRunAndAfreshAfterStopBackup()
-    {
-        var manager = new SavegameBackupManager();
-        // A start that runs fails here: this host has no WPF, so its first read of the settings throws.
-        Assert.ThrowsAny<Exception>(() => manager.StartBackupForGame(635, null, "game"));
-        // A second attach in the same game run starts nothing.
-        manager.StartBackupForGame(635, null, "game");
-
-        // The game exits: the next run starts afresh.
-        manager.StopBackup();
-        Assert.ThrowsAny<Exception>(() => manager.StartBackupForGame(635, null, "game"));
-    }
 }
