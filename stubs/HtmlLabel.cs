@@ -1,7 +1,8 @@
 /*
  * Stand-in for HtmlRenderer.WPF's HtmlLabel (the package is not served here). It keeps only what
- * ConfirmDialog uses, the Text property, and shows it in its plainest form: the markup's tags are
- * dropped and its entities decoded, so the message reads as plain text.
+ * its users take, the Text property: ConfirmDialog's message, and the game page's Steam details
+ * (ExpandableView: description, system requirements). It shows the text in its plainest form: the
+ * markup's tags are dropped and its entities decoded, so it reads as plain text.
  */
 using System.Net;
 using System.Text.RegularExpressions;
