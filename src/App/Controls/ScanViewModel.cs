@@ -11,8 +11,6 @@ namespace App.Controls;
 
 public sealed class ScanViewModel : ViewModelBase, IDisposable
 {
-    private ProcessInfo _selectedProcess;
-
     public ScanViewModel()
     {
         ProcessScanner.RefreshProcessesAsync(Processes);
@@ -24,17 +22,6 @@ public sealed class ScanViewModel : ViewModelBase, IDisposable
     public ItemCollection4<ProcessInfo> Processes { get; } = new();
 
     public GameSearchViewModel Search { get; } = new();
-
-    public ProcessInfo SelectedProcess
-    {
-        get => _selectedProcess;
-        set
-        {
-            if (value == _selectedProcess) return;
-            _selectedProcess = value;
-            OnPropertyChanged();
-        }
-    }
 
     public RelayCommand RefreshCommand => new(_ => ProcessScanner.RefreshProcessesAsync(Processes), null);
 
@@ -50,7 +37,6 @@ public sealed class ScanViewModel : ViewModelBase, IDisposable
     public void Dispose()
     {
         Processes.Clear();
-        SelectedProcess = null;
         OwnerWindow = null;
     }
 }
