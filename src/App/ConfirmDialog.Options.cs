@@ -1,6 +1,6 @@
 /*
- * ConfirmDialog as the options of a message box (MessageWindow.ShowWithOptions): the buttons, the
- * caption and the message. SetButtons also sets the buttons the dialog itself shows and binds them.
+ * ConfirmDialog as the options of a message box (MessageWindow.ShowWithOptions): the caption and
+ * the message. SetButtons sets the buttons the dialog itself shows and binds them.
  */
 using System.Windows;
 
@@ -8,11 +8,8 @@ namespace App
 {
     public sealed partial class ConfirmDialog
     {
-        private MessageBoxButton buttons;
         private string caption = string.Empty;
         private string message = string.Empty;
-
-        public MessageBoxButton Buttons => buttons;
 
         public string Caption => caption;
 
@@ -28,7 +25,6 @@ namespace App
 
         public void SetButtons(MessageBoxButton value)
         {
-            buttons = value;
             choices = value switch
             {
                 MessageBoxButton.OKCancel => DialogChoice.Ok | DialogChoice.Cancel,
