@@ -351,17 +351,6 @@ public sealed partial class TrainerViewModel
 
 	public TrainerSettings TrainerSettings => settings;
 
-	public bool IsBusy
-	{
-		get => isBusy;
-		private set
-		{
-			if (value == isBusy) return;
-			isBusy = value;
-			OnPropertyChanged(nameof(IsBusy));
-		}
-	}
-
 	public RelayCommand LaunchGameCommand => new(StartGameProcess, _ => !string.IsNullOrEmpty(TrainerSettings.GamePath));
 	public RelayCommand ResetHotkeys => new(ResetHotkeysToDefault, null);
 	public RelayCommand ResetHotkeysCommand => new(ConfirmResetHotkeys, null);
@@ -430,7 +419,6 @@ public sealed partial class TrainerViewModel
 	/// </summary>
 	private async Task AttachGameAsync()
 	{
-		IsBusy = true;
 		Process game = null;
 		while (game == null && !isShuttingDown)
 		{
@@ -440,7 +428,6 @@ public sealed partial class TrainerViewModel
 				await Task.Delay(1000);
 			}
 		}
-		IsBusy = false;
 		if (game == null) return;
 
 		ProcessAnalyzer.Instance.Attach(game);
