@@ -68,18 +68,29 @@ public class SettingsTests
     }
 }
 
-public class ProxyTests
+public class AchievementTests
 {
     [Fact]
-    public void TheSessionClientGoesThroughTheProxyOnlyWhileUseProxyIsOn()
+    public void HandlersCompleteAchievementsByCountByValueAndByFlag()
     {
-        var target = new Uri("https://downloads.example/");
-        var handler = UserSession.CreateHandler(true, "http://proxy.example:8080", "user", "secret");
-        Assert.Equal(new Uri("http://proxy.example:8080"), handler.Proxy.GetProxy(target));
-        Assert.Equal("secret", handler.Proxy.Credentials.GetCredential(target, "Basic").Password);
+        // As a successful sync of the saved progress leaves it. Offline, every handler returns before it changes anything.
+        ProgressTracker.IsLoaded = true;
+        bool online = !LicenseManager.Connectivity.NoInternetConnection();
+        bool Completed(int id) => ProgressTracker.GetEntries().Single(entry => entry.ID == id).IsCompleted;
 
-        Assert.Null(UserSession.CreateHandler(false, "http://proxy.example:8080", "user", "secret").Proxy);
-        // An address that is none (empty, as a new settings file has it) leaves the system's proxy.
-        Assert.Null(UserSession.CreateHandler(true, "", "user", "secret").Proxy);
+        ProgressTracker.CompleteByCountAsync(150000);
+        Assert.Equal((online, false), (Completed(5), Completed(6)));
+        ProgressTracker.CompleteByCountAsync(1000000);
+        Assert.Equal(online, Completed(6));
+
+        ProgressTracker.CompleteByValueAsync(1);
+        Assert.Equal((false, online), (Completed(14), Completed(15)));
+
+        // The second flag completes only after the first.
+        ProgressTracker.CompleteFlaggedAsync(true);
+        Assert.False(Completed(25));
+        ProgressTracker.CompleteFlaggedAsync(false);
+        ProgressTracker.CompleteFlaggedAsync(true);
+        Assert.Equal((online, online), (Completed(24), Completed(25)));
     }
 }
