@@ -151,9 +151,20 @@ public sealed class RequestDialogViewModel : ViewModelBase, IDialog<bool>
         // Reading .Value relies on CanExecuteClose having required HasValue; a null selection
         // would throw InvalidOperationException.
         object[] arguments = new object[] { GameTitle, SelectedDistribution.Value };
-        HttpStatusCode statusCode = await PriceService.Instance()
-            .akjb(PriceService.GetResourceStream(), "amnljp@n2L", arguments);
-        IsRequesting = false;
+        HttpStatusCode statusCode;
+        try
+        {
+            statusCode = await PriceService.Instance()
+                .akjb(PriceService.GetResourceStream(), "amnljp@n2L", arguments);
+        }
+        catch (Exception)
+        {
+            return false;
+        }
+        finally
+        {
+            IsRequesting = false;
+        }
         // Any other status, such as 201 or 204, counts as failure.
         return statusCode == HttpStatusCode.OK;
     }
