@@ -159,6 +159,17 @@ public sealed class ToastWindow2 : Window
         Close();
     }
 
+    protected override void OnClosed(EventArgs e)
+    {
+        base.OnClosed(e);
+
+        if (_timer != null)
+        {
+            _timer.Stop();
+            _timer.Tick -= Timer_Tick;
+        }
+    }
+
     private void AutoClose()
     {
         _timer = new DispatcherTimer()
