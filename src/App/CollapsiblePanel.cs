@@ -75,7 +75,11 @@ namespace App
       // Replays the deferred column move and the current open state, since AnimateContent returned
       // early while content was null.
       if (!this.GetExpanded())
+      {
+        if (this.isOpen)
+          this.AnimateContent(true);
         return;
+      }
       this.triangle.BeginAnimation(FrameworkElement.MarginProperty, (AnimationTimeline) AnimationHelper.CreateThicknessAnimation(new Thickness(((double) this.pendingIndex % (double) this.pendingCount + 0.5) * this.pendingItemWidth - this.triangle.Width / 2.0, 0.0, 0.0, 0.0), 200.0));
       this.AnimateContent(this.isOpen);
       this.SetExpanded(false);
