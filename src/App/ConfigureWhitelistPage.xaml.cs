@@ -115,6 +115,11 @@ namespace App
         {
             // CoreWebView2 exists only once initialization completes, so Settings cannot be
             // reached before this event.
+            if (!e.IsSuccess)
+            {
+                return;
+            }
+
             this.WebView.CoreWebView2.Settings.AreDevToolsEnabled = false;
         }
     }
