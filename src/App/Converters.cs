@@ -92,7 +92,7 @@ namespace App
 				if( columnSpan > 0 && false == item.IsFixed )
 				{
 					count += columnSpan;
-					item.Measure( new Size( columnSpan * freeWidth - gutter, availableSize.Height ) );
+					item.Measure( new Size( Math.Max( 0, columnSpan * freeWidth - gutter ), availableSize.Height ) );
 					maxItemHeight = Math.Max( maxItemHeight, item.DesiredSize.Height );
 					// Once the running span passes 24, this item opens a new row and the count
 					// restarts at its span; every row counts as tall as the tallest item.
@@ -118,23 +118,28 @@ namespace App
 			freeWidth = Math.Max( 0, freeWidth );
 
 			Rect rect = new Rect( 0, 0, 0, maxItemHeight );
-			screenSize = ResponsiveSpans.ClassifyScreenSize( arrangeSize.Width );		// cache it, so it is accessible from MeasureOverride
+			var arrangedScreenSize = ResponsiveSpans.ClassifyScreenSize( arrangeSize.Width );
+			if( false == Equals( screenSize, arrangedScreenSize ) )
+			{
+				screenSize = arrangedScreenSize;		// cache it, so it is accessible from MeasureOverride
+				InvalidateMeasure();
+			}
 
 			foreach( GridItem item in children )
 			{
 				if( item.IsVisible )
 				{
 					int columnSpan = item.ResolveSize( screenSize );
-					count += columnSpan;
-					double w = columnSpan > 0 && false == item.IsFixed ? columnSpan * freeWidth - gutter : item.DesiredSize.Width;
+					count += columnSpan + item.Offset;
+					double w = Math.Max( 0, columnSpan > 0 && false == item.IsFixed ? columnSpan * freeWidth - gutter : item.DesiredSize.Width );
 					rect.Width = w;
 					// Offset shifts the item right by whole column units.
 					rect.X += item.Offset * freeWidth;
 					if( count > COUNT )
 					{
-						rect.X = 0;
+						rect.X = item.Offset * freeWidth;
 						rect.Y += maxItemHeight;
-						count = columnSpan;
+						count = columnSpan + item.Offset;
 					}
 					item.Arrange( rect );
 					rect.X += w + gutter;
