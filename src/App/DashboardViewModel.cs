@@ -186,7 +186,7 @@ namespace App
                         // Fills the list up to three with popular games: one free title gives
                         // remaining 2, three or more free titles give remaining 0.
                         int remaining = TopFiveGames.Count < 3 ? 3 - TopFiveGames.Count : 0;
-                        for (int i = 0; i < remaining; i++)
+                        for (int i = 0; i < remaining && i < result.Value.Item1.MostPopularGames.Count; i++)
                         {
                             TopFiveGames.Add(result.Value.Item1.MostPopularGames[i]);
                         }
@@ -270,7 +270,7 @@ namespace App
                         }
                     }
 
-                    if (result?.Item1.MostRecentAchievements.Count > 0)
+                    if (result?.Item1.MostRecentAchievements?.Count > 0)
                     {
                         for (int i = 0; i < result.Value.Item1.MostRecentAchievements.Count; i++)
                         {
