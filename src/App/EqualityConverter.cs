@@ -10,7 +10,7 @@ namespace App
 {
     public sealed class EqualityConverter : IValueConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value.Equals(parameter);
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value != null && value.Equals(parameter);
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => (bool) value ? parameter : System.Windows.Data.Binding.DoNothing;
     }
