@@ -30,16 +30,16 @@ namespace App
         /// <returns></returns>
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // A null array gives false. An empty array passes the loop and gives All over no
-            // items, which is true.
+            // A null array gives Collapsed. An empty array passes the loop and gives All over no
+            // items, which is Visible.
             if (values == null)
-                return false;
+                return false.BooleanToVisibility();
             List<bool> boolList = new List<bool>();
             foreach(var value in values)
                 if (value is bool boolVal)
                     boolList.Add(boolVal);
                 else
-                    return false; // Return false when another value than a boolean are return from bindings.
+                    return false.BooleanToVisibility(); // Return Collapsed when another value than a boolean are return from bindings.
 
             return boolList.All(and => and).BooleanToVisibility();
 
@@ -203,21 +203,21 @@ namespace App
         #region Event Handling
         private void CallOnTextChanged()
         {
-            // The selection is cleared before the flag check, so a programmatic text change also
-            // leaves SelectedIndex at -1.
-            _selectedItem = null;
-            SelectedIndex = -1;
-
             if (_validateCustomTextValue)
             {
                 _validateCustomTextValue = false;
                 return;
             }
 
+            // The selection is cleared after the flag check, so a programmatic text change keeps
+            // the selection.
+            _selectedItem = null;
+            SelectedIndex = -1;
+
             // Typed text is copied into Text and then into CustomSearchText. The flag is set
-            // between the two writes so the callback does not touch the box.
+            // between the two writes, when the value differs, so the callback does not touch the box.
             Text = _box.Text;
-            _customTextValueChanged = true;
+            _customTextValueChanged = CustomSearchText != _box.Text;
             CustomSearchText = _box.Text;
             if (!string.IsNullOrEmpty(Text))
             {
