@@ -182,8 +182,15 @@ namespace App
             {
                 // The body is split on Environment.NewLine, giving one name per line in the view
                 // model's list.
-                var html = await UserSession.Client.GetStringAsync(@"https://downloads.example/patchnotes.txt");
-                ((ProfileViewModel)DataContext).AddSpecialThanksNames(new ObservableCollection<string>(html.Split(Environment.NewLine)));
+                try
+                {
+                    var html = await UserSession.Client.GetStringAsync(@"https://downloads.example/patchnotes.txt");
+                    ((ProfileViewModel)DataContext).AddSpecialThanksNames(new ObservableCollection<string>(html.Split(Environment.NewLine)));
+                }
+                catch (Exception exc)
+                {
+                    ErrorReporter.ShowMessageBox(exc.Message, string.Empty);
+                }
             }
         }
 
