@@ -563,7 +563,8 @@ namespace App {
 			/// <summary>
 			/// Pair the result with GetSizeUnit to interpret it. In the extended case, extendedSize
 			/// 0x4010 gives 16 here and Gigabytes from GetSizeUnit; extended sizes top out at
-			/// 16383.
+			/// 16383. Below 0xFF, sizeRaw n stands for 64 * (n + 1) kilobytes, so 0x0F gives
+			/// 1024.
 			/// </summary>
 			public uint GetMemorySize()
 			{
@@ -571,7 +572,7 @@ namespace App {
 				{
 					return (uint)(extendedSize & 0x3FFF);
 				}
-				return (uint)(sizeRaw + 64);
+				return (uint)((sizeRaw + 1) * 64);
 			}
 
 			/// <summary>
