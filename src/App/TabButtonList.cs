@@ -61,8 +61,8 @@ public sealed class TabButtonList : ItemsControl
         }
         else
         {
-            // Without ItemsSource, the clicked button itself is removed from Items.
-            Items.Remove(tabButtonElement);
+            // Without ItemsSource, the item behind the clicked button is removed from Items.
+            Items.Remove(ItemContainerGenerator.ItemFromContainer(tabButtonElement));
         }
     }
 
