@@ -137,14 +137,24 @@ public sealed class TrainerRequestViewModel : ViewModelBase, IDialog<bool>
     private async Task<bool> SendRequestAsync()
     {
         IsRequesting = true;
-        await Task.Delay(3000);
-        // The call receives the arguments in this fixed order: target id, description, version,
-        // distribution.
-        var args = new object[] { targetId, Description, Version, SelectedDistribution.Value };
-        // The result of akjb is cast to Task<HttpStatusCode> and awaited.
-        var res = await (Task<HttpStatusCode>)EmbeddedResources.Instance().akjb(EmbeddedResources.GetResourceStream(), ";\"F,Gp@n2^", args);
-        IsRequesting = false;
-        return res == HttpStatusCode.OK;
+        try
+        {
+            await Task.Delay(3000);
+            // The call receives the arguments in this fixed order: target id, description, version,
+            // distribution.
+            var args = new object[] { targetId, Description, Version, SelectedDistribution.Value };
+            // The result of akjb is cast to Task<HttpStatusCode> and awaited.
+            var res = await (Task<HttpStatusCode>)EmbeddedResources.Instance().akjb(EmbeddedResources.GetResourceStream(), ";\"F,Gp@n2^", args);
+            return res == HttpStatusCode.OK;
+        }
+        catch (Exception)
+        {
+            return false;
+        }
+        finally
+        {
+            IsRequesting = false;
+        }
     }
 
     public RelayCommand CloseCmd
