@@ -66,6 +66,10 @@ namespace App
                     {
                         resetConfiguration = true;
                         _nukeConfigurationBeforeSave = MessageBox.Show(Localization.Resources.Aurora_Message_NewConfigurationCreateSafetyBackup, Localization.Resources.Miscellaneous_Confirmation, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes, MessageBoxOptions.DefaultDesktopOnly) == MessageBoxResult.No;
+                        if (!_nukeConfigurationBeforeSave && configurationFileExists)
+                        {
+                            File.Copy(GetConfigurationFilePath(), GetConfigurationFilePath() + "." + DateTime.Now.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture) + ".bak", true);
+                        }
                     }
                     else if (MessageBox.Show(Localization.Resources.Aurora_Message_ConfigurationInitializationRecoveryReset, Localization.Resources.Aurora_Message_ConfigurationInitializationRecovery_Title, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes, MessageBoxOptions.DefaultDesktopOnly) == MessageBoxResult.Yes)
                     {
