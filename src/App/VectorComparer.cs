@@ -51,9 +51,9 @@ using App;
                 case NotEqual:
                     return ~Sse2.MoveMask(Sse2.CompareEqual(mem, v));
                 case Realistic:
-                    // The two range tests are joined with Or, so a lane passes when either one
-                    // holds.
-                    return Sse2.MoveMask(Sse2.Or(Sse2.CompareGreaterThan(mem, Sse2.Subtract(prev, v)), Sse2.CompareLessThan(mem, Sse2.Add(prev, v))));
+                    // The two range tests are joined with And, so a lane passes only when both
+                    // hold.
+                    return Sse2.MoveMask(Sse2.And(Sse2.CompareGreaterThan(mem, Sse2.Subtract(prev, v)), Sse2.CompareLessThan(mem, Sse2.Add(prev, v))));
                 case RealisticChanged:
                     // An exact match against v is required on top of the Realistic range test, and
                     // both must hold.
@@ -103,7 +103,7 @@ using App;
                 case NotEqual:
                     return ~Avx2.MoveMask(Avx2.CompareEqual(mem, v));
                 case Realistic:
-                    return Avx2.MoveMask(Avx2.Or(Avx2.CompareGreaterThan(mem, Avx2.Subtract(prev, v)), Avx2.CompareGreaterThan(Avx2.Add(prev, v), mem)));
+                    return Avx2.MoveMask(Avx2.And(Avx2.CompareGreaterThan(mem, Avx2.Subtract(prev, v)), Avx2.CompareGreaterThan(Avx2.Add(prev, v), mem)));
                 case RealisticChanged:
                     return Avx2.MoveMask(Avx2.And(Avx2.CompareEqual(mem, v), Avx2.Or(Avx2.CompareGreaterThan(mem, Avx2.Subtract(prev, v)), Avx2.CompareGreaterThan(Avx2.Add(prev, v), mem))));
                 case Custom:
@@ -148,7 +148,7 @@ using App;
                 case NotEqual:
                     return ~Avx2.MoveMask(Avx2.CompareEqual(mem, v));
                 case Realistic:
-                    return Avx2.MoveMask(Avx2.Or(Avx2.CompareGreaterThan(mem, Avx2.Xor(Avx2.Subtract(prev, v), i128)), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(prev, v), i128), mem)));
+                    return Avx2.MoveMask(Avx2.And(Avx2.CompareGreaterThan(mem, Avx2.Xor(Avx2.Subtract(prev, v), i128)), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(prev, v), i128), mem)));
                 case RealisticChanged:
                     return Avx2.MoveMask(Avx2.And(Avx2.CompareEqual(mem, v), Avx2.Or(Avx2.CompareGreaterThan(mem, Avx2.Xor(Avx2.Subtract(prev, v), i128)), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(prev, v), i128), mem))));
                 case Custom:
@@ -192,7 +192,7 @@ using App;
                 case NotEqual:
                     return ~Avx2.MoveMask(Avx2.CompareEqual(mem, v).AsByte());
                 case Realistic:
-                    return Avx2.MoveMask(Avx2.Or(Avx2.CompareGreaterThan(mem, Avx2.Subtract(prev, v)), Avx2.CompareGreaterThan(Avx2.Add(prev, v), mem)).AsByte());
+                    return Avx2.MoveMask(Avx2.And(Avx2.CompareGreaterThan(mem, Avx2.Subtract(prev, v)), Avx2.CompareGreaterThan(Avx2.Add(prev, v), mem)).AsByte());
                 case RealisticChanged:
                     return Avx2.MoveMask(Avx2.And(Avx2.CompareEqual(mem, v), Avx2.Or(Avx2.CompareGreaterThan(mem, Avx2.Subtract(prev, v)), Avx2.CompareGreaterThan(Avx2.Add(prev, v), mem))).AsByte());
                 case Custom:
