@@ -190,8 +190,9 @@ internal static class AppExtensions
 
             CenterInMonitor(taskBarLocation, new Size(vector.X, vector.Y), ref x, ref y);
 
-            window.Left = x;
-            window.Top = y;
+            var location = source1.CompositionTarget.TransformFromDevice.Transform(new Point(x, y));
+            window.Left = location.X;
+            window.Top = location.Y;
         }
     }
 
@@ -202,6 +203,7 @@ internal static class AppExtensions
         // before copying.
         using var response =
             await httpClient.GetAsync(requestUri, HttpCompletionOption.ResponseHeadersRead);
+        response.EnsureSuccessStatusCode();
         long? contentLength = response.Content.Headers.ContentLength;
         using (var source = await response.Content.ReadAsStreamAsync())
         {
