@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading.Tasks;
 using System.Text.Json.Serialization;
 using System.Windows;
 using Microsoft.Win32;
@@ -116,7 +117,7 @@ public sealed class AttachmentViewModel
 			MessageBox.Show(ResourceStringTable.GetString(104917341) + FileName + ResourceStringTable.GetString(104917138), ResourceStringTable.GetString(105087044), MessageBoxButton.OK, MessageBoxImage.Error);
 			return;
 		}
-		bool skip = FileName.EndsWith(ResourceStringTable.GetString(104993718));
+		bool skip = FileName.EndsWith(ResourceStringTable.GetString(104993718), StringComparison.OrdinalIgnoreCase);
 		if (skip)
 		{
 			DialogChoice? choice = await ConverterLoaders.TryGetValueAsync(ResourceStringTable.GetString(104917152), DialogChoice.Cancel | DialogChoice.Yes, null);
@@ -130,10 +131,11 @@ public sealed class AttachmentViewModel
 		{
 			string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ResourceStringTable.GetString(105024618) + Path.GetFileName(FileName));
 			File.WriteAllBytes(path, Content);
-			Process.Start(new ProcessStartInfo(path)
+			Process process = Process.Start(new ProcessStartInfo(path)
 			{
 				UseShellExecute = true
-			}).WaitForExit();
+			});
+			await Task.Run(() => process.WaitForExit());
 			File.Delete(path);
 		}
 		catch (Exception ex)
