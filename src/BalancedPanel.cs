@@ -131,7 +131,8 @@ public sealed class BalancedPanel : Panel
                 // length on the secondary axis.
                 OrientedSize slotSize = new OrientedSize(orientation, groupLength, childSize.GetSecondaryLength());
                 OrientedSize position = new OrientedSize(orientation, group * groupLength, offset);
-                child.Arrange(new Rect(new Point(position.GetPrimaryLength(), position.GetSecondaryLength()), slotSize.ToSize()));
+                Size positionSize = position.ToSize();
+                child.Arrange(new Rect(new Point(positionSize.Width, positionSize.Height), slotSize.ToSize()));
                 groupOffsets[group] = offset + childSize.GetSecondaryLength();
             }
         }
@@ -174,10 +175,9 @@ public sealed class BalancedPanel : Panel
             }
         }
 
-        Size panelBounds = panelSize.ToSize();
-        // Pairs the panel's available Width with the longest group stack, taken from
+        // Pairs the panel's available primary length with the longest group stack, taken from
         // groupOffsets.Max().
-        panelSize = new OrientedSize(orientation, new Size(panelBounds.Width, groupOffsets.Max()));
+        panelSize = new OrientedSize(orientation, panelSize.GetPrimaryLength(), groupOffsets.Max());
         return panelSize.ToSize();
     }
 }
