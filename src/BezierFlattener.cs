@@ -438,7 +438,7 @@ internal static class BezierFlattener
 			}
 			if ((this.remainingSteps & 1) == 0)
 			{
-				while (this.remainingSteps > 1 && !this.NeedsSmallerStep(this.stepTolerance * 0.25))
+				while (this.remainingSteps > 1 && (this.remainingSteps & 1) == 0 && !this.NeedsSmallerStep(this.stepTolerance * 0.25))
 				{
 					this.DoubleStep();
 				}
