@@ -4,6 +4,7 @@
  * object to its exact type and hands it to a GetBytes overload for that width. A type neither
  * method recognises falls through to a final null result.
  */
+using System;
 using System.Runtime.InteropServices;
 using System.Text;
 
@@ -114,11 +115,11 @@ public static partial class BinaryConverter
             return GetBytes(value is char c ? (short)c : (short)(object)value);
         }
 
-        // ushort is widened to int, and uint below to long, before the shared overloads run, so
-        // check those overloads before counting on a round trip with FromBytes.
+        // ushort and uint below go to BitConverter at their own width, 2 and 4 bytes, which
+        // FromBytes reads back.
         if (typeof(T) == typeof(ushort))
         {
-            return GetBytes((int)(ushort)(object)value);
+            return BitConverter.GetBytes((ushort)(object)value);
         }
 
         if (typeof(T) == typeof(int))
@@ -128,7 +129,7 @@ public static partial class BinaryConverter
 
         if (typeof(T) == typeof(uint))
         {
-            return GetBytes((long)(uint)(object)value);
+            return BitConverter.GetBytes((uint)(object)value);
         }
 
         if (typeof(T) == typeof(long))
@@ -175,9 +176,7 @@ public static partial class BinaryConverter
     private static byte[] GetBytes(nint value)
     {
         int size = Marshal.SizeOf<nint>();
-        byte[] bytes = new byte[size];
-        Marshal.Copy(value, bytes, 0, size);
-        return bytes;
+        return size == sizeof(long) ? BitConverter.GetBytes((long)value) : BitConverter.GetBytes((int)value);
     }
 
     /// <summary>
