@@ -327,11 +327,10 @@ static partial class BytePatternUtilities
 		var doubles = MemoryMarshal.Cast<byte, double>(span);
 		switch (kind)
 		{
-			// The Byte, SByte and ByteHex kinds and the two string kinds read from the start of
-			// the array, not from offset.
-			case ValueKind.ByteHex: return bytes[0].ToString(ResourceStringTable.GetString(105049985));
+			// The two string kinds read from the start of the array, not from offset.
+			case ValueKind.ByteHex: return span[0].ToString(ResourceStringTable.GetString(105049985));
 			case ValueKind.SByte: return sbytes[0];
-			case ValueKind.Byte: return bytes[0];
+			case ValueKind.Byte: return span[0];
 			case ValueKind.Int16Hex: return shorts[0].ToString(ResourceStringTable.GetString(105049985));
 			case ValueKind.Int16: return shorts[0];
 			case ValueKind.UInt16: return ushorts[0];
