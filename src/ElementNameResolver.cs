@@ -146,10 +146,11 @@ internal sealed class ElementNameResolver
             IsWaitingForLoad = false;
         }
 
-        // Resets resolution, then resolves against the new element, passing the current Target as
-        // the old value for the change check.
+        // Resets resolution, then resolves against the new element, passing the target of the old
+        // element as the old value for the change check.
+        DependencyObject? oldTarget = string.IsNullOrEmpty(Name) && IsResolved ? oldElement : ResolvedObject;
         IsResolved = false;
-        Resolve(Target);
+        Resolve(oldTarget);
     }
 
     private void OnElementLoaded(object sender, RoutedEventArgs e)
@@ -183,6 +184,7 @@ internal sealed class ElementNameResolver
             {
                 // Returns without raising TargetChanged; the Loaded handler calls Resolve again
                 // once the element loads.
+                Element.Loaded -= OnElementLoaded;
                 Element.Loaded += OnElementLoaded;
                 IsWaitingForLoad = true;
                 return;
