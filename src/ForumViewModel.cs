@@ -237,6 +237,7 @@ public sealed class ForumViewModel : ViewModelBase
             // post is submitted.
             if(ForumPosts.Count > 0) ForumPosts.Clear();
             ForumPosts.AddRange(posts);
+            FailedToFetch = false;
             FetchingPosts = false;
         }
     }
