@@ -1,9 +1,9 @@
 /*
  * Lets a ScrollViewer scroll sideways with the mouse wheel through an attached boolean property.
- * Whenever the property's value changes, the change callback wraps the target viewer in a small
- * handler object and subscribes that handler to the viewer's PreviewMouseWheel. From then on, each
- * wheel notch moves the viewer one line left or right. The handler is referenced only by that
- * event subscription.
+ * Whenever the property's value changes, the change callback checks that the target is a viewer and
+ * subscribes to the viewer's PreviewMouseWheel while the value is true, unsubscribing otherwise.
+ * While subscribed, each wheel notch moves the viewer one line left or right through a small
+ * handler object created for that notch.
  */
 using System.Windows;
 using System.Windows.Controls;
@@ -27,7 +27,18 @@ sealed class HorizontalScrolling
         {
             throw new System.ArgumentException(ResourceStringTable.GetString(105035106));
         }
-        handler.Viewer.PreviewMouseWheel += new System.Windows.Input.MouseWheelEventHandler(handler.OnPreviewMouseWheel);
+        handler.Viewer.PreviewMouseWheel -= new System.Windows.Input.MouseWheelEventHandler(OnViewerPreviewMouseWheel);
+        if ((bool)e.NewValue)
+        {
+            handler.Viewer.PreviewMouseWheel += new System.Windows.Input.MouseWheelEventHandler(OnViewerPreviewMouseWheel);
+        }
+    }
+
+    private static void OnViewerPreviewMouseWheel(object sender, System.Windows.Input.MouseWheelEventArgs e)
+    {
+        ScrollViewerHandler handler = new ScrollViewerHandler();
+        handler.Viewer = (System.Windows.Controls.ScrollViewer)sender;
+        handler.OnPreviewMouseWheel(sender, e);
     }
 
     public static void SetUseHorizontalScrolling(ScrollViewer viewer, bool value)
