@@ -57,7 +57,7 @@ internal sealed class MemoryOperandEncoder14 : Encoder
     if (state.mod == 3U)
     {
       writer.SetCode(registerCode);
-      writer.SetOperand2Register((Register2)(int)(state.rm + state.extraBaseRegisterBaseEvex + (uint)(int)this.rmBase));
+      writer.SetOperand2Register((Register2)(int)(state.rm + state.extraBaseRegisterBase + state.extraBaseRegisterBaseEvex + (uint)(int)this.rmBase));
       return;
     }
     writer.SetCode(memoryCode);
