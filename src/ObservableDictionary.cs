@@ -173,7 +173,11 @@ public sealed class ObservableDictionary<K, V> : IDictionary<K, V>, INotifyColle
     public bool ContainsKey(K key) => dictionary.ContainsKey(key);
     public ICollection<K> Keys => dictionary.Keys;
     public bool Remove(K key) => Remove(key, out V value);
-    public void ClearEntries() => dictionary.Clear();
+    public void ClearEntries()
+    {
+        dictionary.Clear();
+        OnCollectionChanged();
+    }
     public bool TryGetValue(K key, out V value) => dictionary.TryGetValue(key, out value);
     public ICollection<V> Values => dictionary.Values;
     /// <summary>
