@@ -76,9 +76,9 @@ public sealed class OfflineTrainer : ViewModelBase
 
                 ReadOnlySpan<byte> data = default;
                 var readDone = false;
-                // Reads the whole file, retrying every 50 ms on any error except a missing file,
-                // so a file still being written is waited for. A missing file ends the constructor
-                // early and skips the fallback name below.
+                // Reads the whole file, retrying every 50 ms on any error except a missing or
+                // access-denied file, so a file still being written is waited for. A missing or
+                // access-denied file ends the constructor early and skips the fallback name below.
                 while (!readDone)
                     try
                     {
@@ -86,6 +86,10 @@ public sealed class OfflineTrainer : ViewModelBase
                         readDone = true;
                     }
                     catch (FileNotFoundException)
+                    {
+                        return;
+                    }
+                    catch (UnauthorizedAccessException)
                     {
                         return;
                     }
@@ -283,14 +287,15 @@ public sealed class OfflineTrainer : ViewModelBase
         // while the delete is in progress.
         await TrainerWatcher.scanLock.WaitAsync();
 
-        // The entry is removed from the groups before the delete and is put back only if an
-        // exception is thrown.
+        // The entry is removed from the groups before the delete and is put back if the file is
+        // locked or an exception is thrown.
         SessionState.GetGroups().Remove(this);
         try
         {
             // Delete the trainer file unless it is locked
             if (SessionState.IsFileLocked(FilePath))
             {
+                SessionState.GetGroups().Add(this);
                 ErrorReporter.ShowError(ResourceStringTable.GetString(104996176), string.Empty);
                 // This path returns early, so it must release the lock itself.
                 TrainerWatcher.scanLock.Release();
