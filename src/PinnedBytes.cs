@@ -126,9 +126,10 @@ using System.Security.Permissions;
     public string ReadAnsiString(long offset, out int bytesize) { if (offset > GetData().Length) throw new ArgumentOutOfRangeException(ResourceStringTable.GetString(105009533));
         // Marshal.PtrToStringAnsi reads single-byte characters up to a zero byte.
         string str = Marshal.PtrToStringAnsi(offset == 0 ? GetAddress() : new IntPtr(GetAddress().ToInt64() + offset));
-        // bytesize is the character count plus one for the terminator, so "abc" gives 4, which the
-        // ref overload adds to offset.
-        bytesize = str.Length + 1; return str; }
+        // bytesize is the byte count up to and including the zero terminator in the buffer, so
+        // "abc" gives 4, which the ref overload adds to offset.
+        int end = Array.IndexOf(GetData(), (byte)0, (int)offset);
+        bytesize = end >= 0 ? end - (int)offset + 1 : str.Length + 1; return str; }
     /// <inheritdoc cref="Array.CopyTo(Array, Int64)" />
     /// <exception cref="ArgumentOutOfRangeException">Thrown when <paramref name="offset" /> plus <paramref name="size" /> is greater
     /// than the length of the buffer to read from.</exception>
