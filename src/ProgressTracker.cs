@@ -285,7 +285,14 @@ internal static class ProgressTracker
                 return;
             // The call is awaited before the entry is marked. If it throws, IsCompleted stays
             // false and a later event can try again.
-            await (System.Threading.Tasks.Task<bool>)EmbeddedResources.Instance().akjb(EmbeddedResources.GetResourceStream(), "=RknNp@n28", new object[] { entry.ID, (int?)null, (bool?)true });
+            try
+            {
+                await (System.Threading.Tasks.Task<bool>)EmbeddedResources.Instance().akjb(EmbeddedResources.GetResourceStream(), "=RknNp@n28", new object[] { entry.ID, (int?)null, (bool?)true });
+            }
+            catch (System.Exception)
+            {
+                return;
+            }
             entry.IsCompleted = true;
         }
         else if (name.Contains(ResourceStringTable.GetString(105039655)))
