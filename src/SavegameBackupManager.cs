@@ -38,7 +38,7 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
     private readonly bool                pmk;
     /// <summary>
     /// Set once a library file is being or has been parsed; it stays true after success so later
-    /// events are skipped, and is reset only when parsing throws.
+    /// events are skipped, and is reset when parsing throws or finds no CharacterProfilePath.
     /// </summary>
     private          bool                pml;
     /// <summary>
@@ -405,6 +405,10 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
 
                     pmx = path;
                 }
+                else
+                {
+                    pml = false;
+                }
             }
             catch (Exception ex)
             {
@@ -644,6 +648,8 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
     /// </summary>
     private void SetHelperValuesForProcessVariants(string guid, string? backupId, string hostGameIdentifierAsString)
     {
+        pmy = false;
+
         pna = backupId ?? PollingCache.KnownGames.FirstOrDefault(p => p.ProductId == guid)?.GameName;
 
         pnc = hostGameIdentifierAsString;
@@ -1241,8 +1247,7 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
     }
 
     /// <summary>
-    /// pmv is static, so disposing one manager disposes the timer for every instance; later
-    /// restarts hit the ObjectDisposedException that the change handler ignores.
+    /// pmv is static and shared by every instance, so it is not disposed here.
     /// </summary>
     public void Dispose()
     {
@@ -1250,7 +1255,6 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
 
         pmy = true;
 
-        pmv?.Dispose();
         pmo?.Dispose();
         pmq?.Dispose();
 
