@@ -20,6 +20,8 @@ public sealed class SettingKey {
     private object value;
     private string displayName;
     private Guid guid;
+    private ValueDecoder decoder;
+    private ValueEncoder encoder;
 
     static SettingKey() {
         // The registry must exist before any Register call, because Register locks on it and would
@@ -131,6 +133,8 @@ public sealed class SettingKey {
             SettingKey key = new SettingKey();
             key.SetGuid(guid);
             key.SetValue(defaultValue);
+            key.decoder = decoder;
+            key.encoder = encoder;
             // When no display name is given, the GUID formatted as text is used instead.
             key.SetDisplayName(displayName ?? guid.ToString(ResourceStringTable.GetString(105046273)));
             registry.Add(guid, key);
@@ -188,5 +192,13 @@ public sealed class SettingKey {
 
     private void SetGuid(Guid newGuid) {
         guid = newGuid;
+    }
+
+    public ValueDecoder GetDecoder() {
+        return decoder;
+    }
+
+    public ValueEncoder GetEncoder() {
+        return encoder;
     }
 }
