@@ -105,7 +105,15 @@ public sealed class SteamGameViewModel : ViewModelBase
             return;
         }
 
-        _Root = JsonSerializer.Deserialize<NorriLix.Data.API.Steam.Root>(info);
+        try
+        {
+            _Root = JsonSerializer.Deserialize<NorriLix.Data.API.Steam.Root>(info);
+        }
+        catch (JsonException ex)
+        {
+            SessionState.LogInfo(ex.Message);
+            _Root = null;
+        }
         if (_Root != null)
         {
             // Only the first Game entry is used, because the loop breaks after it whether or not
@@ -214,7 +222,7 @@ public sealed class SteamGameViewModel : ViewModelBase
     {
         get
         {
-            return $"<span font-size=\"24\">" +
+            return $"<span font-size=\"24\" color=\"" +
                 $"{AppExtensions.ToHexString((SolidColorBrush)Application.Current.FindResource("SteamSalmon"))}" +
                 "\">" +
                 $"{_GameInfo?.Data?.PcRequirements?.Minimum ?? string.Empty}" +
@@ -226,7 +234,7 @@ public sealed class SteamGameViewModel : ViewModelBase
     {
         get
         {
-            return $"<span font-size=\"24\">" +
+            return $"<span font-size=\"24\" color=\"" +
                 $"{AppExtensions.ToHexString((SolidColorBrush)Application.Current.FindResource("SteamSalmon"))}" +
                 "\">" +
                 $"{_GameInfo?.Data?.PcRequirements?.Recommended ?? string.Empty}" +
@@ -238,7 +246,7 @@ public sealed class SteamGameViewModel : ViewModelBase
     {
         get
         {
-            return $"<span font-size=\"24\">" +
+            return $"<span font-size=\"24\" color=\"" +
                 $"{AppExtensions.ToHexString((SolidColorBrush)Application.Current.FindResource("SteamSalmon"))}" +
                 "\">" +
                 $"{_GameInfo?.Data?.AboutTheGame ?? string.Empty}" +
