@@ -33,7 +33,18 @@ internal static partial class StreamExtensions
     internal static byte[] ReadBytes(this Stream stream, int count)
     {
         byte[] array = new byte[count];
-        stream.Read(array, 0, count);
+        int offset = 0;
+        while (offset < count)
+        {
+            int read = stream.Read(array, offset, count - offset);
+            if (read <= 0)
+            {
+                break;
+            }
+
+            offset += read;
+        }
+
         return array;
     }
 
