@@ -48,7 +48,7 @@ internal static partial class VectorComparer
                 return ~Sse2.MoveMask(Sse2.CompareEqual(loadedValue, comparedValue));
             case ComparisonOperator.Realistic:
             {
-                return Sse2.MoveMask(Sse2.Or(Sse2.CompareGreaterThan(loadedValue, Sse2.Subtract(historyValue, comparedValue)), Sse2.CompareLessThan(loadedValue, Sse2.Add(historyValue, comparedValue))));
+                return Sse2.MoveMask(Sse2.And(Sse2.CompareGreaterThan(loadedValue, Sse2.Subtract(historyValue, comparedValue)), Sse2.CompareLessThan(loadedValue, Sse2.Add(historyValue, comparedValue))));
             }
             case ComparisonOperator.RealisticChanged:
             {
