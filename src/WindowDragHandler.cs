@@ -44,6 +44,7 @@ internal sealed class WindowDragHandler
     private void OnPreviewMouseUp(object sender, MouseButtonEventArgs e)
     {
         DetachHandlers();
+        window.ReleaseMouseCapture();
     }
 
     private void OnPreviewMouseMove(object sender, MouseEventArgs e)
