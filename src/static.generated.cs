@@ -54,7 +54,10 @@ internal sealed class KeyedStore{
 		}
 	}
 	public Task OpenAsync(Guid registrationId){
-		ResultCode result=ComInterop.Unregister(registrationId);
+		if(registration.HasValue){
+			ComInterop.Register(registration.Value);
+		}
+		registration=registrationId;
 		return Task.CompletedTask;
 	}
 	/// <summary>
