@@ -42,6 +42,8 @@ public sealed partial class BrowserPage : Page
   }
   private void OnWebViewInitialized(object sender, Microsoft.Web.WebView2.Core.CoreWebView2InitializationCompletedEventArgs e)
   {
+    if (!e.IsSuccess)
+      return;
     Chat.CoreWebView2.Settings.AreBrowserAcceleratorKeysEnabled = false;
     Chat.CoreWebView2.Settings.AreDefaultContextMenusEnabled = false;
   }
