@@ -91,14 +91,14 @@ namespace App
 				int columnSpan = item.ResolveSize( screenSize );
 				if( columnSpan > 0 && false == item.IsFixed )
 				{
-					count += columnSpan;
+					count += columnSpan + item.Offset;
 					item.Measure( new Size( Math.Max( 0, columnSpan * freeWidth - gutter ), availableSize.Height ) );
 					maxItemHeight = Math.Max( maxItemHeight, item.DesiredSize.Height );
-					// Once the running span passes 24, this item opens a new row and the count
-					// restarts at its span; every row counts as tall as the tallest item.
+					// Once the running span and offset pass 24, this item opens a new row and the count
+					// restarts at its span and offset; every row counts as tall as the tallest item.
 					if( count > COUNT )
 					{
-						count = columnSpan;
+						count = columnSpan + item.Offset;
 						actualColumns++;
 					}
 				}
