@@ -55,14 +55,24 @@ public class DialogsTests
         Assert.All(reports, p => Assert.InRange(p, 0f, 100f));
     }
 
+    [Fact]
+    public async Task DownloadOfAnErrorStatusThrowsAndWritesNothing()
+    {
+        using var client = new HttpClient(new FixedResponse(new byte[] { 1, 2, 3 }, HttpStatusCode.NotFound));
+        var destination = new MemoryStream();
+
+        await Assert.ThrowsAsync<HttpRequestException>(() => client.DownloadFileAsync("http://localhost/file", destination, null, CancellationToken.None));
+        Assert.Equal(0, destination.Length);
+    }
+
     private sealed class DirectProgress(ConcurrentQueue<float> reports) : IProgress<float>
     {
         public void Report(float value) => reports.Enqueue(value);
     }
 
-    private sealed class FixedResponse(byte[] body) : HttpMessageHandler
+    private sealed class FixedResponse(byte[] body, HttpStatusCode status = HttpStatusCode.OK) : HttpMessageHandler
     {
         protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
-            => Task.FromResult(new HttpResponseMessage(HttpStatusCode.OK) { Content = new ByteArrayContent(body) });
+            => Task.FromResult(new HttpResponseMessage(status) { Content = new ByteArrayContent(body) });
     }
 }
