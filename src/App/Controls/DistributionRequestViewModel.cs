@@ -146,8 +146,19 @@ namespace App.Controls
             // The remote call receives the arguments in this order: the title first, then the
             // channel.
             object[] args = new object[2] { title, value };
-            HttpStatusCode status = await ((Task<HttpStatusCode>)RemoteServices.dje_zRQLCJX68WWUFH25WKXUR384LJSUDLZ4HK8NDA68EEA2LB8F4G6DGLQKTARHQ_ejd().akio(RemoteServices.lsb(), "e`Z)Xi8N\\`", args));
-            IsRequesting = false;
+            HttpStatusCode status;
+            try
+            {
+                status = await ((Task<HttpStatusCode>)RemoteServices.dje_zRQLCJX68WWUFH25WKXUR384LJSUDLZ4HK8NDA68EEA2LB8F4G6DGLQKTARHQ_ejd().akio(RemoteServices.lsb(), "e`Z)Xi8N\\`", args));
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            finally
+            {
+                IsRequesting = false;
+            }
             // Any other status, including other 2xx codes such as 204, is treated as failure.
             return status == HttpStatusCode.OK;
         }
