@@ -55,9 +55,9 @@ using App;
                     // hold.
                     return Sse2.MoveMask(Sse2.And(Sse2.CompareGreaterThan(mem, Sse2.Subtract(prev, v)), Sse2.CompareLessThan(mem, Sse2.Add(prev, v))));
                 case RealisticChanged:
-                    // An exact match against v is required on top of the Realistic range test, and
-                    // both must hold.
-                    return Sse2.MoveMask(Sse2.And(Sse2.CompareEqual(mem, v), Sse2.Or(Sse2.CompareGreaterThan(mem, Sse2.Subtract(prev, v)), Sse2.CompareLessThan(mem, Sse2.Add(prev, v)))));
+                    // A lane must differ from prev on top of the Realistic range test, and both
+                    // must hold.
+                    return Sse2.MoveMask(Sse2.AndNot(Sse2.CompareEqual(mem, prev), Sse2.And(Sse2.CompareGreaterThan(mem, Sse2.Subtract(prev, v)), Sse2.CompareLessThan(mem, Sse2.Add(prev, v)))));
                 case Custom:
                 default:
                     // Custom has no vector sequence here and shares the default result of 0,
@@ -105,7 +105,7 @@ using App;
                 case Realistic:
                     return Avx2.MoveMask(Avx2.And(Avx2.CompareGreaterThan(mem, Avx2.Subtract(prev, v)), Avx2.CompareGreaterThan(Avx2.Add(prev, v), mem)));
                 case RealisticChanged:
-                    return Avx2.MoveMask(Avx2.And(Avx2.CompareEqual(mem, v), Avx2.Or(Avx2.CompareGreaterThan(mem, Avx2.Subtract(prev, v)), Avx2.CompareGreaterThan(Avx2.Add(prev, v), mem))));
+                    return Avx2.MoveMask(Avx2.AndNot(Avx2.CompareEqual(mem, prev), Avx2.And(Avx2.CompareGreaterThan(mem, Avx2.Subtract(prev, v)), Avx2.CompareGreaterThan(Avx2.Add(prev, v), mem))));
                 case Custom:
                 default:
                     return 0;
@@ -150,7 +150,7 @@ using App;
                 case Realistic:
                     return Avx2.MoveMask(Avx2.And(Avx2.CompareGreaterThan(mem, Avx2.Xor(Avx2.Subtract(prev, v), i128)), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(prev, v), i128), mem)));
                 case RealisticChanged:
-                    return Avx2.MoveMask(Avx2.And(Avx2.CompareEqual(mem, v), Avx2.Or(Avx2.CompareGreaterThan(mem, Avx2.Xor(Avx2.Subtract(prev, v), i128)), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(prev, v), i128), mem))));
+                    return Avx2.MoveMask(Avx2.AndNot(Avx2.CompareEqual(mem, prev), Avx2.And(Avx2.CompareGreaterThan(mem, Avx2.Xor(Avx2.Subtract(prev, v), i128)), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(prev, v), i128), mem))));
                 case Custom:
                 default:
                     return 0;
@@ -194,7 +194,7 @@ using App;
                 case Realistic:
                     return Avx2.MoveMask(Avx2.And(Avx2.CompareGreaterThan(mem, Avx2.Subtract(prev, v)), Avx2.CompareGreaterThan(Avx2.Add(prev, v), mem)).AsByte());
                 case RealisticChanged:
-                    return Avx2.MoveMask(Avx2.And(Avx2.CompareEqual(mem, v), Avx2.Or(Avx2.CompareGreaterThan(mem, Avx2.Subtract(prev, v)), Avx2.CompareGreaterThan(Avx2.Add(prev, v), mem))).AsByte());
+                    return Avx2.MoveMask(Avx2.AndNot(Avx2.CompareEqual(mem, prev), Avx2.And(Avx2.CompareGreaterThan(mem, Avx2.Subtract(prev, v)), Avx2.CompareGreaterThan(Avx2.Add(prev, v), mem))).AsByte());
                 case Custom:
                 default:
                     // No lane matches, so callers get an empty mask.
