@@ -306,9 +306,9 @@ internal static partial class VectorComparer
 				// map to lanes.
 				return ~Sse2.MoveMask(Sse2.CompareEqual(current, target));
 			case ComparisonOperator.Realistic:
-				return Sse2.MoveMask(Sse2.Or(Sse2.CompareGreaterThan(current, Sse2.Xor(Sse2.Subtract(previous, target), Vector128.Create((sbyte)(-128)))), Sse2.CompareLessThan(current, Sse2.Xor(Sse2.Add(previous, target), Vector128.Create((sbyte)(-128))))));
+				return Sse2.MoveMask(Sse2.And(Sse2.CompareGreaterThan(current, Sse2.Xor(Sse2.Subtract(previous, target), Vector128.Create((sbyte)(-128)))), Sse2.CompareLessThan(current, Sse2.Xor(Sse2.Add(previous, target), Vector128.Create((sbyte)(-128))))));
 			case ComparisonOperator.RealisticChanged:
-				return Sse2.MoveMask(Sse2.AndNot(Sse2.CompareEqual(current, previous), Sse2.Or(Sse2.CompareGreaterThan(current, Sse2.Xor(Sse2.Subtract(previous, target), Vector128.Create((sbyte)(-128)))), Sse2.CompareLessThan(current, Sse2.Xor(Sse2.Add(previous, target), Vector128.Create((sbyte)(-128)))))));
+				return Sse2.MoveMask(Sse2.AndNot(Sse2.CompareEqual(current, previous), Sse2.And(Sse2.CompareGreaterThan(current, Sse2.Xor(Sse2.Subtract(previous, target), Vector128.Create((sbyte)(-128)))), Sse2.CompareLessThan(current, Sse2.Xor(Sse2.Add(previous, target), Vector128.Create((sbyte)(-128)))))));
 			default:
 				// Zero means that no lane matched.
 				return 0;
