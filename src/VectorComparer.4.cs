@@ -52,7 +52,7 @@ internal static partial class VectorComparer
             }
             case ComparisonOperator.RealisticChanged:
             {
-                return Sse2.MoveMask(Sse2.And(Sse2.CompareEqual(loadedValue, comparedValue), Sse2.Or(Sse2.CompareGreaterThan(loadedValue, Sse2.Subtract(historyValue, comparedValue)), Sse2.CompareLessThan(loadedValue, Sse2.Add(historyValue, comparedValue)))));
+                return Sse2.MoveMask(Sse2.AndNot(Sse2.CompareEqual(loadedValue, historyValue), Sse2.And(Sse2.CompareGreaterThan(loadedValue, Sse2.Subtract(historyValue, comparedValue)), Sse2.CompareLessThan(loadedValue, Sse2.Add(historyValue, comparedValue)))));
             }
             default:
             case ComparisonOperator.Custom:
@@ -100,11 +100,11 @@ internal static partial class VectorComparer
                 return ~Sse2.MoveMask(Sse2.CompareEqual(loadedValue, comparedValue).AsByte());
             case ComparisonOperator.Realistic:
             {
-                return Sse2.MoveMask(Sse2.Or(Sse2.CompareGreaterThan(loadedValue, Sse2.Xor(Sse2.Subtract(historyValue, comparedValue), Vector128.Create(short.MinValue))), Sse2.CompareLessThan(loadedValue, Sse2.Xor(Sse2.Add(historyValue, comparedValue), Vector128.Create(short.MinValue)))).AsByte());
+                return Sse2.MoveMask(Sse2.And(Sse2.CompareGreaterThan(loadedValue, Sse2.Xor(Sse2.Subtract(historyValue, comparedValue), Vector128.Create(short.MinValue))), Sse2.CompareLessThan(loadedValue, Sse2.Xor(Sse2.Add(historyValue, comparedValue), Vector128.Create(short.MinValue)))).AsByte());
             }
             case ComparisonOperator.RealisticChanged:
             {
-                return Sse2.MoveMask(Sse2.And(Sse2.CompareEqual(loadedValue, comparedValue), Sse2.Or(Sse2.CompareGreaterThan(loadedValue, Sse2.Xor(Sse2.Subtract(historyValue, comparedValue), Vector128.Create(short.MinValue))), Sse2.CompareLessThan(loadedValue, Sse2.Xor(Sse2.Add(historyValue, comparedValue), Vector128.Create(short.MinValue))))).AsByte());
+                return Sse2.MoveMask(Sse2.AndNot(Sse2.CompareEqual(loadedValue, historyValue), Sse2.And(Sse2.CompareGreaterThan(loadedValue, Sse2.Xor(Sse2.Subtract(historyValue, comparedValue), Vector128.Create(short.MinValue))), Sse2.CompareLessThan(loadedValue, Sse2.Xor(Sse2.Add(historyValue, comparedValue), Vector128.Create(short.MinValue))))).AsByte());
             }
             default:
             case ComparisonOperator.Custom:
@@ -151,11 +151,11 @@ internal static partial class VectorComparer
                 return ~Sse2.MoveMask(Sse2.CompareEqual(loadedValue, comparedValue).AsByte());
             case ComparisonOperator.Realistic:
             {
-                return Sse2.MoveMask(Sse2.Or(Sse2.CompareGreaterThan(loadedValue, Sse2.Subtract(historyValue, comparedValue)), Sse2.CompareLessThan(loadedValue, Sse2.Add(historyValue, comparedValue))).AsByte());
+                return Sse2.MoveMask(Sse2.And(Sse2.CompareGreaterThan(loadedValue, Sse2.Subtract(historyValue, comparedValue)), Sse2.CompareLessThan(loadedValue, Sse2.Add(historyValue, comparedValue))).AsByte());
             }
             case ComparisonOperator.RealisticChanged:
             {
-                return Sse2.MoveMask(Sse2.And(Sse2.CompareEqual(loadedValue, comparedValue), Sse2.Or(Sse2.CompareGreaterThan(loadedValue, Sse2.Subtract(historyValue, comparedValue)), Sse2.CompareLessThan(loadedValue, Sse2.Add(historyValue, comparedValue)))).AsByte());
+                return Sse2.MoveMask(Sse2.AndNot(Sse2.CompareEqual(loadedValue, historyValue), Sse2.And(Sse2.CompareGreaterThan(loadedValue, Sse2.Subtract(historyValue, comparedValue)), Sse2.CompareLessThan(loadedValue, Sse2.Add(historyValue, comparedValue)))).AsByte());
             }
             default:
             case ComparisonOperator.Custom:
@@ -204,11 +204,11 @@ internal static partial class VectorComparer
                 return ~Sse2.MoveMask(Sse2.CompareEqual(loadedValue, comparedValue).AsByte());
             case ComparisonOperator.Realistic:
             {
-                return Sse2.MoveMask(Sse2.Or(Sse2.CompareGreaterThan(loadedValue, Sse2.Xor(Sse2.Subtract(historyValue, comparedValue), Vector128.Create(int.MinValue))), Sse2.CompareLessThan(loadedValue, Sse2.Xor(Sse2.Add(historyValue, comparedValue), Vector128.Create(int.MinValue)))).AsByte());
+                return Sse2.MoveMask(Sse2.And(Sse2.CompareGreaterThan(loadedValue, Sse2.Xor(Sse2.Subtract(historyValue, comparedValue), Vector128.Create(int.MinValue))), Sse2.CompareLessThan(loadedValue, Sse2.Xor(Sse2.Add(historyValue, comparedValue), Vector128.Create(int.MinValue)))).AsByte());
             }
             case ComparisonOperator.RealisticChanged:
             {
-                return Sse2.MoveMask(Sse2.And(Sse2.CompareEqual(loadedValue, comparedValue), Sse2.Or(Sse2.CompareGreaterThan(loadedValue, Sse2.Xor(Sse2.Subtract(historyValue, comparedValue), Vector128.Create(int.MinValue))), Sse2.CompareLessThan(loadedValue, Sse2.Xor(Sse2.Add(historyValue, comparedValue), Vector128.Create(int.MinValue))))).AsByte());
+                return Sse2.MoveMask(Sse2.AndNot(Sse2.CompareEqual(loadedValue, historyValue), Sse2.And(Sse2.CompareGreaterThan(loadedValue, Sse2.Xor(Sse2.Subtract(historyValue, comparedValue), Vector128.Create(int.MinValue))), Sse2.CompareLessThan(loadedValue, Sse2.Xor(Sse2.Add(historyValue, comparedValue), Vector128.Create(int.MinValue))))).AsByte());
             }
             default:
             case ComparisonOperator.Custom:
