@@ -76,10 +76,10 @@ static partial class VectorComparer
                 return ~Avx2.MoveMask(Vector256.AsByte(Avx2.CompareEqual(current, value)));
 
             case Realistic:
-                return Avx2.MoveMask(Vector256.AsByte(Avx2.Or(Avx2.CompareGreaterThan(current, Avx2.Xor(Avx2.Subtract(previous, value), Vector256.Create(short.MinValue))), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(previous, value), Vector256.Create(short.MinValue)), current))));
+                return Avx2.MoveMask(Vector256.AsByte(Avx2.And(Avx2.CompareGreaterThan(current, Avx2.Xor(Avx2.Subtract(previous, value), Vector256.Create(short.MinValue))), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(previous, value), Vector256.Create(short.MinValue)), current))));
 
             case RealisticChanged:
-                return Avx2.MoveMask(Vector256.AsByte(Avx2.And(Avx2.CompareEqual(current, value), Avx2.Or(Avx2.CompareGreaterThan(current, Avx2.Xor(Avx2.Subtract(previous, value), Vector256.Create(short.MinValue))), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(previous, value), Vector256.Create(short.MinValue)), current)))));
+                return Avx2.MoveMask(Vector256.AsByte(Avx2.AndNot(Avx2.CompareEqual(current, previous), Avx2.And(Avx2.CompareGreaterThan(current, Avx2.Xor(Avx2.Subtract(previous, value), Vector256.Create(short.MinValue))), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(previous, value), Vector256.Create(short.MinValue)), current)))));
 
             default:
                 // Any operator without a case marks no bytes, so the caller sees no matches rather
@@ -137,10 +137,10 @@ static partial class VectorComparer
                 return ~Avx2.MoveMask(Vector256.AsByte(Avx2.CompareEqual(current, value)));
 
             case Realistic:
-                return Avx2.MoveMask(Vector256.AsByte(Avx2.Or(Avx2.CompareGreaterThan(current, Avx2.Subtract(previous, value)), Avx2.CompareGreaterThan(Avx2.Add(previous, value), current))));
+                return Avx2.MoveMask(Vector256.AsByte(Avx2.And(Avx2.CompareGreaterThan(current, Avx2.Subtract(previous, value)), Avx2.CompareGreaterThan(Avx2.Add(previous, value), current))));
 
             case RealisticChanged:
-                return Avx2.MoveMask(Vector256.AsByte(Avx2.And(Avx2.CompareEqual(current, value), Avx2.Or(Avx2.CompareGreaterThan(current, Avx2.Subtract(previous, value)), Avx2.CompareGreaterThan(Avx2.Add(previous, value), current)))));
+                return Avx2.MoveMask(Vector256.AsByte(Avx2.AndNot(Avx2.CompareEqual(current, previous), Avx2.And(Avx2.CompareGreaterThan(current, Avx2.Subtract(previous, value)), Avx2.CompareGreaterThan(Avx2.Add(previous, value), current)))));
 
             default:
                 return 0;
@@ -190,10 +190,10 @@ static partial class VectorComparer
                 return ~Avx2.MoveMask(Vector256.AsByte(Avx2.CompareEqual(current, value)));
 
             case Realistic:
-                return Avx2.MoveMask(Vector256.AsByte(Avx2.Or(Avx2.CompareGreaterThan(current, Avx2.Xor(Avx2.Subtract(previous, value), Vector256.Create(int.MinValue))), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(previous, value), Vector256.Create(int.MinValue)), current))));
+                return Avx2.MoveMask(Vector256.AsByte(Avx2.And(Avx2.CompareGreaterThan(current, Avx2.Xor(Avx2.Subtract(previous, value), Vector256.Create(int.MinValue))), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(previous, value), Vector256.Create(int.MinValue)), current))));
 
             case RealisticChanged:
-                return Avx2.MoveMask(Vector256.AsByte(Avx2.And(Avx2.CompareEqual(current, value), Avx2.Or(Avx2.CompareGreaterThan(current, Avx2.Xor(Avx2.Subtract(previous, value), Vector256.Create(int.MinValue))), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(previous, value), Vector256.Create(int.MinValue)), current)))));
+                return Avx2.MoveMask(Vector256.AsByte(Avx2.AndNot(Avx2.CompareEqual(current, previous), Avx2.And(Avx2.CompareGreaterThan(current, Avx2.Xor(Avx2.Subtract(previous, value), Vector256.Create(int.MinValue))), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(previous, value), Vector256.Create(int.MinValue)), current)))));
 
             default:
                 // Operators without a case return 0 here as well.
@@ -248,10 +248,10 @@ static partial class VectorComparer
                 return ~Avx2.MoveMask(Vector256.AsByte(Avx2.CompareEqual(current, value)));
 
             case Realistic:
-                return Avx2.MoveMask(Vector256.AsByte(Avx2.Or(Avx2.CompareGreaterThan(current, Avx2.Subtract(previous, value)), Avx2.CompareGreaterThan(Avx2.Add(previous, value), current))));
+                return Avx2.MoveMask(Vector256.AsByte(Avx2.And(Avx2.CompareGreaterThan(current, Avx2.Subtract(previous, value)), Avx2.CompareGreaterThan(Avx2.Add(previous, value), current))));
 
             case RealisticChanged:
-                return Avx2.MoveMask(Vector256.AsByte(Avx2.And(Avx2.CompareEqual(current, value), Avx2.Or(Avx2.CompareGreaterThan(current, Avx2.Subtract(previous, value)), Avx2.CompareGreaterThan(Avx2.Add(previous, value), current)))));
+                return Avx2.MoveMask(Vector256.AsByte(Avx2.AndNot(Avx2.CompareEqual(current, previous), Avx2.And(Avx2.CompareGreaterThan(current, Avx2.Subtract(previous, value)), Avx2.CompareGreaterThan(Avx2.Add(previous, value), current)))));
 
             default:
                 // An unhandled operator gives an empty mask for 64-bit lanes too.
