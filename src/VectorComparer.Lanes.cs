@@ -40,9 +40,9 @@ internal static partial class VectorComparer
 			case ComparisonOperator.NotEqual:
 				return ~Sse2.MoveMask(Sse2.CompareEqual(current, value).AsByte());
 			case ComparisonOperator.Realistic:
-				return Sse2.MoveMask(Sse2.Or(Sse2.CompareGreaterThan(current, Sse2.Subtract(previous, value)), Sse2.CompareGreaterThan(Sse2.Add(previous, value), current)).AsByte());
+				return Sse2.MoveMask(Sse2.And(Sse2.CompareGreaterThan(current, Sse2.Subtract(previous, value)), Sse2.CompareGreaterThan(Sse2.Add(previous, value), current)).AsByte());
 			case ComparisonOperator.RealisticChanged:
-				return Sse2.MoveMask(Sse2.And(Sse2.CompareEqual(current, value), Sse2.Or(Sse2.CompareGreaterThan(current, Sse2.Subtract(previous, value)), Sse2.CompareGreaterThan(Sse2.Add(previous, value), current))).AsByte());
+				return Sse2.MoveMask(Sse2.AndNot(Sse2.CompareEqual(current, previous), Sse2.And(Sse2.CompareGreaterThan(current, Sse2.Subtract(previous, value)), Sse2.CompareGreaterThan(Sse2.Add(previous, value), current))).AsByte());
 			case ComparisonOperator.Custom:
 			default:
 				return 0;
@@ -79,9 +79,9 @@ internal static partial class VectorComparer
 			case ComparisonOperator.NotEqual:
 				return ~Sse2.MoveMask(Sse41.CompareEqual(current, value).AsByte());
 			case ComparisonOperator.Realistic:
-				return Sse2.MoveMask(Sse2.Or(Sse42.CompareGreaterThan(current, Sse2.Subtract(previous, value)), Sse42.CompareGreaterThan(Sse2.Add(previous, value), current)).AsByte());
+				return Sse2.MoveMask(Sse2.And(Sse42.CompareGreaterThan(current, Sse2.Subtract(previous, value)), Sse42.CompareGreaterThan(Sse2.Add(previous, value), current)).AsByte());
 			case ComparisonOperator.RealisticChanged:
-				return Sse2.MoveMask(Sse2.And(Sse41.CompareEqual(current, value), Sse2.Or(Sse42.CompareGreaterThan(current, Sse2.Subtract(previous, value)), Sse42.CompareGreaterThan(Sse2.Add(previous, value), current))).AsByte());
+				return Sse2.MoveMask(Sse2.AndNot(Sse41.CompareEqual(current, previous), Sse2.And(Sse42.CompareGreaterThan(current, Sse2.Subtract(previous, value)), Sse42.CompareGreaterThan(Sse2.Add(previous, value), current))).AsByte());
 			case ComparisonOperator.Custom:
 			default:
 				return 0;
@@ -119,9 +119,9 @@ internal static partial class VectorComparer
 			case ComparisonOperator.NotEqual:
 				return ~Sse2.MoveMask(Sse41.CompareEqual(current, value).AsByte());
 			case ComparisonOperator.Realistic:
-				return Sse2.MoveMask(Sse2.Or(Sse42.CompareGreaterThan(current, Sse2.Xor(Sse2.Subtract(previous, value), Vector128.Create(long.MinValue))), Sse42.CompareGreaterThan(Sse2.Xor(Sse2.Add(previous, value), Vector128.Create(long.MinValue)), current)).AsByte());
+				return Sse2.MoveMask(Sse2.And(Sse42.CompareGreaterThan(current, Sse2.Xor(Sse2.Subtract(previous, value), Vector128.Create(long.MinValue))), Sse42.CompareGreaterThan(Sse2.Xor(Sse2.Add(previous, value), Vector128.Create(long.MinValue)), current)).AsByte());
 			case ComparisonOperator.RealisticChanged:
-				return Sse2.MoveMask(Sse2.And(Sse41.CompareEqual(current, value), Sse2.Or(Sse42.CompareGreaterThan(current, Sse2.Xor(Sse2.Subtract(previous, value), Vector128.Create(long.MinValue))), Sse42.CompareGreaterThan(Sse2.Xor(Sse2.Add(previous, value), Vector128.Create(long.MinValue)), current))).AsByte());
+				return Sse2.MoveMask(Sse2.AndNot(Sse41.CompareEqual(current, previous), Sse2.And(Sse42.CompareGreaterThan(current, Sse2.Xor(Sse2.Subtract(previous, value), Vector128.Create(long.MinValue))), Sse42.CompareGreaterThan(Sse2.Xor(Sse2.Add(previous, value), Vector128.Create(long.MinValue)), current))).AsByte());
 			case ComparisonOperator.Custom:
 			default:
 				return 0;
@@ -158,9 +158,9 @@ internal static partial class VectorComparer
 			case ComparisonOperator.NotEqual:
 				return ~Sse.MoveMask(Sse.CompareEqual(current, value));
 			case ComparisonOperator.Realistic:
-				return Sse.MoveMask(Sse.Or(Sse.CompareGreaterThan(current, Sse.Subtract(previous, value)), Sse.CompareGreaterThan(Sse.Add(previous, value), current)));
+				return Sse.MoveMask(Sse.And(Sse.CompareGreaterThan(current, Sse.Subtract(previous, value)), Sse.CompareGreaterThan(Sse.Add(previous, value), current)));
 			case ComparisonOperator.RealisticChanged:
-				return Sse.MoveMask(Sse.And(Sse.CompareEqual(current, value), Sse.Or(Sse.CompareGreaterThan(current, Sse.Subtract(previous, value)), Sse.CompareGreaterThan(Sse.Add(previous, value), current))));
+				return Sse.MoveMask(Sse.AndNot(Sse.CompareEqual(current, previous), Sse.And(Sse.CompareGreaterThan(current, Sse.Subtract(previous, value)), Sse.CompareGreaterThan(Sse.Add(previous, value), current))));
 			case ComparisonOperator.Custom:
 			default:
 				return 0;
@@ -198,9 +198,9 @@ internal static partial class VectorComparer
 			case ComparisonOperator.NotEqual:
 				return ~Avx2.MoveMask(Avx2.CompareEqual(current, value).AsByte());
 			case ComparisonOperator.Realistic:
-				return Avx2.MoveMask(Avx2.Or(Avx2.CompareGreaterThan(current, Avx2.Xor(Avx2.Subtract(previous, value), Vector256.Create(long.MinValue))), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(previous, value), Vector256.Create(long.MinValue)), current)).AsByte());
+				return Avx2.MoveMask(Avx2.And(Avx2.CompareGreaterThan(current, Avx2.Xor(Avx2.Subtract(previous, value), Vector256.Create(long.MinValue))), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(previous, value), Vector256.Create(long.MinValue)), current)).AsByte());
 			case ComparisonOperator.RealisticChanged:
-				return Avx2.MoveMask(Avx2.And(Avx2.CompareEqual(current, value), Avx2.Or(Avx2.CompareGreaterThan(current, Avx2.Xor(Avx2.Subtract(previous, value), Vector256.Create(long.MinValue))), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(previous, value), Vector256.Create(long.MinValue)), current))).AsByte());
+				return Avx2.MoveMask(Avx2.AndNot(Avx2.CompareEqual(current, previous), Avx2.And(Avx2.CompareGreaterThan(current, Avx2.Xor(Avx2.Subtract(previous, value), Vector256.Create(long.MinValue))), Avx2.CompareGreaterThan(Avx2.Xor(Avx2.Add(previous, value), Vector256.Create(long.MinValue)), current))).AsByte());
 			case ComparisonOperator.Custom:
 			default:
 				return 0;
@@ -237,9 +237,9 @@ internal static partial class VectorComparer
 			case ComparisonOperator.NotEqual:
 				return ~Avx.MoveMask(Avx.CompareEqual(current, value));
 			case ComparisonOperator.Realistic:
-				return Avx.MoveMask(Avx.Or(Avx.CompareGreaterThan(current, Avx.Subtract(previous, value)), Avx.CompareGreaterThan(Avx.Add(previous, value), current)));
+				return Avx.MoveMask(Avx.And(Avx.CompareGreaterThan(current, Avx.Subtract(previous, value)), Avx.CompareGreaterThan(Avx.Add(previous, value), current)));
 			case ComparisonOperator.RealisticChanged:
-				return Avx.MoveMask(Avx.And(Avx.CompareEqual(current, value), Avx.Or(Avx.CompareGreaterThan(current, Avx.Subtract(previous, value)), Avx.CompareGreaterThan(Avx.Add(previous, value), current))));
+				return Avx.MoveMask(Avx.AndNot(Avx.CompareEqual(current, previous), Avx.And(Avx.CompareGreaterThan(current, Avx.Subtract(previous, value)), Avx.CompareGreaterThan(Avx.Add(previous, value), current))));
 			case ComparisonOperator.Custom:
 			default:
 				return 0;
@@ -276,9 +276,9 @@ internal static partial class VectorComparer
 			case ComparisonOperator.NotEqual:
 				return ~Avx.MoveMask(Avx.CompareEqual(current, value));
 			case ComparisonOperator.Realistic:
-				return Avx.MoveMask(Avx.Or(Avx.CompareGreaterThan(current, Avx.Subtract(previous, value)), Avx.CompareGreaterThan(Avx.Add(previous, value), current)));
+				return Avx.MoveMask(Avx.And(Avx.CompareGreaterThan(current, Avx.Subtract(previous, value)), Avx.CompareGreaterThan(Avx.Add(previous, value), current)));
 			case ComparisonOperator.RealisticChanged:
-				return Avx.MoveMask(Avx.And(Avx.CompareEqual(current, value), Avx.Or(Avx.CompareGreaterThan(current, Avx.Subtract(previous, value)), Avx.CompareGreaterThan(Avx.Add(previous, value), current))));
+				return Avx.MoveMask(Avx.AndNot(Avx.CompareEqual(current, previous), Avx.And(Avx.CompareGreaterThan(current, Avx.Subtract(previous, value)), Avx.CompareGreaterThan(Avx.Add(previous, value), current))));
 			case ComparisonOperator.Custom:
 			default:
 				return 0;
