@@ -26,4 +26,17 @@ public class ScannerTests
         Assert.Equal(0x400004, hit.Address);
         Assert.Equal(new byte[] { 0x50, 0x02, 0xEC }, hit.Bytes);
     }
+
+    [Fact]
+    public void RealisticRescanKeepsOnlyValuesWithinTheStepOfThePreviousOne()
+    {
+        var previous = Enumerable.Repeat((sbyte)50, 32).ToArray();
+        var current = (sbyte[])previous.Clone();
+        current[1] = 100;
+        var results = new SegmentedConcurrentQueue<Match2>();
+        var filter = new FilterEntry { ValueKind = ValueKind.SByte, Kind = ComparisonOperator.Realistic, Value = (sbyte)5, MaxValue = (sbyte)0 };
+        VectorComparer.FilterVectors(0, MemoryMarshal.AsBytes(current.AsSpan()), MemoryMarshal.AsBytes(previous.AsSpan()), results, filter);
+        Assert.DoesNotContain(1L, results.ToArray().Select(m => m.Address));
+        Assert.Equal(31, results.Count);
+    }
 }
