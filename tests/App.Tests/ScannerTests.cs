@@ -39,4 +39,16 @@ public class ScannerTests
         Assert.DoesNotContain(1L, results.ToArray().Select(m => m.Address));
         Assert.Equal(31, results.Count);
     }
+
+    [Fact]
+    public void RealisticChangedRescanKeepsTheChangedByteNotTheSearchValue()
+    {
+        var previous = Enumerable.Repeat((byte)50, 16).ToArray();
+        var current = (byte[])previous.Clone();
+        current[3] = 52;
+        var results = new SegmentedConcurrentQueue<Match2>();
+        var filter = new FilterEntry { ValueKind = ValueKind.Byte, Kind = ComparisonOperator.RealisticChanged, Value = (byte)5, MaxValue = (byte)0 };
+        VectorComparer.CompareVector(0, current, previous, results, filter);
+        Assert.Equal(3L, Assert.Single(results.ToArray()).Address);
+    }
 }
