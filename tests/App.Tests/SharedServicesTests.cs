@@ -24,4 +24,17 @@ public class SharedServicesTests
         var unicode = new MemoryStream(new byte[] { 0xFE, 0xFF, 0xFF, 0xFF, (byte)'h', 0, (byte)'i', 0 });
         Assert.Throws<Error2>(() => unicode.ReadString());
     }
+
+    [Fact]
+    public void ReadStringReadsWholeStringFromAStreamThatReturnsOneByteAtATime()
+    {
+        var stream = new OneByteAtATimeStream(new byte[] { 4, 0, 0, 0, (byte)'a', (byte)'b', (byte)'c', 0, 7 });
+        Assert.Equal("abc", stream.ReadString());
+        Assert.Equal(8, stream.Position);
+    }
+
+    private sealed class OneByteAtATimeStream(byte[] bytes) : MemoryStream(bytes)
+    {
+        public override int Read(byte[] buffer, int offset, int count) => base.Read(buffer, offset, Math.Min(count, 1));
+    }
 }
