@@ -1,5 +1,5 @@
 /*
- * OverlayPanel stacks every child over the same full area (moved out of the mixed index.cs).
+ * OverlayPanel stacks every child over the same full area.
  */
 using System;
 using System.Windows;
