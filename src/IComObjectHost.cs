@@ -1,6 +1,5 @@
 /*
- * The shell item (IShellItem) as the folder picker reads it: its display name. Moved here out of
- * the mixed dje_ejd.cs.
+ * The shell item (IShellItem) as the folder picker reads it: its display name.
  */
 using System;
 using System.Runtime.CompilerServices;

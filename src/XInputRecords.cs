@@ -1,6 +1,6 @@
 /*
  * The XInput records and values that GamepadProvider passes to xinput1_4.dll (layouts of the
- * XINPUT_* structures). IndexedItem, CompositeRecord and UShortPair came from dje_ejd.cs.
+ * XINPUT_* structures).
  */
 
 /// <summary>
