@@ -58,7 +58,7 @@ namespace App
         /// The four objects below are built in the same initializer pass as the commands. Each is a
         /// single shared instance, so any state it holds is seen by every caller.
         /// </summary>
-        static readonly ShellService01 shellService01 = new ShellService01();
+        static readonly MinimizeWindowCommand minimizeWindowCommand = new MinimizeWindowCommand();
         static readonly ExitCommand exitCommand = new ExitCommand();
         static readonly ShowWindowCommand showWindowCommand = new ShowWindowCommand();
         static readonly CloseWindowCommand closeWindowCommand = new CloseWindowCommand();
@@ -278,12 +278,12 @@ namespace App
         }
 
         /// <summary>
-        /// Returns the one ShellService01 built at type initialization; it is never rebuilt or
+        /// Returns the one MinimizeWindowCommand built at type initialization; it is never rebuilt or
         /// reset.
         /// </summary>
-        public static ShellService01 GetShellService01()
+        public static MinimizeWindowCommand GetMinimizeWindowCommand()
         {
-            return shellService01;
+            return minimizeWindowCommand;
         }
 
         /// <summary>

@@ -6,7 +6,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 
-public sealed class ShellService01 : ICommand
+public sealed class MinimizeWindowCommand : ICommand
 {
     public event EventHandler CanExecuteChanged;
 
