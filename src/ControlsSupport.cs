@@ -1,7 +1,6 @@
 /*
- * Small types the controls, converters and helpers of the program use and that no file of the
- * first commit defined: enums, interfaces, event args and static helpers, each with only the
- * members its callers use.
+ * Small types the controls, converters and helpers of the program use: enums, interfaces, event
+ * args and static helpers, each with only the members its callers use.
  */
 using System;
 using System.ComponentModel;
