@@ -1,6 +1,4 @@
 /*
- * Captures a key combination typed into a text box and stores it as a KeyGesture on the
- * HotkeyPromptArgs data context. Enter confirms and Escape cancels through that object's commands.
  * CornerClipConverter builds a rounded
  * clip rectangle from a bound width, height and corner radius. CheckableValueItem mirrors a value
  * at a process memory address as a checked or unchecked state: Commit reads memory and updates the
