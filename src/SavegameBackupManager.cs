@@ -1,13 +1,14 @@
 /*
- * Watches one game's save folder and zips changed files into timestamped backups. Each public
- * Start or Watch method first calls SetHelperValuesForProcessVariants, then resolves the folder to
- * watch into pmx and the backup folder into pmz under the configured backup root, and finally
- * calls StartMonitoringSavegamePathAsync. That method waits until pmx exists and then turns on the
- * recursive watcher pmo. Change events queue paths in the static bag pni and restart the static
- * 10-second timer pmv, so a burst of writes produces one backup when the timer fires.
- * OnBackupTimerElapsed zips the queued files relative to pmx and prunes pmz by count and total
- * size. pmy is the stop flag that every wait loop and handler checks; StopBackup sets it and
- * detaches the handlers, and StartBackupForGame lifts it again once for each run of the game.
+ * Watches one game's save folder and zips changed files into timestamped backups. Each public Start
+ * or Watch method first calls SetHelperValuesForProcessVariants, then resolves the folder to watch
+ * into savegamePath and the backup folder into gameBackupFolder under the configured backup root,
+ * and finally calls StartMonitoringSavegamePathAsync. That method waits until savegamePath exists
+ * and then turns on the recursive watcher savegameWatcher. Change events queue paths in the static
+ * bag pendingPaths and restart the static 10-second timer backupTimer, so a burst of writes
+ * produces one backup when the timer fires. OnBackupTimerElapsed zips the queued files relative to
+ * savegamePath and prunes gameBackupFolder by count and total size. stopRequested is the stop flag
+ * that every wait loop and handler checks; StopBackup sets it and detaches the handlers, and
+ * StartBackupForGame lifts it again once for each run of the game.
  */
 using System;
 using System.Collections.Concurrent;
@@ -29,102 +30,103 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
     /// Working directory given to StartBackupFromGameSaves; it is used as the last backup folder
     /// segment and inside the watched save path.
     /// </summary>
-    private          string?             pmh;
+    private          string?             gameWorkingDirectory;
     /// <summary>
     /// App name given to WatchLocalAppDataSaves; HandleLibraryFolderChanged ignores events whose
     /// full path does not contain it.
     /// </summary>
-    private          string?             pmi;
-    private readonly bool                pmk;
+    private          string?             watchedAppName;
+    private readonly bool                libraryWatcherArmed;
     /// <summary>
     /// Set once a library file is being or has been parsed; it stays true after success so later
     /// events are skipped, and is reset when parsing throws or finds no CharacterProfilePath.
     /// </summary>
-    private          bool                pml;
+    private          bool                libraryParsed;
     /// <summary>
     /// Host game identifier from StartBackupForGame; it names the backup folder and stands in for
-    /// pna in log text when pna is null.
+    /// gameName in log text when gameName is null.
     /// </summary>
-    private          int                 pmn;
+    private          int                 hostGameId;
     /// <summary>
-    /// Records that handlers were attached to pmo, so StopBackup only detaches what was attached.
+    /// Records that handlers were attached to savegameWatcher, so StopBackup only detaches what was
+    /// attached.
     /// </summary>
-    private          bool                pmp;
+    private          bool                saveWatcherArmed;
     /// <summary>
-    /// Records that pmq was armed to wait for the identifier file, so StopBackup detaches its
-    /// handler.
+    /// Records that identifierWatcher was armed to wait for the identifier file, so StopBackup
+    /// detaches its handler.
     /// </summary>
-    private          bool                pmr;
+    private          bool                identifierWatcherArmed;
     /// <summary>
     /// Static, so it is shared by all instances; once any identifier event has started the backup
     /// system, later identifier events return at once, until StartBackupForGame arms a new wait.
     /// </summary>
-    private static   bool                pmu;
+    private static   bool                backupSystemStarted;
     /// <summary>
-    /// Records that OnBackupTimerElapsed was attached to pmv, so StopBackup detaches it.
+    /// Records that OnBackupTimerElapsed was attached to backupTimer, so StopBackup detaches it.
     /// </summary>
-    private          bool                pmw;
+    private          bool                timerArmed;
     /// <summary>
     /// Save folder to watch; it stays null or empty until one of the entry points resolves it, and
     /// the monitor polls until it exists.
     /// </summary>
-    private          string?             pmx;
+    private          string?             savegamePath;
     /// <summary>
     /// Stop flag; it ends the polling loops and makes the change handler drop events once
     /// StopBackup or Dispose has run.
     /// </summary>
-    private          bool                pmy;
+    private          bool                stopRequested;
     /// <summary>
     /// Backup folder for this game, holding the zips, the location text file, the .log marker and
     /// PreviousWrittenBackups.txt.
     /// </summary>
-    private          string?             pmz;
+    private          string?             gameBackupFolder;
     /// <summary>
     /// Name used in log and report text and for the .log file; it is either the backup id or a
     /// known game's name.
     /// </summary>
-    private          string?             pna;
+    private          string?             gameName;
     /// <summary>
     /// Game settings directory built in StartBackupForGame; it holds the identifier file and is the
     /// base folder for the MyAddons location.
     /// </summary>
-    private          string?             pnb;
+    private          string?             gameSettingsDirectory;
     /// <summary>
     /// Host game identifier string; it replaces the |S0UOCAL prefix and is the start folder for the
     /// Client location search.
     /// </summary>
-    private          string?             pnc;
+    private          string?             hostGameIdentifierText;
     /// <summary>
     /// Set after the protected sound has played once when the play-only-once setting is on;
     /// StopBackup clears it.
     /// </summary>
-    private          bool                pnf;
-    private          string?             png;
-    private          bool                pnh;
+    private          bool                soundPlayed;
+    private          string?             currentBackupPath;
+    private          bool                isEnabled;
     /// <summary>
     /// Set by StartBackupForGame for the game run it serves; StopBackup, called when the game
     /// exits, clears it, so every further attach in the same run starts nothing.
     /// </summary>
-    private          bool                pnj;
+    private          bool                startedForRun;
     /// <summary>
     /// Watches the library publisher tree for *.save changes; it is only armed when no .lua file
     /// was found in the app data folder.
     /// </summary>
-    private readonly FileSystemWatcher   pmj = new FileSystemWatcher
+    private readonly FileSystemWatcher   libraryWatcher = new FileSystemWatcher
                                                {
                                                    NotifyFilter = NotifyFilters.LastWrite | NotifyFilters.FileName | NotifyFilters.DirectoryName,
                                                    Filter       = "*.save"
                                                };
     /// <summary>
-    /// Recursive watcher on pmx that feeds HandleRelevantFileChangeEvent; its Path and a 64 KB
-    /// buffer are set only once pmx exists.
+    /// Recursive watcher on savegamePath that feeds HandleRelevantFileChangeEvent; its Path and a
+    /// 64 KB buffer are set only once savegamePath exists.
     /// </summary>
-    private readonly FileSystemWatcher   pmo = new FileSystemWatcher {NotifyFilter = NotifyFilters.LastWrite | NotifyFilters.FileName, IncludeSubdirectories = true};
+    private readonly FileSystemWatcher   savegameWatcher = new FileSystemWatcher {NotifyFilter = NotifyFilters.LastWrite | NotifyFilters.FileName, IncludeSubdirectories = true};
     /// <summary>
-    /// Watches pnb for changes to the identifier file when that file could not yet be parsed into
-    /// children.
+    /// Watches gameSettingsDirectory for changes to the identifier file when that file could not
+    /// yet be parsed into children.
     /// </summary>
-    private readonly FileSystemWatcher   pmq = new FileSystemWatcher
+    private readonly FileSystemWatcher   identifierWatcher = new FileSystemWatcher
                                                {
                                                    NotifyFilter = NotifyFilters.LastWrite | NotifyFilters.FileName | NotifyFilters.DirectoryName,
                                                    Filter       = "URLOpenFileLastFolder.txt"
@@ -133,34 +135,35 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
     /// Wildcard name patterns read from PreviousWrittenBackups.txt; a changed file whose name
     /// matches any of them is not queued.
     /// </summary>
-    private readonly List<string>        pnd = new List<string>();
-    private string pne = string.Empty;
+    private readonly List<string>        excludedPatterns = new List<string>();
+    private string lastErrorMessage = string.Empty;
     /// <summary>
     /// The three static locks serialize, in order, the library folder handler, the identifier file
     /// handler and the timer restart in the change handler.
     /// </summary>
-    private static readonly object              pmm = new object();
-    private static readonly object              pms = new object();
-    private static readonly object              pmt = new object();
+    private static readonly object              libraryLock = new object();
+    private static readonly object              identifierLock = new object();
+    private static readonly object              timerLock = new object();
     /// <summary>
     /// Static debounce timer shared by all instances; every queued change restarts its 10-second
     /// countdown, and OnBackupTimerElapsed stops it before working.
     /// </summary>
-    private static readonly Timer           pmv              = new Timer(TimeSpan.FromSeconds(10));
+    private static readonly Timer           backupTimer              = new Timer(TimeSpan.FromSeconds(10));
     /// <summary>
     /// Static concurrent bag because change handlers add to it from thread-pool tasks while the
     /// timer thread drains it.
     /// </summary>
-    private static readonly ConcurrentBag<string> pni = new ConcurrentBag<string>();
+    private static readonly ConcurrentBag<string> pendingPaths = new ConcurrentBag<string>();
 
     /// <summary>
-    /// Backs up an existing UI folder directly: pmx is the given path, and pmz is a sanitized
-    /// subfolder of the "EsoUI Handler" folder under the backup root.
+    /// Backs up an existing UI folder directly: savegamePath is the given path, and
+    /// gameBackupFolder is a sanitized subfolder of the "EsoUI Handler" folder under the backup
+    /// root.
     /// </summary>
     public void StartBackupFromDirectory(string esouiPath, string handlerBackupId, string hostGameIdentifierAsString)
     {
-        // Runs before validation, so pna, pnc and the age-based pruning are set and done even when
-        // the checks below return early.
+        // Runs before validation, so gameName, hostGameIdentifierText and the age-based pruning are
+        // set and done even when the checks below return early.
         SetHelperValuesForProcessVariants(string.Empty, handlerBackupId, hostGameIdentifierAsString);
 
         if (string.IsNullOrEmpty(handlerBackupId))
@@ -177,10 +180,10 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
 
         // Splitting on invalid file name characters and joining the parts removes them, so an id
         // such as "a:b" becomes the folder "ab".
-        pmz = Path.Combine(GetSelfBackupPath(), "EsoUI Handler", string.Concat(handlerBackupId.Split(Path.GetInvalidFileNameChars())));
-        Directory.CreateDirectory(pmz);
+        gameBackupFolder = Path.Combine(GetSelfBackupPath(), "EsoUI Handler", string.Concat(handlerBackupId.Split(Path.GetInvalidFileNameChars())));
+        Directory.CreateDirectory(gameBackupFolder);
 
-        pmx = esouiPath;
+        savegamePath = esouiPath;
         StartMonitoringSavegamePathAsync();
     }
 
@@ -194,7 +197,7 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
             return;
         }
 
-        pmh = workingDirectory;
+        gameWorkingDirectory = workingDirectory;
 
         SetHelperValuesForProcessVariants(workingDirectory, esoCodeExternalBackupId, hostGameIdentifierAsString);
         var codeExternalUIDirectory = GameSourceOne.EsoCodeExternalUiDirectory;
@@ -205,8 +208,8 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
             return;
         }
 
-        pmz = Path.Combine(GetSelfBackupPath(), "CodeExternal Handler", pmh);
-        Directory.CreateDirectory(pmz);
+        gameBackupFolder = Path.Combine(GetSelfBackupPath(), "CodeExternal Handler", gameWorkingDirectory);
+        Directory.CreateDirectory(gameBackupFolder);
 
         var settingsPath = Path.Combine(codeExternalUIDirectory, "SavedSettings");
 
@@ -226,12 +229,12 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
             return;
         }
 
-        // The watched path joins the newest profile name and pmh between fixed table strings; it
-        // is not checked here, because the monitor waits for it to exist.
+        // The watched path joins the newest profile name and gameWorkingDirectory between fixed
+        // table strings; it is not checked here, because the monitor waits for it to exist.
         var esoCodeExternalSavegamePath = Path.Combine(codeExternalUIDirectory,
-                                                       $"{ResourceStringTable.GetString(105025695)}{esoCodeExternalProfileObjects[0].Name}{ResourceStringTable.GetString(105025708)}{pmh}{ResourceStringTable.GetString(105025708)}");
+                                                       $"{ResourceStringTable.GetString(105025695)}{esoCodeExternalProfileObjects[0].Name}{ResourceStringTable.GetString(105025708)}{gameWorkingDirectory}{ResourceStringTable.GetString(105025708)}");
 
-        pmx = esoCodeExternalSavegamePath;
+        savegamePath = esoCodeExternalSavegamePath;
         StartMonitoringSavegamePathAsync();
     }
 
@@ -246,7 +249,7 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
             return;
         }
 
-        pmi = appName;
+        watchedAppName = appName;
 
         SetHelperValuesForProcessVariants(appName, backupId, hostGameIdentifierAsString);
 
@@ -280,12 +283,13 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
             return;
         }
 
-        pmz = Path.Combine(GetSelfBackupPath(), "Libraries", appName);
+        gameBackupFolder = Path.Combine(GetSelfBackupPath(), "Libraries", appName);
 
-        Directory.CreateDirectory(pmz);
+        Directory.CreateDirectory(gameBackupFolder);
 
-        // Each .lua file is parsed for CharacterProfilePath; a later file overwrites the pmx set
-        // by an earlier one, and a file that throws is skipped so the rest are still read.
+        // Each .lua file is parsed for CharacterProfilePath; a later file overwrites the
+        // savegamePath set by an earlier one, and a file that throws is skipped so the rest are
+        // still read.
         var luaFileList = Directory.GetFiles(appData!, "*.lua");
 
         if (luaFileList.Length > 0)
@@ -304,12 +308,12 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
                         if (!Directory.Exists(path))
                         {
                             // A path that does not exist yet starts a background poll that assigns
-                            // pmx once the folder appears.
+                            // savegamePath once the folder appears.
                             StartListeningForCharacterProfilePathAssignment(path);
                         }
                         else
                         {
-                            pmx = path;
+                            savegamePath = path;
                         }
                     }
                 }
@@ -322,22 +326,22 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
         else
         {
             // Without .lua files, the publisher tree is watched, and the first parsable changed
-            // file that contains the key sets pmx.
-            pmj.Path                  =  libsPath;
-            pmj.IncludeSubdirectories =  true;
-            pmj.Changed               += HandleLibraryFolderChanged;
-            pmj.EnableRaisingEvents   =  true;
+            // file that contains the key sets savegamePath.
+            libraryWatcher.Path                  =  libsPath;
+            libraryWatcher.IncludeSubdirectories =  true;
+            libraryWatcher.Changed               += HandleLibraryFolderChanged;
+            libraryWatcher.EnableRaisingEvents   =  true;
         }
 
-        // Called in both branches; if pmx is still unset or missing, the monitor keeps polling
-        // until it appears or pmy is set.
+        // Called in both branches; if savegamePath is still unset or missing, the monitor keeps
+        // polling until it appears or stopRequested is set.
         StartMonitoringSavegamePathAsync();
     }
 
     /// <summary>
     /// Fire-and-forget poll that checks every 2 seconds until the folder exists, then assigns it to
-    /// pmx, or gives up when pmy is set; an empty path, for example from an unrecognised prefix,
-    /// returns at once.
+    /// savegamePath, or gives up when stopRequested is set; an empty path, for example from an
+    /// unrecognised prefix, returns at once.
     /// </summary>
     private async void StartListeningForCharacterProfilePathAssignment(string filePath)
     {
@@ -348,11 +352,11 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
 
         SessionState.LogError(ResourceStringTable.GetString(105027095) + filePath);
 
-        while (!pmy)
+        while (!stopRequested)
         {
             if (Directory.Exists(filePath))
             {
-                pmx = filePath;
+                savegamePath = filePath;
                 return;
             }
 
@@ -362,32 +366,32 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
 
     /// <summary>
     /// Parses a changed library file for CharacterProfilePath and assigns the normalized folder to
-    /// pmx.
+    /// savegamePath.
     /// </summary>
     private void HandleLibraryFolderChanged(object sender, FileSystemEventArgs e)
     {
         // Unlocked fast exit; the same check is repeated inside the lock because several watcher
         // events can arrive at once.
-        if (pml)
+        if (libraryParsed)
         {
             return;
         }
 
-        if (!e.FullPath.Contains(pmi!))
+        if (!e.FullPath.Contains(watchedAppName!))
         {
             return;
         }
 
-        lock (pmm)
+        lock (libraryLock)
         {
-            if (pml)
+            if (libraryParsed)
             {
                 return;
             }
 
             try
             {
-                pml = true;
+                libraryParsed = true;
 
                 var archive = new SnapshotArchive(e.FullPath, FlagSet.CreateDefault());
                 archive.Run();
@@ -399,22 +403,22 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
                     if (!Directory.Exists(path))
                     {
                         // A missing folder is thrown into the catch below, which logs it and
-                        // clears pml so the next change event tries again.
+                        // clears libraryParsed so the next change event tries again.
                         throw new Exception(ResourceStringTable.GetString(105025631) + path + "' doesn't exist.");
                     }
 
-                    pmx = path;
+                    savegamePath = path;
                 }
                 else
                 {
-                    pml = false;
+                    libraryParsed = false;
                 }
             }
             catch (Exception ex)
             {
-                SessionState.LogError($"Error while monitoring LibrariesApp  folder for {pna}. {ex.Message}");
+                SessionState.LogError($"Error while monitoring LibrariesApp  folder for {gameName}. {ex.Message}");
 
-                pml = false;
+                libraryParsed = false;
             }
         }
     }
@@ -455,7 +459,7 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
 
         if (path.StartsWith("|S0UOCAL", StringComparison.OrdinalIgnoreCase))
         {
-            return path.Replace("|S0UOCAL", pnc!);
+            return path.Replace("|S0UOCAL", hostGameIdentifierText!);
         }
 
         if (path.StartsWith("|S0USERPROFILE", StringComparison.OrdinalIgnoreCase))
@@ -475,7 +479,7 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
 
         // A non-empty path with no known prefix is logged and turned into an empty string, which
         // callers then treat as a folder that does not exist.
-        SessionState.LogError($"Savegame backup masterpath '{pna}' contains invalid special folder paths: '{path}");
+        SessionState.LogError($"Savegame backup masterpath '{gameName}' contains invalid special folder paths: '{path}");
 
         return string.Empty;
     }
@@ -486,30 +490,30 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
     /// </summary>
     public string LastErrorMessage
     {
-        get => pne;
+        get => lastErrorMessage;
         set
         {
-            if (value == pne)
+            if (value == lastErrorMessage)
             {
                 return;
             }
 
-            pne = value;
+            lastErrorMessage = value;
             OnPropertyChanged(nameof(LastErrorMessage));
         }
     }
 
     public string? CurrentBackupPath
     {
-        get => png;
+        get => currentBackupPath;
         set
         {
-            if (value == png)
+            if (value == currentBackupPath)
             {
                 return;
             }
 
-            png = value;
+            currentBackupPath = value;
             OnPropertyChanged(nameof(CurrentBackupPath));
             // Forces WPF to re-query CanExecute so OpenBackupPathFolderCommand enables once a
             // backup path is known.
@@ -519,15 +523,15 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
 
     public bool IsEnabled
     {
-        get => pnh;
+        get => isEnabled;
         set
         {
-            if (value == pnh)
+            if (value == isEnabled)
             {
                 return;
             }
 
-            pnh = value;
+            isEnabled = value;
 
             // Turning protection on clears any earlier error text.
             if (value)
@@ -561,16 +565,16 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
     /// </summary>
     public void StartBackupForGame(int hostGameIdentifier, string backupId, string hostGameIdentifierAsString)
     {
-        if (hostGameIdentifier <= 0 || pnj)
+        if (hostGameIdentifier <= 0 || startedForRun)
         {
             return;
         }
 
         // A fresh run: the stop flag of the last run is lifted, and its save folder is found anew.
-        pnj = true;
-        pmy = false;
-        pmx = null;
-        pmn = hostGameIdentifier;
+        startedForRun = true;
+        stopRequested = false;
+        savegamePath = null;
+        hostGameId = hostGameIdentifier;
         SetHelperValuesForProcessVariants(hostGameIdentifier.ToString(), backupId, hostGameIdentifierAsString);
 
         if (InstalledGameScanner2.InstallDirectory?.Exists != true)
@@ -597,27 +601,27 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
             return;
         }
 
-        pmz = Path.Combine(GetSelfBackupPath(), "HostGame", pmn.ToString());
-        Directory.CreateDirectory(pmz);
+        gameBackupFolder = Path.Combine(GetSelfBackupPath(), "HostGame", hostGameId.ToString());
+        Directory.CreateDirectory(gameBackupFolder);
 
-        pnb = Path.Combine(InstalledGameScanner2.InstallDirectory.FullName,
+        gameSettingsDirectory = Path.Combine(InstalledGameScanner2.InstallDirectory.FullName,
                            $"{ResourceStringTable.GetString(105026152)}{basePathValue}{ResourceStringTable.GetString(105025708)}{hostGameIdentifier}");
 
-        var backupIdentifierPath = Path.Combine(pnb, "URLOpenFileLastFolder.txt");
+        var backupIdentifierPath = Path.Combine(gameSettingsDirectory, "URLOpenFileLastFolder.txt");
 
-        // An identifier file with no parsed children arms pmq and waits for the file to change; a
-        // parsable file starts the backup system now.
+        // An identifier file with no parsed children arms identifierWatcher and waits for the file
+        // to change; a parsable file starts the backup system now.
         if (File.Exists(backupIdentifierPath))
         {
             var content = PairParser.ParseObject(File.ReadAllText(backupIdentifierPath));
 
             if (content == null || content.GetChildren().Count == 0)
             {
-                pmu                       =  false;
-                pmq.Path                  =  pnb;
-                pmq.Changed               += HandleIdentifierFileFound;
-                pmq.EnableRaisingEvents   =  true;
-                pmr                       =  true;
+                backupSystemStarted                       =  false;
+                identifierWatcher.Path                  =  gameSettingsDirectory;
+                identifierWatcher.Changed               += HandleIdentifierFileFound;
+                identifierWatcher.EnableRaisingEvents   =  true;
+                identifierWatcherArmed                       =  true;
             }
             else if (!TryStartSavegameBackupSystem(content))
             {
@@ -630,10 +634,10 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
             return;
         }
 
-        // On the waiting path pmx is usually still empty, so the method returns here and
+        // On the waiting path savegamePath is usually still empty, so the method returns here and
         // HandleIdentifierFileFound starts monitoring later. A Client location that was not found
         // also ends here.
-        if (string.IsNullOrEmpty(pmx))
+        if (string.IsNullOrEmpty(savegamePath))
         {
             LastErrorMessage = "Masterpath hasn't been set. Process wrongly implemented.";
             return;
@@ -643,16 +647,16 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
     }
 
     /// <summary>
-    /// Sets pna and pnc and prunes old zips by age. pna falls back to the known game whose
-    /// ProductId equals guid only when backupId is null, not when it is empty.
+    /// Sets gameName and hostGameIdentifierText and prunes old zips by age. gameName falls back to
+    /// the known game whose ProductId equals guid only when backupId is null, not when it is empty.
     /// </summary>
     private void SetHelperValuesForProcessVariants(string guid, string? backupId, string hostGameIdentifierAsString)
     {
-        pmy = false;
+        stopRequested = false;
 
-        pna = backupId ?? PollingCache.KnownGames.FirstOrDefault(p => p.ProductId == guid)?.GameName;
+        gameName = backupId ?? PollingCache.KnownGames.FirstOrDefault(p => p.ProductId == guid)?.GameName;
 
-        pnc = hostGameIdentifierAsString;
+        hostGameIdentifierText = hostGameIdentifierAsString;
 
         if (UserSettings.AppSettings.AutoDeleteOldSavegameFiles)
         {
@@ -684,8 +688,8 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
 
     /// <summary>
     /// Reads the parsed identifier children: the first is skipped, the rest become entries of key
-    /// and valueItem, and the idItem of the second chooses the base folder in pmx. pmx then narrows
-    /// to the common folder of the entries.
+    /// and valueItem, and the idItem of the second chooses the base folder in savegamePath.
+    /// savegamePath then narrows to the common folder of the entries.
     /// </summary>
     private bool TryStartSavegameBackupSystem(NameTree? id)
     {
@@ -694,7 +698,7 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
             return false;
         }
 
-        if (string.IsNullOrEmpty(pmz))
+        if (string.IsNullOrEmpty(gameBackupFolder))
         {
             return false;
         }
@@ -735,31 +739,32 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
                     switch (protectionState)
                     {
                         case SavegameLocationEnum.MyAddons:
-                            pmx = pnb;
+                            savegamePath = gameSettingsDirectory;
                             continue;
 
                         case SavegameLocationEnum.MyAddonsClient:
-                            pmx = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+                            savegamePath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
                             continue;
 
                         case SavegameLocationEnum.Desktop:
-                            pmx = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "desktop");
+                            savegamePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "desktop");
                             continue;
 
-                        // Walks up from pnc until it finds a folder whose parent is "live" and
-                        // whose grandparent is "UserSettings". For pnc = X\UserSettings\live\P\S,
-                        // the steps visit P and then live, so pmx becomes X\UserSettings\live\P.
+                        // Walks up from hostGameIdentifierText until it finds a folder whose parent
+                        // is "live" and whose grandparent is "UserSettings". For
+                        // hostGameIdentifierText = X\UserSettings\live\P\S, the steps visit P and
+                        // then live, so savegamePath becomes X\UserSettings\live\P.
                         case SavegameLocationEnum.Client:
-                            if (string.IsNullOrEmpty(pnc))
+                            if (string.IsNullOrEmpty(hostGameIdentifierText))
                             {
                                 continue;
                             }
 
-                            var dirInfo = new DirectoryInfo(pnc);
+                            var dirInfo = new DirectoryInfo(hostGameIdentifierText);
 
-                            // The walk runs only while pmx is empty and ends when the root has no
-                            // parent.
-                            while (string.IsNullOrEmpty(pmx))
+                            // The walk runs only while savegamePath is empty and ends when the root
+                            // has no parent.
+                            while (string.IsNullOrEmpty(savegamePath))
                             {
                                 if (dirInfo == null)
                                 {
@@ -776,29 +781,29 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
 
                                 if (Directory.GetParent(dirInfo!.FullName)?.Name == "UserSettings")
                                 {
-                                    pmx = foundDirParent;
+                                    savegamePath = foundDirParent;
                                     break;
                                 }
                             }
 
-                            if (!string.IsNullOrEmpty(pmx))
+                            if (!string.IsNullOrEmpty(savegamePath))
                             {
                                 continue;
                             }
 
-                            LastErrorMessage = $"Savegame directory '{pnc}' doesn't exist.";
+                            LastErrorMessage = $"Savegame directory '{hostGameIdentifierText}' doesn't exist.";
                             continue;
 
                         case SavegameLocationEnum.RoamingData:
-                            pmx      = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                            savegamePath      = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
                             continue;
 
                         case SavegameLocationEnum.LocalData:
-                            pmx = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                            savegamePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
                             continue;
 
                         case SavegameLocationEnum.LocalMicrosoft:
-                            pmx = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\Microsoft";
+                            savegamePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\Microsoft";
                             break;
 
                         default:
@@ -821,37 +826,38 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
         // No usable location id was found, so the id is reported and the caller stops.
         if (protectionState == SavegameLocationEnum.InvalidLocation)
         {
-            SessionState.LogInfo(@$"Location of savegame not properly defined or not readable in {pmn}\{knownUic2}");
+            SessionState.LogInfo(@$"Location of savegame not properly defined or not readable in {hostGameId}\{knownUic2}");
             LastErrorMessage = "EsoLoc bcus " + knownUic2;
 
             return false;
         }
 
-        // An empty pmx skips this block, yet the method still returns true, so callers must check
-        // pmx themselves.
-        if (!string.IsNullOrEmpty(pmx))
+        // An empty savegamePath skips this block, yet the method still returns true, so callers
+        // must check savegamePath themselves.
+        if (!string.IsNullOrEmpty(savegamePath))
         {
             // GetDirectoryName drops the last segment, which is treated as a file name. For
-            // example, pmx C:\D with "live\Saves\slot" gives C:\D\live\Saves.
-            var combine = Path.GetDirectoryName(Path.Combine(pmx, protectionStateName!));
+            // example, savegamePath C:\D with "live\Saves\slot" gives C:\D\live\Saves.
+            var combine = Path.GetDirectoryName(Path.Combine(savegamePath, protectionStateName!));
 
             // For MyAddons, a missing folder is retried with "live" inserted before the relative
             // path.
             if (!Directory.Exists(combine) && protectionState == SavegameLocationEnum.MyAddons && !protectionStateName!.StartsWith("live"))
             {
-                combine = Path.GetDirectoryName(Path.Combine(pmx, "live", protectionStateName));
+                combine = Path.GetDirectoryName(Path.Combine(savegamePath, "live", protectionStateName));
             }
 
-            pmx = combine;
+            savegamePath = combine;
 
             // Writes the resolved folder into the location file and creates an empty .log file
-            // named after the sanitized pna; StartMonitoringSavegamePathAsync writes both again.
-            var esoLocLocation = Path.Combine(pmz, "EsoLocationFile.txt");
-            File.WriteAllText(esoLocLocation, @$"{pmx}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}Open this file with notepad and delete this line in order to start monitoring editing actions.{Environment.NewLine}{ResourceStringTable.GetString(105024717)}");
+            // named after the sanitized gameName; StartMonitoringSavegamePathAsync writes both
+            // again.
+            var esoLocLocation = Path.Combine(gameBackupFolder, "EsoLocationFile.txt");
+            File.WriteAllText(esoLocLocation, @$"{savegamePath}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}Open this file with notepad and delete this line in order to start monitoring editing actions.{Environment.NewLine}{ResourceStringTable.GetString(105024717)}");
 
-            if (!string.IsNullOrEmpty(pna))
+            if (!string.IsNullOrEmpty(gameName))
             {
-                File.WriteAllText(Path.Combine(pmz, string.Concat(pna.Split(Path.GetInvalidFileNameChars())) + ".log"), string.Empty);
+                File.WriteAllText(Path.Combine(gameBackupFolder, string.Concat(gameName.Split(Path.GetInvalidFileNameChars())) + ".log"), string.Empty);
             }
         }
 
@@ -864,9 +870,9 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
     /// </summary>
     private void HandleIdentifierFileFound(object sender, FileSystemEventArgs e)
     {
-        lock (pms)
+        lock (identifierLock)
         {
-            if (pmu)
+            if (backupSystemStarted)
             {
                 return;
             }
@@ -887,11 +893,11 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
                     return;
                 }
 
-                // After success the watcher is switched off and the static pmu blocks any further
-                // runs, even from other instances.
-                pmq.EnableRaisingEvents = false;
+                // After success the watcher is switched off and the static backupSystemStarted
+                // blocks any further runs, even from other instances.
+                identifierWatcher.EnableRaisingEvents = false;
 
-                pmu                     = true;
+                backupSystemStarted                     = true;
 
                 // Monitoring is started on the UI thread because it sets bound properties.
                 System.Windows.Application.Current.Dispatcher.Invoke(() => StartMonitoringSavegamePathAsync());
@@ -904,13 +910,13 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
 
     /// <summary>
     /// Attaches the timer handler, marks protection as on, loads the skip patterns, then polls
-    /// every 2 seconds until pmx exists before arming pmo.
+    /// every 2 seconds until savegamePath exists before arming savegameWatcher.
     /// </summary>
     private async void StartMonitoringSavegamePathAsync()
     {
-        pmv.Elapsed += OnBackupTimerElapsed;
+        backupTimer.Elapsed += OnBackupTimerElapsed;
 
-        pmw         = true;
+        timerArmed         = true;
 
         IsEnabled   = true;
 
@@ -921,9 +927,9 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
 
         // Cleared before reloading, so a repeated start does not keep the patterns from an earlier
         // run.
-        pnd.Clear();
+        excludedPatterns.Clear();
 
-        var previousBackupsPath = Path.Combine(pmz ?? string.Empty, "PreviousWrittenBackups.txt");
+        var previousBackupsPath = Path.Combine(gameBackupFolder ?? string.Empty, "PreviousWrittenBackups.txt");
 
         if (File.Exists(previousBackupsPath))
         {
@@ -935,7 +941,7 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
             {
                 if (!s.StartsWith("Last update: "))
                 {
-                    pnd.Add(s);
+                    excludedPatterns.Add(s);
                 }
             }
         }
@@ -948,40 +954,41 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
                                                    "Last update: ");
         }
 
-        CurrentBackupPath = pmz;
+        CurrentBackupPath = gameBackupFolder;
 
-        // pmx may be set later by a background poll or a watcher handler; this loop ends when that
-        // folder exists or when StopBackup sets pmy.
-        while (!pmy && !Directory.Exists(pmx))
+        // savegamePath may be set later by a background poll or a watcher handler; this loop ends
+        // when that folder exists or when StopBackup sets stopRequested.
+        while (!stopRequested && !Directory.Exists(savegamePath))
         {
             await Task.Delay(2000);
         }
 
-        if (!pmy)
+        if (!stopRequested)
         {
-            var esoLocLocation = Path.Combine(pmz!, "EsoLocationFile.txt");
-            File.WriteAllText(esoLocLocation, @$"{pmx}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}Open this file with notepad and delete this line in order to start monitoring editing actions.{Environment.NewLine}{ResourceStringTable.GetString(105027437)}");
+            var esoLocLocation = Path.Combine(gameBackupFolder!, "EsoLocationFile.txt");
+            File.WriteAllText(esoLocLocation, @$"{savegamePath}{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}Open this file with notepad and delete this line in order to start monitoring editing actions.{Environment.NewLine}{ResourceStringTable.GetString(105027437)}");
 
-            if (!string.IsNullOrEmpty(pna))
+            if (!string.IsNullOrEmpty(gameName))
             {
-                File.WriteAllText(Path.Combine(pmz!, string.Concat(pna.Split(Path.GetInvalidFileNameChars())) + ".log"), string.Empty);
+                File.WriteAllText(Path.Combine(gameBackupFolder!, string.Concat(gameName.Split(Path.GetInvalidFileNameChars())) + ".log"), string.Empty);
             }
 
-            pmo.Path                 =  pmx!;
-            pmo.Changed              += HandleRelevantFileChangeEvent;
-            pmo.Created              += HandleRelevantFileChangeEvent;
-            pmo.Renamed              += HandleRelevantFileChangeEvent;
-            pmo.InternalBufferSize   =  1024 * 64;
-            // pmp is set before enabling, so StopBackup detaches these handlers even if an event
-            // is already in flight.
-            pmp                      =  true;
-            pmo.EnableRaisingEvents  =  true;
+            savegameWatcher.Path                 =  savegamePath!;
+            savegameWatcher.Changed              += HandleRelevantFileChangeEvent;
+            savegameWatcher.Created              += HandleRelevantFileChangeEvent;
+            savegameWatcher.Renamed              += HandleRelevantFileChangeEvent;
+            savegameWatcher.InternalBufferSize   =  1024 * 64;
+            // saveWatcherArmed is set before enabling, so StopBackup detaches these handlers even
+            // if an event is already in flight.
+            saveWatcherArmed                      =  true;
+            savegameWatcher.EnableRaisingEvents  =  true;
         }
     }
 
     /// <summary>
     /// Moves the work to the thread pool so the watcher's buffer drains quickly; folders and names
-    /// that match a pnd pattern are dropped, and everything else is queued for the next backup.
+    /// that match an excludedPatterns pattern are dropped, and everything else is queued for the
+    /// next backup.
     /// </summary>
     private void HandleRelevantFileChangeEvent(object sender, FileSystemEventArgs e)
     {
@@ -992,10 +999,10 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
                          return;
                      }
 
-                     foreach (var file in pnd)
+                     foreach (var file in excludedPatterns)
                      {
-                         // e.Name is relative to pmx; MatchesSimpleExpression supports * and ? and
-                         // ignores case by default.
+                         // e.Name is relative to savegamePath; MatchesSimpleExpression supports *
+                         // and ? and ignores case by default.
                          if (FileSystemName.MatchesSimpleExpression(file, e.Name!))
                          {
                              return;
@@ -1004,18 +1011,18 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
 
                      // The path is queued outside the lock; the lock only serializes the timer
                      // restart.
-                     pni.Add(e.FullPath);
+                     pendingPaths.Add(e.FullPath);
 
-                     lock (pmt)
+                     lock (timerLock)
                      {
-                         if (pmy)
+                         if (stopRequested)
                          {
                              return;
                          }
 
                          System.Windows.Application.Current.Dispatcher.Invoke(() =>
                                                                               {
-                                                                                  if(pmy)
+                                                                                  if(stopRequested)
                                                                                        return;
                                                                                    LastErrorMessage = "Savegame has been edited.";
 
@@ -1025,8 +1032,8 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
                                                                                        // countdown, so the backup runs 10 seconds after the
                                                                                        // last change. Writes at 0, 4 and 9 seconds give one
                                                                                        // backup at about 19 seconds.
-                                                                                       pmv.Stop();
-                                                                                       pmv.Start();
+                                                                                       backupTimer.Stop();
+                                                                                       backupTimer.Start();
                                                                                    }
                                                                                    catch (ObjectDisposedException)
                                                                                    {
@@ -1042,23 +1049,23 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
     /// </summary>
     private void OnBackupTimerElapsed(object? state, ElapsedEventArgs e)
     {
-        pmv.Stop();
+        backupTimer.Stop();
 
-        if (string.IsNullOrEmpty(pmz))
+        if (string.IsNullOrEmpty(gameBackupFolder))
         {
             return;
         }
 
-        if (string.IsNullOrEmpty(pmx))
+        if (string.IsNullOrEmpty(savegamePath))
         {
             return;
         }
 
         // Takes a snapshot of queued paths that still exist and then empties the bag; duplicate
         // events for the same file stay in the array.
-        var relevantPaths = pni.Where(name => File.Exists(name) || Directory.Exists(name)).ToArray();
+        var relevantPaths = pendingPaths.Where(name => File.Exists(name) || Directory.Exists(name)).ToArray();
 
-        pni.Clear();
+        pendingPaths.Clear();
 
         if (relevantPaths.Length == 0)
         {
@@ -1070,38 +1077,38 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
 
         var now         = DateTime.Now;
         var filename    = GetBackupFileName(now);
-        var backupPath  = Path.Combine(pmz, filename);
+        var backupPath  = Path.Combine(gameBackupFolder, filename);
 
         try
         {
-            if (!TryCreateZipArchive(backupPath, relevantPaths, pmx, out var error))
+            if (!TryCreateZipArchive(backupPath, relevantPaths, savegamePath, out var error))
             {
                 throw new Exception(error);
             }
 
-            SessionState.LogInfo("Created savegame backup for " + (pna ?? pmn.ToString()) + ": " + backupPath);
+            SessionState.LogInfo("Created savegame backup for " + (gameName ?? hostGameId.ToString()) + ": " + backupPath);
 
             System.Windows.Application.Current.Dispatcher.Invoke(() =>
                                                                  {
-                                                                     ErrorReporter.Report("Created savegame backup for " + (pna ?? pmn.ToString()) + ": " + backupPath, string.Empty);
+                                                                     ErrorReporter.Report("Created savegame backup for " + (gameName ?? hostGameId.ToString()) + ": " + backupPath, string.Empty);
 
-                                                                     if (!pnf && UserSettings.AppSettings.SavegameProtectionPlaySound)
+                                                                     if (!soundPlayed && UserSettings.AppSettings.SavegameProtectionPlaySound)
                                                                      {
                                                                          EventNotifier.SystemNotification(EventNotifier.NativeHandle.SavegameProtected, false);
 
                                                                          if (UserSettings.AppSettings.SavegameProtectedPlaySoundOnlyOnce)
                                                                          {
-                                                                             pnf = true;
+                                                                             soundPlayed = true;
                                                                          }
                                                                      }
                                                                  });
 
-            PruneBackups(pmz, pna ?? pmn.ToString(), UserSettings.AppSettings.KeepLastAmountOfSavegameBackups, UserSettings.AppSettings.MaxMbOfSavegameBackupsPerGame);
+            PruneBackups(gameBackupFolder, gameName ?? hostGameId.ToString(), UserSettings.AppSettings.KeepLastAmountOfSavegameBackups, UserSettings.AppSettings.MaxMbOfSavegameBackupsPerGame);
         }
         catch (Exception ex)
         {
-            SessionState.LogInfo("Could not create " + (pna ?? pmn.ToString()) + " Esoloc backup. " + ex.Message);
-            System.Windows.Application.Current.Dispatcher.Invoke(() => { ErrorReporter.Report("Could not create " + (pna ?? pmn.ToString()) + " Esoloc backup. " + ex.Message, string.Empty); });
+            SessionState.LogInfo("Could not create " + (gameName ?? hostGameId.ToString()) + " Esoloc backup. " + ex.Message);
+            System.Windows.Application.Current.Dispatcher.Invoke(() => { ErrorReporter.Report("Could not create " + (gameName ?? hostGameId.ToString()) + " Esoloc backup. " + ex.Message, string.Empty); });
         }
 
         // This status is set after both success and failure.
@@ -1198,65 +1205,66 @@ public sealed class SavegameBackupManager : ViewModelBase, IDisposable
     #region IDisposable support
 
     /// <summary>
-    /// Sets pmy first so that polling loops and in-flight handlers stop, then detaches only the
-    /// handlers recorded by pmw, pmp, pmr and pmk. The static pmu and pni are not reset here.
+    /// Sets stopRequested first so that polling loops and in-flight handlers stop, then detaches
+    /// only the handlers recorded by timerArmed, saveWatcherArmed, identifierWatcherArmed and
+    /// libraryWatcherArmed. The static backupSystemStarted and pendingPaths are not reset here.
     /// </summary>
     public void StopBackup()
     {
-        pmy = true;
+        stopRequested = true;
 
-        if (pmw)
+        if (timerArmed)
         {
-            if (pmv != null)
+            if (backupTimer != null)
             {
-                pmv.Stop();
-                pmv.Elapsed -= OnBackupTimerElapsed;
+                backupTimer.Stop();
+                backupTimer.Elapsed -= OnBackupTimerElapsed;
             }
         }
 
-        if (pmp)
+        if (saveWatcherArmed)
         {
-            if (pmo != null)
+            if (savegameWatcher != null)
             {
-                pmo.EnableRaisingEvents =  false;
-                pmo.Changed             -= HandleRelevantFileChangeEvent;
-                pmo.Created             -= HandleRelevantFileChangeEvent;
-                pmo.Renamed             -= HandleRelevantFileChangeEvent;
+                savegameWatcher.EnableRaisingEvents =  false;
+                savegameWatcher.Changed             -= HandleRelevantFileChangeEvent;
+                savegameWatcher.Created             -= HandleRelevantFileChangeEvent;
+                savegameWatcher.Renamed             -= HandleRelevantFileChangeEvent;
             }
         }
 
-        if (pmr)
+        if (identifierWatcherArmed)
         {
-            if (pmq != null)
+            if (identifierWatcher != null)
             {
-                pmq.EnableRaisingEvents = false;
-                pmq.Changed             -= HandleIdentifierFileFound;
+                identifierWatcher.EnableRaisingEvents = false;
+                identifierWatcher.Changed             -= HandleIdentifierFileFound;
             }
         }
         
-        if (pmk)
+        if (libraryWatcherArmed)
         {
-            pmj.EnableRaisingEvents = false;
-            pmj.Changed             -= HandleLibraryFolderChanged;
+            libraryWatcher.EnableRaisingEvents = false;
+            libraryWatcher.Changed             -= HandleLibraryFolderChanged;
         }
 
-        pnf           = false;
-        pnj           = false;
+        soundPlayed           = false;
+        startedForRun           = false;
         IsEnabled     = false;
         LastErrorMessage = string.Empty;
     }
 
     /// <summary>
-    /// pmv is static and shared by every instance, so it is not disposed here.
+    /// backupTimer is static and shared by every instance, so it is not disposed here.
     /// </summary>
     public void Dispose()
     {
         StopBackup();
 
-        pmy = true;
+        stopRequested = true;
 
-        pmo?.Dispose();
-        pmq?.Dispose();
+        savegameWatcher?.Dispose();
+        identifierWatcher?.Dispose();
 
         GC.SuppressFinalize(this);
     }
