@@ -1,6 +1,6 @@
 /*
- * The compare helpers for the lane types that the other VectorComparer parts call but did not
- * have: 32- and 64-bit integers and floats in 128-bit vectors, and unsigned 64-bit, float and
+ * The compare helpers, called by the other VectorComparer parts, for the remaining lane types:
+ * 32- and 64-bit integers and floats in 128-bit vectors, and unsigned 64-bit, float and
  * double lanes in 256-bit vectors. Each follows the sequences of its neighbours (CompareSignedShorts,
  * CompareUnsignedInts, CompareInt64Mask, CompareDoubles128) operator for operator.
  */
