@@ -139,14 +139,14 @@ using System.Security.Permissions;
         // bytes 4, 5 and 6.
         byte[] copy = new byte[size]; Span<byte> arr = new(GetData()), cpy = copy; arr.Slice((int) offset, copy.Length).CopyTo(cpy); return copy; }
     /// <inheritdoc cref="PinnedBytes(Byte[])"/>
-    public static string ReadUnicodeString(byte[] byteCode, long offset, out int bytesize) { using PinnedBytes srg = new(byteCode);
+    public static string ReadUnicodeString(byte[] byteCode, long offset, out int bytesize) { using PinnedBytes pinned = new(byteCode);
         // The caller's array is pinned only for this one read; the returned string is a managed
         // copy, so it stays valid after the using block unpins the array.
-        return srg.ReadUnicodeString(offset, out bytesize); }
+        return pinned.ReadUnicodeString(offset, out bytesize); }
     /// <inheritdoc cref="PinnedBytes(Byte[])"/>
-    public static string ReadAnsiString(byte[] byteCode, long offset, out int bytesize) { using PinnedBytes srg = new(byteCode);
+    public static string ReadAnsiString(byte[] byteCode, long offset, out int bytesize) { using PinnedBytes pinned = new(byteCode);
         // Works like the Unicode helper above, but reads ANSI text.
-        return srg.ReadAnsiString(offset, out bytesize); }
+        return pinned.ReadAnsiString(offset, out bytesize); }
     /// <summary>
     /// Converts a value-type to a managed byte[].
     /// </summary>
