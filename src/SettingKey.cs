@@ -27,20 +27,20 @@ public sealed class SettingKey {
         // The registry must exist before any Register call, because Register locks on it and would
         // fail on a null reference if this line came later.
         registry = new Dictionary<Guid, SettingKey>();
-        SetEnabled(Register(new Guid(ResourceStringTable.GetString(105047833)), new ValueDecoder(DecodeBoolean), new ValueEncoder(EncodeBoolean), (object) false, ResourceStringTable.GetString(105047882)));
-        SetVisible(Register(new Guid(ResourceStringTable.GetString(105047898)), new ValueDecoder(DecodeBoolean), new ValueEncoder(EncodeBoolean), (object) false, ResourceStringTable.GetString(105047687)));
+        SetEnabled(Register(new Guid(ResourceStringTable.GetString(105047833)), new ValueDecoder(DecodeBoolean), new ValueEncoder(EncodeBoolean), false, ResourceStringTable.GetString(105047882)));
+        SetVisible(Register(new Guid(ResourceStringTable.GetString(105047898)), new ValueDecoder(DecodeBoolean), new ValueEncoder(EncodeBoolean), false, ResourceStringTable.GetString(105047687)));
 
         // Priority is stored as its first byte cast to EnumMode; an empty array decodes to null.
         SetPriority(Register(new Guid(ResourceStringTable.GetString(105047707)), new ValueDecoder(bytes => bytes.Length >= 1 ? (object) (EnumMode) bytes[0] : null), new ValueEncoder(mode => new byte[] { (byte) (EnumMode) mode }),
-            (object) EnumMode.Normal, ResourceStringTable.GetString(105047748)));
+            EnumMode.Normal, ResourceStringTable.GetString(105047748)));
 
-        SetTimeout(Register(new Guid(ResourceStringTable.GetString(105047767)), new ValueDecoder(DecodeInt32), new ValueEncoder(EncodeInt32), (object) 3000,
+        SetTimeout(Register(new Guid(ResourceStringTable.GetString(105047767)), new ValueDecoder(DecodeInt32), new ValueEncoder(EncodeInt32), 3000,
             ResourceStringTable.GetString(105047552)));
 
-        SetLongTimeout(Register(new Guid(ResourceStringTable.GetString(105047581)), new ValueDecoder(DecodeInt32), new ValueEncoder(EncodeInt32), (object) 30000,
+        SetLongTimeout(Register(new Guid(ResourceStringTable.GetString(105047581)), new ValueDecoder(DecodeInt32), new ValueEncoder(EncodeInt32), 30000,
             ResourceStringTable.GetString(105047630)));
 
-        SetHidden(Register(new Guid(ResourceStringTable.GetString(105047655)), new ValueDecoder(DecodeBoolean), new ValueEncoder(EncodeBoolean), (object) false,
+        SetHidden(Register(new Guid(ResourceStringTable.GetString(105047655)), new ValueDecoder(DecodeBoolean), new ValueEncoder(EncodeBoolean), false,
             ResourceStringTable.GetString(105048861)));
 
         // The callback key cannot be turned into bytes or read from them, since both codecs throw
