@@ -42,7 +42,7 @@ public enum ControllerIndex
 }
 
 /// <summary>How an editor option is shown.</summary>
-public enum dje_z45GDSRACPA7Y3ALRHCT2UE8QZ6KUT4C5EA966CSBUGAT7SNB2QTC2_ejd
+public enum EditorOptionDisplayType
 {
 	Checkbox,
 	Textbox
@@ -122,7 +122,7 @@ public sealed class FormField : ViewModelBase
 
 	public string Name { get; set; }
 
-	public dje_z45GDSRACPA7Y3ALRHCT2UE8QZ6KUT4C5EA966CSBUGAT7SNB2QTC2_ejd DisplayType { get; set; }
+	public EditorOptionDisplayType DisplayType { get; set; }
 
 	public string Value
 	{
@@ -159,11 +159,11 @@ public sealed class FormField : ViewModelBase
 }
 
 /// <summary>The hotkey editor's target: the gesture chosen and the one it started from.</summary>
-public sealed class dje_zVUT8AQVQH75U33LEEQXSMSSGX85U5D88S9DKKXQN9FZKMTTVGX97D_ejd
+public sealed class HotkeyEditTarget
 {
 	public KeyGesture Result;
 
-	public KeyGesture ajqb;
+	public KeyGesture BackupResult;
 }
 
 /// <summary>The game process a trainer is attached to.</summary>

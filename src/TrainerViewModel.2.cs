@@ -161,11 +161,11 @@ public sealed partial class TrainerViewModel : ViewModelBase
 	{
 		public ToggleItem SourceItem;
 
-		internal void CopyHotkey(dje_zVUT8AQVQH75U33LEEQXSMSSGX85U5D88S9DKKXQN9FZKMTTVGX97D_ejd target)
+		internal void CopyHotkey(HotkeyEditTarget target)
 		{
-			// Both Result and ajqb receive the same Hotkey value.
+			// Both Result and BackupResult receive the same Hotkey value.
 			target.Result = this.SourceItem.Hotkey;
-			target.ajqb = this.SourceItem.Hotkey;
+			target.BackupResult = this.SourceItem.Hotkey;
 		}
 	}
 
@@ -311,7 +311,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
 		{
 			// Checks visibility and the Textbox display type only; IsTextboxOptionAvailable also
 			// requires IsAvailable.
-			return field.IsVisible && field.DisplayType == dje_z45GDSRACPA7Y3ALRHCT2UE8QZ6KUT4C5EA966CSBUGAT7SNB2QTC2_ejd.Textbox;
+			return field.IsVisible && field.DisplayType == EditorOptionDisplayType.Textbox;
 		}
 
 		internal bool IsActionItemPresent(ToggleItem item)
@@ -321,7 +321,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
 
 		internal bool IsTextboxOptionAvailable(FormField field)
 		{
-			return field.IsVisible && field.IsAvailable && field.DisplayType == dje_z45GDSRACPA7Y3ALRHCT2UE8QZ6KUT4C5EA966CSBUGAT7SNB2QTC2_ejd.Textbox;
+			return field.IsVisible && field.IsAvailable && field.DisplayType == EditorOptionDisplayType.Textbox;
 		}
 	}
 }

@@ -18,13 +18,13 @@ public sealed partial class TrainerViewModel
 	private async void ChangeHotkeyAsync(object parameter)
 	{
 		var binder = new HotkeyBinder { SourceItem = (ToggleItem)parameter };
-		var target = new dje_zVUT8AQVQH75U33LEEQXSMSSGX85U5D88S9DKKXQN9FZKMTTVGX97D_ejd();
+		var target = new HotkeyEditTarget();
 		binder.CopyHotkey(target);
-		var selection = new HotkeySelectionOptionsViewModel { Result = target.Result, BackupResult = target.ajqb };
+		var selection = new HotkeySelectionOptionsViewModel { Result = target.Result, BackupResult = target.BackupResult };
 		await ProfileViewModel.ShowSelectionDialogAsync(selection);
 		target.Result = selection.Result;
-		if (target.Result == null || Equals(target.Result, target.ajqb)) return;
-		TrainerHotkeys.ClearKey(target.ajqb);
+		if (target.Result == null || Equals(target.Result, target.BackupResult)) return;
+		TrainerHotkeys.ClearKey(target.BackupResult);
 		binder.SourceItem.Hotkey = target.Result;
 	}
 
