@@ -68,7 +68,7 @@ internal static class ElementHelper
 /// <summary>
 /// Release stages of a build.
 /// </summary>
-public enum cnl
+public enum ReleaseStage
 {
     Alpha,
     Beta,
