@@ -126,9 +126,9 @@ internal static class ProcessMonitor2
 		{
 			return string.Empty;
 		}
-		var entry = new NativeMethods2.CheatData
+		var entry = new NativeMethods2.ProcessEntry32
 		{
-			Size = Marshal.SizeOf(typeof(NativeMethods2.CheatData))
+			Size = Marshal.SizeOf(typeof(NativeMethods2.ProcessEntry32))
 		};
 		if (!NativeMethods2.Process32First(snapshot, ref entry))
 		{

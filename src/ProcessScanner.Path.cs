@@ -10,7 +10,7 @@ public static partial class ProcessScanner
     {
         char* buffer = stackalloc char[1024];
         int size = 1024;
-        if (!NativeMethods2.dje_zQ62GD33VJLEH8WQ_ejd(handle, 0, buffer, ref size))
+        if (!NativeMethods2.QueryFullProcessImageName(handle, 0, buffer, ref size))
             return null;
         return new string(buffer, 0, size);
     }

@@ -61,7 +61,7 @@ public static partial class ProcessScanner
                     // The leading terminator makes the path an empty string if the call writes
                     // nothing, because new string(char*) stops at the first null.
                     buffer[0] = '\0';
-                    NativeMethods2.dje_zQ62GD33VJLEH8WQ_ejd(handle, default, buffer, ref size);
+                    NativeMethods2.QueryFullProcessImageName(handle, default, buffer, ref size);
                     NativeMethods2.CloseHandle(handle);
                     text = new string(buffer);
                     Icon icon = Icon.ExtractAssociatedIcon(text);

@@ -148,7 +148,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
 
 	private sealed class GameNameFilter
 	{
-		public NativeMethods2.CheatData Game;
+		public NativeMethods2.ProcessEntry32 Game;
 
 		internal bool MatchesName(string name)
 		{

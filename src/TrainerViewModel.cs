@@ -263,7 +263,7 @@ public sealed partial class TrainerViewModel : ViewModelBase
         // entry can't be read.
         if (HandleUtilities.IsInvalid(snapshot)) return;
 
-        var entry = new NativeMethods2.CheatData { Size = Marshal.SizeOf(typeof(NativeMethods2.CheatData)) };
+        var entry = new NativeMethods2.ProcessEntry32 { Size = Marshal.SizeOf(typeof(NativeMethods2.ProcessEntry32)) };
         if (!NativeMethods2.Process32First(snapshot, ref entry))
         {
             HandleUtilities.Release(snapshot);

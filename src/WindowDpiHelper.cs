@@ -124,7 +124,7 @@ public static class WindowDpiHelper
 
 	public static Thickness GetNonClientThickness()
 	{
-		InteropValues.WindowPlacementData appBarData = default(InteropValues.WindowPlacementData);
+		InteropValues.APPBARDATA appBarData = default(InteropValues.APPBARDATA);
 		bool flag = NativeMethods.SHAppBarMessage(4, ref appBarData) != 0;
 		IntPtr ds = NativeMethods.GetDC(IntPtr.Zero);
 		// Takes the ratio of two device capabilities of the screen DC, releasing the DC before the

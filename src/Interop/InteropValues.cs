@@ -73,7 +73,7 @@ namespace HandyControl.Tools.Interop
 
         /// <summary>The taskbar data that SHAppBarMessage fills (APPBARDATA).</summary>
         [StructLayout(LayoutKind.Sequential)]
-        public struct WindowPlacementData
+        public struct APPBARDATA
         {
             public int cbSize;
             public IntPtr hWnd;

@@ -65,7 +65,7 @@ internal static partial class NativeMethods
     internal static extern int GetSystemMetrics(InteropValues.SystemMetric metric);
 
     [DllImport("shell32.dll")]
-    internal static extern uint SHAppBarMessage(int message, ref InteropValues.WindowPlacementData data);
+    internal static extern uint SHAppBarMessage(int message, ref InteropValues.APPBARDATA data);
 
     [DllImport("user32.dll")]
     internal static extern uint GetWindowThreadProcessId(IntPtr window, out uint processId);

@@ -72,7 +72,7 @@ internal static unsafe partial class NativeMethods2
     /// high 64 bits.
     /// </summary>
     [StructLayout(LayoutKind.Sequential)]
-    internal struct SectionEntry
+    internal struct M128A
     {
         public ulong Offset;
         public long Base;
@@ -83,13 +83,13 @@ internal static unsafe partial class NativeMethods2
     /// <summary>
     /// Xmm0 to Xmm15 of the context, in register order.
     /// </summary>
-    internal static SectionEntry[] GetSectionEntries(ContextState frame)
+    internal static M128A[] GetSectionEntries(ContextState frame)
     {
-        var entries = new SectionEntry[16];
+        var entries = new M128A[16];
         byte* area = frame.FltSave + XmmRegistersOffset;
         for (int i = 0; i < entries.Length; i++)
         {
-            entries[i] = ((SectionEntry*)area)[i];
+            entries[i] = ((M128A*)area)[i];
         }
         return entries;
     }

@@ -32,7 +32,7 @@ internal static unsafe partial class NativeMethods2
     /// <summary>QueryFullProcessImageNameW: the full path of a process's executable.</summary>
     [DllImport("kernel32.dll", EntryPoint = "QueryFullProcessImageNameW", CharSet = CharSet.Unicode, SetLastError = true)]
     [return: MarshalAs(UnmanagedType.Bool)]
-    internal static extern bool dje_zQ62GD33VJLEH8WQ_ejd(nint process, int flags, char* path, ref int size);
+    internal static extern bool QueryFullProcessImageName(nint process, int flags, char* path, ref int size);
 
     [Flags]
     internal enum SnapshotFlags : uint
@@ -45,7 +45,7 @@ internal static unsafe partial class NativeMethods2
 
     /// <summary>One process of a Toolhelp snapshot (PROCESSENTRY32W); Size must hold its marshalled size.</summary>
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-    internal struct CheatData
+    internal struct ProcessEntry32
     {
         public int Size;
         public int Usage;
@@ -63,11 +63,11 @@ internal static unsafe partial class NativeMethods2
 
     [DllImport("kernel32.dll", EntryPoint = "Process32FirstW", SetLastError = true)]
     [return: MarshalAs(UnmanagedType.Bool)]
-    internal static extern bool Process32First(nint snapshot, ref CheatData entry);
+    internal static extern bool Process32First(nint snapshot, ref ProcessEntry32 entry);
 
     [DllImport("kernel32.dll", EntryPoint = "Process32NextW", SetLastError = true)]
     [return: MarshalAs(UnmanagedType.Bool)]
-    internal static extern bool Process32Next(nint snapshot, ref CheatData entry);
+    internal static extern bool Process32Next(nint snapshot, ref ProcessEntry32 entry);
 
     [DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
     internal static extern IntPtr LoadLibrary(string path);
