@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 
 /// <summary>LIST_ENTRY64: forward and back links.</summary>
 [StructLayout(LayoutKind.Sequential)]
-internal struct LongPoint
+internal struct ListEntry64
 {
     internal long Flink;
 
@@ -16,7 +16,7 @@ internal struct LongPoint
 
 /// <summary>UNICODE_STRING64: byte lengths, then the buffer address at offset 8.</summary>
 [StructLayout(LayoutKind.Sequential)]
-internal struct WidePair
+internal struct UnicodeString64
 {
     internal ushort Length;
 
@@ -27,7 +27,7 @@ internal struct WidePair
 
 /// <summary>UNICODE_STRING32.</summary>
 [StructLayout(LayoutKind.Sequential)]
-internal struct NarrowPair
+internal struct UnicodeString32
 {
     internal ushort Length;
 

@@ -38,7 +38,7 @@ internal struct ExtendedRecord
 internal struct PagedRecord
 {
     [FieldOffset(32)]
-    internal readonly LongPoint Bounds;
+    internal readonly ListEntry64 Bounds;
 }
 
 [StructLayout(LayoutKind.Explicit)]
@@ -65,32 +65,32 @@ internal struct SpanRecord
 }
 
 /// <summary>
-/// LongPoint slots sit 16 bytes apart; Reserved at offset 200 extends the struct beyond Last so its
+/// ListEntry64 slots sit 16 bytes apart; Reserved at offset 200 extends the struct beyond Last so its
 /// size covers the whole native record.
 /// </summary>
 [StructLayout(LayoutKind.Explicit)]
 internal struct ChainRecord
 {
     [FieldOffset(0)]
-    internal readonly LongPoint First;
+    internal readonly ListEntry64 First;
 
     [FieldOffset(16)]
-    internal readonly LongPoint Second;
+    internal readonly ListEntry64 Second;
 
     [FieldOffset(32)]
-    internal readonly LongPoint Third;
+    internal readonly ListEntry64 Third;
 
     [FieldOffset(48)]
     internal readonly long Sequence;
 
     [FieldOffset(72)]
-    internal WidePair Primary;
+    internal UnicodeString64 Primary;
 
     [FieldOffset(88)]
-    internal WidePair Secondary;
+    internal UnicodeString64 Secondary;
 
     [FieldOffset(112)]
-    internal readonly LongPoint Last;
+    internal readonly ListEntry64 Last;
 
     [FieldOffset(200)]
     private readonly WideTail Reserved;
@@ -233,10 +233,10 @@ internal struct PointerBlock
     internal readonly int Sequence;
 
     [FieldOffset(36)]
-    internal NarrowPair Primary;
+    internal UnicodeString32 Primary;
 
     [FieldOffset(44)]
-    internal NarrowPair Secondary;
+    internal UnicodeString32 Secondary;
 
     [FieldOffset(60)]
     internal readonly IntPoint Last;
