@@ -7,10 +7,10 @@ using System.Runtime.InteropServices;
 /// </summary>
 internal sealed class GamepadProvider : Device
 {
-	public int SetVibration(int userIndex, UShortPair vibration)
+	public int SetVibration(int userIndex, XInputVibration vibration)
 		=> NativeMethods.SetVibrationValue(userIndex, vibration);
 
-	public int GetState(int userIndex, out IndexedItem state)
+	public int GetState(int userIndex, out XInputState state)
 		=> NativeMethods.XInputGetState(userIndex, out state);
 
 	/// <summary>
@@ -28,7 +28,7 @@ internal sealed class GamepadProvider : Device
 	public int GetKeystroke(int userIndex, int reserved, out KeystrokeData keystroke)
 		=> NativeMethods.XInputGetKeystroke(userIndex, reserved, out keystroke);
 
-	public int GetCapabilities(int userIndex, CapabilityFlags flags, out CompositeRecord capabilities)
+	public int GetCapabilities(int userIndex, CapabilityFlags flags, out XInputCapabilities capabilities)
 		=> NativeMethods.XInputGetCapabilities(userIndex, flags, out capabilities);
 
 	private static class NativeMethods
@@ -43,19 +43,19 @@ internal sealed class GamepadProvider : Device
 		private static extern unsafe int XInputSetState(int userIndex, void* vibration);
 
 		[DllImport("xinput1_4.dll", EntryPoint = "XInputGetState", CallingConvention = CallingConvention.StdCall)]
-		public static extern int XInputGetState(int userIndex, out IndexedItem state);
+		public static extern int XInputGetState(int userIndex, out XInputState state);
 
 		[DllImport("xinput1_4.dll", EntryPoint = "XInputEnable", CallingConvention = CallingConvention.StdCall)]
 		public static extern void XInputEnable(DebugMode enable);
 
 		[DllImport("xinput1_4.dll", EntryPoint = "XInputGetCapabilities", CallingConvention = CallingConvention.StdCall)]
-		public static extern int XInputGetCapabilities(int userIndex, CapabilityFlags flags, out CompositeRecord capabilities);
+		public static extern int XInputGetCapabilities(int userIndex, CapabilityFlags flags, out XInputCapabilities capabilities);
 
 		/// <summary>
 		/// vibration is a by-value parameter, so its address is fixed for the call and needs no
 		/// pinning.
 		/// </summary>
-		public static unsafe int SetVibrationValue(int userIndex, UShortPair vibration)
+		public static unsafe int SetVibrationValue(int userIndex, XInputVibration vibration)
 		{
 			return XInputSetState(userIndex, &vibration);
 		}

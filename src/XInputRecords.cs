@@ -6,17 +6,17 @@
 /// <summary>
 /// XINPUT_STATE: the packet number, then the gamepad.
 /// </summary>
-public struct IndexedItem
+public struct XInputState
 {
     public int Index;
 
-    public EntryItem Item;
+    public XInputGamepad Item;
 }
 
 /// <summary>
 /// XINPUT_CAPABILITIES, 20 bytes: type, subtype, flags, gamepad and vibration.
 /// </summary>
-public struct CompositeRecord
+public struct XInputCapabilities
 {
     public DeviceKind Header;
 
@@ -24,15 +24,15 @@ public struct CompositeRecord
 
     public RecordFooter Footer;
 
-    public EntryItem Trailer;
+    public XInputGamepad Trailer;
 
-    public UShortPair Tail;
+    public XInputVibration Tail;
 }
 
 /// <summary>
 /// Two words, as XINPUT_VIBRATION: left motor speed, then right.
 /// </summary>
-public struct UShortPair
+public struct XInputVibration
 {
     public ushort Low;
 
@@ -42,7 +42,7 @@ public struct UShortPair
 /// <summary>
 /// XINPUT_GAMEPAD, 12 bytes: buttons, two triggers and four thumb-stick axes.
 /// </summary>
-public struct EntryItem
+public struct XInputGamepad
 {
     public ushort Buttons;
 
