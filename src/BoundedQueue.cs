@@ -1,10 +1,11 @@
 /*
  * One fixed-size ring segment of SegmentedConcurrentQueue, after the segment design of .NET's
- * ConcurrentQueue. Each slot carries a sequence number (ptv) that tells producers and consumers
- * whose turn the slot is: a producer may fill slot i at tail position t when ptv == t, and then sets
- * ptv = t + 1; a consumer may take it at head position h when ptv == h + 1, and then sets
- * ptv = h + Slots.Length for the next lap. Seal adds WrapLimit to the tail counter, so no later push
- * succeeds; Draining keeps taken items in their slots for an enumeration in progress.
+ * ConcurrentQueue. Each slot carries a SequenceNumber that tells producers and consumers whose turn
+ * the slot is: a producer may fill slot i at tail position t when SequenceNumber == t, and then
+ * sets SequenceNumber = t + 1; a consumer may take it at head position h when
+ * SequenceNumber == h + 1, and then sets SequenceNumber = h + Slots.Length for the next lap. Seal
+ * adds WrapLimit to the tail counter, so no later push succeeds; Draining keeps taken items in their
+ * slots for an enumeration in progress.
  */
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -15,7 +16,7 @@ public sealed class BoundedQueue<T>
 
 	public readonly int Mask;
 
-	/// <summary>zmt is the head (next slot to take), zmu the tail (next slot to fill).</summary>
+	/// <summary>Head is the next slot to take, Tail the next slot to fill.</summary>
 	public QueueCounters Counters;
 
 	/// <summary>Set while the queue is enumerated or copied: taken items then stay in their slots.</summary>
@@ -32,7 +33,7 @@ public sealed class BoundedQueue<T>
 		Mask = boundedLength - 1;
 		for (int i = 0; i < Slots.Length; i++)
 		{
-			Slots[i].ptv = i;
+			Slots[i].SequenceNumber = i;
 		}
 	}
 
@@ -63,7 +64,7 @@ public sealed class BoundedQueue<T>
 		if (!sealedForPush)
 		{
 			sealedForPush = true;
-			Interlocked.Add(ref Counters.zmu, WrapLimit());
+			Interlocked.Add(ref Counters.Tail, WrapLimit());
 		}
 	}
 
@@ -73,22 +74,22 @@ public sealed class BoundedQueue<T>
 		SpinWait spinner = default(SpinWait);
 		while (true)
 		{
-			int currentHead = Volatile.Read(ref Counters.zmt);
+			int currentHead = Volatile.Read(ref Counters.Head);
 			int index = currentHead & Mask;
-			int sequence = Volatile.Read(ref slots[index].ptv);
+			int sequence = Volatile.Read(ref slots[index].SequenceNumber);
 			int diff = sequence - (currentHead + 1);
 			if (diff == 0)
 			{
-				if (Interlocked.CompareExchange(ref Counters.zmt, currentHead + 1, currentHead) == currentHead)
+				if (Interlocked.CompareExchange(ref Counters.Head, currentHead + 1, currentHead) == currentHead)
 				{
-					item = slots[index].ptu;
+					item = slots[index].Item;
 					if (!Volatile.Read(ref Draining))
 					{
 						if (RuntimeHelpers.IsReferenceOrContainsReferences<T>())
 						{
-							slots[index].ptu = default(T);
+							slots[index].Item = default(T);
 						}
-						Volatile.Write(ref slots[index].ptv, currentHead + slots.Length);
+						Volatile.Write(ref slots[index].SequenceNumber, currentHead + slots.Length);
 					}
 					return true;
 				}
@@ -96,7 +97,7 @@ public sealed class BoundedQueue<T>
 			else if (diff < 0)
 			{
 				bool isSealed = sealedForPush;
-				int currentTail = Volatile.Read(ref Counters.zmu);
+				int currentTail = Volatile.Read(ref Counters.Tail);
 				if (currentTail - currentHead <= 0 || (isSealed && currentTail - WrapLimit() - currentHead <= 0))
 				{
 					item = default(T);
@@ -119,19 +120,19 @@ public sealed class BoundedQueue<T>
 		SpinWait spinner = default(SpinWait);
 		while (true)
 		{
-			int currentHead = Volatile.Read(ref Counters.zmt);
+			int currentHead = Volatile.Read(ref Counters.Head);
 			int index = currentHead & Mask;
-			int sequence = Volatile.Read(ref slots[index].ptv);
+			int sequence = Volatile.Read(ref slots[index].SequenceNumber);
 			int diff = sequence - (currentHead + 1);
 			if (diff == 0)
 			{
-				item = peek ? slots[index].ptu : default(T);
+				item = peek ? slots[index].Item : default(T);
 				return true;
 			}
 			if (diff < 0)
 			{
 				bool isSealed = sealedForPush;
-				int currentTail = Volatile.Read(ref Counters.zmu);
+				int currentTail = Volatile.Read(ref Counters.Tail);
 				if (currentTail - currentHead <= 0 || (isSealed && currentTail - WrapLimit() - currentHead <= 0))
 				{
 					item = default(T);
@@ -149,16 +150,16 @@ public sealed class BoundedQueue<T>
 		SpinWait spinner = default(SpinWait);
 		while (true)
 		{
-			int currentTail = Volatile.Read(ref Counters.zmu);
+			int currentTail = Volatile.Read(ref Counters.Tail);
 			int index = currentTail & Mask;
-			int sequence = Volatile.Read(ref slots[index].ptv);
+			int sequence = Volatile.Read(ref slots[index].SequenceNumber);
 			int diff = sequence - currentTail;
 			if (diff == 0)
 			{
-				if (Interlocked.CompareExchange(ref Counters.zmu, currentTail + 1, currentTail) == currentTail)
+				if (Interlocked.CompareExchange(ref Counters.Tail, currentTail + 1, currentTail) == currentTail)
 				{
-					slots[index].ptu = item;
-					Volatile.Write(ref slots[index].ptv, currentTail + 1);
+					slots[index].Item = item;
+					Volatile.Write(ref slots[index].SequenceNumber, currentTail + 1);
 					return true;
 				}
 			}
@@ -173,9 +174,9 @@ public sealed class BoundedQueue<T>
 	public struct Slot
 	{
 		/// <summary>The item.</summary>
-		public T ptu;
+		public T Item;
 
 		/// <summary>The sequence number.</summary>
-		public int ptv;
+		public int SequenceNumber;
 	}
 }

@@ -5,8 +5,8 @@ using System.Runtime.InteropServices;
 public struct QueueCounters
 {
 	[FieldOffset(128)]
-	public int zmt;
+	public int Head;
 
 	[FieldOffset(256)]
-	public int zmu;
+	public int Tail;
 }

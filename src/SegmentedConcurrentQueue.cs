@@ -4,7 +4,7 @@
  * linked and becomes the tail. Fast paths touch one segment without locking, while syncRoot guards
  * every move of head or tail and every walk over middle segments. Snapshot marks the live segments
  * Draining and calls Seal on the tail, then reads fixed bounds that ToArray, CopyTo and
- * enumeration all share. Counts come from each segment's zmt and zmu counters and its WrapLimit.
+ * enumeration all share. Counts come from each segment's Head and Tail counters and its WrapLimit.
  */
 using System;
 using System.Collections;
@@ -146,12 +146,12 @@ public sealed class SegmentedConcurrentQueue<T> : IProducerConsumerCollection<T>
 			{
 				BoundedQueue<T> headSegment = head;
 				BoundedQueue<T> tailSegment = tail;
-				int headLow = Volatile.Read(ref headSegment.Counters.zmt);
-				int headHigh = Volatile.Read(ref headSegment.Counters.zmu);
+				int headLow = Volatile.Read(ref headSegment.Counters.Head);
+				int headHigh = Volatile.Read(ref headSegment.Counters.Tail);
 				// With a single segment, its own pair of counters gives the count.
 				if (headSegment == tailSegment)
 				{
-					if (headSegment == head && tailSegment == tail && headLow == Volatile.Read(ref headSegment.Counters.zmt) && headHigh == Volatile.Read(ref headSegment.Counters.zmu))
+					if (headSegment == head && tailSegment == tail && headLow == Volatile.Read(ref headSegment.Counters.Head) && headHigh == Volatile.Read(ref headSegment.Counters.Tail))
 					{
 						return GetCount(headSegment, headLow, headHigh);
 					}
@@ -160,9 +160,9 @@ public sealed class SegmentedConcurrentQueue<T> : IProducerConsumerCollection<T>
 				{
 					// With two adjacent segments, both pairs of counters must stay unchanged
 					// across the re-read.
-					int tailLow = Volatile.Read(ref tailSegment.Counters.zmt);
-					int tailHigh = Volatile.Read(ref tailSegment.Counters.zmu);
-					if (headSegment == head && tailSegment == tail && headLow == Volatile.Read(ref headSegment.Counters.zmt) && headHigh == Volatile.Read(ref headSegment.Counters.zmu) && tailLow == Volatile.Read(ref tailSegment.Counters.zmt) && tailHigh == Volatile.Read(ref tailSegment.Counters.zmu))
+					int tailLow = Volatile.Read(ref tailSegment.Counters.Head);
+					int tailHigh = Volatile.Read(ref tailSegment.Counters.Tail);
+					if (headSegment == head && tailSegment == tail && headLow == Volatile.Read(ref headSegment.Counters.Head) && headHigh == Volatile.Read(ref headSegment.Counters.Tail) && tailLow == Volatile.Read(ref tailSegment.Counters.Head) && tailHigh == Volatile.Read(ref tailSegment.Counters.Tail))
 					{
 						return GetCount(headSegment, headLow, headHigh) + GetCount(tailSegment, tailLow, tailHigh);
 					}
@@ -170,19 +170,19 @@ public sealed class SegmentedConcurrentQueue<T> : IProducerConsumerCollection<T>
 				else
 				{
 					// With three or more segments, the lock keeps head and tail fixed while the
-					// middle ones are summed, each adding zmu minus its WrapLimit.
+					// middle ones are summed, each adding Tail minus its WrapLimit.
 					lock (syncRoot)
 					{
 						if (headSegment == head && tailSegment == tail)
 						{
-							int tailLow = Volatile.Read(ref tailSegment.Counters.zmt);
-							int tailHigh = Volatile.Read(ref tailSegment.Counters.zmu);
-							if (headLow == Volatile.Read(ref headSegment.Counters.zmt) && headHigh == Volatile.Read(ref headSegment.Counters.zmu) && tailLow == Volatile.Read(ref tailSegment.Counters.zmt) && tailHigh == Volatile.Read(ref tailSegment.Counters.zmu))
+							int tailLow = Volatile.Read(ref tailSegment.Counters.Head);
+							int tailHigh = Volatile.Read(ref tailSegment.Counters.Tail);
+							if (headLow == Volatile.Read(ref headSegment.Counters.Head) && headHigh == Volatile.Read(ref headSegment.Counters.Tail) && tailLow == Volatile.Read(ref tailSegment.Counters.Head) && tailHigh == Volatile.Read(ref tailSegment.Counters.Tail))
 							{
 								int total = GetCount(headSegment, headLow, headHigh) + GetCount(tailSegment, tailLow, tailHigh);
 								for (BoundedQueue<T> segment = headSegment.Next; segment != tailSegment; segment = segment.Next)
 								{
-									total += segment.Counters.zmu - segment.WrapLimit();
+									total += segment.Counters.Tail - segment.WrapLimit();
 								}
 								return total;
 							}
@@ -217,13 +217,13 @@ public sealed class SegmentedConcurrentQueue<T> : IProducerConsumerCollection<T>
 
 	/// <summary>
 	/// Counts a snapshot range in a long: the first segment from firstLow up to its high counter
-	/// less WrapLimit, each middle segment's zmu less WrapLimit, and the last segment up to
+	/// less WrapLimit, each middle segment's Tail less WrapLimit, and the last segment up to
 	/// lastHigh less WrapLimit.
 	/// </summary>
 	private static long GetCount(BoundedQueue<T> first, int firstLow, BoundedQueue<T> last, int lastHigh)
 	{
 		long count = 0L;
-		int firstHigh = ((first == last) ? lastHigh : Volatile.Read(ref first.Counters.zmu)) - first.WrapLimit();
+		int firstHigh = ((first == last) ? lastHigh : Volatile.Read(ref first.Counters.Tail)) - first.WrapLimit();
 		if (firstLow < firstHigh)
 		{
 			firstLow &= first.Mask;
@@ -234,7 +234,7 @@ public sealed class SegmentedConcurrentQueue<T> : IProducerConsumerCollection<T>
 		{
 			for (BoundedQueue<T> segment = first.Next; segment != last; segment = segment.Next)
 			{
-				count += segment.Counters.zmu - segment.WrapLimit();
+				count += segment.Counters.Tail - segment.WrapLimit();
 			}
 			count += lastHigh - last.WrapLimit();
 		}
@@ -286,7 +286,7 @@ public sealed class SegmentedConcurrentQueue<T> : IProducerConsumerCollection<T>
 
 	/// <summary>
 	/// Under syncRoot, marks every segment from head to tail Draining and seals the tail, then
-	/// reads head's zmt and tail's zmu as the range bounds.
+	/// reads head's Head and tail's Tail as the range bounds.
 	/// </summary>
 	private void Snapshot(out BoundedQueue<T> first, out int firstLow, out BoundedQueue<T> last, out int lastHigh)
 	{
@@ -308,8 +308,8 @@ public sealed class SegmentedConcurrentQueue<T> : IProducerConsumerCollection<T>
 				segment = segment.Next;
 			}
 			last.Seal();
-			firstLow = Volatile.Read(ref first.Counters.zmt);
-			lastHigh = Volatile.Read(ref last.Counters.zmu);
+			firstLow = Volatile.Read(ref first.Counters.Head);
+			lastHigh = Volatile.Read(ref last.Counters.Tail);
 		}
 		finally
 		{
@@ -321,21 +321,21 @@ public sealed class SegmentedConcurrentQueue<T> : IProducerConsumerCollection<T>
 	}
 
 	/// <summary>
-	/// Spins until the slot's ptv, masked, equals relativeIndex + 1 masked, and only then reads
-	/// ptu, so a slot counted in the range is read once its ptv matches that position.
+	/// Spins until the slot's SequenceNumber, masked, equals relativeIndex + 1 masked, and only then
+	/// reads Item, so a slot counted in the range is read once its SequenceNumber matches that position.
 	/// </summary>
 	private T GetItemWhenAvailable(BoundedQueue<T> segment, int relativeIndex)
 	{
 		int expected = relativeIndex + 1 & segment.Mask;
-		if ((segment.Slots[relativeIndex].ptv & segment.Mask) != expected)
+		if ((segment.Slots[relativeIndex].SequenceNumber & segment.Mask) != expected)
 		{
 			SpinWait spinWait = default(SpinWait);
-			while ((Volatile.Read(ref segment.Slots[relativeIndex].ptv) & segment.Mask) != expected)
+			while ((Volatile.Read(ref segment.Slots[relativeIndex].SequenceNumber) & segment.Mask) != expected)
 			{
 				spinWait.SpinOnce();
 			}
 		}
-		return segment.Slots[relativeIndex].ptu;
+		return segment.Slots[relativeIndex].Item;
 	}
 
 	/// <summary>
@@ -345,7 +345,7 @@ public sealed class SegmentedConcurrentQueue<T> : IProducerConsumerCollection<T>
 	/// </summary>
 	private IEnumerator<T> Enumerate(BoundedQueue<T> first, int firstLow, BoundedQueue<T> last, int lastHigh)
 	{
-		int firstHigh = ((first == last) ? lastHigh : Volatile.Read(ref first.Counters.zmu)) - first.WrapLimit();
+		int firstHigh = ((first == last) ? lastHigh : Volatile.Read(ref first.Counters.Tail)) - first.WrapLimit();
 		if (firstLow < firstHigh)
 		{
 			firstLow &= first.Mask;
@@ -374,7 +374,7 @@ public sealed class SegmentedConcurrentQueue<T> : IProducerConsumerCollection<T>
 		{
 			for (BoundedQueue<T> segment = first.Next; segment != last; segment = segment.Next)
 			{
-				int segmentCount = segment.Counters.zmu - segment.WrapLimit();
+				int segmentCount = segment.Counters.Tail - segment.WrapLimit();
 				for (int i = 0; i < segmentCount; i++)
 				{
 					yield return GetItemWhenAvailable(segment, i);
