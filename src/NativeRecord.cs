@@ -1,6 +1,6 @@
 /*
- * The native record NativeRecord2 copies: two ANSI string pointers (id, script), the priority and
- * level numbers and a non-zero active flag, in that order.
+ * The native record NativeRecord2 copies: two ANSI string pointers (Id, Script), the Offset and
+ * Length numbers and a non-zero Async flag, in that order.
  */
 using System;
 using System.Runtime.InteropServices;
@@ -8,9 +8,9 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential)]
 internal struct NativeRecord
 {
-	public IntPtr tin;
-	public IntPtr tio;
-	public int tip;
-	public int tiq;
-	public int tir;
+	public IntPtr Id;
+	public IntPtr Script;
+	public int Offset;
+	public int Length;
+	public int Async;
 }

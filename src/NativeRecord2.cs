@@ -26,14 +26,14 @@ public sealed class NativeRecord2
 
 	/// <summary>
 	/// Each non-zero string pointer is read as ANSI into a new managed string, and a zero pointer
-	/// becomes null; any non-zero tir counts as active.
+	/// becomes null; any non-zero Async counts as true.
 	/// </summary>
-	internal NativeRecord2(NativeRecord js)
+	internal NativeRecord2(NativeRecord record)
 	{
 		string text;
-		if (js.tin != IntPtr.Zero)
+		if (record.Id != IntPtr.Zero)
 		{
-			text = Marshal.PtrToStringAnsi(js.tin);
+			text = Marshal.PtrToStringAnsi(record.Id);
 		}
 		else
 		{
@@ -41,18 +41,18 @@ public sealed class NativeRecord2
 		}
 		this.id = text;
 		string text2;
-		if (js.tio != IntPtr.Zero)
+		if (record.Script != IntPtr.Zero)
 		{
-			text2 = Marshal.PtrToStringAnsi(js.tio);
+			text2 = Marshal.PtrToStringAnsi(record.Script);
 		}
 		else
 		{
 			text2 = null;
 		}
 		this.script = text2;
-		this.offset = js.tip;
-		this.length = js.tiq;
-		this.async = (js.tir != 0);
+		this.offset = record.Offset;
+		this.length = record.Length;
+		this.async = (record.Async != 0);
 	}
 
 	public string GetPrimaryText()
