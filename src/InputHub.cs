@@ -1,9 +1,9 @@
 /*
- * The global keyboard hook. htt installs a low-level keyboard hook (WH_KEYBOARD_LL) on the calling
- * thread, replacing any hook installed before, so keys pressed while another window has the focus
- * are seen too; the thread must pump messages, as the WPF UI thread does. Each key-down is turned
- * into a WPF Key and raised to the handlers added with htp; the key is always passed on to the
- * next hook.
+ * The global keyboard hook. InstallHook installs a low-level keyboard hook (WH_KEYBOARD_LL) on the
+ * calling thread, replacing any hook installed before, so keys pressed while another window has the
+ * focus are seen too; the thread must pump messages, as the WPF UI thread does. Each key-down is
+ * turned into a WPF Key and raised to the handlers added with AddKeyPressedHandler; the key is
+ * always passed on to the next hook.
  */
 using System;
 using System.Diagnostics;
@@ -60,13 +60,13 @@ public static class InputHub
 	private static event EventHandler<KeyEventInfo> KeyPressed;
 
 	/// <summary>Adds a handler for key-downs seen by the hook.</summary>
-	public static void htp(EventHandler<KeyEventInfo> handler)
+	public static void AddKeyPressedHandler(EventHandler<KeyEventInfo> handler)
 	{
 		KeyPressed += handler;
 	}
 
 	/// <summary>Installs the hook, removing the one installed before.</summary>
-	public static void htt()
+	public static void InstallHook()
 	{
 		if (hookHandle != IntPtr.Zero)
 		{

@@ -3,8 +3,8 @@
  * InputHub reports a key. The static constructor registers the attached Host and KeyBindings
  * properties and subscribes OnKeyEvent. The map is filled either by LoadBindings or from the
  * KeyBindings collection of an element whose Host changed, with collection changes rebuilding it
- * and calling InputHub.htt. Gesture text is the key name alone, or the modifier flags' text, a
- * separator and the key name, built the same way for registering and for lookup.
+ * and calling InputHub.InstallHook. Gesture text is the key name alone, or the modifier flags'
+ * text, a separator and the key name, built the same way for registering and for lookup.
  */
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -32,7 +32,7 @@ public sealed class KeyBindingRegistry
 		HostProperty = DependencyProperty.RegisterAttached(ResourceStringTable.GetString(105057638), typeof(bool), typeof(KeyBindingRegistry), new PropertyMetadata(false, OnHostChanged));
 		// The default collection is one instance, shared by every element that never sets its own.
 		KeyBindingsProperty = DependencyProperty.RegisterAttached(ResourceStringTable.GetString(105057645), typeof(ObservableCollection<KeyBinding>), typeof(KeyBindingRegistry), new PropertyMetadata(new ObservableCollection<KeyBinding>()));
-		InputHub.htp(OnKeyEvent);
+		InputHub.AddKeyPressedHandler(OnKeyEvent);
 	}
 
 	private static void OnKeyEvent(object? sender, KeyEventInfo e)
@@ -76,8 +76,8 @@ public sealed class KeyBindingRegistry
 
 	public static void LoadBindings(List<KeyBinding>? list)
 	{
-		// The map is cleared even when the list is null or empty, and in those cases InputHub.htt
-		// isn't called.
+		// The map is cleared even when the list is null or empty, and in those cases
+		// InputHub.InstallHook isn't called.
 		gestures.Clear();
 		if (list == null)
 		{
@@ -89,7 +89,7 @@ public sealed class KeyBindingRegistry
 			return;
 		}
 		RegisterBindings(bindings);
-		InputHub.htt();
+		InputHub.InstallHook();
 	}
 
 	private static void RegisterBindings(IEnumerable<KeyBinding> items)
@@ -145,7 +145,7 @@ public sealed class KeyBindingRegistry
 		{
 			RegisterBindings(bindings);
 		}
-		InputHub.htt();
+		InputHub.InstallHook();
 	}
 
 	public static void SetHost(DependencyObject element, bool value)

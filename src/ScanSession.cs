@@ -14,7 +14,7 @@ public sealed class ScanSession
 	{
 		if (started) return;
 		started = true;
-		InputHub.htp((sender, e) => StateChanged?.Invoke(this, e));
-		InputHub.htt();
+		InputHub.AddKeyPressedHandler((sender, e) => StateChanged?.Invoke(this, e));
+		InputHub.InstallHook();
 	}
 }
