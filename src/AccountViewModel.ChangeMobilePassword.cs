@@ -10,7 +10,7 @@ internal sealed partial class AccountViewModel
     private async void ChangeMobilePassword(object parameter)
     {
         MobileVM2 mobile = ActiveViewLocator.GetViewDataContext().MobileVM2;
-        if (await mobile.pfw())
+        if (await mobile.ConnectAsync())
         {
             this.Pincode = mobile.MobilePassword;
         }

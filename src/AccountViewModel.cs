@@ -53,15 +53,15 @@ internal sealed partial class AccountViewModel : ViewModelBase
     }
 
     /// <summary>
-    /// When not connected, awaits pfw and takes MobilePassword only if that returns true, otherwise
-    /// a resource fallback text. When already connected, it reads MobilePassword straight away.
-    /// Each result goes through the setter, so the view is notified.
+    /// When not connected, awaits ConnectAsync and takes MobilePassword only if that returns true,
+    /// otherwise a resource fallback text. When already connected, it reads MobilePassword straight
+    /// away. Each result goes through the setter, so the view is notified.
     /// </summary>
     private async void LoadPincode()
     {
         if (!ActiveViewLocator.GetViewDataContext().MobileVM2.ServerConnected)
         {
-            if (await ActiveViewLocator.GetViewDataContext().MobileVM2.pfw())
+            if (await ActiveViewLocator.GetViewDataContext().MobileVM2.ConnectAsync())
             {
                 this.Pincode = ActiveViewLocator.GetViewDataContext().MobileVM2.MobilePassword;
             }

@@ -64,9 +64,9 @@ public sealed partial class TrainerViewModel : ViewModelBase
 			this.HandleKeyUpAsync(mode);
 			return;
 		}
-		// Launching needs the pfp flag and a game path; the || short-circuits, so
+		// Launching needs the LaunchGameOnKey flag and a game path; the || short-circuits, so
 		// TrySetGamePathFromEntries runs only when GamePath is null or empty.
-		if (ActiveViewLocator.GetViewDataContext().MobileVM2.pfp && (!string.IsNullOrEmpty(this.TrainerSettings.GamePath) || this.TrySetGamePathFromEntries()))
+		if (ActiveViewLocator.GetViewDataContext().MobileVM2.LaunchGameOnKey && (!string.IsNullOrEmpty(this.TrainerSettings.GamePath) || this.TrySetGamePathFromEntries()))
 		{
 			this.LaunchGameCommand.Execute(null);
 			int retryCount = 0;

@@ -23,10 +23,10 @@ namespace App
         public string MobilePassword { get; private set; }
 
         /// <summary>When set, a key from the app launches the game first if it isn't running.</summary>
-        public bool pfp { get; set; }
+        public bool LaunchGameOnKey { get; set; }
 
         /// <summary>Connects to the relay server; on success the server hands out the pairing password.</summary>
-        public async Task<bool> pfw()
+        public async Task<bool> ConnectAsync()
         {
             MobilePassword = await MobileRelayServer.ConnectAsync();
             ServerConnected = MobilePassword != null;
