@@ -112,7 +112,7 @@ namespace DuckGame
 	/// <summary>The op file the user picked: its path.</summary>
 	public struct OpChoice
 	{
-		public string ep;
+		public string Path;
 	}
 
 	/// <summary>Shows an op file of one version; the title is its path.</summary>

@@ -66,25 +66,25 @@ namespace App
 
         private async void Launch_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            var choice = await GameLauncher.pre();
-            // Stops when no choice came back, or when prc returns true for it.
-            if (choice == null || GameLauncher.prc(choice.Value)) return;
+            var choice = await GameLauncher.PickOpFile();
+            // Stops when no choice came back, or when ReadOpFileFailed returns true for it.
+            if (choice == null || GameLauncher.ReadOpFileFailed(choice.Value)) return;
 
-            GameLauncher.prb(false);
+            GameLauncher.SetOpFileModified(false);
 
-            // Repeats prl while the version is dai or ajb, leaving early once prl returns false.
+            // Repeats UpgradeOpFile while the version is dai or ajb, leaving early once it returns false.
             while (OpFile.Instance.VersionNumber is Xra.dai.dai or Xra.dai.ajb)
             {
-                if (!await GameLauncher.prl())
+                if (!await GameLauncher.UpgradeOpFile())
                     break;
             }
 
             // The version picks the page type, and any other version passes null to Navigate.
             GameLauncher.Navigate(OpFile.Instance.VersionNumber switch
             {
-                Xra.dai.suv => new iqq((Xra.dai.suv)OpFile.Instance, choice.Value.ep),
-                Xra.dai.Zkw => new rpp((Xra.dai.Zkw)OpFile.Instance, choice.Value.ep),
-                Xra.dai.beo => new baz((Xra.dai.beo)OpFile.Instance, choice.Value.ep),
+                Xra.dai.suv => new iqq((Xra.dai.suv)OpFile.Instance, choice.Value.Path),
+                Xra.dai.Zkw => new rpp((Xra.dai.Zkw)OpFile.Instance, choice.Value.Path),
+                Xra.dai.beo => new baz((Xra.dai.beo)OpFile.Instance, choice.Value.Path),
                 _ => null,
             }, string.Empty);
         }
