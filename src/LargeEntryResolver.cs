@@ -24,6 +24,6 @@ internal sealed class LargeEntryResolver : Resolver
         return true;
     }
 
-    bool Resolver.TryGetSymbol(in CodeWriter2 cvd, int reg, int off, ulong target, int minSize, out Entry addr)
-        => this.TryCreateLargeEntry(in cvd, reg, off, target, minSize, out addr);
+    bool Resolver.TryGetSymbol(in CodeWriter2 instruction, int reg, int off, ulong target, int minSize, out Entry addr)
+        => this.TryCreateLargeEntry(in instruction, reg, off, target, minSize, out addr);
 }

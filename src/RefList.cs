@@ -89,11 +89,11 @@ public sealed partial class RefList : IList<CodeWriter2>, IReadOnlyList<CodeWrit
     /// </summary>
     private void EnsureCapacity(int capacity) {
         // No growth happens when the array can already hold the requested count.
-        CodeWriter2[] arr = items; uint capa = (uint) arr.Length; if (capacity <= capa) return;
+        CodeWriter2[] arr = items; uint currentCapacity = (uint) arr.Length; if (capacity <= currentCapacity) return;
         // The new size is twice the old size, at least 4, at least the requested count, and
         // clamped to an upper bound. For example, a full 4-slot array asking for 5 gets 8, an
         // empty array asking for 1 gets 4, and a 4-slot array asking for 20 gets 20.
-        uint size = capa * 2; if (size < 4) size = 4; if (size < (uint) capacity) size = (uint) capacity; if (size > 2146435071) size = 2146435071;
+        uint size = currentCapacity * 2; if (size < 4) size = 4; if (size < (uint) capacity) size = (uint) capacity; if (size > 2146435071) size = 2146435071;
         // Only the first length entries are copied, since the rest are spare. The old array is
         // dropped, so a reference returned earlier by AddRef no longer points into the list.
         CodeWriter2[] ar = new CodeWriter2[size]; System.Array.Copy(arr, 0, ar, 0, length); items = ar; }

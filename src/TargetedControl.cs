@@ -33,10 +33,10 @@ public abstract class TargetedControl : Control, IDisposable
     /// field, then hooks B.Unloaded and stores B. Setting Target to null only unhooks, because
     /// AttachTarget returns early on a null target.
     /// </summary>
-    private static void OnTargetPropertyChanged(DependencyObject sefl, DependencyPropertyChangedEventArgs e)
+    private static void OnTargetPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
-        ((TargetedControl)sefl).AttachTarget(((TargetedControl)sefl).GetAttachedElement(), false);
-        ((TargetedControl)sefl).AttachTarget((FrameworkElement)e.NewValue, true);
+        ((TargetedControl)d).AttachTarget(((TargetedControl)d).GetAttachedElement(), false);
+        ((TargetedControl)d).AttachTarget((FrameworkElement)e.NewValue, true);
     }
 
     /// <summary>
@@ -54,9 +54,9 @@ public abstract class TargetedControl : Control, IDisposable
     /// Ignores hosts that are not FrameworkElement and new values that are null. Clearing the
     /// attached value therefore leaves the instance's Target and Unloaded hook unchanged.
     /// </summary>
-    private static void OnInstancePropertyChanged(DependencyObject sefl, DependencyPropertyChangedEventArgs e)
+    private static void OnInstancePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
-        var target = sefl as FrameworkElement;
+        var target = d as FrameworkElement;
         if (target == null) return;
         var instance = e.NewValue as TargetedControl;
         if (instance == null) return;

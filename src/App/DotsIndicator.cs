@@ -88,17 +88,17 @@ namespace App
 
         }
 
-        private Ellipse GetEllipse(int zhi, double interval, double dotDiameter)
+        private Ellipse GetEllipse(int index, double interval, double dotDiameter)
         {
-            Ellipse Ellipse = base.GetEllipse(zhi);
+            Ellipse ellipse = base.GetEllipse(index);
 
-            Ellipse.HorizontalAlignment = HorizontalAlignment.Left;
-            Ellipse.VerticalAlignment = VerticalAlignment.Top;
+            ellipse.HorizontalAlignment = HorizontalAlignment.Left;
+            ellipse.VerticalAlignment = VerticalAlignment.Top;
             // The dot with index 2, diameter 10 and interval 5 starts at −30, so dots with higher
             // indexes sit further left and trail the first dot.
-            Ellipse.Margin = new Thickness(-(dotDiameter + interval) * zhi, 0, 0, 0);
+            ellipse.Margin = new Thickness(-(dotDiameter + interval) * index, 0, 0, 0);
 
-            return Ellipse;
+            return ellipse;
         }
 
     }

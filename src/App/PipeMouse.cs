@@ -193,15 +193,15 @@ namespace App
                 FillBehavior = FillBehavior
             };
             _currentAnimation.Completed += OnAnimationCompleted;
-            var dseq = new DoubleAnimationUsingKeyFrames();
-            dseq.KeyFrames.Add(new LinearDoubleKeyFrame { Value = _pathLength, KeyTime = KeyTime.FromTimeSpan(TimeSpan.Zero) });
+            var dashAnimation = new DoubleAnimationUsingKeyFrames();
+            dashAnimation.KeyFrames.Add(new LinearDoubleKeyFrame { Value = _pathLength, KeyTime = KeyTime.FromTimeSpan(TimeSpan.Zero) });
             // For L = 100, the offset runs 100 (hidden) to 50 (first half drawn) to 0 (fully
             // drawn). Under a Stop fill it continues to -50 (first half erased) and -100 (hidden
             // again). Otherwise it ends at 0 and the full outline stays drawn.
-            dseq.KeyFrames.Add(new LinearDoubleKeyFrame { Value = FillBehavior == FillBehavior.Stop ? -_pathLength : 0, KeyTime = KeyTime.FromTimeSpan(Duration.TimeSpan) });
-            Storyboard.SetTarget(dseq, this);
-            Storyboard.SetTargetProperty(dseq, new PropertyPath(StrokeDashOffsetProperty));
-            _currentAnimation.Children.Add(dseq);
+            dashAnimation.KeyFrames.Add(new LinearDoubleKeyFrame { Value = FillBehavior == FillBehavior.Stop ? -_pathLength : 0, KeyTime = KeyTime.FromTimeSpan(Duration.TimeSpan) });
+            Storyboard.SetTarget(dashAnimation, this);
+            Storyboard.SetTargetProperty(dashAnimation, new PropertyPath(StrokeDashOffsetProperty));
+            _currentAnimation.Children.Add(dashAnimation);
             _currentAnimation.Begin();
         }
 

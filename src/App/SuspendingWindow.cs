@@ -21,8 +21,8 @@ namespace App
 
             if (NativeSystemInfoCache.GetNativeSystemInfo() >= NativeSystemInfo.GetMinimumVersion())
             {
-                var lrvar = WindowDpiHelper.GetHwndSource(this);
-                lrvar?.AddHook(new HwndSourceHook(HwndHook));
+                var source = WindowDpiHelper.GetHwndSource(this);
+                source?.AddHook(new HwndSourceHook(HwndHook));
             }
         }
 
