@@ -65,9 +65,9 @@ internal static class DoubleMath {
 
     public static bool IsLessOrEqual(double value1, double value2) {
         if (value1 <= value2)
-            return IsApproxEqual(value1, value2);
+            return true;
 
-        return true;
+        return IsApproxEqual(value1, value2);
     }
 
 
@@ -86,9 +86,9 @@ internal static class DoubleMath {
 
     public static bool IsGreaterOrEqual(double value1, double value2) {
         if (value1 >= value2)
-            return IsApproxEqual(value1, value2);
+            return true;
 
-        return true;
+        return IsApproxEqual(value1, value2);
     }
 
 

@@ -18,4 +18,15 @@ public class CoreTests
         Assert.Equal(4, BitOps.CountTrailingZeros(0b1011_0000));
         Assert.Equal(31, BitOps.CountTrailingZeros(int.MinValue));
     }
+
+    [Fact]
+    public void OrEqualComparisonsHoldForTheOrderedSideAndWithinTheTolerance()
+    {
+        Assert.True(DoubleMath.IsLessOrEqual(1, 5));
+        Assert.False(DoubleMath.IsLessOrEqual(5, 1));
+        Assert.True(DoubleMath.IsGreaterOrEqual(5, 1));
+        Assert.False(DoubleMath.IsGreaterOrEqual(1, 5));
+        Assert.True(DoubleMath.IsLessOrEqual(1.0000005, 1));
+        Assert.True(DoubleMath.IsGreaterOrEqual(1, 1.0000005));
+    }
 }
