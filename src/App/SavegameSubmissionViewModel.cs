@@ -91,8 +91,8 @@ namespace App
         public bool HasRockstar => SelectedGame?.DistRockstar == true;
         public bool HasBethesda => SelectedGame?.DistBethesda == true;
         public bool HasEA => SelectedGame?.DistOrigin == true;
-        public bool HasRetail => SelectedGame?.DistOrigin == true;
-        public bool HasWindowsStore => SelectedGame?.DistOrigin == true;
+        public bool HasRetail => SelectedGame?.DistDigital == true;
+        public bool HasWindowsStore => SelectedGame?.DistWindows == true;
         public int DistributionChoice { get => distributionChoice; set {
                 if (value == distributionChoice) return;
                 distributionChoice = value;

@@ -38,4 +38,13 @@ public class RequestsTests
         dialog.TestedTrainer = false;
         Assert.False(dialog.CloseCmd.CanExecute(null));
     }
+
+    [Fact]
+    public void SavegameRequestOffersEachStoreThatTheGameIsSoldOn()
+    {
+        var request = new SavegameSubmissionViewModel { SelectedGame = new GameTitle { DistDigital = true, DistWindows = true } };
+        Assert.True(request.HasRetail);
+        Assert.True(request.HasWindowsStore);
+        Assert.False(request.HasEA);
+    }
 }
