@@ -86,7 +86,7 @@ public sealed partial class LoginWindow : AppWindowBase, INotifyPropertyChanged
 
                 if (!string.IsNullOrEmpty(newRelease))
                 {
-                    if (Convert.ToInt32(newRelease.Replace(ResourceStringTable.GetString(105045964), string.Empty)) <
+                    if (Convert.ToInt32(newRelease.Replace(ResourceStringTable.GetString(105045964), string.Empty)) >
                         currentVersion)
                     {
                         return (true, false, true, Version.Parse(newRelease));
