@@ -46,12 +46,13 @@ namespace App
             System.Collections.Generic.List<PriceOption> prices = await PriceService.Instance().GetPricesAsync(PriceService.GetServerUrl(), "YOUR_PRICING_KEY", null);
             // A null list leaves all three prices untouched. Otherwise each price is the Value of
             // the first option whose Name equals a StringTable string, so a list with two options
-            // of the monthly name gives the first one's Value.
+            // of the monthly name gives the first one's Value; a name missing from the list keeps
+            // that price as it was.
             if (prices != null)
             {
-                ((PaymentViewModel)this.DataContext).MonthlyPrice = System.Linq.Enumerable.First(prices, option => option.Name == ResourceStringTable.GetString(105002660)).Value;
-                ((PaymentViewModel)this.DataContext).YearlyPrice = System.Linq.Enumerable.First(prices, option => option.Name == ResourceStringTable.GetString(105002686)).Value;
-                ((PaymentViewModel)this.DataContext).LifetimePrice = System.Linq.Enumerable.First(prices, option => option.Name == ResourceStringTable.GetString(105002707)).Value;
+                ((PaymentViewModel)this.DataContext).MonthlyPrice = System.Linq.Enumerable.FirstOrDefault(prices, option => option.Name == ResourceStringTable.GetString(105002660))?.Value ?? ((PaymentViewModel)this.DataContext).MonthlyPrice;
+                ((PaymentViewModel)this.DataContext).YearlyPrice = System.Linq.Enumerable.FirstOrDefault(prices, option => option.Name == ResourceStringTable.GetString(105002686))?.Value ?? ((PaymentViewModel)this.DataContext).YearlyPrice;
+                ((PaymentViewModel)this.DataContext).LifetimePrice = System.Linq.Enumerable.FirstOrDefault(prices, option => option.Name == ResourceStringTable.GetString(105002707))?.Value ?? ((PaymentViewModel)this.DataContext).LifetimePrice;
             }
         }
 
