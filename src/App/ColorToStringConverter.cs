@@ -32,12 +32,12 @@ namespace App {
                     }
                 }
                 catch {
-                    // A parse failure, a non-string value or a non-Color result all yield a brush
-                    // of default(Color), with all four channels zero.
-                    return new System.Windows.Media.SolidColorBrush(default(System.Windows.Media.Color));
+                    // A parse failure, a non-string value or a non-Color result all give UnsetValue,
+                    // which the binding reports as a conversion error and does not write back.
+                    return System.Windows.DependencyProperty.UnsetValue;
                 }
             }
-            return new System.Windows.Media.SolidColorBrush(default(System.Windows.Media.Color));
+            return System.Windows.DependencyProperty.UnsetValue;
         }
     }
 }
