@@ -45,7 +45,7 @@ namespace App
         /// </summary>
         private bool isAnimating;
         /// <summary>
-        /// Makes OnLoaded do its work only on the first Loaded event.
+        /// Makes OnLoaded do its work only on the first Loaded event that finds nothing loaded.
         /// </summary>
         private bool isLoaded;
         public static readonly DependencyProperty UriProperty;
@@ -301,10 +301,13 @@ namespace App
 
         internal void SetNativeHandle(nint handle)
         {
-            // Refusing zero keeps a zero NativeHandle meaning that no image is loaded.
+            // Refusing zero keeps a zero NativeHandle meaning that no image is loaded. An image
+            // loaded before is freed, as it is replaced.
             if (handle == IntPtr.Zero)
                 throw new ArgumentException(ResourceStringTable.GetString(105070840));
 
+            if (NativeHandle != IntPtr.Zero)
+                NativeMethods.Gdip.DisposeImage(new HandleRef(this, NativeHandle));
             NativeHandle = handle;
         }
 
@@ -488,7 +491,8 @@ namespace App
             if (DesignerProperties.GetIsInDesignMode(this))
                 return;
 
-            if (isLoaded)
+            // A Uri set before Loaded has already loaded and started the animation.
+            if (isLoaded || NativeHandle != IntPtr.Zero)
                 return;
 
             isLoaded = true;
