@@ -42,12 +42,8 @@ namespace App
         // Border 1 and padding 2 per side remove 6, so width 100 leaves 94 (never below zero) and
         // a desired 50 reports 56.
         Size availSize = new Size(Math.Max(0.0, constraint.Width - needsClip.Width), Math.Max(0.0, constraint.Height - needsClip.Height));
-        Size unboundedSize = new Size(Math.Max(0.0, double.PositiveInfinity - needsClip.Width), Math.Max(0.0, double.PositiveInfinity - needsClip.Height));
         child.Measure(availSize);
         size = new Size(child.DesiredSize.Width + needsClip.Width, child.DesiredSize.Height + needsClip.Height);
-        // The size was taken above, so this unbounded re-measure changes only the child's
-        // DesiredSize.
-        child.Measure(unboundedSize);
       }
       else
         size = new Size(margin1.Width + margin2.Width, margin1.Height + margin2.Height);
