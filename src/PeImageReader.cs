@@ -1,11 +1,11 @@
 /*
  * Parses a native library image from a byte array and exposes its relocation blocks, first debug
  * record, exports, imports and thread-start callbacks as lazily built lists. The constructor
- * copies the bytes into unmanaged memory, reads the headers once through PEReader, and rejects
- * managed images and, when asked, non-library images. Each loader turns directory RVAs into file
- * offsets with RvaToOffset. Each loader bounds-checks every read against the copied block with
- * CheckRange before marshalling structures or strings from it. The copied block is shared by all
- * loaders and freed by Dispose.
+ * reads the headers once through PEReader, rejects managed images and, when asked, non-library
+ * images, and copies the bytes of a kept image into unmanaged memory. Each loader turns directory
+ * RVAs into file offsets with RvaToOffset. Each loader bounds-checks every read against the copied
+ * block with CheckRange before marshalling structures or strings from it. The copied block is
+ * shared by all loaders and freed by Dispose.
  */
 using System;
 using System.Collections.Generic;
@@ -27,12 +27,6 @@ internal sealed class PeImageReader : IDisposable
 	/// <exception cref="BadImageFormatException">The image is not a DLL or is a managed image.</exception>
 	internal PeImageReader(byte[] data, bool ensureIsDll = true)
 	{
-		// The unmanaged copy is what every loader reads, so it must stay alive until all Lazy
-		// values the caller needs have been built.
-		ntPtr = Marshal.AllocHGlobal(data.Length);
-		Marshal.Copy(data, 0, ntPtr, data.Length);
-		ntLength = data.Length;
-
 		// PEReader is used only to parse the headers. The PEHeaders object is kept after the
 		// reader is disposed, and the later directory walks use the raw copy instead.
 		var reader = new PEReader(new MemoryStream(data));
@@ -44,6 +38,12 @@ internal sealed class PeImageReader : IDisposable
 		// ensureIsDll says.
 		if (this.Headers.CorHeader != null)
 			throw new BadImageFormatException(ResourceStringTable.GetString(105103619));
+
+		// The unmanaged copy is made only for an image that is kept, and is what every loader
+		// reads, so it must stay alive until all Lazy values the caller needs have been built.
+		ntPtr = Marshal.AllocHGlobal(data.Length);
+		Marshal.Copy(data, 0, ntPtr, data.Length);
+		ntLength = data.Length;
 
 		// The loaders run only on first access to each Lazy, so a malformed directory throws then,
 		// not during construction.
