@@ -45,9 +45,9 @@ using App;
                 case Unchanged:
                     return Sse2.MoveMask(Sse2.CompareEqual(mem, prev));
                 case ValueBetween:
-                    // Both bounds are exclusive: with v = 1.0 and val1 = 10.0, mem = 1.0 fails and
-                    // mem = 5.0 passes.
-                    return Sse2.MoveMask(Sse2.And(Sse2.CompareGreaterThan(mem, v), Sse2.CompareLessThan(mem, val1)));
+                    // Both bounds are inclusive: with v = 1.0 and val1 = 10.0, mem = 1.0, mem = 5.0
+                    // and mem = 10.0 pass.
+                    return Sse2.MoveMask(Sse2.And(Sse2.CompareGreaterThanOrEqual(mem, v), Sse2.CompareLessThanOrEqual(mem, val1)));
                 case NotEqual:
                     return ~Sse2.MoveMask(Sse2.CompareEqual(mem, v));
                 case Realistic:
@@ -97,9 +97,9 @@ using App;
                 case Unchanged:
                     return Avx2.MoveMask(Avx2.CompareEqual(mem, prev));
                 case ValueBetween:
-                    // Same exclusive range as the double version, v < mem < val1, with the upper
-                    // test written as a swapped greater-than.
-                    return Avx2.MoveMask(Avx2.And(Avx2.CompareGreaterThan(mem, v), Avx2.CompareGreaterThan(val1, mem)));
+                    // Same inclusive range as the double version, v <= mem <= val1, written as
+                    // neither v > mem nor mem > val1.
+                    return Avx2.MoveMask(Avx2.AndNot(Avx2.Or(Avx2.CompareGreaterThan(v, mem), Avx2.CompareGreaterThan(mem, val1)), Vector256<sbyte>.AllBitsSet));
                 case NotEqual:
                     return ~Avx2.MoveMask(Avx2.CompareEqual(mem, v));
                 case Realistic:
@@ -144,7 +144,7 @@ using App;
                 case Unchanged:
                     return Avx2.MoveMask(Avx2.CompareEqual(mem, prev));
                 case ValueBetween:
-                    return Avx2.MoveMask(Avx2.And(Avx2.CompareGreaterThan(mem, v), Avx2.CompareGreaterThan(val1, mem)));
+                    return Avx2.MoveMask(Avx2.AndNot(Avx2.Or(Avx2.CompareGreaterThan(v, mem), Avx2.CompareGreaterThan(mem, val1)), Vector256<sbyte>.AllBitsSet));
                 case NotEqual:
                     return ~Avx2.MoveMask(Avx2.CompareEqual(mem, v));
                 case Realistic:
@@ -186,9 +186,10 @@ using App;
                 case Unchanged:
                     return Avx2.MoveMask(Avx2.CompareEqual(mem, prev).AsByte());
                 case ValueBetween:
-                    // The And runs on the 16-bit masks before the byte reinterpretation, and since
-                    // each lane mask is all ones or all zeros, the result is the same either way.
-                    return Avx2.MoveMask(Avx2.And(Avx2.CompareGreaterThan(mem, v), Avx2.CompareGreaterThan(val1, mem)).AsByte());
+                    // The Or and AndNot run on the 16-bit masks before the byte reinterpretation,
+                    // and since each lane mask is all ones or all zeros, the result is the same
+                    // either way.
+                    return Avx2.MoveMask(Avx2.AndNot(Avx2.Or(Avx2.CompareGreaterThan(v, mem), Avx2.CompareGreaterThan(mem, val1)), Vector256<short>.AllBitsSet).AsByte());
                 case NotEqual:
                     return ~Avx2.MoveMask(Avx2.CompareEqual(mem, v).AsByte());
                 case Realistic:

@@ -36,7 +36,7 @@ internal static partial class VectorComparer
 			case ComparisonOperator.Unchanged:
 				return Sse2.MoveMask(Sse2.CompareEqual(current, previous).AsByte());
 			case ComparisonOperator.ValueBetween:
-				return Sse2.MoveMask(Sse2.And(Sse2.CompareGreaterThan(current, value), Sse2.CompareGreaterThan(upperValue, current)).AsByte());
+				return Sse2.MoveMask(Sse2.AndNot(Sse2.Or(Sse2.CompareGreaterThan(value, current), Sse2.CompareGreaterThan(current, upperValue)), Vector128<int>.AllBitsSet).AsByte());
 			case ComparisonOperator.NotEqual:
 				return ~Sse2.MoveMask(Sse2.CompareEqual(current, value).AsByte());
 			case ComparisonOperator.Realistic:
@@ -75,7 +75,7 @@ internal static partial class VectorComparer
 			case ComparisonOperator.Unchanged:
 				return Sse2.MoveMask(Sse41.CompareEqual(current, previous).AsByte());
 			case ComparisonOperator.ValueBetween:
-				return Sse2.MoveMask(Sse2.And(Sse42.CompareGreaterThan(current, value), Sse42.CompareGreaterThan(upperValue, current)).AsByte());
+				return Sse2.MoveMask(Sse2.AndNot(Sse2.Or(Sse42.CompareGreaterThan(value, current), Sse42.CompareGreaterThan(current, upperValue)), Vector128<long>.AllBitsSet).AsByte());
 			case ComparisonOperator.NotEqual:
 				return ~Sse2.MoveMask(Sse41.CompareEqual(current, value).AsByte());
 			case ComparisonOperator.Realistic:
@@ -115,7 +115,7 @@ internal static partial class VectorComparer
 			case ComparisonOperator.Unchanged:
 				return Sse2.MoveMask(Sse41.CompareEqual(current, previous).AsByte());
 			case ComparisonOperator.ValueBetween:
-				return Sse2.MoveMask(Sse2.And(Sse42.CompareGreaterThan(current, value), Sse42.CompareGreaterThan(upperValue, current)).AsByte());
+				return Sse2.MoveMask(Sse2.AndNot(Sse2.Or(Sse42.CompareGreaterThan(value, current), Sse42.CompareGreaterThan(current, upperValue)), Vector128<long>.AllBitsSet).AsByte());
 			case ComparisonOperator.NotEqual:
 				return ~Sse2.MoveMask(Sse41.CompareEqual(current, value).AsByte());
 			case ComparisonOperator.Realistic:
@@ -154,7 +154,7 @@ internal static partial class VectorComparer
 			case ComparisonOperator.Unchanged:
 				return Sse.MoveMask(Sse.CompareEqual(current, previous));
 			case ComparisonOperator.ValueBetween:
-				return Sse.MoveMask(Sse.And(Sse.CompareGreaterThan(current, value), Sse.CompareGreaterThan(upperValue, current)));
+				return Sse.MoveMask(Sse.And(Sse.CompareGreaterThanOrEqual(current, value), Sse.CompareGreaterThanOrEqual(upperValue, current)));
 			case ComparisonOperator.NotEqual:
 				return ~Sse.MoveMask(Sse.CompareEqual(current, value));
 			case ComparisonOperator.Realistic:
@@ -194,7 +194,7 @@ internal static partial class VectorComparer
 			case ComparisonOperator.Unchanged:
 				return Avx2.MoveMask(Avx2.CompareEqual(current, previous).AsByte());
 			case ComparisonOperator.ValueBetween:
-				return Avx2.MoveMask(Avx2.And(Avx2.CompareGreaterThan(current, value), Avx2.CompareGreaterThan(upperValue, current)).AsByte());
+				return Avx2.MoveMask(Avx2.AndNot(Avx2.Or(Avx2.CompareGreaterThan(value, current), Avx2.CompareGreaterThan(current, upperValue)), Vector256<long>.AllBitsSet).AsByte());
 			case ComparisonOperator.NotEqual:
 				return ~Avx2.MoveMask(Avx2.CompareEqual(current, value).AsByte());
 			case ComparisonOperator.Realistic:
@@ -233,7 +233,7 @@ internal static partial class VectorComparer
 			case ComparisonOperator.Unchanged:
 				return Avx.MoveMask(Avx.CompareEqual(current, previous));
 			case ComparisonOperator.ValueBetween:
-				return Avx.MoveMask(Avx.And(Avx.CompareGreaterThan(current, value), Avx.CompareGreaterThan(upperValue, current)));
+				return Avx.MoveMask(Avx.And(Avx.CompareGreaterThanOrEqual(current, value), Avx.CompareGreaterThanOrEqual(upperValue, current)));
 			case ComparisonOperator.NotEqual:
 				return ~Avx.MoveMask(Avx.CompareEqual(current, value));
 			case ComparisonOperator.Realistic:
@@ -272,7 +272,7 @@ internal static partial class VectorComparer
 			case ComparisonOperator.Unchanged:
 				return Avx.MoveMask(Avx.CompareEqual(current, previous));
 			case ComparisonOperator.ValueBetween:
-				return Avx.MoveMask(Avx.And(Avx.CompareGreaterThan(current, value), Avx.CompareGreaterThan(upperValue, current)));
+				return Avx.MoveMask(Avx.And(Avx.CompareGreaterThanOrEqual(current, value), Avx.CompareGreaterThanOrEqual(upperValue, current)));
 			case ComparisonOperator.NotEqual:
 				return ~Avx.MoveMask(Avx.CompareEqual(current, value));
 			case ComparisonOperator.Realistic:

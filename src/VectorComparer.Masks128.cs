@@ -42,7 +42,7 @@ internal static partial class VectorComparer
                 return Sse2.MoveMask(Sse2.CompareEqual(loadedValue, historyValue));
             case ComparisonOperator.ValueBetween:
             {
-                return Sse2.MoveMask(Sse2.And(Sse2.CompareGreaterThan(loadedValue, comparedValue), Sse2.CompareLessThan(loadedValue, loadedMaxValue)));
+                return Sse2.MoveMask(Sse2.AndNot(Sse2.Or(Sse2.CompareLessThan(loadedValue, comparedValue), Sse2.CompareGreaterThan(loadedValue, loadedMaxValue)), Vector128<sbyte>.AllBitsSet));
             }
             case ComparisonOperator.NotEqual:
                 return ~Sse2.MoveMask(Sse2.CompareEqual(loadedValue, comparedValue));
@@ -94,7 +94,7 @@ internal static partial class VectorComparer
                 return Sse2.MoveMask(Sse2.CompareEqual(loadedValue, historyValue).AsByte());
             case ComparisonOperator.ValueBetween:
             {
-                return Sse2.MoveMask(Sse2.And(Sse2.CompareGreaterThan(loadedValue, comparedValue), Sse2.CompareLessThan(loadedValue, loadedMaxValue)).AsByte());
+                return Sse2.MoveMask(Sse2.AndNot(Sse2.Or(Sse2.CompareLessThan(loadedValue, comparedValue), Sse2.CompareGreaterThan(loadedValue, loadedMaxValue)), Vector128<short>.AllBitsSet).AsByte());
             }
             case ComparisonOperator.NotEqual:
                 return ~Sse2.MoveMask(Sse2.CompareEqual(loadedValue, comparedValue).AsByte());
@@ -145,7 +145,7 @@ internal static partial class VectorComparer
                 return Sse2.MoveMask(Sse2.CompareEqual(loadedValue, historyValue).AsByte());
             case ComparisonOperator.ValueBetween:
             {
-                return Sse2.MoveMask(Sse2.And(Sse2.CompareGreaterThan(loadedValue, comparedValue), Sse2.CompareLessThan(loadedValue, loadedMaxValue)).AsByte());
+                return Sse2.MoveMask(Sse2.AndNot(Sse2.Or(Sse2.CompareLessThan(loadedValue, comparedValue), Sse2.CompareGreaterThan(loadedValue, loadedMaxValue)), Vector128<short>.AllBitsSet).AsByte());
             }
             case ComparisonOperator.NotEqual:
                 return ~Sse2.MoveMask(Sse2.CompareEqual(loadedValue, comparedValue).AsByte());
@@ -198,7 +198,7 @@ internal static partial class VectorComparer
                 return Sse2.MoveMask(Sse2.CompareEqual(loadedValue, historyValue).AsByte());
             case ComparisonOperator.ValueBetween:
             {
-                return Sse2.MoveMask(Sse2.And(Sse2.CompareGreaterThan(loadedValue, comparedValue), Sse2.CompareLessThan(loadedValue, loadedMaxValue)).AsByte());
+                return Sse2.MoveMask(Sse2.AndNot(Sse2.Or(Sse2.CompareLessThan(loadedValue, comparedValue), Sse2.CompareGreaterThan(loadedValue, loadedMaxValue)), Vector128<int>.AllBitsSet).AsByte());
             }
             case ComparisonOperator.NotEqual:
                 return ~Sse2.MoveMask(Sse2.CompareEqual(loadedValue, comparedValue).AsByte());

@@ -65,10 +65,10 @@ static partial class VectorComparer
                 return Avx2.MoveMask(Vector256.AsByte(Avx2.CompareEqual(current, previous)));
 
             case ValueBetween:
-                // Both bounds are exclusive. With value 10 and upperValue 20, lanes holding 11 to
-                // 19 match, while 10 and 20 do not. If upperValue is not above value plus one, no
-                // lane matches.
-                return Avx2.MoveMask(Vector256.AsByte(Avx2.And(Avx2.CompareGreaterThan(current, value), Avx2.CompareGreaterThan(upperValue, current))));
+                // Both bounds are inclusive. With value 10 and upperValue 20, lanes holding 10 to
+                // 20 match, while 9 and 21 do not. If upperValue is below value, no lane
+                // matches.
+                return Avx2.MoveMask(Vector256.AsByte(Avx2.AndNot(Avx2.Or(Avx2.CompareGreaterThan(value, current), Avx2.CompareGreaterThan(current, upperValue)), Vector256<short>.AllBitsSet)));
 
             case NotEqual:
                 // Works like Changed, but tests against the search value instead of the previous
@@ -129,9 +129,9 @@ static partial class VectorComparer
                 return Avx2.MoveMask(Vector256.AsByte(Avx2.CompareEqual(current, previous)));
 
             case ValueBetween:
-                // The bounds are exclusive here as well, with the same rule as the 16-bit case:
-                // value 10 and upperValue 20 match only 11 to 19.
-                return Avx2.MoveMask(Vector256.AsByte(Avx2.And(Avx2.CompareGreaterThan(current, value), Avx2.CompareGreaterThan(upperValue, current))));
+                // The bounds are inclusive here as well, with the same rule as the 16-bit case:
+                // value 10 and upperValue 20 match 10 to 20.
+                return Avx2.MoveMask(Vector256.AsByte(Avx2.AndNot(Avx2.Or(Avx2.CompareGreaterThan(value, current), Avx2.CompareGreaterThan(current, upperValue)), Vector256<int>.AllBitsSet)));
 
             case NotEqual:
                 return ~Avx2.MoveMask(Vector256.AsByte(Avx2.CompareEqual(current, value)));
@@ -184,7 +184,7 @@ static partial class VectorComparer
                 return Avx2.MoveMask(Vector256.AsByte(Avx2.CompareEqual(current, previous)));
 
             case ValueBetween:
-                return Avx2.MoveMask(Vector256.AsByte(Avx2.And(Avx2.CompareGreaterThan(current, value), Avx2.CompareGreaterThan(upperValue, current))));
+                return Avx2.MoveMask(Vector256.AsByte(Avx2.AndNot(Avx2.Or(Avx2.CompareGreaterThan(value, current), Avx2.CompareGreaterThan(current, upperValue)), Vector256<int>.AllBitsSet)));
 
             case NotEqual:
                 return ~Avx2.MoveMask(Vector256.AsByte(Avx2.CompareEqual(current, value)));
@@ -241,8 +241,8 @@ static partial class VectorComparer
                 return Avx2.MoveMask(Vector256.AsByte(Avx2.CompareEqual(current, previous)));
 
             case ValueBetween:
-                // Both bounds stay exclusive for 64-bit lanes as well.
-                return Avx2.MoveMask(Vector256.AsByte(Avx2.And(Avx2.CompareGreaterThan(current, value), Avx2.CompareGreaterThan(upperValue, current))));
+                // Both bounds stay inclusive for 64-bit lanes as well.
+                return Avx2.MoveMask(Vector256.AsByte(Avx2.AndNot(Avx2.Or(Avx2.CompareGreaterThan(value, current), Avx2.CompareGreaterThan(current, upperValue)), Vector256<long>.AllBitsSet)));
 
             case NotEqual:
                 return ~Avx2.MoveMask(Vector256.AsByte(Avx2.CompareEqual(current, value)));

@@ -297,10 +297,9 @@ internal static partial class VectorComparer
 			case ComparisonOperator.Unchanged:
 				return Sse2.MoveMask(Sse2.CompareEqual(current, previous));
 			case ComparisonOperator.ValueBetween:
-				// Both bounds are exclusive here. Lanes pass only when strictly greater than
-				// target and strictly less than upperBound, so target 5 with upperBound 10 passes
-				// lanes holding 6 through 9.
-				return Sse2.MoveMask(Sse2.And(Sse2.CompareGreaterThan(current, target), Sse2.CompareLessThan(current, upperBound)));
+				// Both bounds are inclusive here. Lanes pass unless below target or above
+				// upperBound, so target 5 with upperBound 10 passes lanes holding 5 through 10.
+				return Sse2.MoveMask(Sse2.AndNot(Sse2.Or(Sse2.CompareGreaterThan(target, current), Sse2.CompareGreaterThan(current, upperBound)), Vector128<sbyte>.AllBitsSet));
 			case ComparisonOperator.NotEqual:
 				// As with Changed, the inverted mask sets bits 16 to 31, so only the low 16 bits
 				// map to lanes.
