@@ -51,4 +51,18 @@ public class ScannerTests
         VectorComparer.CompareVector(0, current, previous, results, filter);
         Assert.Equal(3L, Assert.Single(results.ToArray()).Address);
     }
+
+    [Fact]
+    public void VectorValueBetweenScanKeepsLanesEqualToEitherBound()
+    {
+        var current = new byte[] { 4, 5, 6, 9, 10, 11, 0, 255, 5, 10, 7, 200, 3, 12, 8, 10 };
+        var previous = new byte[16];
+        var vectorResults = new SegmentedConcurrentQueue<Match2>();
+        var scalarResults = new SegmentedConcurrentQueue<Match2>();
+        var filter = new FilterEntry { ValueKind = ValueKind.Byte, Kind = ComparisonOperator.ValueBetween, Value = (byte)5, MaxValue = (byte)10 };
+        VectorComparer.CompareVector(0, current, previous, vectorResults, filter);
+        VectorComparer.CompareScalar(0, current, previous, scalarResults, filter);
+        Assert.Equal(new long[] { 1, 2, 3, 4, 8, 9, 10, 14, 15 }, vectorResults.ToArray().Select(m => m.Address).Order().ToArray());
+        Assert.Equal(scalarResults.ToArray().Select(m => m.Address).Order().ToArray(), vectorResults.ToArray().Select(m => m.Address).Order().ToArray());
+    }
 }
