@@ -107,8 +107,9 @@ internal sealed class BreakpointEntry : ViewModelBase
     public void RecordHit(NativeMethods2.ContextState ctx)
     {
         // A thread already in Results only has its hit counter bumped instead of getting a second
-        // row.
-        var existing = Results.FirstOrDefault(p => p.Registers.Id == ctx.Id);
+        // row. The lookup here, on the debugger thread, and the Add on the UI thread share a lock.
+        InstructionHolder existing;
+        lock (Results) existing = Results.FirstOrDefault(p => p.Registers.Id == ctx.Id);
         if (existing != null)
         {
             existing.Hits++;
@@ -131,7 +132,7 @@ internal sealed class BreakpointEntry : ViewModelBase
 
             Application.Current.Dispatcher?.BeginInvoke((System.Action)(() =>
             {
-                Results.Add(results);
+                lock (Results) Results.Add(results);
                 // The pending mark is cleared only after the Add, so the FirstOrDefault lookup
                 // takes over from then on.
                 _originatingThreadIds.TryRemove(ctx.Id, out _);
@@ -145,7 +146,8 @@ internal sealed class BreakpointEntry : ViewModelBase
     /// </summary>
     public void RecordTrace(NativeMethods2.ContextState context)
     {
-        var existing = (TraceResult)Results.FirstOrDefault(p => p.Registers.Id == context.Id);
+        TraceResult existing;
+        lock (Results) existing = (TraceResult)Results.FirstOrDefault(p => p.Registers.Id == context.Id);
         if (existing != null)
         {
             existing.AddSingleStep(context);
@@ -161,7 +163,7 @@ internal sealed class BreakpointEntry : ViewModelBase
 
             Application.Current.Dispatcher?.BeginInvoke((System.Action)(() =>
             {
-                Results.Add(existing);
+                lock (Results) Results.Add(existing);
                 _originatingThreadIds.TryRemove(context.Id, out _);
             }));
         }
@@ -172,7 +174,8 @@ internal sealed class BreakpointEntry : ViewModelBase
     /// </summary>
     public void RecordStep(NativeMethods2.ContextState context)
     {
-        var existing = (TraceResult)Results.FirstOrDefault(p => p.Registers.Id == context.Id);
+        TraceResult existing;
+        lock (Results) existing = (TraceResult)Results.FirstOrDefault(p => p.Registers.Id == context.Id);
         if (existing != null)
         {
             existing.AddSingleStep(context);
@@ -189,7 +192,7 @@ internal sealed class BreakpointEntry : ViewModelBase
 
             Application.Current.Dispatcher?.BeginInvoke((System.Action)(() =>
             {
-                Results.Add(existing);
+                lock (Results) Results.Add(existing);
                 _originatingThreadIds.TryRemove(context.Id, out _);
             }));
         }
