@@ -2,9 +2,10 @@
  * Sends and reads bytes over a named pipe through either a client or a server stream, depending on
  * _usePipeServer. Each send or read first takes a lock shared by all instances. If the link was
  * dropped after being idle, the call reconnects through Connect; otherwise it restarts the shared
- * ten-second timer. When that timer fires on a connected link, OnTimeout closes and disposes the
- * active stream and sets _mreset, so the next call reconnects. Connection changes are posted to
- * the UI dispatcher, and I/O failures close the stream and mark the link disconnected.
+ * ten-second timer. When that timer fires on a connected link with no read waiting, OnTimeout
+ * closes and disposes the active stream and sets _mreset, so the next call reconnects. Connection
+ * changes are posted to the UI dispatcher, and I/O failures close the stream and mark the link
+ * disconnected.
  */
 using System;
 using System.Buffers;
@@ -35,6 +36,10 @@ internal sealed partial class PipeConnection : ViewModelBase, IDisposable
 	private bool _usePipeServer;
 	private IntPtr _pipeHandle;
 	private bool _connected;
+	/// <summary>
+	/// Set while ReadByte waits for the peer, so an idle timeout does not close the stream under it.
+	/// </summary>
+	private volatile bool _reading;
 
 	public string? displayName = string.Empty;
 
@@ -63,7 +68,7 @@ internal sealed partial class PipeConnection : ViewModelBase, IDisposable
 
 	private void OnTimeout(object? sender, ElapsedEventArgs e)
 	{
-		if (!_connected)
+		if (!_connected || _reading)
 		{
 			return;
 		}
@@ -284,6 +289,7 @@ internal sealed partial class PipeConnection : ViewModelBase, IDisposable
 
 		try
 		{
+			_reading = true;
 			if (_usePipeServer)
 			{
 				return (byte)_server.ReadByte();
@@ -294,6 +300,10 @@ internal sealed partial class PipeConnection : ViewModelBase, IDisposable
 		catch (Exception ex)
 		{
 			LogError(ex is System.IO.IOException ? null : ex);
+		}
+		finally
+		{
+			_reading = false;
 		}
 
 		// A failed read returns 0, the same value a failed reconnect returns.
