@@ -24,6 +24,7 @@ internal sealed class AddressEncoder : Encoder
             writer.SetRegister1((Register2)(state.Rm + 225u));
             return;
         }
-        instruction.ReadMemoryOperand();
+        writer.SetOp1Kind(OperandKind2.Memory);
+        instruction.ReadMemoryOperand(ref writer);
     }
 }
