@@ -438,8 +438,8 @@ public static partial class TypeResolver
 
     /// <summary>
     /// The provider is searched first for generic parameter names, then the providers array in
-    /// order; nested generic arguments are resolved with the owner type as provider and the current
-    /// provider appended to the chain.
+    /// order; nested generic arguments and array elements are resolved with the same provider and
+    /// chain, so a name means the enclosing method's or type's parameter.
     /// </summary>
     public static Mono.Cecil.TypeReference ResolveSignature(TypeSignature signature, Mono.Cecil.IGenericParameterProvider provider,
         Mono.Cecil.IGenericParameterProvider[] providers)
@@ -460,15 +460,15 @@ public static partial class TypeResolver
             Mono.Cecil.TypeDefinition ownerType = MetadataCaches.BlpToType[signature.BaseType];
             typeReference = ownerType.MakeGenericInstance(signature.Arguments.Select((TypeSignature argument) =>
             {
-                Mono.Cecil.TypeReference typeReference2 = ResolveSignature(argument, ownerType, providers.Append(provider).ToArray());
+                Mono.Cecil.TypeReference typeReference2 = ResolveSignature(argument, provider, providers);
                 return typeReference2;
             }).ToArray());
         }
         else if (signature.IsModified)
         {
-            // The element is resolved with an empty provider chain, and ModifierKind sets how many
+            // The element is resolved with the same provider chain, and ModifierKind sets how many
             // array levels wrap it, so 2 gives T[][].
-            typeReference = ResolveSignature(signature.InnerType, provider, Array.Empty<Mono.Cecil.IGenericParameterProvider>());
+            typeReference = ResolveSignature(signature.InnerType, provider, providers);
             for (int i = 0; i < signature.ModifierKind; i++)
             {
                 typeReference = typeReference.MakeArrayType();

@@ -89,4 +89,38 @@ public class Il2CppTests
             SymbolLoader.Threshold = saved;
         }
     }
+
+    [Fact]
+    public void GenericArgumentsNameTheEnclosingMethodsOrTypesParameters()
+    {
+        var module = Mono.Cecil.ModuleDefinition.CreateModule("Sample", Mono.Cecil.ModuleKind.Dll);
+        var list = new Mono.Cecil.TypeDefinition("", "List`1", Mono.Cecil.TypeAttributes.Public);
+        list.GenericParameters.Add(new Mono.Cecil.GenericParameter("T", list));
+        var holder = new Mono.Cecil.TypeDefinition("", "Holder`1", Mono.Cecil.TypeAttributes.Public);
+        holder.GenericParameters.Add(new Mono.Cecil.GenericParameter("U", holder));
+        var method = new Mono.Cecil.MethodDefinition("Make", Mono.Cecil.MethodAttributes.Public, module.TypeSystem.Void);
+        method.GenericParameters.Add(new Mono.Cecil.GenericParameter("T", method));
+        holder.Methods.Add(method);
+        module.Types.Add(list);
+        module.Types.Add(holder);
+        var node = new MemberNode();
+        MetadataCaches.BlpToType[node] = list;
+        try
+        {
+            TypeSignature Instance(TypeSignature argument) => new TypeSignature { BaseType = node, HasBaseType = true, HasArgumentList = true, Arguments = new[] { argument } };
+            var providers = new Mono.Cecil.IGenericParameterProvider[] { holder };
+
+            // List<T> inside Make<T>: the method's T, not List's own.
+            var ofT = (Mono.Cecil.GenericInstanceType)TypeResolver.ResolveSignature(Instance(new TypeSignature { SimpleName = "T" }), method, providers);
+            Assert.Same(method.GenericParameters[0], ofT.GenericArguments[0]);
+
+            // List<U[]> inside Make<T>: only the declaring type holds U.
+            var ofArray = (Mono.Cecil.GenericInstanceType)TypeResolver.ResolveSignature(Instance(new TypeSignature { IsModified = true, ModifierKind = 1, InnerType = new TypeSignature { SimpleName = "U" } }), method, providers);
+            Assert.Same(holder.GenericParameters[0], ((Mono.Cecil.ArrayType)ofArray.GenericArguments[0]).ElementType);
+        }
+        finally
+        {
+            MetadataCaches.BlpToType.Remove(node);
+        }
+    }
 }
