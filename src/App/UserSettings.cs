@@ -889,6 +889,7 @@ namespace App
         private string? _ProxyUsername = null;
 
         [JsonPropertyName("ProxyPassword")]
+        [JsonConverter(typeof(ProtectedStringJsonConverter))]
         public string? ProxyPassword
         {
             get => _ProxyPassword;
@@ -1221,6 +1222,7 @@ namespace App
         private string _Email = string.Empty;
 
         [JsonPropertyName("Password")]
+        [JsonConverter(typeof(ProtectedStringJsonConverter))]
         public string Password
         {
             get => _Password;

@@ -1195,6 +1195,7 @@ namespace App.Controls {
         }
 
         [System.Text.Json.Serialization.JsonPropertyName("ProxyPassword")]
+        [System.Text.Json.Serialization.JsonConverter(typeof(ProtectedStringJsonConverter))]
         public string ProxyPassword {
             get {
                 return proxyPassword;
@@ -1532,6 +1533,7 @@ namespace App.Controls {
         }
 
         [System.Text.Json.Serialization.JsonPropertyName("Password")]
+        [System.Text.Json.Serialization.JsonConverter(typeof(ProtectedStringJsonConverter))]
         public string Password {
             get {
                 return password;
